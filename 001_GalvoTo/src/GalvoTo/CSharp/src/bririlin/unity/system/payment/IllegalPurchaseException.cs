@@ -1,0 +1,9 @@
+using System;
+
+namespace bririlin.unity.system.payment
+{
+	public class IllegalPurchaseException : Exception {
+		public IllegalPurchaseException() {
+		}
+	}
+}

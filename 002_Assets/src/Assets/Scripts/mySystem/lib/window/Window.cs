@@ -1,0 +1,16 @@
+using bririlin.unity.ui;
+using java.lang;
+
+using mySystem.main;
+using mySystem.ui;
+
+namespace mySystem.lib.window
+{
+    public class Window
+    {
+        public Window()
+        {
+
+        }
+    }
+}

@@ -1,0 +1,385 @@
+namespace resource
+{
+    using java.io;
+    using java.util;
+    using bririlin.unity;
+    using bririlin.unity.ui;
+    using mySystem.io;
+    using mySystem.lib.counter;
+    using mySystem.ui;
+    using main;
+    using script;
+    public class Comic
+    {
+        public const int STATE_NONE = 0;
+        public const int STATE_CREATE_NOW = 1;
+        public const int STATE_CONTRIBUTION = 2;
+        public const int STATE_CARRY = 3;
+        public const int STATE_STOCK = 4;
+        public const int STATE_CONTRIBUTION_OK = 5;
+        public const int STATE_CONTRIBUTION_NG = 6;
+        public const int STATE_CARRY_OK = 7;
+        public const int STATE_CARRY_NG = 8;
+        public const int STATE_READ_ONE_RESULT_WAIT = 9;
+        public const int STATE_READ_ONE_RESULT_OK = 10;
+        public const int STATE_READ_ONE_RESULT_NG = 11;
+        public const int STATE_SERIAL_NOW = 12;
+        public const int STATE_SERIAL_END = 13;
+        public const int STATE_PRIZE_SELECTION = 14;
+        public const int STATE_PRIZE_LOW_RANK = 15;
+        public const int STATE_PRIZE_FINE = 16;
+        public const int STATE_PRIZE_GRAND = 17;
+        public const int STATE_PRIZE_REJECTED = 18;
+        public const int STATE_CARRY_CONTRIBUTION = 19;
+        public const int STATE_EX_READ_ONE = 20;
+        public static readonly string[] stateStrList = new string[] { "なし", "創作中", "投稿中", "持込中", "一時保管", "投稿 採用", "投稿 不採用", "持込 採用", "持込 不採用", "読切依頼 合否待ち", "読切依頼 採用", "読切依頼 不採用", "連載中", "連載終了", "新人賞 投稿中", "新人賞 最終候補", "新人賞 佳作", "新人賞 大賞", "新人賞 落選", "審査中", "読切掲載" };
+        public const int SERIAL_STATE_NONE = 0;
+        public const int SERIAL_STATE_FINAL_START = 1;
+        public const int SERIAL_STATE_FINAL = 2;
+        public const int PARAM_PICTURE = 0;
+        public const int PARAM_PRODUCTION = 1;
+        public const int PARAM_DEVELOP = 2;
+        public const int PARAM_UNIQUE = 3;
+        public const int PARAM_POPULAR = 4;
+        public const int PARAM_ALL_NUM = 5;
+        public static string[] paramNameStr = new string[] { "画力", "ｷｬﾗｸﾀｰ", "ｽﾄｰﾘｰ", "個性", "人気" };
+        public static readonly string[] paramNameStr2 = new string[] { "絵", "演出", "ｽﾄｰﾘｰ", "個性" };
+        public const int SETTING_SETTING = 0;
+        public const int SETTING_THEME = SETTING_SETTING + 1;
+        public const int SETTING_STAGE = SETTING_THEME + 1;
+        public const int SETTING_KNOW = SETTING_STAGE + 1;
+        public const int SETTING_ALL_NUM = SETTING_KNOW + 1;
+        private static readonly int[] TJump = new int[] { 0, 1, 2, 3, 4, 4, 3, 2, 1, 0, 0, 0, 0, 0, 0, 0, 0 };
+
+        private AppData ap_ = AppData.GetInstance();
+        private Canvas gc_ = Canvas.GetInstance();
+        public int publisherIndex_;
+        public int comicState_;
+        public string name_ = string.Empty;
+        public int[] param_ = new int[PARAM_ALL_NUM];
+        public int[] serialAveParam_ = new int[PARAM_ALL_NUM];
+        public string createDate_ = string.Empty;
+        public int createEndPeriod_;
+        public int createEndWait_ = 2;
+        public java.util.Vector rankHistory = new java.util.Vector();
+        public int createNowPeriod_;
+        public int createDay_ = 1;
+        public int[] eventHistory_;
+        public byte createEndFlag_ = 1;
+        public int[] planHistory_;
+        public int[] planExeHistory_;
+        public int planStep_;
+        public int pointUpDefRate_;
+        public int pointUpRate_;
+        public int coledRate_;
+        public int createID_;
+        public int readOneWait_;
+        public int serialNum_;
+        public int comicSaleNum_;
+        public long comicSaleAllNum_ = 0;
+        public int comicSaleRate_;
+        public int serialState_;
+        public int serialEndCount_;
+        public string serialEndDay_ = string.Empty;
+        public int[] setting_ = new int[SETTING_ALL_NUM];
+        public int[] serialEventCount_;
+        public int restCount_;
+        public byte[] serialEventFlag_;
+        public int contributeJudgeDay_ = int.MinValue;
+        public sbyte[] gradePoint_ = new sbyte[5];
+        public int[] knowEffectHistory_;
+        public long movieGuestNum_;
+        public byte comicMaxSaleUpdataFlag_ = 1;
+        public int oldSettingKnow_;
+        public byte nominationFlag_ = 1;
+        private Counter[] paramUpAnimeCount = new mySystem.lib.counter.Counter[]{new mySystem.lib.counter.Counter(0), new mySystem.lib.counter.Counter(0), new mySystem.lib.counter.Counter(0), new mySystem.lib.counter.Counter(0)};
+
+        public Comic()
+        {
+            this.eventHistory_ = new int[this.ap_.comEvent_.Length];
+            for (int i = 0; i < this.eventHistory_.Length; i++)
+            {
+                this.eventHistory_[i] = 1;
+            }
+            this.planHistory_ = new int[PARAM_ALL_NUM - 1];
+            this.planExeHistory_ = new int[PARAM_ALL_NUM - 1];
+            for (int i = 0; i < this.planHistory_.Length; i++)
+            {
+                this.planHistory_[i] = 0;
+                this.planExeHistory_[i] = 1;
+            }
+            for (int i = 0; i < this.paramUpAnimeCount.Length; i++)
+            {
+                this.paramUpAnimeCount[i].StopCount();
+            }
+            int serialCount = 0;
+            this.serialEventCount_ = new int[this.ap_.seEvent_.Length];
+            for (int i = 0; i < this.serialEventCount_.Length; i++)
+            {
+                this.serialEventCount_[i] = 0;
+                if (this.ap_.seEvent_[i].attribute_ == 0)
+                {
+                    serialCount++;
+                }
+            }
+            this.serialEventFlag_ = new byte[serialCount];
+            for (int i = 0; i < this.serialEventFlag_.Length; i++)
+            {
+                this.serialEventFlag_[i] = 1;
+            }
+            this.knowEffectHistory_ = new int[7];
+            for (int i = 0; i < this.knowEffectHistory_.Length; i++)
+            {
+                this.knowEffectHistory_[i] = int.MinValue;
+            }
+            this.gradePoint_ = new sbyte[5];
+            for (int i = 0; i < this.gradePoint_.Length; i++)
+            {
+                this.gradePoint_[i] = -1;
+            }
+        }
+
+        public void AddParam(int type, int point)
+        {
+            this.param_[type] += point;
+            this.paramUpAnimeCount[type].Reset();
+            this.paramUpAnimeCount[type].StartCount();
+        }
+
+        public void ParamPro()
+        {
+            for (int i = 0; i < this.paramUpAnimeCount.Length; i++)
+            {
+                this.paramUpAnimeCount[i].Count();
+            }
+        }
+
+        public void ParamMoveReset()
+        {
+            for (int i = 0; i < this.paramUpAnimeCount.Length; i++)
+            {
+                this.paramUpAnimeCount[i].Reset();
+            }
+        }
+
+        public int[] ColComicParam(int combi)
+        {
+            int createNowPeriod = this.createNowPeriod_;
+            int createEndPeriod = this.createEndPeriod_;
+            int rate = createNowPeriod * 100 / createEndPeriod;
+            int totalParam = this.ap_.player.GetTotalParam()[PARAM_PRODUCTION];
+            int num4 = 2;
+            if (rate > 100)
+            {
+                rate = 100;
+            }
+            if (this.coledRate_ + num4 >= 100)
+            {
+                this.coledRate_ = 100;
+            }
+            if (rate >= this.coledRate_ + num4)
+            {
+                int[] numArray = new int[5];
+                int[] assistParam = this.ap_.player.GetTotalParam();
+                for (int i = this.coledRate_; i < rate; i += num4)
+                {
+                    int num8 = 0;
+                    if ((0 <= i) && (i <= 0x19))
+                    {
+                        int[] numArray3 = new int[] { 3, 1, 3 };
+                        num8 = numArray3[CanvasEx.GetRandInt(this.gc_, numArray3.Length)];
+                    }
+                    else if ((0x19 < i) && (i <= 50))
+                    {
+                        int[] numArray4 = new int[] { 1, 2, 1 };
+                        num8 = numArray4[CanvasEx.GetRandInt(this.gc_, numArray4.Length)];
+                    }
+                    else if ((50 < i) && (i <= 0x4b))
+                    {
+                        int[] numArray5 = new int[] { 2, 0, 2 };
+                        num8 = numArray5[CanvasEx.GetRandInt(this.gc_, numArray5.Length)];
+                    }
+                    else if (0x4b < i)
+                    {
+                        int[] numArray6 = new int[] { 0, 3, 0 };
+                        num8 = numArray6[CanvasEx.GetRandInt(this.gc_, numArray6.Length)];
+                    }
+                    int index = 0;
+                    switch (num8)
+                    {
+                        case 0:
+                            index = PARAM_DEVELOP;
+                            break;
+
+                        case 1:
+                            index = PARAM_UNIQUE;
+                            break;
+
+                        case 2:
+                            index = PARAM_POPULAR;
+                            break;
+
+                        case 3:
+                            index = 5;
+                            break;
+                    }
+                    int num10 = 0;
+                    num10 = this.setting_[SETTING_KNOW] * 5 + 200;
+                    int moundKnow = 0;
+                    int key = this.knowEffectHistory_[this.knowEffectHistory_.Length - 1];
+                    if (key != int.MinValue)
+                    {
+                        for (int j = 0; j < this.ap_.knowEffect_[key].moveScr_.Length; j++)
+                        {
+                            int[] numArray8 = this.ap_.knowEffect_[key].moveScr_[j];
+                            if ((numArray8[KnowEffect.SCR_COMMAND] == KnowEffect.MOVE_SCR_COMIC) && (numArray8[KnowEffect.SCR_PARAM_1] == i))
+                            {
+                                moundKnow = numArray8[KnowEffect.SCR_PARAM_2];
+                            }
+                        }
+                    }
+                    int num12 = assistParam[index] + moundKnow;
+                    int num13 = assistParam[index] + moundKnow;
+                    if (num12 > 200)
+                    {
+                        num12 = 200 + (num13 / 4);
+                    }
+                    int num14 = num12 * 100 / 5;
+                    int num15 = num14 + ((num14 * num10) / 0x2710);
+                    num15 += 120;
+                    int num16 = combi;
+                    num15 = (int)(num15 * (CanvasEx.GetRand(this.gc_, (7 + num16) / STATE_READ_ONE_RESULT_OK, (STATE_READ_ONE_RESULT_NG + num16)) / 10f));
+                    numArray[num8] += num15;
+                    if (200 <= this.setting_[SETTING_KNOW])
+                    {
+                        num14 = (this.setting_[SETTING_KNOW] / 100) * 0x19;
+                        numArray[num8] += num14;
+                    }
+                    int num18 = 0;
+                    numArray[num8] += CanvasEx.GetRand(this.gc_, totalParam * (8 + num18) / STATE_READ_ONE_RESULT_OK, totalParam * (STATE_SERIAL_NOW + num18) / STATE_READ_ONE_RESULT_OK);
+                }
+                this.coledRate_ = rate;
+                return numArray;
+            }
+            return null;
+        }
+
+        public int GetKnowEffect()
+        {
+            int key = int.MinValue;
+            if (this.knowEffectHistory_.Length > 1)
+            {
+                key = this.knowEffectHistory_[this.knowEffectHistory_.Length - 1];
+            }
+            return key;
+        }
+
+        public void DrawParam(Graphics g, int type, int x, int y, int effect)
+        {
+            int p = 0;
+            if ((this.comicState_ == STATE_CREATE_NOW) || (this.comicState_ == STATE_SERIAL_NOW))
+            {
+                p = this.paramUpAnimeCount[type].GetPassCount();
+                if (((p > 0) && (p < 15)) && (effect >= 0))
+                {
+                    GraphicsEx.DrawImageEx(g, this.ap_.commonImg.GetImg(0xbf), x - 8, y - 6, 0 + (((p / 4) % 2) * 0x10), effect * 18, 0x10, 18);
+                }
+            }
+            AppData.DrawNumAnimeImage(g, this.ap_.commonImg.GetImg(1), string.Empty + (this.param_[type] / 100), x, y, 1, 0x36, STATE_READ_ONE_RESULT_OK, STATE_SERIAL_NOW, 0, 2, TJump, p);
+        }
+
+        public void Save(DataOutputStream var_out)
+        {
+            MyConnection.WriteString(var_out, this.name_);
+            MyConnection.WriteString(var_out, this.createDate_);
+            MyConnection.WriteString(var_out, this.serialEndDay_);
+            MyConnection.WriteInt(var_out, this.comicState_);
+            MyConnection.WriteIntArray(var_out, this.param_);
+            MyConnection.WriteInt(var_out, this.createEndPeriod_);
+            MyConnection.WriteInt(var_out, this.createNowPeriod_);
+            MyConnection.WriteIntArray(var_out, this.planHistory_);
+            MyConnection.WriteIntArray(var_out, this.planExeHistory_);
+            MyConnection.WriteInt(var_out, this.planStep_);
+            MyConnection.WriteInt(var_out, this.publisherIndex_);
+            MyConnection.WriteInt(var_out, this.createEndWait_);
+            MyConnection.WriteInt(var_out, this.createDay_);
+            MyConnection.WriteInt(var_out, this.pointUpDefRate_);
+            MyConnection.WriteInt(var_out, this.pointUpRate_);
+            MyConnection.WriteInt(var_out, this.coledRate_);
+            MyConnection.WriteInt(var_out, this.createID_);
+            MyConnection.WriteInt(var_out, this.readOneWait_);
+            MyConnection.WriteInt(var_out, this.serialNum_);
+            MyConnection.WriteInt(var_out, this.rankHistory.Size());
+            for (int i = 0; i < this.rankHistory.Size(); i++)
+            {
+                int[] numArray = (int[])this.rankHistory.ElementAt(i);
+                MyConnection.WriteInt(var_out, numArray[0]);
+            }
+            MyConnection.WriteLong(var_out, this.comicSaleAllNum_);
+            MyConnection.WriteIntArray(var_out, this.setting_);
+            MyConnection.WriteInt(var_out, this.comicSaleNum_);
+            MyConnection.WriteInt(var_out, this.comicSaleRate_);
+            MyConnection.WriteInt(var_out, this.serialEndCount_);
+            MyConnection.WriteIntArray(var_out, this.serialEventCount_);
+            MyConnection.WriteInt(var_out, this.serialState_);
+            MyConnection.WriteIntArray(var_out, this.serialAveParam_);
+            MyConnection.WriteByte(var_out, this.createEndFlag_);
+            MyConnection.WriteInt(var_out, this.restCount_);
+            MyConnection.WriteByteArray(var_out, this.serialEventFlag_);
+            MyConnection.WriteInt(var_out, this.contributeJudgeDay_);
+            MyConnection.WriteByteArray(var_out, this.gradePoint_);
+            MyConnection.WriteIntArray(var_out, this.knowEffectHistory_);
+            MyConnection.WriteLong(var_out, this.movieGuestNum_);
+            MyConnection.WriteByte(var_out, this.comicMaxSaleUpdataFlag_);
+            MyConnection.WriteInt(var_out, this.oldSettingKnow_);
+            MyConnection.WriteByte(var_out, this.nominationFlag_);
+        }
+
+        public void Load(DataInputStream var_in)
+        {
+            this.name_ = MyConnection.ReadString(var_in);
+            this.createDate_ = MyConnection.ReadString(var_in);
+            this.serialEndDay_ = MyConnection.ReadString(var_in);
+            this.comicState_ = MyConnection.ReadInt(var_in);
+            this.param_ = MyConnection.ReadIntArray(var_in);
+            this.createEndPeriod_ = MyConnection.ReadInt(var_in);
+            this.createNowPeriod_ = MyConnection.ReadInt(var_in);
+            this.planHistory_ = MyConnection.ReadIntArray(var_in);
+            this.planExeHistory_ = MyConnection.ReadIntArray(var_in);
+            this.planStep_ = MyConnection.ReadInt(var_in);
+            this.publisherIndex_ = MyConnection.ReadInt(var_in);
+            this.createEndWait_ = MyConnection.ReadInt(var_in);
+            this.createDay_ = MyConnection.ReadInt(var_in);
+            this.pointUpDefRate_ = MyConnection.ReadInt(var_in);
+            this.pointUpRate_ = MyConnection.ReadInt(var_in);
+            this.coledRate_ = MyConnection.ReadInt(var_in);
+            this.createID_ = MyConnection.ReadInt(var_in);
+            this.readOneWait_ = MyConnection.ReadInt(var_in);
+            this.serialNum_ = MyConnection.ReadInt(var_in);
+            int num = MyConnection.ReadInt(var_in);
+            for (int i = 0; i < num; i++)
+            {
+                int num2 = MyConnection.ReadInt(var_in);
+                this.rankHistory.AddElement(new int[] { num2 });
+            }
+            this.comicSaleAllNum_ = MyConnection.ReadLong(var_in);
+            this.setting_ = MyConnection.ReadIntArray(var_in);
+            this.comicSaleNum_ = MyConnection.ReadInt(var_in);
+            this.comicSaleRate_ = MyConnection.ReadInt(var_in);
+            this.serialEndCount_ = MyConnection.ReadInt(var_in);
+            this.serialEventCount_ = MyConnection.ReadIntArray(var_in);
+            this.serialState_ = MyConnection.ReadInt(var_in);
+            this.serialAveParam_ = MyConnection.ReadIntArray(var_in);
+            this.createEndFlag_ = MyConnection.ReadByte(var_in);
+            this.restCount_ = MyConnection.ReadInt(var_in);
+            this.serialEventFlag_ = MyConnection.ReadByteArray(var_in);
+            this.contributeJudgeDay_ = MyConnection.ReadInt(var_in);
+            this.gradePoint_ = MyConnection.ReadByteArray(var_in, true);
+            this.knowEffectHistory_ = MyConnection.ReadIntArray(var_in);
+            this.movieGuestNum_ = MyConnection.ReadLong(var_in);
+            this.comicMaxSaleUpdataFlag_ = MyConnection.ReadByte(var_in);
+            this.oldSettingKnow_ = MyConnection.ReadInt(var_in);
+            this.nominationFlag_ = MyConnection.ReadByte(var_in);
+        }
+    }
+}

@@ -1,0 +1,212 @@
+namespace resource {
+	
+	public partial class EventWindow {
+		public const int TYPE_TITLE = 29;
+		public const int TYPE_GO_OUT_HOME = 31;
+		public const int TYPE_GROW_ASSI = 32;
+		public const int TYPE_DEAD_LINE = 38;
+		public const int TYPE_MOVE = 40;
+		public const int TYPE_GET_EXP = 51;
+		public const int TYPE_KNOW_EVENT = 52;
+		public const int TYPE_COMIC_PARAM_INFO = 54;
+		public const int TYPE_CHANGE_RHYTHM = 57;
+		public const int TYPE_AUTO_DENIAL = 60;
+		public const int CALL_MENU_PRIZE = 15;
+		public const int CALL_MENU_NETRANK = 16;
+		private const int GROW_UP_COUNT_MAX = 80;
+		private main.AppData ap_;
+		private int[] winFocus_;
+		private java.util.Vector menuExeList;
+		private string[] debugStr_;
+		private java.util.Vector[] problemList_;
+		private static int menuMainFocus_;
+		public static int KeyAnimeT_;
+		private void DrawMenu(bririlin.unity.ui.Graphics g, string[] T_Menu, int tx, int ty, int curPos, int openTime, bool nowFocus)
+		{
+			if (3 < openTime) {
+				openTime = 3;
+			}
+			int T_MenuType9 = 0;
+			if (T_Menu.Length == 6) {
+				T_MenuType9 = 1;
+			}
+			int[][] T_WidthSelect = new int[][]{new int[2], new int[]{TYPE_DEAD_LINE, 0}, new int[]{19, 0}, new int[]{76, 0}, new int[]{95, 0}};
+			int[][] T_WidthSelectPalette = new int[][]{new int[2], new int[]{TYPE_DEAD_LINE, 0}, new int[]{19, 0}, new int[]{TYPE_CHANGE_RHYTHM, 0}, new int[]{76, 0}, new int[]{95, 0}};
+			int moveY = TYPE_MOVE;
+			int plusY = 11;
+			ty += plusY;
+			for (int i = 0; i < T_Menu.Length; i++) {
+				mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(2), tx, ty + i * moveY - plusY, 24, 20, GROW_UP_COUNT_MAX * openTime / 3, 20 * openTime / 3);
+				if (T_MenuType9 == 1) {
+					mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(18), tx + 1, ty + 2 + i * moveY, T_WidthSelectPalette[i][0], 0, 19, CALL_MENU_NETRANK);
+				}
+				else {
+					mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(18), tx + 1, ty + 2 + i * moveY, T_WidthSelect[i][0], T_WidthSelect[i][1], 19, CALL_MENU_NETRANK);
+				}
+				this.AddTouchListEx(3, tx + 3, ty + 2 + i * moveY - plusY, 80, moveY, 917504 | i, bririlin.unity.surface.TouchOption.Create().Margin(0, 0, 0, 0));
+			}
+			mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(2), tx, ty + curPos * moveY - plusY, 24, 0, GROW_UP_COUNT_MAX, 20);
+			if (T_MenuType9 == 1) {
+				mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(18), tx + 1, ty + 2 + curPos * moveY, T_WidthSelectPalette[curPos][0], 0, 19, CALL_MENU_NETRANK);
+			}
+			else {
+				mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(18), tx + 1, ty + 2 + curPos * moveY, T_WidthSelect[curPos][0], T_WidthSelect[curPos][1], 19, CALL_MENU_NETRANK);
+			}
+			g.SetColor(mySystem.ui.GraphicsEx.DEFAULT_COLOR_BLACK);
+			int plusX = bririlin.unity.util.Language.English() ? -4 : 0;
+			for (int i = 0; i < T_Menu.Length; i++) {
+				mySystem.ui.GraphicsEx.DrawAnchorString(g, T_Menu[i], tx + 23 + plusX, ty + CALL_MENU_PRIZE + i * moveY, TYPE_KNOW_EVENT, 0, mySystem.ui.GraphicsEx.ANCHOR_WIDTH_CENTER);
+			}
+			bool drawAlt = false;
+			for (int i = 0; i < ap_.goOutData_.Length; i++) {
+				if (ap_.player.openGoOut_[i] == 0 && ap_.goOutFirstFlag_[i] == 0) {
+					drawAlt = true;
+				}
+			}
+			if (drawAlt) {
+				g.DrawImage(ap_.commonImg.GetImg(TYPE_MOVE), (float)(tx), (float)(ty + 1 * moveY));
+			}
+			drawAlt = false;
+			for (int i = 0; i < this.problemList_.Length; i++) {
+				for (int j = 0; j < ((java.util.Vector<object>)this.problemList_[i]).Size(); j++) {
+					script.ProblemData problemData = (script.ProblemData)((java.util.Vector<object>)this.problemList_[i]).ElementAt(j);
+					if (ap_.problemFirstFlag_[problemData.ID] == 0) {
+						drawAlt = true;
+					}
+				}
+			}
+			if (drawAlt) {
+				g.DrawImage(ap_.commonImg.GetImg(TYPE_MOVE), (float)(tx), (float)(ty + 2 * moveY));
+			}
+			if (nowFocus) {
+				KeyAnimeT_++;
+				KeyAnimeT_ %= 100000;
+				mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(1), tx + 1 + TYPE_MOVE + KeyAnimeT_ / 6 % 2 + 13 + CALL_MENU_PRIZE, ty + 7 + moveY * curPos, TYPE_GET_EXP, 21, CALL_MENU_NETRANK, 10);
+			}
+		}
+
+		private void DrawSubMenu(bririlin.unity.ui.Graphics g, string[] T_Menu, int tx, int ty, int curPos, int openTime, int parentTime)
+		{
+			KeyAnimeT_++;
+			KeyAnimeT_ %= 100000;
+			if (3 < openTime) {
+				openTime = 3;
+			}
+			int moveY = TYPE_MOVE;
+			int plusY = 11;
+			for (int i = 0; i < T_Menu.Length; i++) {
+				mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(2), tx, ty + i * moveY - plusY, 24, TYPE_AUTO_DENIAL, GROW_UP_COUNT_MAX * openTime / 3, 20 * openTime / 3);
+				this.AddTouchListEx(3, tx, ty + i * moveY - plusY, GROW_UP_COUNT_MAX, moveY, 196608 | i, null);
+			}
+			mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(2), tx, ty + curPos * moveY - plusY, 24, TYPE_MOVE, GROW_UP_COUNT_MAX, 20);
+			g.SetColor(mySystem.ui.GraphicsEx.DEFAULT_COLOR_BLACK);
+			for (int i = 0; i < T_Menu.Length; i++) {
+				mySystem.ui.GraphicsEx.DrawAnchorString(g, T_Menu[i], tx, ty + CALL_MENU_PRIZE + i * moveY, 75, 0, mySystem.ui.GraphicsEx.ANCHOR_WIDTH_CENTER);
+			}
+			int[][] T_exeMenuData1 = (int[][])((java.util.Vector<object>)this.menuExeList).ElementAt(menuMainFocus_);
+			if (T_exeMenuData1[0][0] == 21) {
+				bool[] alt = new bool[2];
+				for (int i = 0; i < this.problemList_.Length; i++) {
+					for (int j = 0; j < ((java.util.Vector<object>)this.problemList_[i]).Size(); j++) {
+						script.ProblemData problemData = (script.ProblemData)((java.util.Vector<object>)this.problemList_[i]).ElementAt(j);
+						if (ap_.problemFirstFlag_[problemData.ID] == 0) {
+							alt[i] = true;
+						}
+					}
+				}
+				for (int i = 0; i < alt.Length; i++) {
+					if (alt[i]) {
+						g.DrawImage(ap_.commonImg.GetImg(TYPE_MOVE), (float)(tx), (float)(ty + i * moveY));
+					}
+				}
+			}
+			mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(1), 6 + tx - TYPE_KNOW_EVENT + 120 + KeyAnimeT_ / 6 % 2 - 5 - 2 - 2, ty + 20 - 19 + curPos * moveY + 4, TYPE_GET_EXP, 21, CALL_MENU_NETRANK, 10);
+		}
+
+		public static EventWindow GetMenuWindow(int type)
+		{
+			EventWindow eventWindow = null;
+			if (type == 22) {
+				if (main.AppData.GetInstance().CheckExeEvent(TYPE_GROW_ASSI)) {
+					main.AppData.GetInstance().ExeFixedEvent(TYPE_GROW_ASSI);
+				}
+				eventWindow = EventWindow.CreateProblemWindow(-1, 0);
+			}
+			if (type == 23) {
+				if (main.AppData.GetInstance().CheckExeEvent(TYPE_GO_OUT_HOME)) {
+					main.AppData.GetInstance().ExeFixedEvent(TYPE_GO_OUT_HOME);
+				}
+				eventWindow = EventWindow.CreateProblemWindow(-1, 1);
+			}
+			if (type == 0) {
+				if (main.AppData.GetInstance().player.actionState[1] == 1 && main.AppData.GetInstance().player.createType_ != 2 && main.AppData.GetInstance().player.createType_ != 3) {
+					if (main.AppData.GetInstance().CheckExeEvent(TYPE_TITLE)) {
+						main.AppData.GetInstance().ExeFixedEvent(TYPE_TITLE);
+					}
+					if (main.AppData.GetInstance().player.stateList[8] <= 0 && main.AppData.GetInstance().CheckExeEvent(TYPE_COMIC_PARAM_INFO)) {
+						main.AppData.GetInstance().ExeFixedEvent(TYPE_COMIC_PARAM_INFO);
+					}
+					eventWindow = EventWindow.CreateCreateStart(-1, null, -1);
+				}
+				else {
+					string text = system.BririlinText.LT("創作中です");
+					if (main.AppData.GetInstance().player.createType_ == 2 || main.AppData.GetInstance().player.createType_ == 3) {
+						text = system.BririlinText.LT("連載中です");
+					}
+					eventWindow = EventWindow.CreateDialogWindow(-1, text, 0);
+				}
+			}
+			if (type == 13) {
+				eventWindow = EventWindow.CreateProfileWindow(-1);
+			}
+			if (type == 24) {
+				eventWindow = EventWindow.CreateSelectPublisherWindow(-1, 1);
+			}
+			if (type == 9) {
+				eventWindow = EventWindow.CreateAddAssistant(-1);
+			}
+			if (type == 10) {
+				eventWindow = EventWindow.CreateDismissAssistant(-1, int.MinValue);
+			}
+			if (type == 14) {
+				eventWindow = EventWindow.CreateDetails(-1, null);
+			}
+			if (type == EventWindow.CALL_MENU_PRIZE) {
+				eventWindow = EventWindow.CreateTrophy(-1, int.MinValue);
+			}
+			if (type == 25) {
+				eventWindow = EventWindow.CreateRanking(-1);
+			}
+			if (type == EventWindow.CALL_MENU_NETRANK) {
+				eventWindow = EventWindow.CreateSystemMenuWindow(-1, 3);
+			}
+			if (type == 17) {
+				eventWindow = EventWindow.CreateSystemMenuWindow(-1, 0);
+			}
+			if (type == 18) {
+				eventWindow = EventWindow.CreateSystemMenuWindow(-1, 1);
+			}
+			if (type == 19) {
+				eventWindow = EventWindow.CreateSystemMenuWindow(-1, 2);
+			}
+			if (type == 20) {
+				eventWindow = EventWindow.CreateSystemMenuWindow(-1, 4);
+			}
+			if (eventWindow == null) {
+				bririlin.unity.util.Log.Info("create miss=" + type, (System.Exception)null);
+			}
+			return eventWindow;
+		}
+		public static EventWindow CreateDebugWindow(int after)
+		{
+			EventWindow eventWindow = new EventWindow(11, after, 17);
+			if (main.AppData.DEBUG_INFO) {
+				eventWindow.debugStr_ = new string[]{system.BririlinText.LT("家具の到着地点描画"), system.BririlinText.LT("人の歩き情報"), system.BririlinText.LT("人アニメ確認"), system.BririlinText.LT("映画,ｱﾆﾒ化ｲﾍﾞﾝﾄ"), system.BririlinText.LT("月の変更"), system.BririlinText.LT("日の変更"), system.BririlinText.LT("お金追加"), system.BririlinText.LT("知識追加"), system.BririlinText.LT("最大所持知識"), system.BririlinText.LT("最大投資知識"), system.BririlinText.LT("経験値追加"), system.BririlinText.LT("主人公頭ID"), system.BririlinText.LT("主人公体ID"), system.BririlinText.LT("設定全解放"), system.BririlinText.LT("テーマ全解放"), system.BririlinText.LT("舞台全解放"), system.BririlinText.LT("パラメータ変更"), system.BririlinText.LT("漫画家ﾗﾝｸ変更"), system.BririlinText.LT("出版社全解放"), system.BririlinText.LT("トロフィー全取得"), system.BririlinText.LT("Zソート確認"), system.BririlinText.LT("創作時のﾊﾟﾗﾒｰﾀ確認"), system.BririlinText.LT("全設定Lv変更"), system.BririlinText.LT("全テーマLv変更"), system.BririlinText.LT("全舞台Lv変更"), system.BririlinText.LT("外出先全解放"), system.BririlinText.LT("創作時の時間経過速度UP"), system.BririlinText.LT("プラン全解放"), system.BririlinText.LT("喜び実行"), system.BririlinText.LT("悲しみ実行"), system.BririlinText.LT("表彰式"), system.BririlinText.LT("課題全解放"), system.BririlinText.LT("全社の新密度"), system.BririlinText.LT("アシスタント全解放"), system.BririlinText.LT("高速化解放"), system.BririlinText.LT("プラン発動"), system.BririlinText.LT("授賞式"), system.BririlinText.LT("引越し"), system.BririlinText.LT("体力回復"), system.BririlinText.LT("売上レート確認"), system.BririlinText.LT("漫画判定確認"), system.BririlinText.LT("固有ファン層"), system.BririlinText.LT("全社ファン数最大"), system.BririlinText.LT("アシスタント最大"), system.BririlinText.LT("機材レベル最大"), system.BririlinText.LT("エンディング"), system.BririlinText.LT("設定開閉"), system.BririlinText.LT("会話確認"), system.BririlinText.LT("ニュース確認(一部ﾌｧﾝﾚﾀｰ)"), system.BririlinText.LT("ファンレター確認"), system.BririlinText.LT("外出ワード確認"), system.BririlinText.LT("回イベント確認"), system.BririlinText.LT("吹き出し確認"), system.BririlinText.LT("吹き出し確認2"), system.BririlinText.LT("イベントメッセージ"), system.BririlinText.LT("ダイアログ確認"), system.BririlinText.LT("連載イベント確認")};
+			}
+			eventWindow.winFocus_[11] = 25;
+			eventWindow.winFocus_[12] = -1;
+			eventWindow.winFocus_[13] = -1;
+			return eventWindow;
+		}
+	}
+}
