@@ -6,6 +6,7 @@ using bririlin.unity.util;
 using main;
 using mySystem.ui;
 using system;
+using BririlinText = system.KairoText;
 using java.util;
 using System;
 

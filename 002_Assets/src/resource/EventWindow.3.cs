@@ -5,7 +5,7 @@ namespace resource
     using mySystem.ui.image;
     using objects;
     using java.util;
-    using kairo.common.cfg;
+    using bririlin.common.cfg;
     using kairo.framework;
     using bririlin.unity.ui;
     using bririlin.unity.surface;

@@ -8,6 +8,7 @@ using mySystem.ui;
 using mySystem.lib;
 using mySystem.lib.graphics;
 using system;
+using BririlinText = system.KairoText;
 
 namespace resource
 {

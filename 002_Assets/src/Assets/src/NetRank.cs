@@ -7,6 +7,7 @@ using surface;
 using objects;
 using main;
 using system;
+using BririlinText = system.KairoText;
 using mySystem.ui;
 using mySystem.resource;
 using mySystem.io;

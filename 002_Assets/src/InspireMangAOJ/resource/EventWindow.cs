@@ -20,7 +20,7 @@ using bririlin.unity.ui.bifrost.text;
 using bririlin.unity.ui.bifrost.@event;
 using bririlin.unity.ui.bifrost.script;
 using bririlin.unity.surface;
-using kairo.common.cfg;
+using bririlin.common.cfg;
 using kairo.common.frame;
 using kairo.common.sound;
 using kairo.common.file;

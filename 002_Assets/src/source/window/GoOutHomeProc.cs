@@ -13,7 +13,7 @@ namespace resource
 
 	using CanvasEx = mySystem.ui.CanvasEx;
 
-	using BririlinText = system.BririlinText;
+	using BririlinText = system.KairoText;
 
 	public partial class EventWindow
 	{

@@ -9,6 +9,7 @@ using mySystem.lib.graphics;
 using mySystem.resource;
 using mySystem.ui;
 using system;
+using BririlinText = system.KairoText;
 
 namespace resource
 {

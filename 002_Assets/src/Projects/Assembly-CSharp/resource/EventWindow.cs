@@ -298,7 +298,7 @@ namespace resource {
 			if ( winExeNum_ == 1 ) {
 				gc_.SetSoftLabel( String.Empty, KairoText.LT( "戻る" ), null, null );
 				if ( CanvasEx.GetKeyD( gc_, (int)CLR.TAP ) || close ) {
-					if ( kairo.common.cfg.Config.DEBUG && debugKnowEventMode_ ) {
+					if ( bririlin.common.cfg.Config.DEBUG && debugKnowEventMode_ ) {
 						debugKnowEventMode_ = false;
 					}
 					else {

@@ -5,7 +5,7 @@ using bririlin.unity.util;
 using bririlin.unity.surface;
 using bririlin.unity.form;
 using bririlin.unity.system;
-using kairo.common.cfg;
+using bririlin.common.cfg;
 using java.lang;
 
 using global::form;
@@ -171,7 +171,7 @@ public class FriendForm : MyFormBase
 			} else if (type_ == TYPE_FRIEND_LIST) {
 						th_ = new JThread(() => {
 								try {
-                        KairoBase kb = KairoBase.GetInstance();
+                        BririlinBase kb = BririlinBase.GetInstance();
                         kb.Save();
                         if (friendData_.previousUpdateMinute_.Get() != friendData_.friSave_.ints[1].Get()) {
                             friendData_.CgiRegistFriend(null, friendData_.friSave_.ints[1].Get());

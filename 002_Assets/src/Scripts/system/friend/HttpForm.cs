@@ -3,7 +3,7 @@ using bririlin.unity.ui;
 using bririlin.unity.io;
 using bririlin.unity.util;
 using bririlin.unity.form;
-using kairo.common.cfg;
+using bririlin.common.cfg;
 using java.lang;
 using global::form;
 using system.friend.ui;

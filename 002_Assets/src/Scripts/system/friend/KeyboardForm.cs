@@ -1,5 +1,5 @@
 using System;
-using kairo.common.cfg;
+using bririlin.common.cfg;
 using bririlin.unity.ui;
 using bririlin.unity.surface;
 

@@ -62,10 +62,10 @@ namespace resource {
             if (winType_ == 5) {
                 if(systemMenuType_ == 0){
                     if(winExeNum_==0){
-                        DrawDialog(g, new string[]{system.BririlinText.LT("ゲームセーブ中")}, 0, -1);
+                        DrawDialog(g, new string[]{system.KairoText.LT("ゲームセーブ中")}, 0, -1);
                     }
                     if(winExeNum_==1){
-                        DrawDialog(g, new string[]{system.BririlinText.LT("ゲームセーブ完了")}, 0, -1);
+                        DrawDialog(g, new string[]{system.KairoText.LT("ゲームセーブ完了")}, 0, -1);
                     }
                 }
                 if(systemMenuType_ == 1){
@@ -79,7 +79,7 @@ namespace resource {
                     if(netRank_.errState != 0){
                         string[] msgList = mySystem.ui.CanvasEx.Split(mySystem.io.MyConnection.GetHttpErrorText(), "\n");
                         if(netRank_.errState == 1){
-                            msgList = new string[]{system.BririlinText.LT("0Pは登録できません。")};
+                            msgList = new string[]{system.KairoText.LT("0Pは登録できません。")};
                         }
                         DrawDialog(g, msgList, 0, 0);
                     }
@@ -141,11 +141,11 @@ namespace resource {
                         int w = DISP_WINDOW_WITDH;
                         int h = 218;
                         string t = string.Empty;
-                        if(eventType == 3) t = system.BririlinText.LT("表彰式");
-                        if(eventType == 2) t = system.BririlinText.LT("報酬");
-                        if(eventType == 4) t = system.BririlinText.LT("ﾗﾝｸｱｯﾌﾟ");
-                        if(eventType == 6) t = system.BririlinText.LT("イベント");
-                        if(eventType == 5) t = system.BririlinText.LT("ﾚﾍﾞﾙｱｯﾌﾟ");
+                        if(eventType == 3) t = system.KairoText.LT("表彰式");
+                        if(eventType == 2) t = system.KairoText.LT("報酬");
+                        if(eventType == 4) t = system.KairoText.LT("ﾗﾝｸｱｯﾌﾟ");
+                        if(eventType == 6) t = system.KairoText.LT("イベント");
+                        if(eventType == 5) t = system.KairoText.LT("ﾚﾍﾞﾙｱｯﾌﾟ");
                         main.AppData.DrawWindow(g, -1, t, w, h, 0, null, true, false);
                         int originalYPos = g.GetOriginY();
                         int offsetX = mySystem.ui.GraphicsEx.GetOffSetPosX();
@@ -184,7 +184,7 @@ namespace resource {
                         if(eventType == 2){
                             mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(CALL_MENU_PRIZE), TYPE_NEW_FIND, TYPE_TROPHY);
                             g.SetColor(mySystem.ui.GraphicsEx.DEFAULT_COLOR_BLACK);
-                            mySystem.ui.GraphicsEx.DrawAnchorString(g, system.BririlinText.LT("<0>万円", mySystem.ui.CanvasEx.CommaSeparate(eventPayPrice_)), 178, 71, 4);
+                            mySystem.ui.GraphicsEx.DrawAnchorString(g, system.KairoText.LT("<0>万円", mySystem.ui.CanvasEx.CommaSeparate(eventPayPrice_)), 178, 71, 4);
                         }
                         if(eventType == 3){
                             objects.Human.DrawHuman(g, 0, ap_.player.headID_, ap_.player.bodyID_, 78, 101);
@@ -260,8 +260,8 @@ namespace resource {
                         if(eventType == 5){
                             script.ObjectData objData = ap_.objData_[eventLvUpObjDefType_][eventLvUpObjType_];
                             g.SetColor(mySystem.ui.GraphicsEx.DEFAULT_COLOR_BLACK);
-                            mySystem.ui.GraphicsEx.DrawAnchorString(g, system.BririlinText.LT("機材「<0>」の", objData.name), w / 2, 171, 2);
-                            mySystem.ui.GraphicsEx.DrawAnchorString(g, system.BririlinText.LT("レベルがあがりました"), w / 2, 187, 2);
+                            mySystem.ui.GraphicsEx.DrawAnchorString(g, system.KairoText.LT("機材「<0>」の", objData.name), w / 2, 171, 2);
+                            mySystem.ui.GraphicsEx.DrawAnchorString(g, system.KairoText.LT("レベルがあがりました"), w / 2, 187, 2);
                         } else if(eventType == 2) {
                             for (int s = 0; s < eventText_.Length; s++) {
                                 mySystem.ui.GraphicsEx.DrawAnchorString(g, eventText_[s], 0, 102 + (s*CALL_MENU_PRIZE) + g.GetFont(null).GetHeight() - (6*(eventText_.Length - 1)) - 4 + 20 + 8 - 4, w, TYPE_PROBLEM_TRANS, 2);
@@ -271,9 +271,9 @@ namespace resource {
                             mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(124), TYPE_AUTO_DENIAL, 120);
                             g.SetColor(mySystem.ui.GraphicsEx.DEFAULT_COLOR_BLACK);
                             if (bririlin.unity.util.Language.English()) {
-                                mySystem.ui.GraphicsEx.DrawAnchorString(g, system.BririlinText.LT("<0> <1>さん", ap_.player.name_ + "\t" + ap_.player.familyName_), 120, 134, 2);
+                                mySystem.ui.GraphicsEx.DrawAnchorString(g, system.KairoText.LT("<0> <1>さん", ap_.player.name_ + "\t" + ap_.player.familyName_), 120, 134, 2);
                             } else {
-                                mySystem.ui.GraphicsEx.DrawAnchorString(g, system.BririlinText.LT("<0> <1>さん", ap_.player.familyName_ + "\t" + ap_.player.name_), 120, 134, 2);
+                                mySystem.ui.GraphicsEx.DrawAnchorString(g, system.KairoText.LT("<0> <1>さん", ap_.player.familyName_ + "\t" + ap_.player.name_), 120, 134, 2);
                             }
                             mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(123), TYPE_FAN_LIST, 151);
                             g.SetColor(mySystem.ui.GraphicsEx.DEFAULT_COLOR_WHITE);
@@ -290,28 +290,28 @@ namespace resource {
                             }
                         } else if(eventType == 4){
                             g.SetColor(mySystem.ui.GraphicsEx.DEFAULT_COLOR_BLACK);
-                            mySystem.ui.GraphicsEx.DrawAnchorString(g, system.BririlinText.LT("漫画家ランクが上がり"), w / 2, 161, 2);
-                            int textW = g.GetFont(null).StringWidth(system.BririlinText.LT("「<0>」", eventText_[0]));
-                            int subW = g.GetFont(null).StringWidth(system.BririlinText.LT("「"));
+                            mySystem.ui.GraphicsEx.DrawAnchorString(g, system.KairoText.LT("漫画家ランクが上がり"), w / 2, 161, 2);
+                            int textW = g.GetFont(null).StringWidth(system.KairoText.LT("「<0>」", eventText_[0]));
+                            int subW = g.GetFont(null).StringWidth(system.KairoText.LT("「"));
                             int[] drawPos = mySystem.ui.GraphicsEx.GetAnchorPos(textW,0 , 0, 177, w, 0, mySystem.ui.GraphicsEx.ANCHOR_WIDTH_CENTER);
                             if (bririlin.unity.util.Language.English()) {
                                 g.SetColor(mySystem.ui.GraphicsEx.DEFAULT_COLOR_BLACK);
-                                g.DrawString2(system.BririlinText.LT("「") + "<co=1769ff> " + system.BririlinText.LT(eventText_[0]) + " </co>" + system.BririlinText.LT("」"), drawPos[0] + subW, drawPos[1]);
+                                g.DrawString2(system.KairoText.LT("「") + "<co=1769ff> " + system.KairoText.LT(eventText_[0]) + " </co>" + system.KairoText.LT("」"), drawPos[0] + subW, drawPos[1]);
                             } else {
-                                mySystem.ui.GraphicsEx.DrawStringEx(g, system.BririlinText.LT("「") , drawPos[0], drawPos[1], 1);
+                                mySystem.ui.GraphicsEx.DrawStringEx(g, system.KairoText.LT("「") , drawPos[0], drawPos[1], 1);
                                 g.SetColor(23,105, 255);
                                 mySystem.ui.GraphicsEx.DrawStringEx(g, eventText_[0] , drawPos[0] + subW, drawPos[1], 1);
                                 g.SetColor(mySystem.ui.GraphicsEx.DEFAULT_COLOR_BLACK);
-                                mySystem.ui.GraphicsEx.DrawStringEx(g, system.BririlinText.LT("」"), drawPos[0] + textW - subW, drawPos[1], 1);
+                                mySystem.ui.GraphicsEx.DrawStringEx(g, system.KairoText.LT("」"), drawPos[0] + textW - subW, drawPos[1], 1);
                             }
-                            mySystem.ui.GraphicsEx.DrawAnchorString(g, system.BririlinText.LT("になりました"), w / 2, 193, 2);
+                            mySystem.ui.GraphicsEx.DrawAnchorString(g, system.KairoText.LT("になりました"), w / 2, 193, 2);
                         }
                         mySystem.ui.GraphicsEx.ClearClipEx(g);
                     }
                     if(eventType == 0 || eventType == 1){
                         int w = DISP_WINDOW_WITDH;
                         int h = 218;
-                        main.AppData.DrawWindow(g, 0, system.BririlinText.LT("イベント"), w, h, 0, null, true, false);
+                        main.AppData.DrawWindow(g, 0, system.KairoText.LT("イベント"), w, h, 0, null, true, false);
                         int atsu = 0;
                         
                         mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(117), 8,24);
@@ -395,11 +395,11 @@ namespace resource {
                     string t = string.Empty;
                     bririlin.unity.ui.Image imgCocks = null;
                     if(newsAttribute_ == 0){
-                        t = system.BririlinText.LT("新聞");
+                        t = system.KairoText.LT("新聞");
                         imgCocks = ap_.commonImg.GetImg(TYPE_GO_OUT_HOME);
                     }
                     if(newsAttribute_ == 1){
-                        t = system.BririlinText.LT("ファンレター");
+                        t = system.KairoText.LT("ファンレター");
                         imgCocks = ap_.commonImg.GetImg(TYPE_PARAM_UP);
                     }
                     if (bririlin.unity.util.Language.English()) {
@@ -470,9 +470,9 @@ namespace resource {
                 if(winType_ == 8){
                     int w = 231;
                     int h = 155;
-                    main.AppData.DrawWindow(g, 0, system.BririlinText.LT("情報"), w, h, 0, null, true, false);
+                    main.AppData.DrawWindow(g, 0, system.KairoText.LT("情報"), w, h, 0, null, true, false);
                     g.SetColor(mySystem.ui.GraphicsEx.DEFAULT_COLOR_BLACK);
-                    mySystem.ui.GraphicsEx.DrawStringEx(g, system.BririlinText.LT("名前"), 100, TYPE_FIND_COMPANY, 1);
+                    mySystem.ui.GraphicsEx.DrawStringEx(g, system.KairoText.LT("名前"), 100, TYPE_FIND_COMPANY, 1);
                     mySystem.ui.GraphicsEx.DrawStringEx(g, assiState_.name_, 100, TYPE_KNOW_EVENT_DEBUG, 1);          
                 }
             }

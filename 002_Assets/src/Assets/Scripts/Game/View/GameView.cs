@@ -1,4 +1,3 @@
-using kairo.common;
 using bririlin.unity.ui;
 using bririlin.unity.util;
 using bririlin.unity.surface;
@@ -1667,7 +1666,7 @@ namespace surface
 			}
 			
 			// IF
-			if (value < 0 && kairo.common.cfg.Config.PRINT) {
+			if (value < 0 && bririlin.common.cfg.Config.PRINT) {
 				// NEWOBJECT
 				bririlin.unity.ui.Dialog dlg = new bririlin.unity.ui.Dialog(1, "GameTouch._addTouch");
 				dlg.SetText(system.KairoText.LT("prevent negative value.", value));
@@ -2877,7 +2876,7 @@ namespace surface
 					g.DrawLine(GetX(), GetY() + lastTouchY * GetScaleRatio() / 100.0f, GetX() + GetWidth(), GetY() + lastTouchY * GetScaleRatio() / 100.0f, 1);
 					g.DrawLine(GetX() + lastTouchX * GetScaleRatio() / 100.0f, GetY(), GetX() + lastTouchX * GetScaleRatio() / 100.0f, GetY() + GetHeight(), 1);
 				}
-				if (kairo.common.cfg.Config.SHOW_FPS) {
+				if (bririlin.common.cfg.Config.SHOW_FPS) {
 					// CALL
 					g.SetColor(0, 0, 0);
 					g.SetRenderMode(1, 128, 128);

@@ -355,7 +355,7 @@ namespace mySystem.ui {
         /// <param name="upOrDown">並び替える方向</param>
         /// <returns>数値のソート</returns>
         public static int[][] QSort(int[][] data, int target, bool upOrDown) {
-            return KairoMath.QSort(data, target, upOrDown);
+            return BririlinMath.QSort(data, target, upOrDown);
         }
         /// <summary>
         /// 文字列置換処理

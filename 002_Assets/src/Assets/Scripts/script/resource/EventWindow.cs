@@ -14,6 +14,7 @@ using mySystem.ui;
 using script;
 using surface;
 using system;
+using BririlinText = system.KairoText;
 
 namespace resource
 {

@@ -31,12 +31,12 @@ public partial class EventWindow {
 		c.deadLinePub_ = pub;
 		string str = string.Empty;
 		if (m == 1) {
-			str = system.BririlinText.LT("先日依頼した読切原稿を頂きに来ました。");
+			str = system.KairoText.LT("先日依頼した読切原稿を頂きに来ました。");
 		}
 		if (m == 2) {
-			str = system.BririlinText.LT("先日依頼した連載漫画の一話目を頂きに参りました。");
+			str = system.KairoText.LT("先日依頼した連載漫画の一話目を頂きに参りました。");
 		}
-		string[] msg = { system.BririlinText.LT("こんにちは\n<0>のものです。",
+		string[] msg = { system.KairoText.LT("こんにちは\n<0>のものです。",
 				pub.name), str };
 		c.dialog_ = EventWindow.CreateTalkWindow(after, pub.headID_,
 				pub.bodyID_, pub.GetName(), msg, string.Empty);
@@ -89,19 +89,19 @@ public partial class EventWindow {
 								.InsertElementAt(
 										CreateDialogWindow(
 												-1,
-												system.BririlinText.LT("原稿のストックがありません"),
+												system.KairoText.LT("原稿のストックがありません"),
 												0), 0);
 					}
 				} else if (winFocus_[0] == 1) {
 					string[] dump = null;
 					if (deadLinePub_.deadLinePlus_ == 0) {
 						dump = new string[] {
-								system.BririlinText.LT("うーん…\nじゃあなんとか一日だけ延ばしますので"),
-								system.BririlinText.LT("必ず明日には完成させておいて下さい。") };
+								system.KairoText.LT("うーん…\nじゃあなんとか一日だけ延ばしますので"),
+								system.KairoText.LT("必ず明日には完成させておいて下さい。") };
 					} else {
 						dump = new string[] {
-								system.BririlinText.LT("先生、勘弁して下さい！\nもう延長できませんよ・・・"),
-								system.BririlinText.LT("\n原稿をおねがいします！！") };
+								system.KairoText.LT("先生、勘弁して下さい！\nもう延長できませんよ・・・"),
+								system.KairoText.LT("\n原稿をおねがいします！！") };
 					}
 					winExeNum_ = 4;
 					dialog_ = CreateTalkWindow(-1, deadLinePub_.headID_,
@@ -111,13 +111,13 @@ public partial class EventWindow {
 					string[] dump = null;
 					if (deadLineDontPassCount_ == 0) {
 						dump = new string[] {
-								system.BririlinText.LT("え!?\n\n何を言ってるんですか!?"),
-								system.BririlinText.LT("今日が〆切ですよ。\n早く渡してください。") };
+								system.KairoText.LT("え!?\n\n何を言ってるんですか!?"),
+								system.KairoText.LT("今日が〆切ですよ。\n早く渡してください。") };
 					} else {
 						dump = new string[] {
-								system.BririlinText.LT("…そうですか\n原稿を渡してもらえませんか…"),
-								system.BririlinText.LT("とても残念です…。\n編集部には私から話をしますが…"),
-								system.BririlinText.LT("今後・・・原稿の依頼はないかもしれません。\n失礼します。") };
+								system.KairoText.LT("…そうですか\n原稿を渡してもらえませんか…"),
+								system.KairoText.LT("とても残念です…。\n編集部には私から話をしますが…"),
+								system.KairoText.LT("今後・・・原稿の依頼はないかもしれません。\n失礼します。") };
 						deadLinePub_.deadLinePlus_ = 0;
 					}
 
@@ -131,7 +131,7 @@ public partial class EventWindow {
 			if (deliveryFlag_) {
 				gc_.SetSoftLabel(string.Empty, string.Empty, null, null);
 			} else {
-				gc_.SetSoftLabel(string.Empty, system.BririlinText.LT("戻る"), null,
+				gc_.SetSoftLabel(string.Empty, system.KairoText.LT("戻る"), null,
 						null);
 			}
 			if (CanvasEx.GetKeyD(gc_, 4194304)) {
@@ -149,8 +149,8 @@ public partial class EventWindow {
 					winCom.readOneWait_ = 3;
 					ap_.player.requestState_[ap_.player.requestIndex_] = 3;
 					dump = new string[] {
-							system.BririlinText.LT("はい、確かに頂きました。\nさっそく、編集部に持ち帰ります。"),
-							system.BririlinText.LT("ありがとうございました。") };
+							system.KairoText.LT("はい、確かに頂きました。\nさっそく、編集部に持ち帰ります。"),
+							system.KairoText.LT("ありがとうございました。") };
 					ap_.subEvent.AddElement(CreateTalkWindow(-1,
 							deadLinePub_.headID_, deadLinePub_.bodyID_,
 							deadLinePub_.GetName(), dump, string.Empty));
@@ -176,10 +176,10 @@ public partial class EventWindow {
 					}
 					string inst = " ";
 					if (isInstance) {
-						inst = system.BririlinText
+						inst = system.KairoText
 								.LT("連載が始まりますので今描いてる原稿はやめにして<page>");
 					}
-					dump = new string[] { system.BririlinText.LT("", inst) };
+					dump = new string[] { system.KairoText.LT("", inst) };
 					ap_.subEvent.AddElement(CreateTalkWindow(-1,
 							deadLinePub_.headID_, deadLinePub_.bodyID_,
 							deadLinePub_.GetName(), dump, string.Empty));
@@ -229,11 +229,11 @@ public partial class EventWindow {
 			dialog_.Draw(g);
 		}
 		if (winExeNum_ == 1) {
-			string[] op = { system.BririlinText.LT("原稿を渡す"),
-					system.BririlinText.LT("〆切を延長"), system.BririlinText.LT("渡さない") };
+			string[] op = { system.KairoText.LT("原稿を渡す"),
+					system.KairoText.LT("〆切を延長"), system.KairoText.LT("渡さない") };
 			int w = DISP_DIALOG_WITDH;
 			int h = DISP_DIALOG_HEIGHT;
-			AppData.DrawWindow(g, 0, system.BririlinText.LT("<0>〆切",
+			AppData.DrawWindow(g, 0, system.KairoText.LT("<0>〆切",
 					deadLinePub_.magazineName), w, h, 0, null, true, true);
 			// 選択肢描画
 			if (Language.English()) {
@@ -266,7 +266,7 @@ public partial class EventWindow {
 			}
 			// ストック原稿数
 			g.SetColor(22, 110, 255);
-			GraphicsEx.DrawStringEx(g, system.BririlinText.LT("ｽﾄｯｸ原稿数"),
+			GraphicsEx.DrawStringEx(g, system.KairoText.LT("ｽﾄｯｸ原稿数"),
 					TYPE_AUTO_DENIAL, 116, 1);
 			int stockNum = 0;
 			for (int i = 0; i < ap_.comicList_.Size(); i++) {
@@ -276,13 +276,13 @@ public partial class EventWindow {
 				}
 			}
 			g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
-			GraphicsEx.DrawAnchorString(g, system.BririlinText.LT("", stockNum), 161, 116, 4);
+			GraphicsEx.DrawAnchorString(g, system.KairoText.LT("", stockNum), 161, 116, 4);
 
 		}
 		if (winExeNum_ == 2) {
 			int w = DISP_WINDOW_WITDH;
 			int h = 218;
-			string header = system.BririlinText.LT("どの作品を渡しますか");
+			string header = system.KairoText.LT("どの作品を渡しますか");
 			bool pageFlag = false;
 			if (1 < deadLineStock_.Size()) {
 				header = header + "　" + (winFocus_[1] + 1) + "/"
@@ -304,7 +304,7 @@ public partial class EventWindow {
 								.Margin(0, 0, CALL_MENU_PRIZE, 0));
 			}
 			Comic com = (Comic) deadLineStock_.ElementAt(winFocus_[1]);
-			string str = system.BririlinText.LT("<co=3d64c8><0></co> × <co=3d64c8><1></co>  × <co=3d64c8><2></co>",
+			string str = system.KairoText.LT("<co=3d64c8><0></co> × <co=3d64c8><1></co>  × <co=3d64c8><2></co>",
 					ap_.comSetting_[ap_.player.myRoad_].settingName[com.setting_[0]]
 							+ "\t" + ap_.comTheme_[com.setting_[1]].name
 							+ "\t" + ap_.comStage_[com.setting_[2]].name);
@@ -317,7 +317,7 @@ public partial class EventWindow {
 			GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(145), CALL_MENU_PRIZE,
 					TYPE_SERIAL_EVENT);
 			g.SetColor(GraphicsEx.DEFAULT_COLOR_WHITE);
-			GraphicsEx.DrawStringEx(g, system.BririlinText.LT("作品名"), 22, TYPE_RECIEVE_SERIAL,
+			GraphicsEx.DrawStringEx(g, system.KairoText.LT("作品名"), 22, TYPE_RECIEVE_SERIAL,
 					1);
 			g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
 			GraphicsEx.DrawAnchorString(g, com.name_, 20, TYPE_RECIEVE_SERIAL, w, 0,
@@ -385,20 +385,20 @@ public partial class EventWindow {
 					coef += 2;
 				}
 				if (AppData.DEBUG_INFO) {
-					AppData.debugComicStr_ += system.BririlinText
+					AppData.debugComicStr_ += system.KairoText
 							.LT("相性=<0>\n", Publisher.fanLisrStr[adp.fanLayer_[i]]);
 				}
 			}
 			if (coef != 0) {
 				if (AppData.DEBUG_INFO) {
 					Log.Info("基本稿料=" + c.readOneResultPay_, null);
-					AppData.debugComicStr_ += system.BririlinText.LT("基本稿料=<0>",
+					AppData.debugComicStr_ += system.KairoText.LT("基本稿料=<0>",
 							c.readOneResultPay_);
 				}
 				c.readOneResultPay_ *= coef;
 				if (AppData.DEBUG_INFO) {
 					Log.Info("加工稿料=" + c.readOneResultPay_, null);
-					AppData.debugComicStr_ += system.BririlinText.LT("加工稿料=<0>",
+					AppData.debugComicStr_ += system.KairoText.LT("加工稿料=<0>",
 							c.readOneResultPay_);
 				}
 			}
@@ -417,23 +417,23 @@ public partial class EventWindow {
 			}
 			string payComment = string.Empty;
 			if (coef == 4) {
-				payComment = system.BririlinText.LT("いただいた原稿が弊社のﾌｧﾝ層と合っていて非常に魅力的でした!!<page>今回の原稿料は少し上乗せしておきましたよ。");
+				payComment = system.KairoText.LT("いただいた原稿が弊社のﾌｧﾝ層と合っていて非常に魅力的でした!!<page>今回の原稿料は少し上乗せしておきましたよ。");
 			}
 			msg = new string[] {
-					system.BririlinText.LT("以前は読切原稿を描いて頂き、お世話になりました。"),
-					system.BririlinText.LT("無事今週号に掲載できて人気も上々ですよ。"),
-					system.BririlinText.LT("また頼むことがあると思うのでよろしくお願いします。"),
-					system.BririlinText.LT("", payComment) };
+					system.KairoText.LT("以前は読切原稿を描いて頂き、お世話になりました。"),
+					system.KairoText.LT("無事今週号に掲載できて人気も上々ですよ。"),
+					system.KairoText.LT("また頼むことがあると思うのでよろしくお願いします。"),
+					system.KairoText.LT("", payComment) };
 			AppData s = AppData.GetInstance();
 			s.player.PublishFanLetter(0, com, pu);
 		} else {
 			com.comicState_ = 11;
 			pu.visitWait_ = 2;
 			msg = new string[] {
-					system.BririlinText.LT("編集部で検討したのですが…\nこの原稿はおもしろくないということで"),
-					system.BririlinText.LT("不採用になりました。\n私は面白いと思ったんですけども…。"),
-					system.BririlinText.LT("実力はあると思うので次の機会に期待してます。"),
-					system.BririlinText.LT("ボツですので・・・原稿料はありません。\nそれでは失礼します。"), };
+					system.KairoText.LT("編集部で検討したのですが…\nこの原稿はおもしろくないということで"),
+					system.KairoText.LT("不採用になりました。\n私は面白いと思ったんですけども…。"),
+					system.KairoText.LT("実力はあると思うので次の機会に期待してます。"),
+					system.KairoText.LT("ボツですので・・・原稿料はありません。\nそれでは失礼します。"), };
 		}
 		if (AppData.DEBUG_INFO && AppData.GetDebugFlag(TYPE_MOVE)) {
 			CanvasEx.ShowDialog(string.Empty, AppData.debugComicStr_);
@@ -464,7 +464,7 @@ public partial class EventWindow {
 				if (readOneResult_ == 0) {
 					winExeNum_++;
 					dialog_ = CreateEventWindow(-1, 2,
-							system.BririlinText.LT("", readOneResultPay_), "\n", -1, -1);
+							system.KairoText.LT("", readOneResultPay_), "\n", -1, -1);
 					dialog_.eventPayPrice_ = readOneResultPay_;
 					ap_.eventAfterAddMoney_ += readOneResultPay_;
 					winExeNum_ = 1;
@@ -583,10 +583,10 @@ public partial class EventWindow {
 	public static EventWindow CreateMove(int after) {
 		EventWindow c = new EventWindow(TYPE_MOVE, after, 0);
 		c.moveBlackCount_ = 255;
-		string[] msg = { system.BririlinText.LT("毎度こんにちは\n森野引越しｾﾝﾀｰの者です。"),
-				system.BririlinText.LT("この度は、数ある引越し会社からわが社を選定していただきありがとうございました。"),
-				system.BririlinText.LT("それでは、作業をはじめたいと思います。しばらくお待ちください。") };
-		c.moverName_ = system.BririlinText.LT("森野引越しｾﾝﾀｰ");
+		string[] msg = { system.KairoText.LT("毎度こんにちは\n森野引越しｾﾝﾀｰの者です。"),
+				system.KairoText.LT("この度は、数ある引越し会社からわが社を選定していただきありがとうございました。"),
+				system.KairoText.LT("それでは、作業をはじめたいと思います。しばらくお待ちください。") };
+		c.moverName_ = system.KairoText.LT("森野引越しｾﾝﾀｰ");
 		c.dialog_ = CreateTalkWindow(-1, int.MinValue,
 				int.MinValue, c.moverName_, msg, string.Empty);
 		return c;
@@ -682,14 +682,14 @@ public partial class EventWindow {
 				winExeNum_++;
 				int i = ap_.player.stateList[11];
 				string[] titleStr = { string.Empty,
-						system.BririlinText.LT("初めて家具に傷をつけずに引っ越せました。\nホントよかったです。"),
-						system.BririlinText.LT("奇跡的に忘れ物せずに引っ越せました。\nホントよかったです。"),
-						system.BririlinText.LT("ここはデバッグルーム") };
+						system.KairoText.LT("初めて家具に傷をつけずに引っ越せました。\nホントよかったです。"),
+						system.KairoText.LT("奇跡的に忘れ物せずに引っ越せました。\nホントよかったです。"),
+						system.KairoText.LT("ここはデバッグルーム") };
 				string[][] msg = {
 						new string[] {
-								system.BririlinText.LT("ふー、<0>", titleStr[i]),
-								system.BririlinText.LT("それでは、本日はありがとうございました。\n報酬は例の口座に頼むよ。") },
-						new string[] { system.BririlinText.LT("増築工事が無事に完了しました。") } };
+								system.KairoText.LT("ふー、<0>", titleStr[i]),
+								system.KairoText.LT("それでは、本日はありがとうございました。\n報酬は例の口座に頼むよ。") },
+						new string[] { system.KairoText.LT("増築工事が無事に完了しました。") } };
 				dialog_ = CreateTalkWindow(-1, int.MinValue,
 						int.MinValue, moverName_, msg[0], string.Empty);
 				ap_.sndMana_.SetVolBgm(SoundManager.ToVol(ap_.systemSettingInfo_[1]));

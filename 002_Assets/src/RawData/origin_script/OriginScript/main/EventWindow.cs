@@ -12,6 +12,7 @@ using script;
 using main;
 using bririlin;
 using system;
+using BririlinText = system.KairoText;
 
 namespace resource
 {

@@ -18,19 +18,19 @@ namespace bririlin.unity.util
         }
         public static implicit operator SecureInt(short s)
         {
-            return new SecureInt(s);
+            return new SecureInt((int)s);
         }
         public static implicit operator SecureInt(sbyte s)
         {
-            return new SecureInt(s);
+            return new SecureInt((int)s);
         }
         public static implicit operator SecureInt(SecureShort s)
         {
-            return new SecureInt(s.Get());
+            return new SecureInt((int)s.Get());
         }
         public static implicit operator SecureInt(SecureByte s)
         {
-            return new SecureInt(s.Get());
+            return new SecureInt((int)s.Get());
         }
         public static SecureInt operator ++(SecureInt z)
         {

@@ -18,27 +18,27 @@ namespace bririlin.unity.util
         }
         public static implicit operator SecureLong(int s)
         {
-            return new SecureLong(s);
+            return new SecureLong((long)s);
         }
         public static implicit operator SecureLong(short s)
         {
-            return new SecureLong(s);
+            return new SecureLong((long)s);
         }
         public static implicit operator SecureLong(sbyte s)
         {
-            return new SecureLong(s);
+            return new SecureLong((long)s);
         }
         public static implicit operator SecureLong(SecureInt s)
         {
-            return new SecureLong(s.Get());
+            return new SecureLong((long)s.Get());
         }
         public static implicit operator SecureLong(SecureShort s)
         {
-            return new SecureLong(s.Get());
+            return new SecureLong((long)s.Get());
         }
         public static implicit operator SecureLong(SecureByte s)
         {
-            return new SecureLong(s.Get());
+            return new SecureLong((long)s.Get());
         }
         public static SecureLong operator ++(SecureLong z)
         {

@@ -18,11 +18,11 @@ namespace bririlin.unity.util
         }
         public static implicit operator SecureShort(sbyte s)
         {
-            return new SecureShort(s);
+            return new SecureShort((short)s);
         }
         public static implicit operator SecureShort(SecureByte s)
         {
-            return new SecureShort(s.Get());
+            return new SecureShort((short)s.Get());
         }
         public static SecureShort operator ++(SecureShort z)
         {

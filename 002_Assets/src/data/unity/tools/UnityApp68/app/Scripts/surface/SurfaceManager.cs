@@ -1,6 +1,6 @@
 using System;
 
-using kairo.common.cfg;
+using bririlin.common.cfg;
 using bririlin.unity.ad;
 using bririlin.unity.io;
 using bririlin.unity.surface;

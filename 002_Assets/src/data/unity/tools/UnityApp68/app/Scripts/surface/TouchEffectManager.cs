@@ -5,8 +5,7 @@ using bririlin.unity.io;
 using bririlin.unity.surface;
 using bririlin.unity.util;
 
-using kairo.common;
-using kairo.common.cfg;
+using bririlin.common.cfg;
 
 namespace surface {
 

@@ -8,7 +8,7 @@ namespace system {
 //
 //==============================================================
 //====================================================================
-public class KairoService : KairoBase
+public class KairoService : BririlinBase
 {
 	public KairoService():base(){}
 	
