@@ -1,0 +1,81 @@
+using System.IO;
+using System.IO.Compression;
+using System.Text;
+using bririlin.unity.secure;
+using bririlin.unity.util;
+using Xunit;
+
+public class SupportTests
+{
+	[Fact]
+	public void PropertySavedAndLoadedBackHoldsTheSameValues()
+	{
+		Property inner = new Property(null, new int[] { 7 }, null, new string[] { "漫画" }, null);
+		Property p = new Property(new Property[] { inner }, new int[] { 1, -2, int.MaxValue }, new long[] { long.MinValue, 5 },
+			new string[] { "Manga", "", "原稿" }, new byte[][] { new byte[] { 0, 255, 128 } });
+		Property q = new Property();
+		q.Load(p.ToByteArray());
+		Assert.Equal(p.ints, q.ints);
+		Assert.Equal(p.lngs, q.lngs);
+		Assert.Equal(p.strs, q.strs);
+		Assert.Equal(p.bins, q.bins);
+		Assert.Equal(inner.ints, q.pros[0].ints);
+		Assert.Equal(inner.strs, q.pros[0].strs);
+	}
+
+	[Fact]
+	public void XPropertySavedAndLoadedBackHoldsTheSameValues()
+	{
+		XProperty x = new XProperty(null, new XInt[] { 3, -40 }, new XLong[] { 1234567890123L }, new XString[] { "Studio" }, new byte[][] { new byte[] { 9 } });
+		XProperty y = new XProperty();
+		y.Load(x.ToByteArray());
+		Property p = y.Get();
+		Assert.Equal(new int[] { 3, -40 }, p.ints);
+		Assert.Equal(new long[] { 1234567890123L }, p.lngs);
+		Assert.Equal(new string[] { "Studio" }, p.strs);
+		Assert.Equal(new byte[] { 9 }, p.bins[0]);
+	}
+
+	[Fact]
+	public void TamperedSecureValuesAreCaughtCountedAndRestored()
+	{
+		long before = SecureNumber.GetHackingCount();
+		byte[] plain = { 10, 20, 30 };
+		SecureByteArray s = new SecureByteArray(plain);
+		Assert.Equal(new byte[] { 10, 20, 30 }, s.Get());
+		Assert.Equal(before, SecureNumber.GetHackingCount());
+		plain[1] = 99;
+		Assert.Equal(new byte[] { 10, 20, 30 }, s.Get());
+		Assert.Equal(before + 1, SecureNumber.GetHackingCount());
+		Assert.Equal(20, plain[1]);
+
+		SecureInt i = new SecureInt(-123456);
+		i++;
+		Assert.Equal(-123455, (int)i);
+		Assert.Equal(long.MaxValue, new SecureLong(long.MaxValue).Get());
+		Assert.Equal("原稿", new SecureString("原稿").Get());
+	}
+
+	[Fact]
+	public void JarInflaterReadsBackTheEntriesOfAnArchive()
+	{
+		MemoryStream ms = new MemoryStream();
+		using (ZipArchive zip = new ZipArchive(ms, ZipArchiveMode.Create, true)) {
+			foreach (string[] e in new string[][] { new[] { "strtbl.txt", "0\ttag\tこんにちは" }, new[] { "img/a.png", "PNG" } }) {
+				using (StreamWriter w = new StreamWriter(zip.CreateEntry(e[0]).Open())) {
+					w.Write(e[1]);
+				}
+			}
+		}
+		JarInflater jar = new JarInflater(ms.ToArray());
+		Assert.True(jar.Exist("img/a.png"));
+		Assert.False(jar.Exist("none.txt"));
+		Assert.Equal("PNG", Encoding.UTF8.GetString(jar.GetData("img/a.png")));
+		Assert.Equal(Encoding.UTF8.GetByteCount("0\ttag\tこんにちは"), jar.GetSize("strtbl.txt"));
+		Assert.Equal(-1, jar.GetSize("none.txt"));
+		Assert.Null(jar.GetData("none.txt"));
+		Assert.Null(jar.GetDirectory());
+		Assert.Equal(new string[] { "0\ttag\tこんにちは" }, StringUtil.LoadStringArray(jar, "strtbl.txt"));
+		jar.Close();
+	}
+}
