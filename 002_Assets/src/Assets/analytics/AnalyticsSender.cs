@@ -2,9 +2,7 @@ namespace analytics {
 	using System;
 	using UnityEngine;
 
-	using bririlin.common.text;
 	using bririlin.unity.io;
-	using bririlin.unity.model;
 	using bririlin.unity.util;
 	using bririlin.unity.ui;
 
