@@ -1,4 +1,3 @@
-using bririlin.util;
 using bririlin.unity.m3d4.util3d;
 
 namespace bririlin.unity.ui

@@ -21,9 +21,11 @@ namespace bririlin.unity.ui
             ARGB32 = 5,
             ARGB4444 = 2,
             RGB24 = 3,
-            RGB565 = 7
+            RGB565 = 7,
+            ARGB8888 = ARGB32,
+            PNG = Default
         }
-        public enum Filter { Default = -1, Point = 0, Bilinear = 1, Trilinear = 2}
+        public enum Filter { Default = -1, Point = 0, Bilinear = 1, Trilinear = 2, NEAREST = Point, FALSE = Point }
         public enum Result { Success = 0, Failure = 1, Over = 2 }
 
         protected static int sourceImagePixels_ = 0;
