@@ -926,7 +926,16 @@ namespace bririlin.unity.ui
 				return;
 			}
 			image.CheckUse();
-			var tex = image.GetImage();
+			Image src = image;
+			var region = image.atlasRegion_;
+			if (image.GetImage() == null && region != null && region.IsValid())
+			{
+				// アトラスに入っているイメージはアトラスから描く
+				src = region.Atlas.GetImage();
+				sx += region.X;
+				sy += region.Y;
+			}
+			var tex = src.GetImage();
 			if (tex != null && tex.width > 0 && tex.height > 0)
 			{
 				float tu = (float)sx / tex.width, tw = (float)sw / tex.width;
@@ -943,10 +952,15 @@ namespace bririlin.unity.ui
 				}
 				float a = GetRenderAlpha();
 				renderQueue_ = image.renderQueue_;
-				AddQuad(image, p, tu, tv, tw, th, new Color(1, 1, 1, a), true);
+				AddQuad(src, p, tu, tv, tw, th, new Color(1, 1, 1, a), true);
 				renderQueue_ = 0;
 			}
 			image.checkCount_ = bririlin.common.cfg.Config.checkCount_;
+			if (region != null && src != image)
+			{
+				sx -= region.X;
+				sy -= region.Y;
+			}
 			if (image != render_ && image.textRenderTasks_.Count > 0 && sw > 0 && sh > 0)
 			{
 				float rx = width / sw, ry = height / sh;
