@@ -54,6 +54,18 @@ public class SupportTests
 		Assert.Equal(-123455, (int)i);
 		Assert.Equal(long.MaxValue, new SecureLong(long.MaxValue).Get());
 		Assert.Equal("原稿", new SecureString("原稿").Get());
+
+		int xBefore = XConfig.HackingCount;
+		object boxed = new XInt(500);
+		typeof(XInt).GetField("original_", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(boxed, 999999);
+		Assert.Equal(500, (int)(XInt)boxed);
+		Assert.Equal(xBefore + 1, XConfig.HackingCount);
+	}
+
+	[Fact]
+	public void Md5GivesTheKnownValue()
+	{
+		Assert.Equal("900150983cd24fb0d6963f7d28e17f72", MD5.GetValue(Encoding.ASCII.GetBytes("abc")));
 	}
 
 	[Fact]
