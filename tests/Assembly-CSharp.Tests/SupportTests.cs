@@ -1,6 +1,7 @@
 using System.IO;
 using System.IO.Compression;
 using System.Text;
+using bririlin.unity.io;
 using bririlin.unity.secure;
 using bririlin.unity.util;
 using Xunit;
@@ -89,5 +90,28 @@ public class SupportTests
 		Assert.Null(jar.GetDirectory());
 		Assert.Equal(new string[] { "0\ttag\tこんにちは" }, StringUtil.LoadStringArray(jar, "strtbl.txt"));
 		jar.Close();
+	}
+
+	[Fact]
+	public void ADownloadedLanguagePackTranslatesIsKeptAndCanBeLeft()
+	{
+		Storage.SetRoot(StorageType.INTERNAL_STORAGE, Path.Combine(Path.GetTempPath(), "support-tests-" + System.Guid.NewGuid()));
+		byte[] pack = Encoding.UTF8.GetBytes("#title=Test\n#author=Tester\n#code=fr\n\"原稿を描く\",\"Dessiner\"\n\"<0>枚\",\"<0> pages\"\n");
+		Language.LanguagePackInfo info = Language.GetLanguagePackInfo(pack);
+		Assert.Equal("Test", info.Title);
+		Assert.Equal("Tester", info.Author);
+
+		Assert.True(Language.SetLanguagePack("http://127.0.0.1/pack.csv", pack, true));
+		Assert.Equal("Dessiner", system.KairoText.LT("原稿を描く"));
+		Assert.Equal("12 pages", system.KairoText.LT("<0>枚", 12));
+		Assert.Equal("fr", Language.GetLanguageCode());
+		Assert.Equal("http://127.0.0.1/pack.csv", Language.GetLanguagePackFile());
+		Assert.True(Storage.Exists(StorageType.INTERNAL_STORAGE, "_custom_lang_pack.csv"));
+		Assert.False(Language.SetLanguagePack("http://127.0.0.1/bad.csv", Encoding.UTF8.GetBytes("not a pack"), true));
+
+		Assert.True(Language.SetLanguagePack("en", null, true));
+		Assert.Equal("原稿を描く", system.KairoText.LT("原稿を描く"));
+		Assert.True(Language.English());
+		Assert.Equal("http://127.0.0.1/pack.csv", Language.GetCustomLanguagePackLocation());
 	}
 }
