@@ -44,7 +44,7 @@ namespace form
             return true;
         }
 
-        public override void Draw(Graphics g)
+        public override void Draw(bririlin.unity.ui.Graphics g)
         {
             base.Draw(g);
         }

@@ -1396,14 +1396,14 @@ namespace objects
 												if ( main.AppData.DEBUG_INFO ) { 
 													bririlin.unity.util.Log.Info( outed.createID_ + "作目 特殊投稿判定" ); 
 												} 
-												form.GameScene g = (form.GameScene)(Object)mySystem.ui.CanvasEx.GetExeProcess( gc_ ); 
+												form.GameScene g = (form.GameScene)(object)mySystem.ui.CanvasEx.GetExeProcess( gc_ ); 
 												g.Pro15Hour( outed ); 
 											} 
 											if (outed.comicState_ == 9) { 
 												if ( main.AppData.DEBUG_INFO ) { 
 													bririlin.unity.util.Log.Info( outed.createID_ + "作目 特殊読切判定" ); 
 												} 
-												form.GameScene g = (form.GameScene)(Object)mySystem.ui.CanvasEx.GetExeProcess( gc_ ); 
+												form.GameScene g = (form.GameScene)(object)mySystem.ui.CanvasEx.GetExeProcess( gc_ ); 
 												g.ProReadOneResult( outed ); 
 											}
 										}
@@ -3674,7 +3674,7 @@ namespace objects
 						}
 					}
 					mySystem.ui.GraphicsEx.DrawImageEx( g, manager.GetImg( file ), sprites[ j ], posX, posY ); 
-					if ( (Object)matrix != null ) { 
+					if ( (object)matrix != null ) { 
 						g.PopMatrix(); 
 						matrix = null; 
 					}

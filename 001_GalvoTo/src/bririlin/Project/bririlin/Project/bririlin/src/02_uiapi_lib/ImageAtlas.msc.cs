@@ -82,9 +82,9 @@ namespace bririlin.unity.ui
 
 			atlas.imgAtlas_ = (Image)IApplication.GetCurrentApp().RunOnUiThread(
 				delegate(){
-					Texture2D texture = new Texture2D(width, height, format, false);
+					Texture2D texture = new Texture2D(width, height, (TextureFormat)format, false);
 					texture.wrapMode = TextureWrapMode.Clamp;
-					texture.filterMode = filterMode;
+					texture.filterMode = (FilterMode)filterMode;
 					return new Image(texture);
 				}, true);
 			atlas.imgAtlas_.SetName("ImageAtlas" + atlas.id_);
