@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine.Application): the engine can't run here; the network is reachable,
-// the platform is a Linux player, and the data path is the folder holding the project's 002_Assets.
+// the platform is a Linux player, and the data path is the project's 002_Assets folder (Unity's Assets).
 using System.IO;
 
 namespace UnityEngine

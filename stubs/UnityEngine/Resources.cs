@@ -28,9 +28,13 @@ namespace UnityEngine
 		private static string FindFile(string path)
 		{
 			string folder = StandIn.Host.ResourcesFolder;
+			if (folder == null || path == null)
+			{
+				return null;
+			}
 			string full = Path.Combine(folder, path);
 			string dir = Path.GetDirectoryName(full);
-			if (folder == null || !Directory.Exists(dir))
+			if (!Directory.Exists(dir))
 			{
 				return null;
 			}
