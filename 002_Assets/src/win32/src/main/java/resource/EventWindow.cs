@@ -13,11 +13,11 @@ public partial class EventWindow{
 		if (main.AppData.DEBUG_INFO){
 			gc_.SetSoftLabel(system.KairoText.LT("次ﾍﾟｰｼﾞ"), system.KairoText.LT("戻る"), null, null);
 
-			if (mySystem.ui.CanvasEx.GetKeyD(gc_, kairo.Global.KEY_RTS)){
+			if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_SOFT2)){
 				return true;
 			}
 			// debugの切り替え
-			if (mySystem.ui.CanvasEx.GetKeyD(gc_, kairo.Global.KEY_LTS)){
+			if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_SOFT1)){
 				int pageMaxNum = (debugStr_.Length / CALL_MENU_PRIZE);
 				if ((debugStr_.Length % CALL_MENU_PRIZE) != 0) {
 					pageMaxNum++;
@@ -28,10 +28,10 @@ public partial class EventWindow{
 			
 			// ------------------------
 			// 移動処理
-			if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, kairo.Global.KEY_UP)){
+			if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_UP)){
 				this.debugFocus_ = (this.debugFocus_-1+CALL_MENU_PRIZE) % CALL_MENU_PRIZE;
 			}
-			if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, kairo.Global.KEY_DOWN)){
+			if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_DOWN)){
 				this.debugFocus_ = (this.debugFocus_+1) % CALL_MENU_PRIZE;
 			}
 			// ------------------------
@@ -41,7 +41,7 @@ public partial class EventWindow{
 			
 			// debug用
 			if (ID == 0){
-				if (mySystem.ui.CanvasEx.GetKeyD(gc_, kairo.Global.KEY_DECIDE)){
+				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					if (main.AppData.debugFlag[0] == 0){
 						main.AppData.debugFlag[0] = 1;
 					}else{
@@ -50,7 +50,7 @@ public partial class EventWindow{
 				}
 			}
 			if (ID == 1){
-				if (mySystem.ui.CanvasEx.GetKeyD(gc_, kairo.Global.KEY_DECIDE)){
+				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					if (main.AppData.debugFlag[1] == 0){
 						main.AppData.debugFlag[1] = 1;
 					}else{
@@ -59,42 +59,42 @@ public partial class EventWindow{
 				}
 			}
 			if (ID == 2){
-				if (mySystem.ui.CanvasEx.GetKeyD(gc_, kairo.Global.KEY_DECIDE)){
+				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					((java.util.Vector<object>)ap_.subEvent).InsertElementAt(this.CreateDebugHumanAnime(), 0);
 				}
 			}
 			// 創作イベント
 			if (ID == 3) {
 				winFocus_[1] = this.FocusPro(winFocus_[1], 2, 1);
-				if (mySystem.ui.CanvasEx.GetKeyD(gc_, kairo.Global.KEY_DECIDE)){
+				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					((java.util.Vector<object>)ap_.subEvent).InsertElementAt(this.CreateBigEvent(-1, winFocus_[1], null, null), 0);
 				}
 			}
 			if (ID == 4){
-				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, kairo.Global.KEY_LEFT)){
+				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_LEFT)){
 					if (ap_.player.stateList[3] > 1){
 						ap_.player.stateList[3]--;
 					}
-				}else if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, kairo.Global.KEY_RIGHT)){
+				}else if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_RIGHT)){
 					if (ap_.player.stateList[3] < 12){
 						ap_.player.stateList[3]++;
 					}
 				}
 			}
 			if (ID == 5){
-				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, kairo.Global.KEY_LEFT)){
+				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_LEFT)){
 					if (ap_.player.stateList[4] > 1){
 						ap_.player.stateList[4]--;
 					}
-				}else if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, kairo.Global.KEY_RIGHT)){
+				}else if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_RIGHT)){
 					if (ap_.player.stateList[4] < TYPE_PLAN){
 						ap_.player.stateList[4]++;
 					}
 				}
 			}
 			if (ID == 6){
-				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, kairo.Global.KEY_DECIDE)){
-					int tmp_wait = mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, kairo.Global.KEY_DECIDE);
+				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
+					int tmp_wait = mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, bririlin.unity.ui.Canvas.KEY_ENTER);
 					if (tmp_wait < TYPE_GET_STATE){
 						ap_.player.haveMoney += 1000;
 					}else if (tmp_wait < 100){
@@ -102,8 +102,8 @@ public partial class EventWindow{
 					}else {
 						ap_.player.haveMoney += tmp_wait / 10 * 2 * 1000 * (tmp_wait / 100 + 1) * (tmp_wait / 1000 + 1);
 					}
-				}else if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, kairo.Global.KEY_LEFT)){
-					int tmp_wait = mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, kairo.Global.KEY_LEFT);
+				}else if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_LEFT)){
+					int tmp_wait = mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, bririlin.unity.ui.Canvas.KEY_LEFT);
 					if (tmp_wait < TYPE_GET_STATE){
 						ap_.player.haveMoney += 1000;
 					}else if (tmp_wait < 100){
@@ -111,8 +111,8 @@ public partial class EventWindow{
 					}else {
 						ap_.player.haveMoney += tmp_wait / 10 * 2 * 1000 * (tmp_wait / 100 + 1) * (tmp_wait / 1000 + 1);
 					}
-				}else if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, kairo.Global.KEY_RIGHT)){
-					int tmp_wait = mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, kairo.Global.KEY_RIGHT);
+				}else if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_RIGHT)){
+					int tmp_wait = mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, bririlin.unity.ui.Canvas.KEY_RIGHT);
 					if (tmp_wait < TYPE_GET_STATE){
 						ap_.player.haveMoney -= 1000;
 					}else if (tmp_wait < 100){
@@ -123,11 +123,11 @@ public partial class EventWindow{
 				}
 			}
 			if (ID == 7){
-				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, kairo.Global.KEY_DECIDE) ||
-				 	mySystem.ui.CanvasEx.GetKeyDtoA(gc_, kairo.Global.KEY_LEFT)){
+				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_ENTER) ||
+				 	mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_LEFT)){
 
-					if (mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, kairo.Global.KEY_DECIDE) < TYPE_GET_STATE ||
-			 			mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, kairo.Global.KEY_LEFT) < TYPE_GET_STATE){
+					if (mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, bririlin.unity.ui.Canvas.KEY_ENTER) < TYPE_GET_STATE ||
+			 			mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, bririlin.unity.ui.Canvas.KEY_LEFT) < TYPE_GET_STATE){
 						ap_.player.stateList[8] += 10;
 					}else {
 						ap_.player.stateList[8] += TYPE_GET_STATE;
@@ -136,8 +136,8 @@ public partial class EventWindow{
 						ap_.player.stateList[8] = 999;
 					}
 				}
-				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, kairo.Global.KEY_RIGHT)){
-					if (mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, kairo.Global.KEY_RIGHT) < TYPE_GET_STATE){
+				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_RIGHT)){
+					if (mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, bririlin.unity.ui.Canvas.KEY_RIGHT) < TYPE_GET_STATE){
 						ap_.player.stateList[8] -= 10;
 					}else {
 						ap_.player.stateList[8] -= TYPE_GET_STATE;
@@ -148,8 +148,8 @@ public partial class EventWindow{
 				}
 			}
 			if (ID == 10){
-				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, kairo.Global.KEY_DECIDE)){
-					if (mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, kairo.Global.KEY_DECIDE) < TYPE_GET_STATE){
+				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
+					if (mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, bririlin.unity.ui.Canvas.KEY_ENTER) < TYPE_GET_STATE){
 						ap_.player.stateList[13] += 10;
 					}else {
 						ap_.player.stateList[13] += TYPE_GET_STATE;
@@ -160,11 +160,11 @@ public partial class EventWindow{
 				}
 			}
 			if (ID == 8){
-				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, kairo.Global.KEY_DECIDE) ||
-				 	mySystem.ui.CanvasEx.GetKeyDtoA(gc_, kairo.Global.KEY_LEFT)){
+				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_ENTER) ||
+				 	mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_LEFT)){
 
-					if (mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, kairo.Global.KEY_DECIDE) < TYPE_GET_STATE ||
-				 		mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, kairo.Global.KEY_LEFT) < TYPE_GET_STATE){
+					if (mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, bririlin.unity.ui.Canvas.KEY_ENTER) < TYPE_GET_STATE ||
+				 		mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, bririlin.unity.ui.Canvas.KEY_LEFT) < TYPE_GET_STATE){
 						ap_.player.stateList[19]++;
 					}else {
 						ap_.player.stateList[19] += 5;
@@ -173,8 +173,8 @@ public partial class EventWindow{
 						ap_.player.stateList[19] = 999;
 					}
 				}
-				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, kairo.Global.KEY_RIGHT)){
-					if (mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, kairo.Global.KEY_RIGHT) < TYPE_GET_STATE){
+				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_RIGHT)){
+					if (mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, bririlin.unity.ui.Canvas.KEY_RIGHT) < TYPE_GET_STATE){
 						ap_.player.stateList[19]--;
 					}else {
 						ap_.player.stateList[19] -= 5;
@@ -185,11 +185,11 @@ public partial class EventWindow{
 				}
 			}
 			if (ID == 9){
-				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, kairo.Global.KEY_DECIDE) ||
-				 	mySystem.ui.CanvasEx.GetKeyDtoA(gc_, kairo.Global.KEY_LEFT)){
+				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_ENTER) ||
+				 	mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_LEFT)){
 
-					if (mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, kairo.Global.KEY_DECIDE) < TYPE_GET_STATE ||
-				 		mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, kairo.Global.KEY_LEFT) < TYPE_GET_STATE){
+					if (mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, bririlin.unity.ui.Canvas.KEY_ENTER) < TYPE_GET_STATE ||
+				 		mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, bririlin.unity.ui.Canvas.KEY_LEFT) < TYPE_GET_STATE){
 						ap_.player.stateList[20]++;
 					}else {
 						ap_.player.stateList[20] += 5;
@@ -198,8 +198,8 @@ public partial class EventWindow{
 						ap_.player.stateList[20] = 999;
 					}
 				}
-				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, kairo.Global.KEY_RIGHT)){
-					if (mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, kairo.Global.KEY_RIGHT) < TYPE_GET_STATE){
+				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_RIGHT)){
+					if (mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, bririlin.unity.ui.Canvas.KEY_RIGHT) < TYPE_GET_STATE){
 						ap_.player.stateList[20]--;
 					}else {
 						ap_.player.stateList[20] -= 5;
@@ -220,7 +220,7 @@ public partial class EventWindow{
 				ph.bodyID_ = ap_.player.bodyID_;
 			}
 			if (ID == 13){
-				if (mySystem.ui.CanvasEx.GetKeyD(gc_, kairo.Global.KEY_DECIDE)){
+				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					for (int i=0; i<ap_.player.comicSetting_.Length; i++){
 						ap_.player.comicSetting_[i] = 0;
 					}
@@ -228,7 +228,7 @@ public partial class EventWindow{
 				}
 			}
 			if (ID == 14){
-				if (mySystem.ui.CanvasEx.GetKeyD(gc_, kairo.Global.KEY_DECIDE)){
+				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					for (int i=0; i<ap_.player.comicTheme_.Length; i++){
 						ap_.player.comicTheme_[i] = 0;
 					}
@@ -236,7 +236,7 @@ public partial class EventWindow{
 				}
 			}
 			if (ID == CALL_MENU_PRIZE){
-				if (mySystem.ui.CanvasEx.GetKeyD(gc_, kairo.Global.KEY_DECIDE)){
+				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					for (int i=0; i<ap_.player.comicStage_.Length; i++){
 						ap_.player.comicStage_[i] = 0;
 					}
@@ -244,19 +244,19 @@ public partial class EventWindow{
 				}
 			}
 			if (ID == CALL_MENU_NETRANK){
-				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, kairo.Global.KEY_LEFT)){
+				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_LEFT)){
 					this.winFocus_[0] -= 5;
 					if (this.winFocus_[0] <= 0){
 						this.winFocus_[0] = 800;
 					}
 				}
-				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, kairo.Global.KEY_RIGHT)){
+				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_RIGHT)){
 					this.winFocus_[0] += 5;
 					if (winFocus_[0] > 800){
 						this.winFocus_[0] = 5;
 					}
 				}
-				if (mySystem.ui.CanvasEx.GetKeyD(gc_, kairo.Global.KEY_DECIDE)){
+				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					for (int i=0; i<ap_.player.skillState.Length; i++){
 						if(i!=0) ap_.player.skillState[i] = this.winFocus_[0];
 					}
@@ -264,17 +264,17 @@ public partial class EventWindow{
 				}
 			}
 			if (ID == 17){
-				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, kairo.Global.KEY_LEFT) &&
+				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_LEFT) &&
 				ap_.player.comicRank_ > 0){
 					ap_.player.comicRank_--;
 				}
-				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, kairo.Global.KEY_RIGHT) &&
+				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_RIGHT) &&
 				ap_.player.comicRank_ < 10){
 					ap_.player.comicRank_++;
 				}
 			}
 			if (ID == 18){
-				if (mySystem.ui.CanvasEx.GetKeyD(gc_, kairo.Global.KEY_DECIDE)){
+				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					for (int i=0; i<ap_.player.openCompany_.Length; i++){
 						ap_.player.openCompany_[i] = 0;
 					}
@@ -282,7 +282,7 @@ public partial class EventWindow{
 				}
 			}
 			if (ID == 19){
-				if (mySystem.ui.CanvasEx.GetKeyD(gc_, kairo.Global.KEY_DECIDE)){
+				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					for (int i=0; i<ap_.player.openTrophy_.Length; i++){
 						ap_.player.openTrophy_[i] = 0;
 					}
@@ -296,7 +296,7 @@ public partial class EventWindow{
 				}
 			}
 			if (ID == 20){
-				if (mySystem.ui.CanvasEx.GetKeyD(gc_, kairo.Global.KEY_DECIDE)){
+				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					if (main.AppData.debugFlag[20] == 0){
 						main.AppData.debugFlag[20] = 1;
 					}else{
@@ -305,7 +305,7 @@ public partial class EventWindow{
 				}
 			}
 			if (ID == 21){
-				if (mySystem.ui.CanvasEx.GetKeyD(gc_, kairo.Global.KEY_DECIDE)){
+				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					if (main.AppData.debugFlag[21] == 0){
 						main.AppData.debugFlag[21] = 1;
 					}else{
@@ -317,7 +317,7 @@ public partial class EventWindow{
 			// setting
 			if (ID == 22){
 				winFocus_[2] = this.FocusPro(winFocus_[2], 6, 1);
-				if (mySystem.ui.CanvasEx.GetKeyD(gc_, kairo.Global.KEY_DECIDE)){
+				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					for (int i=0; i<ap_.comSetting_[ap_.player.myRoad_].settingLv.Length; i++){
 						ap_.comSetting_[ap_.player.myRoad_].settingLv[i] = winFocus_[2];
 						ap_.comSetting_[ap_.player.myRoad_].settingCreateNum[i] = 0;
@@ -329,7 +329,7 @@ public partial class EventWindow{
 			// theme
 			if (ID == 23){
 				winFocus_[3] = this.FocusPro(winFocus_[3], 6, 1);
-				if (mySystem.ui.CanvasEx.GetKeyD(gc_, kairo.Global.KEY_DECIDE)){
+				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					for (int i=0; i<ap_.comTheme_.Length; i++){
 						ap_.comTheme_[i].Lv = winFocus_[3];
 						ap_.comTheme_[i].createNum = 0;
@@ -341,7 +341,7 @@ public partial class EventWindow{
 			// stage
 			if (ID == 24){
 				winFocus_[4] = this.FocusPro(winFocus_[4], 6, 1);
-				if (mySystem.ui.CanvasEx.GetKeyD(gc_, kairo.Global.KEY_DECIDE)){
+				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					for (int i=0; i<ap_.comStage_.Length; i++){
 						ap_.comStage_[i].Lv = winFocus_[4];
 						ap_.comStage_[i].createNum = 0;
@@ -350,7 +350,7 @@ public partial class EventWindow{
 				}
 			}
 			if (ID == 25){
-				if (mySystem.ui.CanvasEx.GetKeyD(gc_, kairo.Global.KEY_DECIDE)){
+				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					for (int i=0; i<ap_.player.openGoOut_.Length; i++){
 						ap_.player.openGoOut_[i] = 0;
 					}
@@ -358,7 +358,7 @@ public partial class EventWindow{
 				}
 			}
 			if (ID == TYPE_DEBUG_HUMAN_ANIME){
-				if (mySystem.ui.CanvasEx.GetKeyD(gc_, kairo.Global.KEY_DECIDE)){
+				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					if (main.AppData.debugFlag[TYPE_DEBUG_HUMAN_ANIME] == 0){
 						main.AppData.debugFlag[TYPE_DEBUG_HUMAN_ANIME] = 1;
 					}else{
@@ -367,7 +367,7 @@ public partial class EventWindow{
 				}
 			}
 			if (ID == TYPE_BIG_EVENT){
-				if (mySystem.ui.CanvasEx.GetKeyD(gc_, kairo.Global.KEY_DECIDE)){
+				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					for (int i=0; i<ap_.player.openPlan_.Length; i++){
 						ap_.player.openPlan_[i] = 0;
 					}
@@ -375,23 +375,23 @@ public partial class EventWindow{
 				}
 			}
 			if (ID == TYPE_DETAILS){
-				if (mySystem.ui.CanvasEx.GetKeyD(gc_, kairo.Global.KEY_DECIDE)){
+				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					((java.util.Vector<object>)ap_.subEvent).InsertElementAt(this.CreateEventWindow(-1, 0, system.KairoText.LT("やったー"), "\n", 0, -1), 0);
 				}
 			}
 			if (ID == TYPE_TITLE){
-				if (mySystem.ui.CanvasEx.GetKeyD(gc_, kairo.Global.KEY_DECIDE)){
+				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					((java.util.Vector<object>)ap_.subEvent).InsertElementAt(this.CreateEventWindow(-1, 1, system.KairoText.LT("かなしい"), "\n", 2, -1), 0);
 				}
 			}
 			if (ID == TYPE_PLAN){
-				if (mySystem.ui.CanvasEx.GetKeyD(gc_, kairo.Global.KEY_DECIDE)){
+				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					((java.util.Vector<object>)ap_.subEvent).InsertElementAt(this.CreateEventWindow(-1, 3, system.KairoText.LT("とてもうれしい"), "\n", 4,
 						this.ap_.trophyList_[main.AppData.Random(24)].imgID_), 0);
 				}
 			}
 			if (ID == TYPE_GO_OUT_HOME){
-				if (mySystem.ui.CanvasEx.GetKeyD(gc_, kairo.Global.KEY_DECIDE)){
+				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					for (int i=0; i<this.ap_.player.problemList.Length; i++){
 						this.ap_.player.problemList[i][0]++;
 					}
@@ -400,7 +400,7 @@ public partial class EventWindow{
 			}
 			if (ID == TYPE_GROW_ASSI){
 				winFocus_[5] = this.FocusPro(winFocus_[5], 6, 1);
-				if (mySystem.ui.CanvasEx.GetKeyD(gc_, kairo.Global.KEY_DECIDE)){
+				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					for (int i=0; i<ap_.publishData_[ap_.player.myRoad_].Length; i++){
 						this.ap_.publishData_[this.ap_.player.myRoad_][i].confidence_ = this.winFocus_[5];
 					}
@@ -408,7 +408,7 @@ public partial class EventWindow{
 				}
 			}
 			if (ID == TYPE_USE_ITEM){
-				if (mySystem.ui.CanvasEx.GetKeyD(gc_, kairo.Global.KEY_DECIDE)){
+				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					for (int i=0; i<ap_.player.openAssi_.Length; i++){
 						ap_.player.openAssi_[i] = 0;
 					}
@@ -416,13 +416,13 @@ public partial class EventWindow{
 				}
 			}
 			if (ID == TYPE_PARAM_UP){
-				if (mySystem.ui.CanvasEx.GetKeyD(gc_, kairo.Global.KEY_DECIDE)){
+				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					ap_.systemSettingInfo_[23] = 0;
 					mySystem.ui.CanvasEx.ShowDialog(string.Empty, system.KairoText.LT("高速化が解放されました"));
 				}
 			}
 			if (ID == TYPE_FAN_LIST){
-				if (mySystem.ui.CanvasEx.GetKeyD(gc_, kairo.Global.KEY_DECIDE)){
+				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					if (main.AppData.debugFlag[TYPE_FAN_LIST] == 0){
 						main.AppData.debugFlag[TYPE_FAN_LIST] = 1;
 					}else{
@@ -431,24 +431,24 @@ public partial class EventWindow{
 				}
 			}
 			if (ID == TYPE_TROPHY){
-				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, kairo.Global.KEY_LEFT)){
+				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_LEFT)){
 					if (main.AppData.debugFlag[TYPE_TROPHY] > 0){
 						main.AppData.debugFlag[TYPE_TROPHY] = main.AppData.debugFlag[TYPE_TROPHY] - 1;
 					}
 				}
-				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, kairo.Global.KEY_RIGHT)){
+				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_RIGHT)){
 					if (main.AppData.debugFlag[TYPE_TROPHY] < 2){
 						main.AppData.debugFlag[TYPE_TROPHY] = main.AppData.debugFlag[TYPE_TROPHY] + 1;
 					}
 				}
-				if (mySystem.ui.CanvasEx.GetKeyD(gc_, kairo.Global.KEY_DECIDE)){
+				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					bool isGoldTrophy = main.AppData.debugFlag[TYPE_TROPHY]==1 ? true : false;
 					bool isJinGoldTrophy = main.AppData.debugFlag[TYPE_TROPHY]==2 ? true : false;
 					((java.util.Vector<object>)ap_.subEvent).InsertElementAt(this.CreateWinning(-1, isGoldTrophy, null, ap_.publishData_[ap_.player.myRoad_][0], isJinGoldTrophy), 0);
 				}
 			}
 			if (ID == TYPE_REQUEST){
-				if (mySystem.ui.CanvasEx.GetKeyD(gc_, kairo.Global.KEY_DECIDE)){
+				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					ap_.player.stateList[11] = (this.ap_.player.stateList[11] + 1) % main.AppData.roomSet.Length;
 					form.GameScene gs = (form.GameScene)mySystem.ui.CanvasEx.GetExeProcess(gc_);
 					gs.MoveInit(ap_.player.stateList[11]);
@@ -461,14 +461,14 @@ public partial class EventWindow{
 				}
 			}
 			if (ID == TYPE_DEAD_LINE){
-				if (mySystem.ui.CanvasEx.GetKeyD(gc_, kairo.Global.KEY_DECIDE)){
+				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					int[] tmp_totalParam = ap_.player.GetTotalParam();
 					ap_.player.physicalPoint_ = tmp_totalParam[0] * 10;
 					mySystem.ui.CanvasEx.ShowDialog(string.Empty, system.KairoText.LT("体力が回復しました"));
 				}
 			}
 			if (ID == TYPE_READ_ONE_RESULT){
-				if (mySystem.ui.CanvasEx.GetKeyD(gc_, kairo.Global.KEY_DECIDE)){
+				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					if (main.AppData.debugFlag[TYPE_READ_ONE_RESULT] == 0){
 						main.AppData.debugFlag[TYPE_READ_ONE_RESULT] = 1;
 					}else{
@@ -477,7 +477,7 @@ public partial class EventWindow{
 				}
 			}
 			if (ID == TYPE_MOVE){
-				if (mySystem.ui.CanvasEx.GetKeyD(gc_, kairo.Global.KEY_DECIDE)){
+				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					if (main.AppData.debugFlag[TYPE_MOVE] == 0){
 						main.AppData.debugFlag[TYPE_MOVE] = 1;
 					}else{
@@ -486,13 +486,13 @@ public partial class EventWindow{
 				}
 			}
 			if (ID == TYPE_NEXT_SERIAL){
-				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, kairo.Global.KEY_LEFT)){
+				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_LEFT)){
 					ap_.player.playerFan_++;
 					if (9999 < ap_.player.playerFan_){
 						ap_.player.playerFan_ = 9999;
 					}
 				}
-				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, kairo.Global.KEY_RIGHT)){
+				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_RIGHT)){
 					ap_.player.playerFan_--;
 					if (ap_.player.playerFan_ < 0){
 						ap_.player.playerFan_ = 0;
@@ -500,7 +500,7 @@ public partial class EventWindow{
 				}
 			}
 			if (ID == TYPE_SELIAL_BALLOON){
-				if (mySystem.ui.CanvasEx.GetKeyD(gc_, kairo.Global.KEY_DECIDE)){
+				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					// ファン層
 					for (int i=0; i<ap_.publishData_[ap_.player.myRoad_].Length; i++){
 						script.Publisher pu = ap_.publishData_[ap_.player.myRoad_][i];
@@ -512,7 +512,7 @@ public partial class EventWindow{
 				}
 			}
 			if (ID == TYPE_SALE_COMIC){
-				if (mySystem.ui.CanvasEx.GetKeyD(gc_, kairo.Global.KEY_DECIDE)){
+				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					for (int i=0; i<ap_.assiData_.Length; i++){
 						script.AssistantData asu = ap_.assiData_[i];
 						for (int j=0; j<asu.param_.Length; j++){
@@ -523,7 +523,7 @@ public partial class EventWindow{
 				}
 			}
 			if (ID == TYPE_EXE_PLAN){
-				if (mySystem.ui.CanvasEx.GetKeyD(gc_, kairo.Global.KEY_DECIDE)){
+				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					for (int i=0; i<ap_.objData_[2].Length; i++){
 						script.ObjectData objd = ap_.objData_[2][i];
 						for (int j=0; j<objd.param.Length; j++){
@@ -537,14 +537,14 @@ public partial class EventWindow{
 				}
 			}
 			if (ID == TYPE_NEW_FIND){
-				if (mySystem.ui.CanvasEx.GetKeyD(gc_, kairo.Global.KEY_DECIDE)){
+				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					main.AppData.debugFlag[TYPE_NEW_FIND] = 0;
 					mySystem.ui.CanvasEx.ShowDialog(string.Empty, system.KairoText.LT("9時になるとエンディングを迎えます"));
 				}
 			}
 			if (ID == TYPE_SERIAL_EVENT){
 				winFocus_[6] = this.FocusPro(winFocus_[6], ap_.player.comicSetting_.Length, 1);
-				if (mySystem.ui.CanvasEx.GetKeyD(gc_, kairo.Global.KEY_DECIDE)){
+				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					string name = ap_.comSetting_[ap_.player.myRoad_].settingName[winFocus_[6]];
 					if (ap_.player.comicSetting_[winFocus_[6]] == 0){
 						ap_.player.comicSetting_[winFocus_[6]] = 1;
@@ -556,13 +556,13 @@ public partial class EventWindow{
 				}
 			}
 			if (ID == TYPE_FIND_ASSI){
-				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, kairo.Global.KEY_LEFT)){
+				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_LEFT)){
 					this.winFocus_[7] = this.winFocus_[7] > 0 ? this.winFocus_[7]-1 : winFocus_[7];
 				}
-				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, kairo.Global.KEY_RIGHT)){
+				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_RIGHT)){
 					this.winFocus_[7] = this.winFocus_[7] < ap_.talkList_.Length ? (this.winFocus_[7]+1) % ap_.talkList_.Length : winFocus_[7];
 				}
-				if (mySystem.ui.CanvasEx.GetKeyD(gc_, kairo.Global.KEY_DECIDE)){
+				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					script.TalkData tad = ap_.talkList_[this.winFocus_[7]];
 					string famN = java.lang.JString.New(ap_.player.GetFullName() + "\t" + ap_.player.GetFamilyName(true) + "\tサンプル本\tサンプル会社\t");
 					if (149 <= this.winFocus_[7] && this.winFocus_[7] <= 169){
@@ -627,24 +627,24 @@ public partial class EventWindow{
 			}
 			if (ID == TYPE_WINNING){
 				string famN = java.lang.JString.New(ap_.player.GetFullName() + "\t" + ap_.player.GetFamilyName(true) + "\tｻﾝﾌﾟﾙ本\tｻﾝﾌﾟﾙ会社\t");
-				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, kairo.Global.KEY_LEFT)){
+				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_LEFT)){
 					this.winFocus_[8] = this.winFocus_[8] > 0 ? this.winFocus_[8]-1 : winFocus_[8];
 				}
-				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, kairo.Global.KEY_RIGHT)){
+				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_RIGHT)){
 					this.winFocus_[8] = this.winFocus_[8] < ap_.newsHeadLine_.Length ? (this.winFocus_[8]+1) % ap_.newsHeadLine_.Length : winFocus_[8];
 				}
-				if (mySystem.ui.CanvasEx.GetKeyD(gc_, kairo.Global.KEY_DECIDE)){
+				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					((java.util.Vector<object>)ap_.subEvent).InsertElementAt(this.CreateNewsWindow(-1, ap_.newsAttribute_[this.winFocus_[8]], ap_.newsHeadLine_[this.winFocus_[8]], ap_.newsTxt_[this.winFocus_[8]], famN), 0);
 				}
 			}
 			if (ID == TYPE_RANKING){
-				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, kairo.Global.KEY_LEFT)){
+				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_LEFT)){
 					this.winFocus_[9] = this.winFocus_[9] > 0 ? this.winFocus_[9]-1 : winFocus_[9];
 				}
-				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, kairo.Global.KEY_RIGHT)){
+				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_RIGHT)){
 					this.winFocus_[9] = this.winFocus_[9] < ap_.fanLetter_.Length ? (this.winFocus_[9]+1) % ap_.fanLetter_.Length : winFocus_[9];
 				}
-				if (mySystem.ui.CanvasEx.GetKeyD(gc_, kairo.Global.KEY_DECIDE)){
+				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					Comic tmp_setC = this.ap_.GetComic(1);
 					script.Publisher tmp_setP = this.ap_.publishData_[ap_.player.myRoad_][0];
 					if (tmp_setC == null || tmp_setP == null){
@@ -691,24 +691,24 @@ public partial class EventWindow{
 				}
 			}
 			if (ID == TYPE_GET_STATE){
-				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, kairo.Global.KEY_LEFT)){
+				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_LEFT)){
 					this.winFocus_[10] = this.winFocus_[10] > 0 ? this.winFocus_[10]-1 : winFocus_[10];
 				}
-				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, kairo.Global.KEY_RIGHT)){
+				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_RIGHT)){
 					this.winFocus_[10] = this.winFocus_[10] < ap_.goOutData_.Length-1 ? this.winFocus_[10]+1 : winFocus_[10];
 				}
-				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, kairo.Global.KEY_DECIDE)){
+				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					((java.util.Vector<object>)ap_.subEvent).InsertElementAt(this.CreateDebugGoOutHome(-1, this.winFocus_[10]), 0);
 				}
 			}
 			if (ID == TYPE_GET_EXP){
-				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, kairo.Global.KEY_LEFT)){
+				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_LEFT)){
 					this.winFocus_[11] = this.winFocus_[11] > 25 ? this.winFocus_[11]-1 : 25;
 				}
-				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, kairo.Global.KEY_RIGHT)){
+				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_RIGHT)){
 					this.winFocus_[11] = this.winFocus_[11] < TYPE_FANLETTER_EVENT ? this.winFocus_[11]+1 : TYPE_FANLETTER_EVENT;
 				}
-				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, kairo.Global.KEY_DECIDE)){
+				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					Comic setC = new Comic();
 					setC.serialNum_ = 3;
 					setC.knowEffectHistory_[4] = this.ap_.knowEffect_[this.winFocus_[11]].termScr_[0];
@@ -719,10 +719,10 @@ public partial class EventWindow{
 				}
 			}
 			if (ID == TYPE_KNOW_EVENT){
-				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, kairo.Global.KEY_LEFT)){
+				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_LEFT)){
 					this.winFocus_[12] = this.winFocus_[12] > 0 ? this.winFocus_[12]-1 : winFocus_[12];
 				}
-				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, kairo.Global.KEY_RIGHT)){
+				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_RIGHT)){
 					if (this.winFocus_[12] < 0){
 						this.winFocus_[12] = 0;
 					}
@@ -730,10 +730,10 @@ public partial class EventWindow{
 				}
 			}
 			if (ID == TYPE_PLAY_POINT){
-				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, kairo.Global.KEY_LEFT)){
+				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_LEFT)){
 					this.winFocus_[13] = this.winFocus_[13] > 100 ? this.winFocus_[13]-1 : winFocus_[13];
 				}
-				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, kairo.Global.KEY_RIGHT)){
+				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_RIGHT)){
 					if (this.winFocus_[13] < 100){
 						this.winFocus_[13] = 100;
 					}
@@ -742,13 +742,13 @@ public partial class EventWindow{
 				}
 			}
 			if (ID == TYPE_COMIC_PARAM_INFO){
-				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, kairo.Global.KEY_LEFT)){
+				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_LEFT)){
 					this.winFocus_[14] = this.winFocus_[14] > 0 ? this.winFocus_[14]-1 : 0;
 				}
-				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, kairo.Global.KEY_RIGHT)){
+				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_RIGHT)){
 					this.winFocus_[14] = this.winFocus_[14] < ap_.evMessage_.Length-1 ? this.winFocus_[14]+1 : ap_.evMessage_.Length-1;
 				}
-				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, kairo.Global.KEY_DECIDE)){
+				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					string famName = ap_.player.GetFullName() + "\t" + ap_.player.GetFamilyName(true) + "\t";
 					famName += "ｻﾝﾌﾟﾙ本\t";
 					famName += "ｻﾝﾌﾟﾙ会社\t";
@@ -756,13 +756,13 @@ public partial class EventWindow{
 				}
 			}
 			if (ID == TYPE_FIND_COMPANY){
-				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, kairo.Global.KEY_LEFT)){
+				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_LEFT)){
 					this.winFocus_[CALL_MENU_PRIZE] = this.winFocus_[CALL_MENU_PRIZE] > 0 ? this.winFocus_[CALL_MENU_PRIZE]-1 : 0;
 				}
-				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, kairo.Global.KEY_RIGHT)){
+				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_RIGHT)){
 					this.winFocus_[CALL_MENU_PRIZE] = this.winFocus_[CALL_MENU_PRIZE] < ap_.dialogType_.Length-1 ? this.winFocus_[CALL_MENU_PRIZE]+1 : ap_.dialogType_.Length-1;
 				}
-				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, kairo.Global.KEY_DECIDE)){
+				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					string famName = java.lang.JString.New(ap_.player.GetFullName() + "\t" + ap_.player.GetFamilyName(true) + "\tｻﾝﾌﾟﾙ本\tｻﾝﾌﾟﾙ会社\t");
 					int kind = -1;
 					if (ap_.dialogType_[this.winFocus_[CALL_MENU_PRIZE]] == 0){
@@ -778,13 +778,13 @@ public partial class EventWindow{
 				}
 			}
 			if (ID == TYPE_FANLETTER_EVENT){
-				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, kairo.Global.KEY_LEFT)){
+				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_LEFT)){
 					this.winFocus_[CALL_MENU_NETRANK] = this.winFocus_[CALL_MENU_NETRANK] > 0 ? this.winFocus_[CALL_MENU_NETRANK]-1 : 0;
 				}
-				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, kairo.Global.KEY_RIGHT)){
+				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_RIGHT)){
 					this.winFocus_[CALL_MENU_NETRANK] = this.winFocus_[CALL_MENU_NETRANK] < ap_.seEvent_.Length-1 ? this.winFocus_[CALL_MENU_NETRANK]+1 : ap_.seEvent_.Length-1;
 				}
-				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, kairo.Global.KEY_DECIDE)){
+				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					script.Publisher setPu = ap_.publishData_[ap_.player.myRoad_][0];
 					Comic setCom = this.ap_.GetComic(1);
 					

@@ -1,0 +1,9 @@
+namespace bririlin.unity.surface
+{
+	/// <summary>
+	/// タッチコンポーネントに結び付けるUI部品のインターフェースです.
+	/// </summary>
+	public interface IComponent
+	{
+	}
+}
