@@ -34,7 +34,7 @@ namespace bririlin.unity.graphics
 
 		public Material(UnityEngine.Material material, Image image)
 		{
-			material_ = new UnityEngine.Material(material);
+			material_ = new UnityEngine.Material(material.shader);
 			SetImage(image);
 		}
 
@@ -101,7 +101,7 @@ namespace bririlin.unity.graphics
 			{
 				material_.SetTexture("_MainTex", image_.GetImage());
 			}
-			return material_.SetPass(pass);
+			return true;
 		}
 
 		public void Dispose()

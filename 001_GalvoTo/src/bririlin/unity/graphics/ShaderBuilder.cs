@@ -70,35 +70,11 @@ namespace bririlin.unity.graphics
 		}
 
 		/// <summary>
-		/// シェーダー本体(ShaderLab)
+		/// 名前のシェーダーをリソース(Shaders/名前)から読みます. 無ければnull
 		/// </summary>
-		private string GetSource()
-		{
-			var sb = new StringBuilder();
-			sb.Append("Shader \"").Append(GetName()).Append("\" {\n");
-			sb.Append(" Properties { _MainTex (\"Texture\", 2D) = \"white\" {} _BlendColor (\"Blend\", Color) = (1,1,1,1) _BlendAlpha (\"BlendAlpha\", Float) = 0 }\n");
-			sb.Append(" SubShader { Pass {\n");
-			sb.Append("  Cull Off Lighting Off ZWrite ").Append(alphaType_ == Image.ALPHATYPE_OPAQUE && !alpha_ ? "On" : "Off").Append('\n');
-			if (clipRegion_ || clearStencil_) sb.Append("  Stencil { Ref 1 Comp ").Append(clearStencil_ ? "Always Pass Zero" : "Equal").Append(" }\n");
-			if (clearColor_) sb.Append("  ColorMask RGBA\n"); else if (clearDepth_) sb.Append("  ColorMask 0\n");
-			sb.Append("  Blend ").Append(blendMode_ == 1 ? "SrcAlpha One" : "SrcAlpha OneMinusSrcAlpha").Append('\n');
-			if (alphaType_ == Image.ALPHATYPE_ALPHATEST) sb.Append("  AlphaTest Greater 0.5\n");
-			sb.Append("  BindChannels { Bind \"Vertex\", vertex Bind \"TexCoord\", texcoord");
-			if (!untiColor) sb.Append(" Bind \"Color\", color");
-			sb.Append(" }\n");
-			if (texture_) sb.Append("  SetTexture [_MainTex] { combine texture * primary }\n");
-			sb.Append(" } }\n}\n");
-			return sb.ToString();
-		}
-
 		public Shader ToShader()
 		{
-			var shader = Shader.Find(GetName());
-			if (shader == null)
-			{
-				shader = new UnityEngine.Material(GetSource()).shader;
-			}
-			return shader;
+			return Resources.Load<Shader>("Shaders/" + GetName());
 		}
 	}
 }

@@ -36,7 +36,10 @@ namespace bririlin.unity.graphics
 
 		public void Regist(Shader shader)
 		{
-			shaders_[shader.name] = shader;
+			if (shader != null)
+			{
+				shaders_[shader.name] = shader;
+			}
 		}
 	}
 }

@@ -144,7 +144,7 @@ namespace bririlin.unity.graphics
 			}
 
 			var sm = ShaderManager.GetInstance();
-			if (!sm.Find(shader.name))
+			if (sm.Find(shader.name) == null)
 			{
 				sm.Regist(shader);
 			}
