@@ -1,7 +1,7 @@
 namespace bririlin.unity.surface
 {
 	/// <summary>
-	/// タッチコンポーネントに結び付けるUI部品のインターフェースです.
+	/// タッチ領域に結び付けられるUI部品
 	/// </summary>
 	public interface IComponent
 	{
