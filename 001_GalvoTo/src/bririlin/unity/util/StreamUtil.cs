@@ -49,7 +49,7 @@ namespace bririlin.unity.util
 		{
 			byte[] data = new byte[len];
 			for (int i = 0; i < len; i++) {
-				data[i] = (byte)ReadByte(stream);
+				data[i] = (byte)ReadUnsigned(stream);
 			}
 			return data;
 		}
@@ -60,27 +60,23 @@ namespace bririlin.unity.util
 		}
 
 		/// <summary>
-		/// 1バイト読み込みます(0～255)
+		/// 1バイト読み込みます(Javaと同じ符号付き)
 		/// </summary>
-		public static int ReadByte(InputStream stream)
+		public static sbyte ReadByte(InputStream stream)
 		{
-			int b = stream.Read();
-			if (b == -1) {
-				throw new System.IO.EndOfStreamException();
-			}
-			return b & 0xff;
+			return (sbyte)ReadUnsigned(stream);
 		}
 
-		public static int ReadShort(InputStream stream)
+		public static short ReadShort(InputStream stream)
 		{
-			return (short)((ReadByte(stream) << 8) | ReadByte(stream));
+			return (short)((ReadUnsigned(stream) << 8) | ReadUnsigned(stream));
 		}
 
 		public static int ReadInt(InputStream stream)
 		{
 			int v = 0;
 			for (int i = 0; i < 4; i++) {
-				v = (v << 8) | ReadByte(stream);
+				v = (v << 8) | ReadUnsigned(stream);
 			}
 			return v;
 		}
@@ -89,7 +85,7 @@ namespace bririlin.unity.util
 		{
 			long v = 0;
 			for (int i = 0; i < 8; i++) {
-				v = (v << 8) | (long)ReadByte(stream);
+				v = (v << 8) | (long)ReadUnsigned(stream);
 			}
 			return v;
 		}
@@ -106,6 +102,15 @@ namespace bririlin.unity.util
 				return null;
 			}
 			return Encoding.UTF8.GetString(data);
+		}
+
+		private static int ReadUnsigned(InputStream stream)
+		{
+			int b = stream.Read();
+			if (b == -1) {
+				throw new System.IO.EndOfStreamException();
+			}
+			return b & 0xff;
 		}
 
 		//---------------------------------------------------------------------
