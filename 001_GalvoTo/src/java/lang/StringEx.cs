@@ -9,7 +9,7 @@ namespace java.lang
 	/// </summary>
 	public static class StringEx
 	{
-		public static int Length(string s)
+		public static int Length(this string s)
 		{
 			return s.Length;
 		}
