@@ -2,8 +2,6 @@ using UnityEngine;
 using mySystem.io;
 using java.io;
 using java.util;
-using javax.microedition.lcdui;
-using javax.microedition.midlet;
 using main;
 
 namespace script

@@ -3,8 +3,6 @@ using System;
 using mySystem.io;
 using java.io;
 using java.util;
-using javax.microedition.lcdui;
-using javax.microedition.midlet;
 using main;
 
 namespace script

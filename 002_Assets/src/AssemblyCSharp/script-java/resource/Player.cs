@@ -10,7 +10,6 @@ using java.io;
 using java.util;
 using objects;
 using script;
-using java.awt;
 using bririlin.unity.gameobj;
 
 namespace resource

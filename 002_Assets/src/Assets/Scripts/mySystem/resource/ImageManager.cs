@@ -3,6 +3,7 @@ using System;
 using bririlin.unity.ui;
 
 using java.io;
+using java.lang;
 
 using mySystem.io;
 using mySystem.main;

@@ -12,8 +12,6 @@ using alvolix.love.objects;
 using alvolix.love.sound;
 using java.lang;
 using Exception = System.Exception;
-using Math = java.lang.Math;
-using String = java.lang.String;
 
 
 namespace form

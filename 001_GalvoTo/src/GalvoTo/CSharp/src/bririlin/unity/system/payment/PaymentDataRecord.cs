@@ -4,8 +4,6 @@ using bririlin.unity.util;
 using UnityEngine;
 using System;
 using java.lang;
-using java.text;
-using java.security;
 using java.util;
 using java.io;
 

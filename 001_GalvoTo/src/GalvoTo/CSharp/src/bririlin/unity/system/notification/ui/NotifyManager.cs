@@ -4,7 +4,6 @@ using bririlin.unity.util;
 using System;
 using System.Collections.Generic;
 using java.lang;
-using java.text;
 using java.util;
 using System.Text.RegularExpressions;
 using UnityEngine;
