@@ -17,7 +17,7 @@ namespace java.lang
 			{
 				s = s.Substring(0, s.Length - 1);
 			}
-			if (s.EndsWith("Infinity"))
+			if (s.EndsWith("Infinity", System.StringComparison.Ordinal))
 			{
 				return s[0] == '-' ? float.NegativeInfinity : float.PositiveInfinity;
 			}

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Text;
 
 namespace java.lang
@@ -51,7 +52,7 @@ namespace java.lang
 
 		public static string ValueOf(long l)
 		{
-			return l.ToString(System.Globalization.CultureInfo.InvariantCulture);
+			return l.ToString(CultureInfo.InvariantCulture);
 		}
 
 		public static string ValueOf(char c)
