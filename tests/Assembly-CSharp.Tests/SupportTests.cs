@@ -1,4 +1,7 @@
+using System;
 using System.IO;
+using System.Net;
+using System.Threading;
 using System.IO.Compression;
 using System.Text;
 using bririlin.unity.io;
@@ -102,5 +105,71 @@ public class SupportTests
 		Assert.Equal("原稿を描く", system.KairoText.LT("原稿を描く"));
 		Assert.True(Language.English());
 		Assert.Equal("http://127.0.0.1/pack.csv", Language.GetCustomLanguagePackLocation());
+	}
+
+	private class TestApp : bririlin.unity.ui.IApplication
+	{
+		public override void Start() { }
+	}
+
+	[Fact]
+	public void HttpObjectReadsOkBodiesSplitChunksAndErrorBodiesFromALocalServer()
+	{
+		System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		string url = "http://127.0.0.1:" + port + "/";
+		HttpListener server = new HttpListener();
+		server.Prefixes.Add(url);
+		server.Start();
+		new Thread(() => {
+			try {
+				while (true) {
+					HttpListenerContext c = server.GetContext();
+					MemoryStream body = new MemoryStream();
+					string path = c.Request.Url.AbsolutePath;
+					if (path == "/error.php") {
+						body.Write(Encoding.UTF8.GetBytes("NG\n12\nServer|busy"));
+					}
+					else {
+						body.Write(Encoding.ASCII.GetBytes("OK\n"));
+						if (path == "/split.php") {
+							body.Write(new byte[] { 0, 0, 0, 3 });
+							body.Write(Encoding.ASCII.GetBytes("abc"));
+							body.Write(new byte[] { 0, 0, 0, 2 });
+							body.Write(Encoding.ASCII.GetBytes("de"));
+						}
+						else {
+							body.Write(Encoding.ASCII.GetBytes("hello"));
+						}
+					}
+					c.Response.OutputStream.Write(body.ToArray());
+					c.Response.Close();
+				}
+			}
+			catch (Exception) {
+			}
+		}) { IsBackground = true }.Start();
+		try {
+			new TestApp();
+			bririlin.unity.io.HttpObject http = new bririlin.unity.io.HttpObject();
+			Assert.Equal("hello", Encoding.ASCII.GetString(http.Connect(url + "ok.php", null, true)));
+
+			byte[][] parts = http.Connect(url + "split.php", null, true, true);
+			Assert.Equal(new string[] { "abc", "de" }, Array.ConvertAll(parts, b => Encoding.ASCII.GetString(b)));
+
+			Assert.ThrowsAny<Exception>(() => http.Connect(url + "error.php", null, true));
+			Assert.Equal(12, http.GetErrorCode());
+			Assert.Equal("Server\nbusy", http.GetErrorText());
+			Assert.StartsWith(url + "error.php?_ts=", http.GetErrorUrl());
+
+			Assert.ThrowsAny<Exception>(() => http.Connect(url + "regist.php", null, true));
+			Assert.Equal(-1, http.GetErrorCode());
+			Assert.Contains("#licence", http.GetErrorText());
+		}
+		finally {
+			server.Stop();
+		}
 	}
 }
