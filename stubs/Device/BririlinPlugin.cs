@@ -36,6 +36,9 @@ namespace bririlin.unity.native
 		/// <summary>What the device showed (dialogs and toasts), oldest first, for the Player to print.</summary>
 		public static readonly List<string> Shown = new List<string>();
 
+		/// <summary>The addresses the device opened in its browser, oldest first.</summary>
+		public static readonly List<string> Opened = new List<string>();
+
 		/// <summary>Notifications waiting on the device: delay, text, custom field.</summary>
 		public static readonly List<string[]> Notifications = new List<string[]>();
 
@@ -77,6 +80,15 @@ namespace bririlin.unity.native
 			lock (lock_)
 			{
 				Shown.Add(text);
+			}
+		}
+
+		// ブラウザでURLを開く
+		public static void OpenBrowser(string url)
+		{
+			lock (lock_)
+			{
+				Opened.Add(url);
 			}
 		}
 
