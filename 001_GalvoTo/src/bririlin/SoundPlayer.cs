@@ -2,7 +2,6 @@ using UnityEngine;
 using java.util;
 using java.lang;
 using System;
-using java.util.concurrent;
 
 namespace bririlin.unity.ui
 {

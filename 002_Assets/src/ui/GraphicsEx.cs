@@ -1,5 +1,6 @@
 using System;
 using bririlin.unity.ui;
+using bririlin.unity.graphics;
 using bririlin.unity.util;
 using mySystem.lib.geom;
 using mySystem.lib.graphics;
