@@ -32,6 +32,12 @@ namespace resource
         public const int STATE_PRIZE_REJECTED = 18;
         public const int STATE_CARRY_CONTRIBUTION = 19;
         public const int STATE_EX_READ_ONE = 20;
+        public const int STATE_WRITING = STATE_CREATE_NOW;
+        public const int STATE_FIXED = STATE_STOCK;
+        public const int STATE_NK_NET = 21;
+        public const int STATE_NK_NET_ADOPTION = 22;
+        public const int STATE_NK_NET_OVER = 23;
+        public const int STATE_NK_NET_REJECTION = 24;
         public static readonly string[] stateStrList = new string[] { "なし", "創作中", "投稿中", "持込中", "一時保管", "投稿 採用", "投稿 不採用", "持込 採用", "持込 不採用", "読切依頼 合否待ち", "読切依頼 採用", "読切依頼 不採用", "連載中", "連載終了", "新人賞 投稿中", "新人賞 最終候補", "新人賞 佳作", "新人賞 大賞", "新人賞 落選", "審査中", "読切掲載" };
         public const int SERIAL_STATE_NONE = 0;
         public const int SERIAL_STATE_FINAL_START = 1;

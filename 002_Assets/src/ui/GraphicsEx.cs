@@ -404,7 +404,7 @@ namespace mySystem.ui
             int[] rep = checkReplaceImage(img, U, V, Width, Height);
             if (rep != null)
             {
-                Image img2 = main.AppData.GetInstance().commonImg.GetImg(rep[REP_IMG_ID]);
+                Image img2 = global::main.AppData.GetInstance().commonImg.GetImg(rep[REP_IMG_ID]);
                 U -= rep[REP_IMG_OFSX];
                 V -= rep[REP_IMG_OFSY];
                 if (U < 0) U = 0;
@@ -865,8 +865,8 @@ namespace mySystem.ui
         {
             bool isCenter_x = false;
             bool isCenter_y = false;
-            drawArea_w = (int)(drawArea_w / (float)((float)(main.AppData.GetInstance().scale_) / (float)100));
-            drawArea_h = (int)(drawArea_h / (float)((float)(main.AppData.GetInstance().scale_) / (float)100));
+            drawArea_w = (int)(drawArea_w / (float)((float)(global::main.AppData.GetInstance().scale_) / (float)100));
+            drawArea_h = (int)(drawArea_h / (float)((float)(global::main.AppData.GetInstance().scale_) / (float)100));
 
             // センター位置
             int centDrawArea_w = drawArea_w * 4096 / 2;

@@ -28,6 +28,8 @@ namespace script
 		// どの箇所の効果を持つかを示す
 		public int			effectType_;
 
+		public enum EFFECT_TYPE { BUFF, DEBUFF }
+
 		public KnowEffect()
 		{
 		}

@@ -16,6 +16,9 @@ public class KairoText
 	};
 	private static bool convertTranslateTable_=false;
 	
+	// 表示なしのラベル
+	public const string TN="";
+	
 	//==================================================
 	// 文字列生成：置換前文字列を登録しておく
 	//--------------------------------------------------
