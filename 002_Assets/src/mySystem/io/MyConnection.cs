@@ -145,47 +145,24 @@ namespace mySystem.io
 		// バイナリ読み込み
 		//==============================================================
 
-		private static int Read1( DataInputStream var_in )
-		{
-			int b = var_in.Read();
-			if( b < 0 )
-			{
-				throw new System.IO.EndOfStreamException();
-			}
-			return b;
-		}
-
 		public static byte ReadByte( DataInputStream var_in )
 		{
-			return (byte)Read1( var_in );
+			return var_in.ReadByte();
 		}
 
 		public static int ReadInt( DataInputStream var_in )
 		{
-			int n = 0;
-			for( int i = 0 ; i < 4 ; i ++ )
-			{
-				n = ( n << 8 ) | Read1( var_in );
-			}
-			return n;
+			return var_in.ReadInt();
 		}
 
 		public static long ReadLong( DataInputStream var_in )
 		{
-			long hi = (uint)ReadInt( var_in );
-			long lo = (uint)ReadInt( var_in );
-			return ( hi << 32 ) | lo;
+			return var_in.ReadLong();
 		}
 
 		public static string ReadString( DataInputStream var_in )
 		{
-			int len = ( Read1( var_in ) << 8 ) | Read1( var_in );
-			byte[] b = new byte[ len ];
-			for( int i = 0 ; i < len ; i ++ )
-			{
-				b[i] = (byte)Read1( var_in );
-			}
-			return System.Text.Encoding.UTF8.GetString( b );
+			return var_in.ReadUTF();
 		}
 
 		public static byte[] ReadByteArray( DataInputStream var_in )
@@ -196,10 +173,7 @@ namespace mySystem.io
 				return null;
 			}
 			byte[] ans = new byte[ len ];
-			for( int i = 0 ; i < len ; i ++ )
-			{
-				ans[i] = ReadByte( var_in );
-			}
+			var_in.ReadFully( ans );
 			return ans;
 		}
 
@@ -287,36 +261,25 @@ namespace mySystem.io
 
 		public static void WriteByte( DataOutputStream var_out, byte b )
 		{
-			var_out.Write( b );
+			var_out.WriteByte( b );
 		}
 
 		public static void WriteInt( DataOutputStream var_out, int n )
 		{
-			var_out.Write( ( n >> 24 ) & 0xFF );
-			var_out.Write( ( n >> 16 ) & 0xFF );
-			var_out.Write( ( n >> 8 ) & 0xFF );
-			var_out.Write( n & 0xFF );
+			var_out.WriteInt( n );
 		}
 
 		public static void WriteLong( DataOutputStream var_out, long n )
 		{
-			WriteInt( var_out, (int)( n >> 32 ) );
-			WriteInt( var_out, (int)n );
+			var_out.WriteLong( n );
 		}
 
 		/// <summary>
-		/// 文字列を書く（UTF-8 のバイト数を２バイトで前置。null は空文字）
+		/// 文字列を書く（null は空文字）
 		/// </summary>
 		public static void WriteString( DataOutputStream var_out, string s )
 		{
-			byte[] b = System.Text.Encoding.UTF8.GetBytes( s ?? string.Empty );
-			if( 0xFFFF < b.Length )
-			{
-				throw new System.IO.IOException( "string too long" );
-			}
-			var_out.Write( ( b.Length >> 8 ) & 0xFF );
-			var_out.Write( b.Length & 0xFF );
-			var_out.Write( b, 0, b.Length );
+			var_out.WriteUTF( s ?? string.Empty );
 		}
 
 		/// <summary>
@@ -343,7 +306,7 @@ namespace mySystem.io
 			WriteInt( var_out, a.Length );
 			for( int i = 0 ; i < a.Length ; i ++ )
 			{
-				var_out.Write( a[i] & 0xFF );
+				var_out.WriteByte( a[i] );
 			}
 		}
 

@@ -5,7 +5,6 @@ using bririlin.unity.ui;
 using java.io;
 
 using mySystem.io;
-using mySystem.main;
 
 using Random = java.util.JRandom;
 using bririlin.unity.util;

@@ -4,7 +4,6 @@ using bririlin.unity.m3d4.util3d;
 using bririlin.unity.math;
 using bririlin.unity.ui;
 using bririlin.unity.util;
-using mySystem.main;
 using mySystem.resource;
 using form;
 
@@ -355,7 +354,7 @@ namespace mySystem.ui {
         /// <param name="upOrDown">並び替える方向</param>
         /// <returns>数値のソート</returns>
         public static int[][] QSort(int[][] data, int target, bool upOrDown) {
-            return KairoMath.QSort(data, target, upOrDown);
+            return BririlinMath.QSort(data, target, upOrDown);
         }
         /// <summary>
         /// 文字列置換処理
