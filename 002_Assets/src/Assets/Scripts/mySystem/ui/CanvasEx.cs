@@ -4,7 +4,6 @@ using bririlin.unity.m3d4.util3d;
 using bririlin.unity.math;
 using bririlin.unity.ui;
 using bririlin.unity.util;
-using mySystem.main;
 using mySystem.resource;
 using form;
 

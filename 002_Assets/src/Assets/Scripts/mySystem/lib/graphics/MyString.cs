@@ -2,7 +2,6 @@ using System;
 using mySystem.lib.counter;
 using mySystem.ui;
 using bririlin.unity.ui;
-using mySystem.main;
 using java.lang;
 
 namespace mySystem.lib.graphics

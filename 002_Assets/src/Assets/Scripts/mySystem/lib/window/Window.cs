@@ -1,7 +1,6 @@
 using bririlin.unity.ui;
 using java.lang;
 
-using mySystem.main;
 using mySystem.ui;
 
 namespace mySystem.lib.window
