@@ -2,7 +2,6 @@ using bririlin.unity.ui;
 using main;
 using mySystem.lib.counter;
 using mySystem.lib.geom;
-using mySystem.lib.util;
 using mySystem.resource;
 using mySystem.ui;
 using java.lang;

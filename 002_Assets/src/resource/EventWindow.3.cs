@@ -2,11 +2,9 @@ namespace resource
 {
     using mySystem.lib.counter;
     using mySystem.ui;
-    using mySystem.ui.image;
     using objects;
     using java.util;
     using kairo.common.cfg;
-    using kairo.framework;
     using bririlin.unity.ui;
     using bririlin.unity.surface;
     using bririlin.unity.util;

@@ -8,7 +8,6 @@ namespace resource
     using mySystem.lib.counter;
     using mySystem.lib.graphics;
     using mySystem.ui;
-    using NetRank;
     using objects;
     using script;
     using system;

@@ -1,30 +1,14 @@
 using System;
-using mySystem.util;
 using mySystem.ui;
 using mySystem.ui.pp.@object;
 using mySystem.lib.geom;
-using mySystem.lib.exp;
-using mySystem.lib.affine;
-using mySystem.lib.theme.ngc;
 using java.util;
 using java.lang;
-using kairo.java;
 using bririlin.unity;
 using bririlin.unity.ui;
-using bririlin.unity.ui.pp.script;
-using bririlin.unity.ui.pp.config;
-using bririlin.unity.ui.pp.view;
-using bririlin.unity.ui.pp.panel.form;
-using bririlin.unity.ui.pp.panel.menu.item;
-using bririlin.unity.ui.bifrost.text;
 using bririlin.unity.ui.bifrost.@event;
-using bririlin.unity.ui.bifrost.script;
 using bririlin.unity.surface;
 using kairo.common.cfg;
-using kairo.common.frame;
-using kairo.common.sound;
-using kairo.common.file;
-using kairo.common.lang;
 
 namespace resource
 {

@@ -4,19 +4,12 @@ using java.security;
 using java.util;
 using main;
 using bririlin.common.cfg;
-using bririlin.common.code;
-using bririlin.common.lang;
-using bririlin.unity.view;
 using bririlin.unity.util;
-using bririlin.unity.common;
 using script;
 using resource;
 using mySystem.ui;
-using mySystem.game;
-using mySystem.lib.util;
 using mySystem.lib.geom;
 using mySystem.lib.counter;
-using mySystem.lib.checker;
 using objects;
 
 namespace form

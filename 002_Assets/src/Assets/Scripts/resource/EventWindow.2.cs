@@ -1,9 +1,7 @@
 using System;
 
 using java.util;
-using bririlin.unity.data;
 using bririlin.unity.io;
-using bririlin.unity.logo;
 using bririlin.unity.surface;
 using bririlin.unity.ui;
 using bririlin.unity.util;
@@ -11,7 +9,6 @@ using main;
 using mySystem;
 using mySystem.ui;
 using objects;
-using resource.script;
 using script;
 using system;
 

@@ -8,12 +8,9 @@ using objects;
 using script;
 using mySystem.lib.counter;
 using java.util;
-using mySystem.lib.geom.filter;
 using form;
 using bririlin.unity.form;
 using bririlin.unity.ui;
-using bririlin.unity.sound;
-using common;
 
 namespace form
 {

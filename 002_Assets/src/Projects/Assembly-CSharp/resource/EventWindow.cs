@@ -19,10 +19,6 @@ using mySystem.lib.serializable;
 using java.lang;
 using java.util;
 
-using DICT = main.dict.DICT;
-using SAVEKEY = main.dict.SAVEKEY;
-using SCREEN_ID = main.dict.SCREEN_ID;
-using SCREEN_INFO_ID = main.dict.SCREEN_INFO_ID;
 
 using system;
 using systemctrl;

@@ -7,9 +7,6 @@ namespace form {
 	using mySystem.lib.counter;
 	using mySystem.lib.geom;
 	using mySystem.lib.graphics;
-	using mySystem.lib.input;
-	using mySystem.lib.physics;
-	using mySystem.lib.sound;
 	using mySystem.ui;
 	using objects;
 	using resource;

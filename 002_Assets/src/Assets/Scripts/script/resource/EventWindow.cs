@@ -1,7 +1,6 @@
 using System;
 using java.lang;
 using java.util;
-using bririlin.unity.script;
 using bririlin.unity.surface;
 using bririlin.unity.ui;
 using bririlin.unity.util;
@@ -9,7 +8,6 @@ using main;
 using mySystem.lib.counter;
 using mySystem.lib.geom;
 using mySystem.lib.graphics;
-using mySystem.lib.image;
 using mySystem.ui;
 using script;
 using surface;

@@ -3,7 +3,6 @@ using bririlin.unity.ui;
 using bririlin.unity.util;
 using main;
 using mySystem.lib.graphics;
-using mySystem.lib.util;
 using mySystem.ui;
 using objects;
 using script;

@@ -1,10 +1,7 @@
 using System;
 using mySystem;
 using mySystem.lib;
-using mySystem.menu;
 using mySystem.ui;
-using android;
-using fMath;
 using Math = System.Math;
 using resource;
 using objects;

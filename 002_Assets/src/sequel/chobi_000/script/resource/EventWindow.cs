@@ -2,8 +2,6 @@ using System.Linq;
 using mySystem.lib.counter;
 using mySystem.lib.geom;
 using mySystem.lib.graphics;
-using mySystem.lib.zip;
-using mySystem.player;
 using mySystem.resource;
 using mySystem.ui;
 using java.lang;

@@ -1,26 +1,6 @@
 namespace resource {
 	
 	public partial class EventWindow {
-		public const int TYPE_TITLE = 29;
-		public const int TYPE_GO_OUT_HOME = 31;
-		public const int TYPE_GROW_ASSI = 32;
-		public const int TYPE_DEAD_LINE = 38;
-		public const int TYPE_MOVE = 40;
-		public const int TYPE_GET_EXP = 51;
-		public const int TYPE_KNOW_EVENT = 52;
-		public const int TYPE_COMIC_PARAM_INFO = 54;
-		public const int TYPE_CHANGE_RHYTHM = 57;
-		public const int TYPE_AUTO_DENIAL = 60;
-		public const int CALL_MENU_PRIZE = 15;
-		public const int CALL_MENU_NETRANK = 16;
-		private const int GROW_UP_COUNT_MAX = 80;
-		private main.AppData ap_;
-		private int[] winFocus_;
-		private java.util.Vector menuExeList;
-		private string[] debugStr_;
-		private java.util.Vector[] problemList_;
-		private static int menuMainFocus_;
-		public static int KeyAnimeT_;
 		private void DrawMenu(bririlin.unity.ui.Graphics g, string[] T_Menu, int tx, int ty, int curPos, int openTime, bool nowFocus)
 		{
 			if (3 < openTime) {

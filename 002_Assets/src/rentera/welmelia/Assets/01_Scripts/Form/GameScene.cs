@@ -1,15 +1,10 @@
-using com.nttdocomo.ui;
-using global::mobilelib.util;
 using java.util;
-using bririlin.unity.framework;
 using bririlin.unity.util;
-using mySystem.media;
 using mySystem.ui;
-using alvolix.love.resource;
-using alvolix.love.main;
-using alvolix.love.script;
-using alvolix.love.objects;
-using alvolix.love.sound;
+using resource;
+using main;
+using script;
+using objects;
 using java.lang;
 using Exception = System.Exception;
 using Math = java.lang.Math;
@@ -18,7 +13,7 @@ using String = java.lang.String;
 
 namespace form
 {
-	public class GameScene : MyFormBase
+	public partial class GameScene : MyFormBase
 	{
 		private bool ForwardClockProcess(int highSpeed)
 		{
@@ -238,15 +233,15 @@ namespace form
 					Comic comic = ap_.GetComic(ap_.player.serialIndex_);
 					if (publisher.getTrophyFlag_[2] == 1)
 					{
-						if (global::alvolix.love.script.SerialEvent.TermAnalysis(ap_.subEvent, publisher.nominatTerm_, publisher.nominatTermStr_, comic, publisher))
+						if (script.SerialEvent.TermAnalysis(ap_.subEvent, publisher.nominatTerm_, publisher.nominatTermStr_, comic, publisher))
 						{
-							global::alvolix.love.script.SerialEvent.MoveAnalysis(ap_.subEvent, publisher.nominatOKMove_, publisher.nominatOKStr_, comic, publisher, false);
+							script.SerialEvent.MoveAnalysis(ap_.subEvent, publisher.nominatOKMove_, publisher.nominatOKStr_, comic, publisher, false);
 							publisher.nominatFlag_ = 0;
 							comic.nominationFlag_ = 0;
 						}
 						else
 						{
-							global::alvolix.love.script.SerialEvent.MoveAnalysis(ap_.subEvent, publisher.nominatNGMove_, publisher.nominatNGStr_, comic, publisher, false);
+							script.SerialEvent.MoveAnalysis(ap_.subEvent, publisher.nominatNGMove_, publisher.nominatNGStr_, comic, publisher, false);
 							publisher.nominatFlag_ = 1;
 							comic.nominationFlag_ = 1;
 						}
@@ -265,15 +260,15 @@ namespace form
 							Publisher candidatePublisher = ap_.publishData_[ap_.player.myRoad_][candidate.publisherIndex_];
 							if (candidatePublisher.getTrophyFlag_[2] == 1 && candidate.nominationFlag_ == 0)
 							{
-								if (global::alvolix.love.script.SerialEvent.TermAnalysis(ap_.subEvent, candidatePublisher.winnigTerm_, candidatePublisher.winnigTermStr_, candidate, candidatePublisher))
+								if (script.SerialEvent.TermAnalysis(ap_.subEvent, candidatePublisher.winnigTerm_, candidatePublisher.winnigTermStr_, candidate, candidatePublisher))
 								{
-									global::alvolix.love.script.SerialEvent.MoveAnalysis(ap_.subEvent, candidatePublisher.winnigOKMove_, candidatePublisher.winnigOKStr_, candidate, candidatePublisher, true);
+									script.SerialEvent.MoveAnalysis(ap_.subEvent, candidatePublisher.winnigOKMove_, candidatePublisher.winnigOKStr_, candidate, candidatePublisher, true);
 									candidatePublisher.nominatFlag_ = 1;
 									candidate.nominationFlag_ = 1;
 								}
 								else
 								{
-									global::alvolix.love.script.SerialEvent.MoveAnalysis(ap_.subEvent, candidatePublisher.winnigNGMove_, candidatePublisher.winnigNGStr_, candidate, candidatePublisher, false);
+									script.SerialEvent.MoveAnalysis(ap_.subEvent, candidatePublisher.winnigNGMove_, candidatePublisher.winnigNGStr_, candidate, candidatePublisher, false);
 									candidatePublisher.nominatFlag_ = 1;
 									candidate.nominationFlag_ = 1;
 								}
@@ -290,7 +285,7 @@ namespace form
 			{
 				for (int s = 0; s < ap_.seEvent_.Length; s++)
 				{
-					global::alvolix.love.script.SerialEvent serialEvent = ap_.seEvent_[s];
+					script.SerialEvent serialEvent = ap_.seEvent_[s];
 					serialEvent.dayRandCheck_ = 1;
 				}
 			}
@@ -300,7 +295,7 @@ namespace form
 				Comic serialComic = ap_.GetComic(ap_.player.serialIndex_);
 				for (int eventIndex = 0; eventIndex < ap_.seEvent_.Length; eventIndex++)
 				{
-					global::alvolix.love.script.SerialEvent seEvent = ap_.seEvent_[eventIndex];
+					script.SerialEvent seEvent = ap_.seEvent_[eventIndex];
 					if (serialComic.serialEventCount_[eventIndex] < seEvent.exeNum_ && seEvent.exeTime_[0] <= hour && hour <= seEvent.exeTime_[1])
 					{
 						if (seEvent.exeRatio_[0] == 0)
@@ -308,7 +303,7 @@ namespace form
 							if (CanvasEx.GetRandInt(this.gc_, 100) <= seEvent.exeRatio_[1] && seEvent.dayRandCheck_ == 1)
 							{
 								seEvent.dayRandCheck_ = 0;
-								if (global::alvolix.love.script.SerialEvent.TermAnalysis(seEvent.scrWindow_, seEvent.termScr_, seEvent.repParam_, serialComic, serialPublisher))
+								if (script.SerialEvent.TermAnalysis(seEvent.scrWindow_, seEvent.termScr_, seEvent.repParam_, serialComic, serialPublisher))
 								{
 									serialComic.serialEventCount_[eventIndex]++;
 									ap_.subEvent.AddElement(EventWindow.CreateSerialEvent(-1, seEvent, serialComic, serialPublisher));
@@ -365,7 +360,7 @@ namespace form
 							if (CanvasEx.GetRandInt(this.gc_, 100) <= rate && seEvent.dayRandCheck_ == 1)
 							{
 								seEvent.dayRandCheck_ = 0;
-								if (global::alvolix.love.script.SerialEvent.TermAnalysis(seEvent.scrWindow_, seEvent.termScr_, seEvent.repParam_, serialComic, serialPublisher))
+								if (script.SerialEvent.TermAnalysis(seEvent.scrWindow_, seEvent.termScr_, seEvent.repParam_, serialComic, serialPublisher))
 								{
 									if (upType != int.MinValue)
 									{

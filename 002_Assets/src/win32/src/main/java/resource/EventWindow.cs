@@ -1,8 +1,4 @@
 using System;
-using KAIRO_CS;
-using kairo.game;
-using kairo.graphics2D;
-using kairo.game.graphics2D;
 using bririlin.unity.util;
 using UnityEngine;
 namespace resource{

@@ -12,35 +12,10 @@ using main;
 using objects;
 
 using mySystem.lib;
-using mySystem.media;
-using mySystem.value;
-using mySystem.time;
-using mySystem.util;
-using objects.draw;
-using mySystem.save;
-using mySystem.exceptions;
-using system.setting;
 
 using bririlin.unity.ui;
-using mySystem.platform;
 using bririlin.unity.util;
-using kairo.devtools;
-using bririlin.unity.surface.service;
-using kairo.util;
-using kairo.vars;
 using bririlin.unity.graph;
-using scene.GameMain;
-using Test;
-using script.sub;
-using script.content;
-using kairo.vars.platform;
-using kairo.vars.platform.unity;
-using system.pool;
-using scene.GameMain.UI;
-using bririlin.unity.innerlink;
-using mySystem.camera;
-using mySystem.sharing;
-using scene.GameMain.UI.Part;
 using UnityEngine;
 using Graphics = bririlin.unity.ui.Graphics;
 namespace resource
