@@ -8,7 +8,7 @@ using bririlin.unity;
 using bririlin.unity.ui;
 using bririlin.unity.ui.bifrost.@event;
 using bririlin.unity.surface;
-using kairo.common.cfg;
+using bririlin.common.cfg;
 
 namespace resource
 {
