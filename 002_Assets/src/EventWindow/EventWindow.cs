@@ -233,7 +233,7 @@ namespace resource
 				}
 				else
 				{
-					ap_.subEvent.AddElement(CreateDialogWindow(-1, KairoText.LT("入院中です")));
+					ap_.subEvent.AddElement(CreateDialogWindow(-1, KairoText.LT("入院中です"), 0));
 				}
 				subMenuList = null;
 				return true;
@@ -313,7 +313,7 @@ namespace resource
 		public static void DrawGeneralBottom(Graphics g, int x, int y, string str, bool focus = false)
 		{
 			GraphicsEx.DrawImageEx(g, AppData.GetInstance().commonImg.GetImg(110), x, y - (24 - GraphicsEx.GetFontOffset(g)) / 2);
-			GraphicsEx.FillString(g, str, x + 40, y, GraphicsEx.DEFAULT_COLOR_BLACK, focus, GraphicsEx.DEFAULT_CURSOR_COLOR, 2);
+			GraphicsEx.FillString(g, str, x + 40, y, GraphicsEx.DEFAULT_COLOR_BLACK, focus, GraphicsEx.DEFAULT_CURSOR_COLOR, 2, 0, 0);
 			if (focus)
 			{
 				AppData.DrawRectFinger(g, focus, GraphicsEx.GetFillStrArea(g));

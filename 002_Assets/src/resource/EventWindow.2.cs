@@ -29,7 +29,7 @@ namespace resource
 					if (CanvasEx.GetKeyD(this.gc_, 2097152))
 					{
 						this.refreshBackImgFlag_ = true;
-						((java.util.Vector)this.ap_.subEvent).InsertElementAt((object)this.CreateProfileWindow(-1), 0);
+						((java.util.Vector)this.ap_.subEvent).InsertElementAt((object)CreateProfileWindow(-1), 0);
 					}
 				}
 				if (CanvasEx.GetKeyD(this.gc_, 4194304))
@@ -136,7 +136,7 @@ namespace resource
 						if (CanvasEx.GetKeyD(this.gc_, 2097152))
 						{
 							string[] obj_info = this.ap_.objData_[objType][objNo].param;
-							((java.util.Vector)this.ap_.subEvent).InsertElementAt((object)this.CreateParamUp(-1, obj_info, KairoText.LT("機材の詳細"), this.ap_.objData_[objType][objNo].name, false, this.ap_.objData_[objType][objNo].effectWord_, objType, objNo, false), 0);
+							((java.util.Vector)this.ap_.subEvent).InsertElementAt((object)CreateParamUp(-1, obj_info, KairoText.LT("機材の詳細"), this.ap_.objData_[objType][objNo].name, false, this.ap_.objData_[objType][objNo].effectWord_, objType, objNo, false), 0);
 							return false;
 						}
 					}
@@ -159,25 +159,25 @@ namespace resource
 							if (term[i][0] == 1 && ((long)this.ap_.player.haveMoney - term[i][1]) < 0)
 							{
 								this.refreshBackImgFlag_ = true;
-								((java.util.Vector)this.ap_.subEvent).InsertElementAt((object)this.CreateDialogWindow(-1, KairoText.LT("お金がたりません"), 0), 0);
+								((java.util.Vector)this.ap_.subEvent).InsertElementAt((object)CreateDialogWindow(-1, KairoText.LT("お金がたりません"), 0), 0);
 								break;
 							}
 							if (term[i][0] == 2 && (this.ap_.player.stateList[8] - term[i][1]) < 0)
 							{
 								this.refreshBackImgFlag_ = true;
-								((java.util.Vector)this.ap_.subEvent).InsertElementAt((object)this.CreateDialogWindow(-1, KairoText.LT("知識がたりません"), 0), 0);
+								((java.util.Vector)this.ap_.subEvent).InsertElementAt((object)CreateDialogWindow(-1, KairoText.LT("知識がたりません"), 0), 0);
 								break;
 							}
 							if (term[i][0] == 3 && (this.ap_.player.physicalPoint_ - term[i][1] * 10) < 0)
 							{
 								this.refreshBackImgFlag_ = true;
-								((java.util.Vector)this.ap_.subEvent).InsertElementAt((object)this.CreateDialogWindow(-1, KairoText.LT("体力がたりません"), 0), 0);
+								((java.util.Vector)this.ap_.subEvent).InsertElementAt((object)CreateDialogWindow(-1, KairoText.LT("体力がたりません"), 0), 0);
 								break;
 							}
 							if (term[i][0] == 4 && (this.ap_.player.stateList[13] - term[i][1]) < 0)
 							{
 								this.refreshBackImgFlag_ = true;
-								((java.util.Vector)this.ap_.subEvent).InsertElementAt((object)this.CreateDialogWindow(-1, KairoText.LT("経験値がたりません"), 0), 0);
+								((java.util.Vector)this.ap_.subEvent).InsertElementAt((object)CreateDialogWindow(-1, KairoText.LT("経験値がたりません"), 0), 0);
 								break;
 							}
 						}
@@ -195,7 +195,7 @@ namespace resource
 									}
 									if (cmoveF[0] == 1)
 									{
-										((java.util.Vector)this.ap_.subEvent).InsertElementAt((object)this.CreateMove(-1), 0);
+										((java.util.Vector)this.ap_.subEvent).InsertElementAt((object)CreateMove(-1), 0);
 										term = tpd.GetTermScript();
 										for (int i = 0; i < term.Length; i++)
 										{
@@ -262,7 +262,7 @@ namespace resource
 											}
 										}
 										this.refreshBackImgFlag_ = true;
-										this.dialog_ = this.CreateAddRoomSelect(-1, searchX, searchY, 0);
+										this.dialog_ = CreateAddRoomSelect(-1, searchX, searchY, 0);
 										this.winExeNum_ = 3;
 										return false;
 									}
@@ -282,7 +282,7 @@ namespace resource
 											type = 2;
 										}
 										this.refreshBackImgFlag_ = true;
-										this.dialog_ = this.CreateGetState(-1, type, null);
+										this.dialog_ = CreateGetState(-1, type, null);
 										this.winExeNum_ = 5;
 										return false;
 									}
@@ -306,7 +306,7 @@ namespace resource
 											if (d[0] == 4)
 											{
 												this.refreshBackImgFlag_ = true;
-												this.dialog_ = this.CreateGrowAssi(-1);
+												this.dialog_ = CreateGrowAssi(-1);
 												this.winExeNum_ = 4;
 												return false;
 											}
@@ -520,7 +520,7 @@ namespace resource
 						this.ap_.player.problemList[cpd.ID][2] = CanvasEx.GetRand(this.gc_, 6, 10);
 					}
 					this.refreshBackImgFlag_ = true;
-					((java.util.Vector)this.ap_.subEvent).InsertElementAt((object)this.CreateGrowUpWindow(-1, cpd, int.MinValue, lanmark), 0);
+					((java.util.Vector)this.ap_.subEvent).InsertElementAt((object)CreateGrowUpWindow(-1, cpd, int.MinValue, lanmark), 0);
 					Vector ev = new Vector();
 					if (cpd.ID == 50 && this.ap_.CheckExeEvent(68))
 					{

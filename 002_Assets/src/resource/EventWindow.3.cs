@@ -91,7 +91,7 @@ namespace resource
                     }
                     else {
                         this.refreshBackImgFlag_ = true;
-                        this.ap_.subEvent.InsertElementAt(this.CreateDialogWindow(-1, /*LT*/KairoText.LT("プランがありません"), 0), 0);
+                        this.ap_.subEvent.InsertElementAt(CreateDialogWindow(-1, /*LT*/KairoText.LT("プランがありません"), 0), 0);
                     }
                 }
             }
@@ -237,20 +237,20 @@ namespace resource
                         g.SetColor(164, DISP_SCROLL_BAR_X, 196);
                         GraphicsEx.DrawLineEx(g, listX + DISP_DIALOG_HEIGHT, listY + (row * rowHeight), listX + DISP_DIALOG_HEIGHT, listY + ((row * rowHeight) + TYPE_BIG_EVENT));
                         GraphicsEx.DrawLineEx(g, listX + 0xa2, listY + (row * rowHeight), listX + 0xa2, listY + ((row * rowHeight) + TYPE_BIG_EVENT));
-                        this.AddTouchListEx(3, listX, listY + (row * rowHeight), 0xc0, rowHeight, 0x30000 | row, TouchOption.Create(CALL_MENU_NETRANK).Margin(0, 0, 0, 0));
+                        AddTouchListEx(3, listX, listY + (row * rowHeight), 0xc0, rowHeight, 0x30000 | row, TouchOption.Create(CALL_MENU_NETRANK).Margin(0, 0, 0, 0));
                     }
                     row++;
                 }
                 if (this.winFocus_[0] < (this.planSetSize_ - 1) && !fixedPlan) {
                     AppData.DrawMoveArrow(g, 1, 2, 10, (listY + (this.winFocus_[0] * rowHeight)) + 10, 204);
-                    this.AddTouchListEx(1, 0, (TYPE_CHANGE_RHYTHM + (this.winFocus_[0] * rowHeight)) - CALL_MENU_NETRANK, TYPE_GROW_ASSI, TYPE_GROW_ASSI, 0x10010, TouchOption.Create(2).Margin(0, 0, 0, 0));
-                    this.AddTouchListEx(1, 198, (TYPE_CHANGE_RHYTHM + (this.winFocus_[0] * rowHeight)) - CALL_MENU_NETRANK, TYPE_GROW_ASSI, TYPE_GROW_ASSI, 0x10012, TouchOption.Create(2).Margin(0, 0, 0, 0));
+                    AddTouchListEx(1, 0, (TYPE_CHANGE_RHYTHM + (this.winFocus_[0] * rowHeight)) - CALL_MENU_NETRANK, TYPE_GROW_ASSI, TYPE_GROW_ASSI, 0x10010, TouchOption.Create(2).Margin(0, 0, 0, 0));
+                    AddTouchListEx(1, 198, (TYPE_CHANGE_RHYTHM + (this.winFocus_[0] * rowHeight)) - CALL_MENU_NETRANK, TYPE_GROW_ASSI, TYPE_GROW_ASSI, 0x10012, TouchOption.Create(2).Margin(0, 0, 0, 0));
                 }
                 g.SetColor(GraphicsEx.DEFAULT_COLOR_BLUE);
                 GraphicsEx.DrawStringEx(g, /*LT*/KairoText.LT("合計所要時間"), TYPE_FIND_COMPANY, windowHeight - TYPE_SELIAL_BALLOON, 1);
                 g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
                 GraphicsEx.DrawAnchorString(g, /*LT*/KairoText.LT("", totalTime), 170, windowHeight - TYPE_SELIAL_BALLOON, 4);
-                this.DrawWindowBottom(g, windowWidth, windowHeight - 14, /*LT*/KairoText.LT("決定"), this.winFocus_[0] == (this.planSetSize_ - 1), 0x30000 | (this.planSetSize_ - 1), -1, -1);
+                DrawWindowBottom(g, windowWidth, windowHeight - 14, /*LT*/KairoText.LT("決定"), this.winFocus_[0] == (this.planSetSize_ - 1), 0x30000 | (this.planSetSize_ - 1), -1, -1);
             }
             if (this.winExeNum_ == 1) {
                 int windowWidth = DISP_WINDOW_WITDH;
@@ -278,12 +278,12 @@ namespace resource
                 AppData.DrawNumImage(g, this.ap_.commonImg.GetImg(1), string.Empty + this.ap_.player.stateList[8], 182, TYPE_DEBUG_HUMAN_ANIME, 1, GROW_UP_COUNT_MAX, 8, 12, 0, 4);
                 if (this.winFocus_[2] == 0 && !fixedPlan) {
                     AppData.DrawMoveArrow(g, 1, 2, 18, TYPE_EVALUATION, 196);
-                    this.AddTouchListEx(1, 0, TYPE_FAN_LIST, TYPE_AUTO_DENIAL, TYPE_WINNING, 0x10010, TouchOption.Create(4).Margin(0, 0, 0, 0));
-                    this.AddTouchListEx(1, 180, TYPE_FAN_LIST, TYPE_AUTO_DENIAL, TYPE_WINNING, 0x10012, TouchOption.Create(4).Margin(0, 0, 0, 0));
+                    AddTouchListEx(1, 0, TYPE_FAN_LIST, TYPE_AUTO_DENIAL, TYPE_WINNING, 0x10010, TouchOption.Create(4).Margin(0, 0, 0, 0));
+                    AddTouchListEx(1, 180, TYPE_FAN_LIST, TYPE_AUTO_DENIAL, TYPE_WINNING, 0x10012, TouchOption.Create(4).Margin(0, 0, 0, 0));
                 }
                 GraphicsEx.DrawImageEx(g, this.ap_.commonImg.GetImg(131), TYPE_DETAILS, TYPE_SERIAL_EVENT, 0, 0, 180, TYPE_MOVE);
                 g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
-                this.DrawMark(g, TYPE_FIND_ASSI, TYPE_RECIEVE_SERIAL, 0);
+                DrawMark(g, TYPE_FIND_ASSI, TYPE_RECIEVE_SERIAL, 0);
                 AppData.DrawNumImage(g, this.ap_.commonImg.GetImg(1), string.Empty + plan.level_, TYPE_PROBLEM_TRANS, TYPE_AUTO_DENIAL, 1, TYPE_COMIC_PARAM_INFO, 10, 12, 0, 1);
                 GraphicsEx.DrawAnchorString(g, plan.name, 160, 72, 2);
                 g.SetColor(0xe5, 0xe7, 0xe9);
@@ -354,7 +354,7 @@ namespace resource
                     GraphicsEx.DrawAnchorString(g, /*LT*/KairoText.LT("依頼は変更できません"), 0, windowHeight - 13, windowWidth, 0, GraphicsEx.ANCHOR_WIDTH_CENTER);
                 }
                 else {
-                    this.DrawWindowBottom(g, windowWidth, windowHeight - 14, /*LT*/KairoText.LT("決定"), this.winFocus_[2] == 1, -1, -1, -1);
+                    DrawWindowBottom(g, windowWidth, windowHeight - 14, /*LT*/KairoText.LT("決定"), this.winFocus_[2] == 1, -1, -1, -1);
                 }
             }
         }

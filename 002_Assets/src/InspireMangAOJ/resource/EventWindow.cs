@@ -358,7 +358,7 @@ namespace resource
             {
                 g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
                 GraphicsEx.FillString(g, system.KairoText.LT("作品を送る"), x/2, 167,
-                        GraphicsEx.DEFAULT_COLOR_BLACK, true, GraphicsEx.DEFAULT_CURSOR_COLOR, 2, 4);
+                        GraphicsEx.DEFAULT_COLOR_BLACK, true, GraphicsEx.DEFAULT_CURSOR_COLOR, 2, 4, 1);
 
                 main.AppData.DrawRectFinger(g, true, GraphicsEx.GetFillStrArea(g), 2);
 

@@ -252,7 +252,7 @@ namespace resource
                 if (nextGameSelect_ == 0) {
                     AppData.DrawFingerSelectArrow(g, 2, true, 184, TYPE_KNOW_EVENT_DEBUG);
                 }
-                this.AddTouchListEx(3, windowWitdh / 2 - 90, TYPE_FANLETTER_EVENT, 180, TYPE_MOVE, 786432, null);
+                AddTouchListEx(3, windowWitdh / 2 - 90, TYPE_FANLETTER_EVENT, 180, TYPE_MOVE, 786432, null);
                 g.SetColor(156, 224, 169);
                 GraphicsEx.DrawRectEx(g, TYPE_TITLE, 125, 182, 77);
                 g.SetColor(255, 255, 255);
@@ -270,7 +270,7 @@ namespace resource
                     if (nextGameSelect_ == 1) {
                         AppData.DrawCurSor(g, TYPE_PARAM_UP, 128, 177, 71, true, 2);
                     }
-                    this.AddTouchListEx(3, TYPE_TITLE, 126, 180, 75, 786433, null);
+                    AddTouchListEx(3, TYPE_TITLE, 126, 180, 75, 786433, null);
                     g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
                     GraphicsEx.DrawStringEx(g, KairoText.LT("既存の漫画家を使用"), TYPE_BRINGING, 142, 1);
                     g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
@@ -322,44 +322,44 @@ namespace resource
                     posx2 = 144;
                 }
                 if (winFocus_[0] != 0) {
-                    this.AddTouchListEx(3, TYPE_GENERAL_REPORT, 76, 160, TYPE_DEBUG_HUMAN_ANIME, 196608, TouchOption.Create(5).Margin(0, 0, 1, 1));
+                    AddTouchListEx(3, TYPE_GENERAL_REPORT, 76, 160, TYPE_DEBUG_HUMAN_ANIME, 196608, TouchOption.Create(5).Margin(0, 0, 1, 1));
                 }
                 if (winFocus_[0] != 1) {
-                    this.AddTouchListEx(3, posx2, 102, GROW_UP_COUNT_MAX, TYPE_DEBUG_HUMAN_ANIME, 196609, TouchOption.Create(5).Margin(0, 0, 1, 1));
+                    AddTouchListEx(3, posx2, 102, GROW_UP_COUNT_MAX, TYPE_DEBUG_HUMAN_ANIME, 196609, TouchOption.Create(5).Margin(0, 0, 1, 1));
                 }
                 if (winFocus_[0] != 2) {
-                    this.AddTouchListEx(3, posx, 102, GROW_UP_COUNT_MAX, TYPE_DEBUG_HUMAN_ANIME, 196610, TouchOption.Create(5).Margin(0, 0, 1, 1));
+                    AddTouchListEx(3, posx, 102, GROW_UP_COUNT_MAX, TYPE_DEBUG_HUMAN_ANIME, 196610, TouchOption.Create(5).Margin(0, 0, 1, 1));
                 }
                 if (winFocus_[0] != 3) {
-                    this.AddTouchListEx(3, TYPE_GENERAL_REPORT, 128, GROW_UP_COUNT_MAX, TYPE_DEBUG_HUMAN_ANIME, 196611, TouchOption.Create(5).Margin(0, 0, 1, 1));
+                    AddTouchListEx(3, TYPE_GENERAL_REPORT, 128, GROW_UP_COUNT_MAX, TYPE_DEBUG_HUMAN_ANIME, 196611, TouchOption.Create(5).Margin(0, 0, 1, 1));
                 }
                 if (winFocus_[0] != 4) {
-                    this.AddTouchListEx(3, 144, 128, GROW_UP_COUNT_MAX, TYPE_DEBUG_HUMAN_ANIME, 196612, TouchOption.Create(5).Margin(0, 0, 1, 1));
+                    AddTouchListEx(3, 144, 128, GROW_UP_COUNT_MAX, TYPE_DEBUG_HUMAN_ANIME, 196612, TouchOption.Create(5).Margin(0, 0, 1, 1));
                 }
                 if (winFocus_[0] != 5) {
-                    this.AddTouchListEx(3, TYPE_GENERAL_REPORT, 154, 160, TYPE_DEBUG_HUMAN_ANIME, 196613, TouchOption.Create(5).Margin(0, 0, 1, 1));
+                    AddTouchListEx(3, TYPE_GENERAL_REPORT, 154, 160, TYPE_DEBUG_HUMAN_ANIME, 196613, TouchOption.Create(5).Margin(0, 0, 1, 1));
                 }
                 g.SetColor(GraphicsEx.DEFAULT_CURSOR_COLOR);
                 AppData.DrawMoveArrow(g, 1, 2, 84, 86, 86);
-                this.AddTouchListEx(18, TYPE_GENERAL_REPORT, 76, GROW_UP_COUNT_MAX, TYPE_DEBUG_HUMAN_ANIME, CALL_MENU_NETRANK, null);
-                this.AddTouchListEx(18, 144, 76, GROW_UP_COUNT_MAX, TYPE_DEBUG_HUMAN_ANIME, 18, null);
+                AddTouchListEx(18, TYPE_GENERAL_REPORT, 76, GROW_UP_COUNT_MAX, TYPE_DEBUG_HUMAN_ANIME, CALL_MENU_NETRANK, null);
+                AddTouchListEx(18, 144, 76, GROW_UP_COUNT_MAX, TYPE_DEBUG_HUMAN_ANIME, 18, null);
                 if (titleMode_ != 1) {
-                    this.AddTouchListEx(4, posx2, 102, GROW_UP_COUNT_MAX, TYPE_DEBUG_HUMAN_ANIME, 65556, null);
+                    AddTouchListEx(4, posx2, 102, GROW_UP_COUNT_MAX, TYPE_DEBUG_HUMAN_ANIME, 65556, null);
                 }
-                this.AddTouchListEx(4, posx, 102, GROW_UP_COUNT_MAX, TYPE_DEBUG_HUMAN_ANIME, 65556, null);
+                AddTouchListEx(4, posx, 102, GROW_UP_COUNT_MAX, TYPE_DEBUG_HUMAN_ANIME, 65556, null);
                 if (titleMode_ != 1) {
                     AppData.DrawMoveArrow(g, 1, 2, TYPE_GO_OUT_HOME_DEBUG, 138, TYPE_GET_STATE);
-                    this.AddTouchListEx(18, TYPE_GENERAL_REPORT, 128, TYPE_MOVE, TYPE_DEBUG_HUMAN_ANIME, CALL_MENU_NETRANK, null);
-                    this.AddTouchListEx(18, 104, 128, TYPE_MOVE, TYPE_DEBUG_HUMAN_ANIME, 18, null);
+                    AddTouchListEx(18, TYPE_GENERAL_REPORT, 128, TYPE_MOVE, TYPE_DEBUG_HUMAN_ANIME, CALL_MENU_NETRANK, null);
+                    AddTouchListEx(18, 104, 128, TYPE_MOVE, TYPE_DEBUG_HUMAN_ANIME, 18, null);
                 }
                 if (titleMode_ != 1) {
                     AppData.DrawMoveArrow(g, 1, 2, 140, 138, TYPE_GET_STATE);
-                    this.AddTouchListEx(18, 144, 128, TYPE_MOVE, TYPE_DEBUG_HUMAN_ANIME, CALL_MENU_NETRANK, null);
-                    this.AddTouchListEx(18, 184, 128, TYPE_MOVE, TYPE_DEBUG_HUMAN_ANIME, 18, null);
+                    AddTouchListEx(18, 144, 128, TYPE_MOVE, TYPE_DEBUG_HUMAN_ANIME, CALL_MENU_NETRANK, null);
+                    AddTouchListEx(18, 184, 128, TYPE_MOVE, TYPE_DEBUG_HUMAN_ANIME, 18, null);
                 }
                 AppData.DrawMoveArrow(g, 1, 2, 84, 164, 86);
-                this.AddTouchListEx(18, TYPE_GENERAL_REPORT, 154, GROW_UP_COUNT_MAX, TYPE_DEBUG_HUMAN_ANIME, CALL_MENU_NETRANK, null);
-                this.AddTouchListEx(18, 144, 154, GROW_UP_COUNT_MAX, TYPE_DEBUG_HUMAN_ANIME, 18, null);
+                AddTouchListEx(18, TYPE_GENERAL_REPORT, 154, GROW_UP_COUNT_MAX, TYPE_DEBUG_HUMAN_ANIME, CALL_MENU_NETRANK, null);
+                AddTouchListEx(18, 144, 154, GROW_UP_COUNT_MAX, TYPE_DEBUG_HUMAN_ANIME, 18, null);
                 g.SetColor(GraphicsEx.DEFAULT_CURSOR_COLOR);
                 if (winFocus_[0] == 0) {
                     GraphicsEx.FillRectEx(g, 99, 82, TYPE_AUTO_DENIAL, 14);
@@ -431,7 +431,7 @@ namespace resource
                 if (Language.English()) {
                     GraphicsEx.SetFontSize(g, GraphicsEx.DEFUALT_FONT_SIZE);
                 }
-                this.DrawWindowBottom(g, windowWitdh, windowHeight - 14, KairoText.LT("次へ"), winFocus_[0] == 6, 196614, -1, -1);
+                DrawWindowBottom(g, windowWitdh, windowHeight - 14, KairoText.LT("次へ"), winFocus_[0] == 6, 196614, -1, -1);
             }
             if (winExeNum_ == 6) {
                 int windowWitdh = DISP_WINDOW_WITDH;
@@ -478,7 +478,7 @@ namespace resource
                         }
                     }
                     if (i != 2 || i == 2 && RoadClear > 0) {
-                        this.AddTouchListEx(10, TYPE_DETAILS, TYPE_FIND_COMPANY + (i * TYPE_MOVE), 180, TYPE_MOVE, 851968 | i, TouchOption.Create(CALL_MENU_NETRANK).Margin(0, 0, 0, 0));
+                        AddTouchListEx(10, TYPE_DETAILS, TYPE_FIND_COMPANY + (i * TYPE_MOVE), 180, TYPE_MOVE, 851968 | i, TouchOption.Create(CALL_MENU_NETRANK).Margin(0, 0, 0, 0));
                     }
                 }
                 g.SetColor(GraphicsEx.DEFAULT_COLOR_BLUE);

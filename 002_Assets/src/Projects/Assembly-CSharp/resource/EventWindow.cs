@@ -54,7 +54,7 @@ namespace resource {
 				AppData.DrawWindow( g, 0, KairoText.LT( "ボーナス" ), w, h, 1, null, true, true );
 				g.SetColor( GraphicsEx.DEFAULT_COLOR_BLACK );
 				GraphicsEx.DrawAnchorString( g, KairoText.LT( "新しい漫画の<0>を発見!!", r[(int)getStateType_] ), (int)w / 2, (int)TYPE_AWARD_RACE, 2 );
-				DrawWindowBottom( g, (int)w, (int)( h - 14 ), KairoText.LT( "了解" ) );
+				DrawWindowBottom( g, (int)w, (int)( h - 14 ), KairoText.LT( "了解" ), true );
 			}
 
 			if ( winExeNum_ == 2 || winExeNum_ == 1 ) {

@@ -32,7 +32,7 @@ namespace resource
 			}
 			else if (this.winExeNum_ == 1)
 			{
-				this.winFocus_[0] = EventWindow.FocusPro(this.winFocus_[0], this.findAssiList_.Size(), 1);
+				this.winFocus_[0] = this.FocusPro(this.winFocus_[0], this.findAssiList_.Size(), 1);
 				this.gc_.SetSoftLabel(string.Empty, BririlinText.LT("戻る"), null, null);
 				if (CanvasEx.GetKeyD(this.gc_, 1048576) || CanvasEx.GetKeyD(this.gc_, 4194304))
 				{
@@ -66,7 +66,7 @@ namespace resource
 			else if (this.winExeNum_ == 1)
 			{
 				int grw = ((int[])this.findAssiList_.ElementAt(this.winFocus_[0]))[0];
-				EventWindow.DrawAssistantPage(g, 3, grw, this.findAssiList_.Size(), this.winFocus_[0]);
+				this.DrawAssistantPage(g, 3, grw, this.findAssiList_.Size(), this.winFocus_[0]);
 			}
 		}
 
@@ -306,7 +306,7 @@ namespace resource
 				{
 					GraphicsEx.DrawImageEx(g, this.ap_.commonImg.GetImg(1), 188, 214, 102, 21, 7, 6);
 				}
-				this.AddTouchListEx(2, 0, 0, 0, 0, 0, null);
+				AddTouchListEx(2, 0, 0, 0, 0, 0, null);
 			}
 		}
 
@@ -385,7 +385,7 @@ namespace resource
 			{
 				this.scrollFocus_ = this.winFocus_[0];
 			}
-			EventWindow.ScrollPro(this.winFocus_[0], length + 1, 1, keyDtoA, keyDtoA2);
+			this.ScrollPro(this.winFocus_[0], length + 1, 1, keyDtoA, keyDtoA2);
 			return false;
 		}
 
@@ -397,7 +397,7 @@ namespace resource
 			AppData.DrawBox(g, 8, 40, 218, num2 - (40 + 27));
 			g.SetColor(GraphicsEx.DEFAULT_COLOR_BLUE);
 			GraphicsEx.DrawAnchorString(g, BririlinText.LT("資産を競うﾗﾝｷﾝｸﾞ"), num / 2, 36, 2);
-			EventWindow.DrawVerticalScroll(g, 226, 40, 3, 152, 196608, this.rankingList_.Size(), 9);
+			this.DrawVerticalScroll(g, 226, 40, 3, 152, 196608, this.rankingList_.Size(), 9);
 			int num3 = 0;
 			int num4 = Language.English() ? 12 : 0;
 			int num5 = 9;
@@ -434,7 +434,7 @@ namespace resource
 					GraphicsEx.DrawStringEx(g, text, num4 + 59, 58 + num3 * 16, 1);
 					GraphicsEx.ClearClipEx(g);
 					GraphicsEx.DrawAnchorString(g, BririlinText.LT("<0>万", CanvasEx.CommaSeparate(((JLong)array[1]).LongValue())), num4 + 204, 58 + num3 * 16, 4);
-					this.AddTouchListEx(11, num4 + 12, 58 + num3 * 16 - 13, 210 - num4, 16, 196608 | i, TouchOption.Create().Margin(0, 0, 0, 0));
+					AddTouchListEx(11, num4 + 12, 58 + num3 * 16 - 13, 210 - num4, 16, 196608 | i, TouchOption.Create().Margin(0, 0, 0, 0));
 					num3++;
 				}
 			}
@@ -555,8 +555,8 @@ namespace resource
 				{
 					num2++;
 				}
-				this.getStateFocus_.y = EventWindow.FocusPro(this.getStateFocus_.y, num, 0);
-				this.getStateFocus_.x = EventWindow.FocusPro(this.getStateFocus_.x, num2, 1);
+				this.getStateFocus_.y = this.FocusPro(this.getStateFocus_.y, num, 0);
+				this.getStateFocus_.x = this.FocusPro(this.getStateFocus_.x, num2, 1);
 				if (this.getStateList_.Size() - 1 < this.getStateFocus_.x * num + this.getStateFocus_.y)
 				{
 					this.getStateFocus_.y = 0;

@@ -23,7 +23,7 @@ namespace resource {
 				else {
 					mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(18), tx + 1, ty + 2 + i * moveY, T_WidthSelect[i][0], T_WidthSelect[i][1], 19, CALL_MENU_NETRANK);
 				}
-				this.AddTouchListEx(3, tx + 3, ty + 2 + i * moveY - plusY, 80, moveY, 917504 | i, bririlin.unity.surface.TouchOption.Create().Margin(0, 0, 0, 0));
+				AddTouchListEx(3, tx + 3, ty + 2 + i * moveY - plusY, 80, moveY, 917504 | i, bririlin.unity.surface.TouchOption.Create().Margin(0, 0, 0, 0));
 			}
 			mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(2), tx, ty + curPos * moveY - plusY, 24, 0, GROW_UP_COUNT_MAX, 20);
 			if (T_MenuType9 == 1) {
@@ -76,7 +76,7 @@ namespace resource {
 			int plusY = 11;
 			for (int i = 0; i < T_Menu.Length; i++) {
 				mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(2), tx, ty + i * moveY - plusY, 24, TYPE_AUTO_DENIAL, GROW_UP_COUNT_MAX * openTime / 3, 20 * openTime / 3);
-				this.AddTouchListEx(3, tx, ty + i * moveY - plusY, GROW_UP_COUNT_MAX, moveY, 196608 | i, null);
+				AddTouchListEx(3, tx, ty + i * moveY - plusY, GROW_UP_COUNT_MAX, moveY, 196608 | i, null);
 			}
 			mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(2), tx, ty + curPos * moveY - plusY, 24, TYPE_MOVE, GROW_UP_COUNT_MAX, 20);
 			g.SetColor(mySystem.ui.GraphicsEx.DEFAULT_COLOR_BLACK);

@@ -57,8 +57,8 @@ namespace resource
 				GraphicsEx.DrawImageEx(g, this.ap_.commonImg.GetImg(68), 160, 25, 0, 0, 19, 20);
 				AppData.DrawNumImage(g, this.ap_.commonImg.GetImg(1), string.Empty + this.ap_.player.stateList[13], 218, 29, 1, 80, 8, 12, 0, 4);
 				AppData.DrawMoveArrow(g, 1, 2, 6, 30, 138);
-				this.AddTouchListEx(1, 10, 16, 72, 32, 65552, TouchOption.Create().Margin(0, 0, 0, 0));
-				this.AddTouchListEx(1, 82, 16, 72, 32, 65554, TouchOption.Create().Margin(0, 0, 0, 0));
+				AddTouchListEx(1, 10, 16, 72, 32, 65552, TouchOption.Create().Margin(0, 0, 0, 0));
+				AddTouchListEx(1, 82, 16, 72, 32, 65554, TouchOption.Create().Margin(0, 0, 0, 0));
 				int num3 = this.problemList_[this.winFocus_[0]].Size();
 				int num4 = this.problemWorkFocus_[this.winFocus_[0]];
 				int num5 = num3;
@@ -77,7 +77,7 @@ namespace resource
 					num5 = 0;
 					currentStatus = 1;
 				}
-				this.AddTouchListEx(12, 226, 46, 3, 160, 1114112, TouchOption.Create(new int[]
+				AddTouchListEx(12, 226, 46, 3, 160, 1114112, TouchOption.Create(new int[]
 				{
 					num5,
 					currentStatus,
@@ -101,7 +101,7 @@ namespace resource
 							{
 								g.DrawImage(this.ap_.commonImg.GetImg(0x28), 23f, (float)(53 + num6 * 40));
 							}
-							this.AddTouchListEx(11, 30, 47 + num6 * 40, 180, 40, 1441792 | i, TouchOption.Create(16).Margin(0, 0, 0, 0));
+							AddTouchListEx(11, 30, 47 + num6 * 40, 180, 40, 1441792 | i, TouchOption.Create(16).Margin(0, 0, 0, 0));
 							if (num9 == 1)
 							{
 								problemData = problemData2;
@@ -303,7 +303,7 @@ namespace resource
 			}
 			if (this.winExeNum_ == 1)
 			{
-				this.ResetTouchList();
+				ResetTouchList();
 				if (0 < this.problemTransPoint_)
 				{
 					int num22 = Graph.Easing(0, -8, 6, this.problemTransCount_, 100);
@@ -588,10 +588,10 @@ namespace resource
 				AppData.DrawMoveArrow(g, 1, 2, 20, 5, 186);
 				if (this.winFocus_[1] != 0)
 				{
-					this.AddTouchListEx(3, 0, 0, 240, 48, 1048576, TouchOption.Create(5).Margin(0, 0, 0, 0));
+					AddTouchListEx(3, 0, 0, 240, 48, 1048576, TouchOption.Create(5).Margin(0, 0, 0, 0));
 				}
-				this.AddTouchListEx(1, 0, 0, 120, 48, 65552, TouchOption.Create().Margin(0, 0, 0, 0));
-				this.AddTouchListEx(1, 120, 0, 120, 48, 65554, TouchOption.Create().Margin(0, 0, 0, 0));
+				AddTouchListEx(1, 0, 0, 120, 48, 65552, TouchOption.Create().Margin(0, 0, 0, 0));
+				AddTouchListEx(1, 120, 0, 120, 48, 65554, TouchOption.Create().Margin(0, 0, 0, 0));
 				g.SetColor(96, 164, 131);
 				GraphicsEx.DrawRectEx(g, 30, 44, 160, 96);
 				GraphicsEx.SetClipEx(g, 31, 45, 159, 95);
@@ -629,7 +629,7 @@ namespace resource
 				GraphicsEx.DrawStringEx(g, KairoText.LT("費用"), 68, 169, 1);
 				g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
 				GraphicsEx.DrawAnchorString(g, KairoText.LT("<0>万円", CanvasEx.CommaSeparate(this.addRoomPrice_[this.winFocus_[0]])), 154, 169, 4);
-				this.DrawWindowBottom(g, num, num2 - 14, KairoText.LT("増築"), this.winFocus_[1] == 1, 1048577, -1, -1);
+				DrawWindowBottom(g, num, num2 - 14, KairoText.LT("増築"), this.winFocus_[1] == 1, 1048577, -1, -1);
 			}
 			else if (this.winExeNum_ == 1)
 			{
