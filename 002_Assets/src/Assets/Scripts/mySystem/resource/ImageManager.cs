@@ -3,9 +3,9 @@ using System;
 using bririlin.unity.ui;
 
 using java.io;
+using java.lang;
 
 using mySystem.io;
-using mySystem.main;
 
 using Random = java.util.JRandom;
 using bririlin.unity.util;
