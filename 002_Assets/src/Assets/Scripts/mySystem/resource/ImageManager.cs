@@ -6,7 +6,6 @@ using java.io;
 using java.lang;
 
 using mySystem.io;
-using mySystem.main;
 
 using Random = java.util.JRandom;
 using bririlin.unity.util;
