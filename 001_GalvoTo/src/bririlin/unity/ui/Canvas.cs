@@ -532,11 +532,11 @@ namespace bririlin.unity.ui
 		}
 
 		/// <summary>
-		/// ブラウザでURLを開きます. エンジンにブラウザは無いのでURLをログに出します.
+		/// ブラウザでURLを開きます(端末のネイティブプラグインに渡します).
 		/// </summary>
 		public static void OpenBrowser(string url)
 		{
-			UnityEngine.Debug.Log("OpenBrowser: " + url);
+			bririlin.unity.native.BririlinPlugin.OpenBrowser(url);
 		}
 	}
 }
