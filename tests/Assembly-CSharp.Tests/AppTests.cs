@@ -1,0 +1,152 @@
+using System.Collections.Generic;
+using System.Threading;
+using ThreadState = System.Threading.ThreadState;
+using System.Threading.Tasks;
+using bririlin.unity.form;
+using bririlin.unity.surface;
+using bririlin.unity.ui;
+using UnityEngine;
+using Xunit;
+using Graphics = bririlin.unity.ui.Graphics;
+
+// The frame loop: the engine's frame call through IApplication, Canvas, the surfaces and the form stack.
+[Collection("App")]
+public class AppTests
+{
+	class App : IApplication
+	{
+		public override void Start() { }
+	}
+
+	class Form : FormBase
+	{
+		readonly string name_;
+		readonly List<string> log_;
+		public System.Action OnUpdate;
+		public Form(string name, List<string> log) : base(0) { name_ = name; log_ = log; }
+		public override bool Init() { log_.Add(name_ + ".Init"); return true; }
+		public override bool Update() { log_.Add(name_ + ".Update"); OnUpdate?.Invoke(); return true; }
+		public override bool Resume() { log_.Add(name_ + ".Resume"); return true; }
+		public override bool Finish() { log_.Add(name_ + ".Finish"); return true; }
+	}
+
+	class Surface : SurfaceBase
+	{
+		public readonly List<string> events = new List<string>();
+		protected override void OnTouchEvent(TouchEvent evt) { events.Add(evt.component.id + ":" + evt.type); }
+		public override void Draw(Graphics g)
+		{
+			AddTouchComponent(1, 0, 0, 50, 50, 0, null);
+			AddTouchComponent(2, 50, 0, 50, 50, 0, null);
+		}
+		public override bool IsGameSurface() { return true; }
+		public override void RotateClear() { }
+	}
+
+	class Surfaces : SurfaceManagerBase
+	{
+		public Surfaces(SurfaceBase s) { surfaceList_.Add(s); }
+		public override void AdjustSurfaceLayout() { }
+	}
+
+	static ApplicationBehaviour Engine()
+	{
+		new App();
+		return new GameObject("Main").AddComponent<ApplicationBehaviour>();
+	}
+
+	[Fact]
+	public void FormsGetInitResumeFinishInOrderAndOnlyTheTopFormUpdates()
+	{
+		ApplicationBehaviour engine = Engine();
+		form.FormManager fm = form.FormManager.GetInstance();
+		fm.RemoveAllForms();
+		var log = new List<string>();
+		Form a = new Form("A", log), b = new Form("B", log), c = new Form("C", log);
+
+		fm.Push(a);
+		fm.Push(b);
+		engine.Update();
+		Assert.Equal(new[] { "A.Init", "B.Init", "B.Update" }, log);
+		Assert.Same(b, fm.GetTopForm());
+		Assert.Same(a, fm.GetCurrentForm());
+
+		log.Clear();
+		fm.Pop(b);
+		fm.ChangeCurrentForm(c);
+		engine.Update();
+		Assert.Equal(new[] { "B.Finish", "A.Resume", "A.Finish", "C.Init", "C.Update" }, log);
+		Assert.Equal(1, fm.GetFormsNum());
+
+		// a change asked for during an update waits until that update is over
+		log.Clear();
+		c.OnUpdate = () => { fm.Push(a); Assert.Same(c, fm.GetTopForm()); };
+		engine.Update();
+		c.OnUpdate = null;
+		engine.Update();
+		Assert.Equal(new[] { "C.Update", "A.Init", "A.Update" }, log);
+		Assert.Equal(FormBase.ProcessMode.PAUSE, c.GetProcessMode());
+		fm.RemoveAllForms();
+		Assert.Equal(FormBase.ProcessMode.NONE, c.GetProcessMode());
+	}
+
+	[Fact]
+	public void RunOnUiThreadFromAWorkerRunsInTheNextFrameOnTheEngineThread()
+	{
+		ApplicationBehaviour engine = Engine();
+		IApplication app = IApplication.GetCurrentApp();
+		int engineThread = Thread.CurrentThread.ManagedThreadId;
+		int ranOn = -1;
+		Assert.Equal(7, app.RunOnUiThread(() => 7, true));
+
+		object result = null;
+		Thread worker = new Thread(() => result = app.RunOnUiThread(() => { ranOn = Thread.CurrentThread.ManagedThreadId; return 42; }, true));
+		worker.Start();
+		while (worker.ThreadState != ThreadState.WaitSleepJoin)
+		{
+			Thread.Sleep(1);
+		}
+		Thread.Sleep(50);
+		Assert.Null(result);
+		engine.Update();
+		Assert.True(worker.Join(5000));
+		Assert.Equal(42, result);
+		Assert.Equal(engineThread, ranOn);
+
+		Task failing = Task.Run(() => app.RunOnUiThread(() => { throw new System.InvalidOperationException("x"); }, true));
+		while (!failing.IsCompleted)
+		{
+			engine.Update();
+			Thread.Sleep(5);
+		}
+		Assert.True(failing.IsFaulted);
+	}
+
+	[Fact]
+	public void ATouchReachesTheComponentUnderItAndNotTheOneBesideIt()
+	{
+		ApplicationBehaviour engine = Engine();
+		Surface surface = new Surface();
+		surface.SetSize(100, 50);
+		Canvas.GetInstance().SetSurfaceManager(new Surfaces(surface));
+		try
+		{
+			engine.Update();
+			engine.OnPostRender();
+			// a tap at (20, 10) from the screen's top left; the engine counts y from the bottom
+			StandIn.Host.SetMouse(20, Screen.height - 10, true);
+			engine.Update();
+			engine.OnPostRender();
+			StandIn.Host.SetMouse(20, Screen.height - 10, false);
+			engine.Update();
+
+			Assert.Contains("1:" + TouchEvent.DOWN, surface.events);
+			Assert.Contains("1:" + TouchEvent.CLICK, surface.events);
+			Assert.DoesNotContain(surface.events, e => e.StartsWith("2:"));
+		}
+		finally
+		{
+			Canvas.GetInstance().SetSurfaceManager(null);
+		}
+	}
+}
