@@ -1,6 +1,6 @@
 using System;
 
-using bririlin.unity.graphics;
+using bririlin.unity.panel;
 using bririlin.unity.surface;
 
 namespace bririlin.unity.ui
@@ -122,11 +122,16 @@ namespace bririlin.unity.ui
 		//---------------------------------------
 
 		/// <summary>
-		/// エンジンの入力を読み、サーフェースにイベントを処理させ、このフレームのキーの状態を決めます.
+		/// エンジンの入力を読み、開いている文字入力パネルの終了を確かめ、サーフェースにイベントを処理させ、このフレームのキーの状態を決めます.
 		/// </summary>
 		internal void DoEvents()
 		{
 			ReadEngineInput();
+			FepPanel fep = FepPanel.Current;
+			if (fep != null)
+			{
+				fep.Update();
+			}
 			if (surfaceManager_ != null)
 			{
 				surfaceManager_.DoEvents();

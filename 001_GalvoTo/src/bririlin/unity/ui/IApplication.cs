@@ -414,29 +414,13 @@ namespace bririlin.unity.ui
 		}
 
 		/// <summary>
-		/// 保存したデータの送信など、溜まっている非同期通信を別スレッドで開始します.
+		/// 保存したデータの送信など、通信サービスに溜まっている非同期通信を別スレッドで開始します.
 		/// </summary>
 		public void StartAsyncConnectThread()
 		{
-			Thread thread = new Thread(delegate()
-			{
-				try
-				{
-					AsyncConnect();
-				}
-				catch (Exception)
-				{
-				}
-			});
+			Thread thread = new Thread(bririlin.unity.system.BririlinBase.ExecuteAsyncConnects);
 			thread.IsBackground = true;
 			thread.Start();
-		}
-
-		/// <summary>
-		/// 非同期通信の処理です. サブクラスで通信サービスの溜まった通信を実行します.
-		/// </summary>
-		protected virtual void AsyncConnect()
-		{
 		}
 
 		//---------------------------------------
