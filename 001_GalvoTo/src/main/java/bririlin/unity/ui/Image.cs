@@ -332,7 +332,7 @@ namespace bririlin.unity.ui
             Vector vopt = new Vector();
             Vector voptex = new Vector();
 
-            this.optimizeBlockWidth_ = (short)StreamUtil.ReadByte(stream);
+            this.optimizeBlockWidth_ = (sbyte)StreamUtil.ReadByte(stream);
             if (this.optimizeBlockWidth_ == -1)
             {
                 this.optimizeBlockHeight_ = -1;
@@ -437,7 +437,7 @@ namespace bririlin.unity.ui
                 }
 
             } else {
-                this.optimizeBlockHeight_ = (short)StreamUtil.ReadByte(stream);
+                this.optimizeBlockHeight_ = (sbyte)StreamUtil.ReadByte(stream);
                 this.optimizeWidthNum_ = StreamUtil.ReadByte(stream);
                 this.optimizeHeightNum_ = StreamUtil.ReadByte(stream);
                 this.optimizePass_ = 1;
