@@ -135,6 +135,12 @@ namespace bririlin.unity.ui
 
 			Canvas.GetInstance().DoEvents();
 
+			// 入力パネルが開いている間は、閉じたかどうかを毎フレーム確かめる
+			if (bririlin.unity.panel.FepPanel.Current != null)
+			{
+				bririlin.unity.panel.FepPanel.Current.Update();
+			}
+
 			FormManagerBase formManager = GetFormManager();
 			if (formManager != null)
 			{
@@ -414,29 +420,13 @@ namespace bririlin.unity.ui
 		}
 
 		/// <summary>
-		/// 保存したデータの送信など、溜まっている非同期通信を別スレッドで開始します.
+		/// 保存したデータの送信など、通信サービスに溜まっている非同期通信を別スレッドで開始します.
 		/// </summary>
 		public void StartAsyncConnectThread()
 		{
-			Thread thread = new Thread(delegate()
-			{
-				try
-				{
-					AsyncConnect();
-				}
-				catch (Exception)
-				{
-				}
-			});
+			Thread thread = new Thread(bririlin.unity.system.BririlinBase.ExecuteAsyncConnects);
 			thread.IsBackground = true;
 			thread.Start();
-		}
-
-		/// <summary>
-		/// 非同期通信の処理です. サブクラスで通信サービスの溜まった通信を実行します.
-		/// </summary>
-		protected virtual void AsyncConnect()
-		{
 		}
 
 		//---------------------------------------
