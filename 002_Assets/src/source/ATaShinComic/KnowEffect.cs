@@ -28,7 +28,8 @@ namespace script
 		// どの箇所の効果を持つかを示す
 		public int			effectType_;
 
-		public enum EFFECT_TYPE { BUFF, DEBUFF }
+		// effectType_ の値（0 は効果の向きなし）
+		public enum EFFECT_TYPE { BUFF = 1, DEBUFF = 2 }
 
 		public KnowEffect()
 		{
