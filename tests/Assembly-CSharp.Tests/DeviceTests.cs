@@ -8,7 +8,7 @@ using UnityEngine;
 using Xunit;
 
 // The device plugin stand-in answers dialogs and text panels with what a test sets in it.
-[Collection("IApplication")]
+[Collection("App")]
 public class DeviceTests
 {
 	private class DeviceApp : IApplication

@@ -4,7 +4,7 @@ using bririlin.unity.ui;
 using StandIn;
 using Xunit;
 
-[Collection("IApplication")]
+[Collection("App")]
 public class DrawTests
 {
 	private class DrawApp : IApplication
