@@ -98,6 +98,7 @@ public class AppTests
 		int engineThread = Thread.CurrentThread.ManagedThreadId;
 		int ranOn = -1;
 		Assert.Equal(7, app.RunOnUiThread(() => 7, true));
+		engine.Update();
 
 		object result = null;
 		Thread worker = new Thread(() => result = app.RunOnUiThread(() => { ranOn = Thread.CurrentThread.ManagedThreadId; return 42; }, true));
