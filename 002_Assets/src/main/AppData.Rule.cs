@@ -33,6 +33,19 @@ namespace main
 			return v;
 		}
 
+		public static float Clamp(float v, float min, float max)
+		{
+			if (v < min)
+			{
+				return min;
+			}
+			if (max < v)
+			{
+				return max;
+			}
+			return v;
+		}
+
 		public static int ClampMax(int v, int max)
 		{
 			return v < max ? v : max;

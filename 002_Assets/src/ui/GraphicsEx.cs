@@ -1,4 +1,5 @@
 using System;
+using bririlin.unity.graphics;
 using bririlin.unity.ui;
 using bririlin.unity.util;
 using mySystem.lib.geom;

@@ -10,7 +10,6 @@ using java.io;
 using java.util;
 using objects;
 using script;
-using bririlin.unity.gameobj;
 
 namespace resource
 {

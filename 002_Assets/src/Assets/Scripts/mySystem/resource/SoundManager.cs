@@ -3,6 +3,7 @@ using System;
 using bririlin.unity.ui;
 using bririlin.unity.util;
 using mySystem.main;
+using main;
 using AudioClip = UnityEngine.AudioClip;
 
 
