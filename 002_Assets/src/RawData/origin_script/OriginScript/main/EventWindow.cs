@@ -9,6 +9,7 @@ using script;
 using main;
 using bririlin;
 using system;
+using BririlinText = system.KairoText;
 
 namespace resource
 {
