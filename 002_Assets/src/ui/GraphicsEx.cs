@@ -1,6 +1,7 @@
 using System;
 using bririlin.unity.graphics;
 using bririlin.unity.ui;
+using bririlin.unity.graphics;
 using bririlin.unity.util;
 using mySystem.lib.geom;
 using mySystem.lib.graphics;
