@@ -1,5 +1,4 @@
 using System;
-using kairo;
 using mySystem;
 using mySystem.ui;
 using script;

@@ -1,5 +1,4 @@
 using System;
-using bririlin.applet;
 using bririlin.unity.ui;
 using bririlin.unity.util;
 using bririlin.unity.surface;

@@ -1,12 +1,10 @@
 using System;
 using mySystem.ui;
-using mySystem.ui.pp.@object;
 using mySystem.lib.geom;
 using java.util;
 using java.lang;
 using bririlin.unity;
 using bririlin.unity.ui;
-using bririlin.unity.ui.bifrost.@event;
 using bririlin.unity.surface;
 using bririlin.common.cfg;
 

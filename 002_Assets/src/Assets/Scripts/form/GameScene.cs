@@ -1,6 +1,5 @@
 using System;
 using java.lang;
-using java.security;
 using java.util;
 using main;
 using bririlin.common.cfg;

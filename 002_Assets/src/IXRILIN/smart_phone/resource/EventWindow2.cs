@@ -9,7 +9,6 @@ using mySystem.lib.counter;
 using mySystem.ui;
 
 using java.util;
-using java.awt;
 
 using script;
 using main;

@@ -6,7 +6,6 @@ using bririlin.unity.ui;
 using mySystem.lib.counter;
 using mySystem.ui;
 using java.io;
-using java.awt;
 using java.util;
 using script;
 using main;

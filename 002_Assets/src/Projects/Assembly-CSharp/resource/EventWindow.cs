@@ -1,8 +1,6 @@
 using System;
 
-using save;
 
-using kairo;
 using bririlin.unity;
 using bririlin.unity.ui;
 using bririlin.unity.util;
@@ -14,7 +12,6 @@ using mySystem.io;
 using mySystem.lib;
 using mySystem.lib.counter;
 using mySystem.lib.graphics;
-using mySystem.lib.serializable;
 
 using java.lang;
 using java.util;
@@ -22,16 +19,9 @@ using java.util;
 
 using system;
 using systemctrl;
-using scene;
 using main;
-using mainc;
-using command;
 using script;
 using resource;
-using mainc.mainmenu;
-using mainw.netrank;
-using netrankw;
-using kyousitsu;
 using objects;
 
 

@@ -7,8 +7,6 @@ using script;
 using objects;
 using java.lang;
 using Exception = System.Exception;
-using Math = java.lang.Math;
-using String = java.lang.String;
 
 
 namespace form

@@ -4,7 +4,6 @@ using bririlin.unity.surface;
 using java.util;
 using system;
 using mySystem.resource;
-using scene;
 using mySystem;
 using resource;
 using script;
