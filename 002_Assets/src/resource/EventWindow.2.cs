@@ -135,7 +135,7 @@ namespace resource
 						this.gc_.SetSoftLabel(KairoText.LT("詳細"), KairoText.LT("戻る"), null, null);
 						if (CanvasEx.GetKeyD(this.gc_, 2097152))
 						{
-							string[] obj_info = this.ap_.objData_[objType][objNo].param;
+							int[] obj_info = this.ap_.objData_[objType][objNo].param;
 							((java.util.Vector)this.ap_.subEvent).InsertElementAt((object)CreateParamUp(-1, obj_info, KairoText.LT("機材の詳細"), this.ap_.objData_[objType][objNo].name, false, this.ap_.objData_[objType][objNo].effectWord_, objType, objNo, false), 0);
 							return false;
 						}

@@ -68,7 +68,7 @@ namespace resource {
 
 				if ( bririlin.unity.util.Language.English() ) {
 					if ( textLays_ != null ) {
-						textLays_[0].Draw( g, ( (float)( (int)TYPE_USE_ITEM + GraphicsEx.getDrawOffsetPosX() ) ), ( (float)( (int)149 + GraphicsEx.getDrawOffsetPosY() ) ) );
+						textLays_[0].Draw( g, ( (int)( (int)TYPE_USE_ITEM + GraphicsEx.getDrawOffsetPosX() ) ), ( (int)( (int)149 + GraphicsEx.getDrawOffsetPosY() ) ) );
 					}
 				}
 				else {

@@ -1808,8 +1808,8 @@ namespace surface
 						int cnt = base.GetComponentLength();
 						for (int i=0; i<cnt; i++) {
 							// DECL
-							TouchComponent c = base.GetComponent(i);
-							if (c.id != ID_DLGCMD && c.id != ID_DLGSEL) {
+							TouchComponent cmp = base.GetComponent(i);
+							if (cmp.id != ID_DLGCMD && cmp.id != ID_DLGSEL) {
 								// CONTINUE
 								continue;
 							}
@@ -1817,15 +1817,15 @@ namespace surface
 							int tmpdir = value & 0xffff;
 							if (tmpdir == 0 &&
 									CheckHitRect(x1, y1, x2-x1, y2-y1,
-									c.x, c.y, c.width, c.height)) {
+									cmp.x, cmp.y, cmp.width, cmp.height)) {
 								// ASSIGN
-								y1 = c.y + c.height;
+								y1 = cmp.y + cmp.height;
 							}
 							if (tmpdir == 1 &&
 									CheckHitRect(x1, y1, x2-x1, y2-y1,
-									c.x, c.y, c.width, c.height)) {
+									cmp.x, cmp.y, cmp.width, cmp.height)) {
 								// ASSIGN
-								y2 = c.y;
+								y2 = cmp.y;
 							}
 						} // FOR2
 						break;		

@@ -654,7 +654,7 @@ namespace resource
 				g.SetOrigin(0, 0);
 				g.SetColor(0, 0, 0);
 				g.SetRenderMode(1, 255, num5);
-				GraphicsEx.FillRectEx(g, 0, 0, GameView.GetInstance().GetGameWidth() + 1, GameView.GetInstance().GetGameHeight() + 1);
+				GraphicsEx.FillRectEx(g, 0, 0, surface.GameView.GetInstance().GetGameWidth() + 1, surface.GameView.GetInstance().GetGameHeight() + 1);
 				g.SetRenderMode(0, 255, 0);
 				g.SetOrigin(originX, originY);
 			}
