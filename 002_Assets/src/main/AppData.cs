@@ -695,6 +695,8 @@ namespace main
 		//======================================
 		public void NewGame(int road)
 		{
+			// データテーブルは読み直す（前のゲームの変化を残さない）
+			LoadTable();
 			ResetGameState();
 
 			player = new Player();
