@@ -150,4 +150,30 @@ public class AppTests
 			Canvas.GetInstance().SetSurfaceManager(null);
 		}
 	}
+
+	[Fact]
+	public void AKeyClickIsOnePulseForTheNextUpdateAndATouchHeldKeyLastsUntilTheTouchEnds()
+	{
+		ApplicationBehaviour engine = Engine();
+		Canvas canvas = Canvas.GetInstance();
+		form.FormManager fm = form.FormManager.GetInstance();
+		fm.RemoveAllForms();
+		var seen = new List<string>();
+		Form f = new Form("F", new List<string>());
+		f.OnUpdate = () => seen.Add(canvas.CheckKeyPulse(Canvas.KEY_ENTER) + "/" + canvas.CheckKeyState(Canvas.KEY_UP));
+		fm.Push(f);
+
+		canvas.KeyClick(Canvas.KEY_ENTER);
+		engine.Update();
+		engine.Update();
+		canvas.OnTouchEvent(new MotionEvent(MotionEvent.ACTION_DOWN, new[] { 0 }, new[] { 1f, 1f }, null, true));
+		canvas.KeyDown(Canvas.KEY_UP, true);
+		engine.Update();
+		engine.Update();
+		canvas.OnTouchEvent(new MotionEvent(MotionEvent.ACTION_UP, new[] { 0 }, new[] { 1f, 1f }, null, true));
+		engine.Update();
+		engine.Update();
+		Assert.Equal(new[] { "True/False", "False/False", "False/True", "False/True", "False/True", "False/False" }, seen);
+		fm.RemoveAllForms();
+	}
 }
