@@ -208,7 +208,7 @@ namespace bririlin.unity.ui
 		//---------------------------------------
 
 		/// <summary>
-		/// エンジンのマウス(タッチ)と戻るキーを読みます.
+		/// エンジンのマウス(タッチ)と戻るキーを読みます. 戻るキーはサーフェースに伝え、アプリケーションに終了確認を頼みます.
 		/// </summary>
 		private void ReadEngineInput()
 		{
@@ -244,9 +244,24 @@ namespace bririlin.unity.ui
 			mouseTime_ = now;
 
 			bool back = UnityEngine.Input.GetKey(KeyEvent.KEYCODE_BACK);
-			if (back && !backDown_)
+			if (back != backDown_)
 			{
-				IApplication.GetCurrentApp().PostEvent(new AppEvent(AppEventType.Back));
+				KeyEvent evt = new KeyEvent(back ? KeyEvent.ACTION_DOWN : KeyEvent.ACTION_UP, KeyEvent.KEYCODE_BACK);
+				if (surfaceManager_ != null)
+				{
+					if (back)
+					{
+						surfaceManager_.OnKeyDown((int)KeyEvent.KEYCODE_BACK, evt);
+					}
+					else
+					{
+						surfaceManager_.OnKeyUp((int)KeyEvent.KEYCODE_BACK, evt);
+					}
+				}
+				if (back)
+				{
+					IApplication.GetCurrentApp().PostEvent(new AppEvent(AppEventType.Back));
+				}
 			}
 			backDown_ = back;
 		}
@@ -265,28 +280,6 @@ namespace bririlin.unity.ui
 			foreach (SurfaceBase surface in surfaceManager_.GetSurfaceList())
 			{
 				surface.OnReceiveTouchEvent(evt);
-			}
-		}
-
-		/// <summary>
-		/// キーが押されたことをサーフェースに伝えます.
-		/// </summary>
-		public void OnKeyDown(int keyCode, KeyEvent evt)
-		{
-			if (surfaceManager_ != null)
-			{
-				surfaceManager_.OnKeyDown(keyCode, evt);
-			}
-		}
-
-		/// <summary>
-		/// キーが離されたことをサーフェースに伝えます.
-		/// </summary>
-		public void OnKeyUp(int keyCode, KeyEvent evt)
-		{
-			if (surfaceManager_ != null)
-			{
-				surfaceManager_.OnKeyUp(keyCode, evt);
 			}
 		}
 
