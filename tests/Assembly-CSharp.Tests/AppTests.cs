@@ -10,7 +10,7 @@ using Xunit;
 using Graphics = bririlin.unity.ui.Graphics;
 
 // The frame loop: the engine's frame call through IApplication, Canvas, the surfaces and the form stack.
-[Collection("App")]
+[Collection("IApplication")]
 public class AppTests
 {
 	class App : IApplication

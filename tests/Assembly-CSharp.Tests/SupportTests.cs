@@ -9,6 +9,7 @@ using bririlin.unity.secure;
 using bririlin.unity.util;
 using Xunit;
 
+[Collection("IApplication")]
 public class SupportTests
 {
 	[Fact]
