@@ -173,4 +173,69 @@ public class SupportTests
 			server.Stop();
 		}
 	}
+
+	private class SaveApp : bririlin.unity.ui.IApplication
+	{
+		public bririlin.unity.form.FormManagerBase forms_ = new SaveForms();
+		public override void Start() { }
+		public override bririlin.unity.form.FormManagerBase GetFormManager() { return forms_; }
+	}
+
+	private class SaveForms : bririlin.unity.form.FormManagerBase { }
+
+	private class SaveForm : bririlin.unity.form.FormBase
+	{
+		public SaveForm() : base(1) { }
+	}
+
+	private class Recorder : bririlin.unity.ui.SaveRecorder
+	{
+		public Recorder() : base(true) { }
+		public override void OnSaveGame(bool auto) { }
+		public override void OnSaveSystem() { }
+		public void AutoSave(Property p, PackMethod pack, PostSaveMethod post)
+		{
+			SaveGame(true, p, pack, null, post, null, null, false);
+		}
+	}
+
+	// Runs frames while the auto save thread packs, until the packs stop for half a second.
+	private static int RunAutoSave(SaveApp app, Func<int, byte[]> pack, Action<byte[]> post)
+	{
+		int calls = 0;
+		Property p = new Property();
+		p.bins = new byte[][] { new byte[0], new byte[0] };
+		new Recorder().AutoSave(p, id => { Thread.Sleep(20); return pack(Interlocked.Increment(ref calls)); }, b => post(b));
+		int last = -1;
+		for (DateTime quiet = DateTime.Now.AddMilliseconds(500); DateTime.Now < quiet && calls < 100; Thread.Sleep(5)) {
+			app.Frame();
+			if (calls != last) {
+				last = calls;
+				quiet = DateTime.Now.AddMilliseconds(500);
+			}
+		}
+		return calls;
+	}
+
+	[Fact]
+	public void AutoSaveRefusesPacksThatDifferAndWritesOnlyAgreeingOnes()
+	{
+		SaveApp app = new SaveApp();
+		app.forms_.Push(new SaveForm());
+		app.Frame();
+
+		// The game runs on while packing and each pack differs: the first two packs are refused and
+		// the save is written from packs made while the updates are held.
+		int written = 0;
+		Property saved = new Property();
+		int calls = RunAutoSave(app, n => new byte[] { (byte)n }, b => { written++; saved.Load(b); });
+		Assert.Equal(1, written);
+		Assert.True(calls > 4);
+		Assert.Equal(2, saved.bins.Length);
+
+		// A pack that fails never agrees: nothing is written.
+		written = 0;
+		RunAutoSave(app, n => { throw new InvalidOperationException(); }, b => written++);
+		Assert.Equal(0, written);
+	}
 }
