@@ -336,7 +336,7 @@ namespace bririlin.unity.util
 				return "en";
 			}
 			string code = System.Globalization.CultureInfo.CurrentUICulture.TwoLetterISOLanguageName;
-			return (code == null || code.Length != 2) ? "en" : code;
+			return (code == null || code.Length != 2 || code == "iv") ? "en" : code;
 		}
 
 		private static LanguageConfig.Settings GetSettings()
