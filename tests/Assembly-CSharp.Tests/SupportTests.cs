@@ -238,4 +238,18 @@ public class SupportTests
 		RunAutoSave(app, n => { throw new InvalidOperationException(); }, b => written++);
 		Assert.Equal(0, written);
 	}
+
+	[Fact]
+	public void BackupDataIsZipMarkedOnlyWhenCompressionPaysAndExpandsBack()
+	{
+		byte[] save = Encoding.UTF8.GetBytes(new string('漫', 500));
+		byte[] packed = bririlin.unity.system.BririlinBase.Compress(save);
+		Assert.Equal("ZIP", Encoding.ASCII.GetString(packed, 0, 3));
+		Assert.True(packed.Length < save.Length);
+		Assert.Equal(save, bririlin.unity.system.BririlinBase.Expand(packed));
+
+		byte[] tiny = { 1, 2, 3, 4 };
+		Assert.Same(tiny, bririlin.unity.system.BririlinBase.Compress(tiny));
+		Assert.Same(tiny, bririlin.unity.system.BririlinBase.Expand(tiny));
+	}
 }
