@@ -7,6 +7,9 @@ using system.panel;
 using UnityEngine;
 using Xunit;
 
+// The program has one current application and one device: the tests take turns.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 // The device plugin stand-in answers dialogs and text panels with what a test sets in it.
 [Collection("IApplication")]
 public class DeviceTests
@@ -65,6 +68,7 @@ public class DeviceTests
 	[Fact]
 	public void ATextEntryPanelRefusesEmptyLongOrForbiddenTextAndStaysOpen()
 	{
+		new DeviceApp();
 		BririlinPlugin.Shown.Clear();
 		InputPanel panel = new InputPanel("Name", "", 8, 1);
 		string[] result = Type(panel, " ", "Taro/Jiro", "WWWWWWWWWWWW", "a';b");
@@ -81,6 +85,7 @@ public class DeviceTests
 	[Fact]
 	public void NotifyManagerKeepsTheDeviceNotificationDataAndRemovesIt()
 	{
+		new DeviceApp();
 		PlayerPrefs.SetString("_notification_data", "gift\nnews");
 		MyNotify notify = MyNotify.GetInstance();
 		Assert.Equal(2, notify.GetValuesNum());
@@ -99,6 +104,7 @@ public class DeviceTests
 	[Fact]
 	public void TheLicenceCheckOfARegistrationFailsWhenTheDeviceRefuses()
 	{
+		new DeviceApp();
 		HttpObject http = new HttpObject();
 		Assert.Throws<IOException>(() => http.Connect("http://rank.test/regist.php?id=1", null, false));
 		Assert.Equal(-1, http.GetErrorCode());

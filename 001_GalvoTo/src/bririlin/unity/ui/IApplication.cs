@@ -135,12 +135,6 @@ namespace bririlin.unity.ui
 
 			Canvas.GetInstance().DoEvents();
 
-			// 入力パネルが開いている間は、閉じたかどうかを毎フレーム確かめる
-			if (bririlin.unity.panel.FepPanel.Current != null)
-			{
-				bririlin.unity.panel.FepPanel.Current.Update();
-			}
-
 			FormManagerBase formManager = GetFormManager();
 			if (formManager != null)
 			{
