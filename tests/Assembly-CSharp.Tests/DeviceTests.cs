@@ -68,14 +68,13 @@ public class DeviceTests
 	[Fact]
 	public void ATextEntryPanelRefusesEmptyLongOrForbiddenTextAndStaysOpen()
 	{
-		new DeviceApp();
 		BririlinPlugin.Shown.Clear();
 		InputPanel panel = new InputPanel("Name", "", 8, 1);
 		string[] result = Type(panel, " ", "Taro/Jiro", "WWWWWWWWWWWW", "a';b");
 		Assert.Equal("(none)", result[0]);
 		Assert.Same(panel, bririlin.unity.panel.FepPanel.Current);
-		Assert.Equal(4, BririlinPlugin.Shown.FindAll(s => s.StartsWith("[")
-			&& !s.StartsWith("[Name]")).Count);
+		// パネルを開き直すたびに、その前に理由のダイアログが1つ出る
+		Assert.Equal(4, BririlinPlugin.Shown.FindAll(s => !s.StartsWith("[Name]")).Count);
 
 		BririlinPlugin.NextTextBack = true;
 		IApplication.GetCurrentApp().Frame();
