@@ -337,10 +337,10 @@ namespace bririlin.unity.ui
 			}
 		}
 
-		/// <returns> エンジンがフレームを呼んでいる(フレームの処理中か、最後のフレームから1秒以内)かどうかを返します. </returns>
+		/// <returns> エンジンがフレームを呼んでいる(フレームの処理中か、最後のフレームから3秒以内)かどうかを返します. </returns>
 		private bool IsFrameRunning()
 		{
-			return inFrame_ || Environment.TickCount64 - lastFrameTime_ < 1000;
+			return inFrame_ || Environment.TickCount64 - lastFrameTime_ < 3000;
 		}
 
 		/// <summary>
