@@ -103,7 +103,7 @@ public class AppTests
 		object result = null;
 		Thread worker = new Thread(() => result = app.RunOnUiThread(() => { ranOn = Thread.CurrentThread.ManagedThreadId; return 42; }, true));
 		worker.Start();
-		while (worker.ThreadState != ThreadState.WaitSleepJoin)
+		while (worker.IsAlive && worker.ThreadState != ThreadState.WaitSleepJoin)
 		{
 			Thread.Sleep(1);
 		}
