@@ -4,7 +4,7 @@ namespace resource
     using mySystem.ui;
     using objects;
     using java.util;
-    using kairo.common.cfg;
+    using bririlin.common.cfg;
     using bririlin.unity.ui;
     using bririlin.unity.surface;
     using bririlin.unity.util;

@@ -12,6 +12,7 @@ using mySystem.ui;
 using script;
 using surface;
 using system;
+using BririlinText = system.KairoText;
 
 namespace resource
 {
