@@ -1,0 +1,50 @@
+// Plays the Unity player's part: the engine can't run here, so this program loads the game's scene (the "Main"
+// GameObject with the game's start script and the Tapjoy component), sends the scripts Unity's messages once a
+// frame and feeds the input that the commands on standard input give, one a line:
+//   frames N       run N frames
+//   tap X Y        touch the screen at X,Y (pixels from the top left): down for one frame, up the next
+//   key NAME       press a Canvas key for one frame (ENTER, SOFT1, SOFT2, UP, DOWN, LEFT, RIGHT, or its value)
+//   text STRING    the text typed into the open (or next) text entry panel, closed with OK; runs one frame
+//   button yes|no|ok   the button the device's next dialog is answered with
+//   screen         print the texts drawn in the last frame with their positions
+//   quit           end the program
+// Lines starting with # and empty lines are skipped. What the device shows (dialogs, toasts) is printed too.
+using System;
+using System.IO;
+
+namespace Player
+{
+	public static class Program
+	{
+		public static int Main(string[] args)
+		{
+			Scene scene = new Scene();
+			scene.Load();
+			scene.Frames(1);
+			TextReader input = Console.In;
+			for (string line = input.ReadLine(); line != null; line = input.ReadLine())
+			{
+				line = line.Trim();
+				if (line.Length == 0 || line.StartsWith("#"))
+				{
+					continue;
+				}
+				Console.Out.WriteLine("> " + line);
+				try
+				{
+					if (!scene.Command(line, Console.Out))
+					{
+						break;
+					}
+				}
+				catch (Exception e)
+				{
+					Console.Out.WriteLine("! " + e.Message);
+				}
+				Console.Out.Flush();
+			}
+			scene.Quit();
+			return 0;
+		}
+	}
+}
