@@ -19,7 +19,15 @@ namespace Player
 		public static int Main(string[] args)
 		{
 			Scene scene = new Scene();
-			scene.Load();
+			try
+			{
+				scene.Load();
+			}
+			catch (Exception e)
+			{
+				Console.Error.WriteLine("! the scene can't be loaded: " + e.Message);
+				return 1;
+			}
 			scene.Frames(1);
 			TextReader input = Console.In;
 			for (string line = input.ReadLine(); line != null; line = input.ReadLine())
