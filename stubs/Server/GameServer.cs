@@ -685,15 +685,7 @@ namespace StandIn.Server
 				Uri url = new Uri(ReadString(ins));
 				int len = ReadInt(ins);
 				byte[] send = len < 0 ? null : ReadBytes(ins, len);
-				Monitor.Exit(lock_);
-				try
-				{
-					chunks.Add(Answer(url.AbsolutePath, url.Query, send) ?? new byte[0]);
-				}
-				finally
-				{
-					Monitor.Enter(lock_);
-				}
+				chunks.Add(Answer(url.AbsolutePath, url.Query, send) ?? new byte[0]);
 			}
 			return OkSplit(chunks);
 		}
