@@ -38,11 +38,13 @@ public class ServerTests : IDisposable
 	}
 
 	private static GameServer server_;
+	private static readonly string PREFS = Path.Combine(Path.GetTempPath(), "server-tests-" + Guid.NewGuid() + ".json");
 
 	public void Dispose()
 	{
 		server_?.Stop();
 		FreshService.Clear();
+		File.Delete(PREFS);
 	}
 
 	// 新しいスタンドインに向けて通信サービスを初期化し直す
@@ -50,6 +52,7 @@ public class ServerTests : IDisposable
 	{
 		server_?.Stop();
 		server_ = GameServer.Start(0);
+		StandIn.Host.PrefsFile = PREFS;
 		new NetApp(server_.BaseUrl + "app/bin/manga.jar");
 		BririlinBase.SetServerAddress(server_.BaseUrl, server_.BaseUrl, server_.BaseUrl);
 		FreshService.Clear();
