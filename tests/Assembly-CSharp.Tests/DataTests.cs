@@ -4,6 +4,7 @@ using java.io;
 using mySystem.io;
 using mySystem.lib.counter;
 using mySystem.lib.geom;
+using objects;
 using script;
 using Xunit;
 
@@ -97,6 +98,108 @@ public class DataTests
 		FanLetterTable text = new FanLetterTable();
 		text.Load(Rows("fanlettertext.txt")[l.letter_[0]]);
 		Assert.Equal("次の話が待ちきれません,早く読みたい!", text.text_);
+	}
+
+	[Fact]
+	public void PlansProblemsAndKnowledgeEffectsLoad()
+	{
+		string[] plans = Rows("plan.txt");
+		PlanData p = new PlanData();
+		p.Load(0, plans[0]);
+		Assert.Equal("漫画企画書", p.name);
+		Assert.Equal(new[] { 3, 6, 10, 20 }, p.levelUpNum_);
+		Assert.Equal(new[] { 0, 100 }, p.GetUsePoint());
+		Assert.Equal(new[] { new[] { 2, 4, 1, 2 } }, p.GetMoveScript());
+		Assert.Equal(new[] { 0, 0, 0 }, p.defEquip_);	// open on every road
+		Assert.Equal("漫画企画書で原稿を盛り上げます。\n連載で使えます。", p.expTxt_);
+		Assert.True(p.addUseNum(3));
+		Assert.Equal(2, p.level_);
+
+		ProblemData q = new ProblemData();
+		q.Load(Rows("problem.txt")[6]);
+		Assert.Equal("ｱｼｽﾀﾝﾄ研修", q.name);
+		Assert.Equal(new[] { new[] { new[] { 1, 5000 } } }, q.termScript);
+		Assert.Equal(new[] { 4, 0 }, q.moveScript[0][0]);
+		Assert.Equal(0, q.defEquip_);
+
+		string[] ke = Rows("knoweffect.txt");
+		KnowEffect k = new KnowEffect();
+		k.Load(ke[1]);
+		Assert.Equal("ひらめき", k.name_);
+		Assert.Equal(new[] { 10, 49 }, k.useKnow_);
+		Assert.Equal(new[] { 1, 1, 20 }, k.moveScr_[0]);
+		Assert.Equal((int)KnowEffect.EFFECT_TYPE.BUFF, k.effectType_);
+		k.Load(ke[0]);
+		Assert.Equal((int)KnowEffect.EFFECT_TYPE.DEBUFF, k.effectType_);
+	}
+
+	[Fact]
+	public void ObjectsSerialEventsFindsRanksTalksAndHelpLoad()
+	{
+		ObjectData o = new ObjectData();
+		o.Load(Rows("object.txt")[10]);
+		Assert.Equal(2, o.type);
+		Assert.Equal("ｽｷｬﾅｰ", o.name);
+		Assert.Equal(new[] { 20, -99 }, o.LvUpScr_[0]);
+		Assert.Equal(new[] { 0, 0, 0, 0, 0, 3 }, o.GetParam());
+		Assert.Equal("能力が上がる\n(機材)", o.effectWord_);
+		o.LvUp();
+		Assert.Equal(4, o.GetParam(5));
+
+		SerialEvent s = new SerialEvent();
+		s.Load(Rows("serialevent.txt")[0]);
+		Assert.Equal("人気急上昇", s.name_);
+		Assert.Equal(new[] { 9, 18 }, s.exeTime_);
+		Assert.Equal(new[] { 1, 1, 3 }, s.termScr_[0]);
+		Assert.Empty(s.evasionTermScr_);
+		Assert.Equal("連載が好調です,おめでとう", s.moveRepParam_);
+
+		FindData f = new FindData();
+		f.Load(Rows("find.txt")[0]);
+		Assert.Equal(FindData.COMMAND_GO_OUT, f.getScr[0][0]);
+		Assert.Equal(3, f.findMode_);
+
+		RankData r = new RankData();
+		r.Load(Rows("rank.txt")[1]);
+		Assert.Equal(2, r.rank_);
+		Assert.Equal(new[] { 1, 20000 }, r.termScr_[0]);
+		Assert.Equal(3, r.shopList_.Length);
+		Ranking rival = new Ranking();
+		rival.Load(Rows("ranking.txt")[0]);
+		Assert.Equal(50000000L, rival.money_);
+
+		TalkData t = new TalkData();
+		t.Load(Rows("talk.txt")[109]);
+		Assert.Equal(new[] { "締め切りだ…", "腹ごしらえして乗り切ろう!" }, t.talkList);
+		ObjectBase trophy = ObjectBase.LoadTrophy(Rows("trophy.txt")[3]);
+		Assert.Equal("新人賞", trophy.name_);
+		Assert.Equal(1, trophy.mode_);	// publisher 1 of the road
+		Help h = new Help();
+		h.Load(Rows("help.txt")[1]);
+		Assert.Equal("創作", h.tag);
+		Assert.Equal("ﾒﾆｭｰの「創作」で原稿を描きます。\n設定・ﾃｰﾏ・舞台を選びます。", h.text);
+	}
+
+	[Fact]
+	public void PublishersLoadIntoTheirRoads()
+	{
+		main.AppData ap = main.AppData.GetInstance();
+		for (int road = 0; road < 3; road++)
+		{
+			Assert.Equal(7, ap.publishData_[road].Length);
+			Assert.All(ap.publishData_[road], p => Assert.Equal(road, p.roadID_));
+		}
+		Publisher pub = new Publisher();
+		pub.Load(Rows("publisher.txt")[10]);
+		Assert.Equal("ﾏｰｶﾞﾚｯﾄ夢社", pub.name);
+		Assert.Equal(1, pub.roadID_);
+		Assert.Equal("ﾏﾝｶﾞ雑誌を出している出版社です。\n新人を歓迎しています。", pub.explain);
+		Assert.Equal(new[] { 15 }, pub.releaseDate_);
+		Assert.Equal(new[] { 6, 100 }, pub.fanLayer_[0]);
+		Assert.Equal(65, pub.passingDefPoint_);
+		Assert.Equal(1, pub.defOpen_);	// found later in the game
+		Assert.Equal("企画が通りました,おめでとう!", pub.nominatOKStr_);
+		Assert.Equal(ap.comEvent_.Length, pub.fanAddCount_[2].Length);
 	}
 
 	[Fact]
