@@ -1,5 +1,6 @@
 using System;
 
+using bririlin.unity.panel;
 using bririlin.unity.surface;
 
 namespace bririlin.unity.ui
@@ -121,11 +122,16 @@ namespace bririlin.unity.ui
 		//---------------------------------------
 
 		/// <summary>
-		/// エンジンの入力を読み、サーフェースにイベントを処理させ、このフレームのキーの状態を決めます.
+		/// エンジンの入力を読み、開いている文字入力パネルの終了を確かめ、サーフェースにイベントを処理させ、このフレームのキーの状態を決めます.
 		/// </summary>
 		internal void DoEvents()
 		{
 			ReadEngineInput();
+			FepPanel fep = FepPanel.Current;
+			if (fep != null)
+			{
+				fep.Update();
+			}
 			if (surfaceManager_ != null)
 			{
 				surfaceManager_.DoEvents();
@@ -208,7 +214,7 @@ namespace bririlin.unity.ui
 		//---------------------------------------
 
 		/// <summary>
-		/// エンジンのマウス(タッチ)と戻るキーを読みます.
+		/// エンジンのマウス(タッチ)と戻るキーを読みます. 戻るキーはサーフェースに伝え、アプリケーションに終了確認を頼みます.
 		/// </summary>
 		private void ReadEngineInput()
 		{
@@ -244,9 +250,24 @@ namespace bririlin.unity.ui
 			mouseTime_ = now;
 
 			bool back = UnityEngine.Input.GetKey(KeyEvent.KEYCODE_BACK);
-			if (back && !backDown_)
+			if (back != backDown_)
 			{
-				IApplication.GetCurrentApp().PostEvent(new AppEvent(AppEventType.Back));
+				KeyEvent evt = new KeyEvent(back ? KeyEvent.ACTION_DOWN : KeyEvent.ACTION_UP, KeyEvent.KEYCODE_BACK);
+				if (surfaceManager_ != null)
+				{
+					if (back)
+					{
+						surfaceManager_.OnKeyDown((int)KeyEvent.KEYCODE_BACK, evt);
+					}
+					else
+					{
+						surfaceManager_.OnKeyUp((int)KeyEvent.KEYCODE_BACK, evt);
+					}
+				}
+				if (back)
+				{
+					IApplication.GetCurrentApp().PostEvent(new AppEvent(AppEventType.Back));
+				}
 			}
 			backDown_ = back;
 		}
@@ -265,28 +286,6 @@ namespace bririlin.unity.ui
 			foreach (SurfaceBase surface in surfaceManager_.GetSurfaceList())
 			{
 				surface.OnReceiveTouchEvent(evt);
-			}
-		}
-
-		/// <summary>
-		/// キーが押されたことをサーフェースに伝えます.
-		/// </summary>
-		public void OnKeyDown(int keyCode, KeyEvent evt)
-		{
-			if (surfaceManager_ != null)
-			{
-				surfaceManager_.OnKeyDown(keyCode, evt);
-			}
-		}
-
-		/// <summary>
-		/// キーが離されたことをサーフェースに伝えます.
-		/// </summary>
-		public void OnKeyUp(int keyCode, KeyEvent evt)
-		{
-			if (surfaceManager_ != null)
-			{
-				surfaceManager_.OnKeyUp(keyCode, evt);
 			}
 		}
 
