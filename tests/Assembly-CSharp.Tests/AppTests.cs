@@ -10,7 +10,7 @@ using Xunit;
 using Graphics = bririlin.unity.ui.Graphics;
 
 // The frame loop: the engine's frame call through IApplication, Canvas, the surfaces and the form stack.
-[Collection("App")]
+[Collection("IApplication")]
 public class AppTests
 {
 	class App : IApplication
@@ -98,11 +98,12 @@ public class AppTests
 		int engineThread = Thread.CurrentThread.ManagedThreadId;
 		int ranOn = -1;
 		Assert.Equal(7, app.RunOnUiThread(() => 7, true));
+		engine.Update();
 
 		object result = null;
 		Thread worker = new Thread(() => result = app.RunOnUiThread(() => { ranOn = Thread.CurrentThread.ManagedThreadId; return 42; }, true));
 		worker.Start();
-		while (worker.ThreadState != ThreadState.WaitSleepJoin)
+		while (worker.IsAlive && worker.ThreadState != ThreadState.WaitSleepJoin)
 		{
 			Thread.Sleep(1);
 		}
@@ -148,5 +149,31 @@ public class AppTests
 		{
 			Canvas.GetInstance().SetSurfaceManager(null);
 		}
+	}
+
+	[Fact]
+	public void AKeyClickIsOnePulseForTheNextUpdateAndATouchHeldKeyLastsUntilTheTouchEnds()
+	{
+		ApplicationBehaviour engine = Engine();
+		Canvas canvas = Canvas.GetInstance();
+		form.FormManager fm = form.FormManager.GetInstance();
+		fm.RemoveAllForms();
+		var seen = new List<string>();
+		Form f = new Form("F", new List<string>());
+		f.OnUpdate = () => seen.Add(canvas.CheckKeyPulse(Canvas.KEY_ENTER) + "/" + canvas.CheckKeyState(Canvas.KEY_UP));
+		fm.Push(f);
+
+		canvas.KeyClick(Canvas.KEY_ENTER);
+		engine.Update();
+		engine.Update();
+		canvas.OnTouchEvent(new MotionEvent(MotionEvent.ACTION_DOWN, new[] { 0 }, new[] { 1f, 1f }, null, true));
+		canvas.KeyDown(Canvas.KEY_UP, true);
+		engine.Update();
+		engine.Update();
+		canvas.OnTouchEvent(new MotionEvent(MotionEvent.ACTION_UP, new[] { 0 }, new[] { 1f, 1f }, null, true));
+		engine.Update();
+		engine.Update();
+		Assert.Equal(new[] { "True/False", "False/False", "False/True", "False/True", "False/True", "False/False" }, seen);
+		fm.RemoveAllForms();
 	}
 }

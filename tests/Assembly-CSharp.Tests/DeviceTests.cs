@@ -7,8 +7,11 @@ using system.panel;
 using UnityEngine;
 using Xunit;
 
+// The program has one current application and one device: the tests take turns.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 // The device plugin stand-in answers dialogs and text panels with what a test sets in it.
-[Collection("App")]
+[Collection("IApplication")]
 public class DeviceTests
 {
 	private class DeviceApp : IApplication
@@ -70,8 +73,8 @@ public class DeviceTests
 		string[] result = Type(panel, " ", "Taro/Jiro", "WWWWWWWWWWWW", "a';b");
 		Assert.Equal("(none)", result[0]);
 		Assert.Same(panel, bririlin.unity.panel.FepPanel.Current);
-		Assert.Equal(4, BririlinPlugin.Shown.FindAll(s => s.StartsWith("[")
-			&& !s.StartsWith("[Name]")).Count);
+		// パネルを開き直すたびに、その前に理由のダイアログが1つ出る
+		Assert.Equal(4, BririlinPlugin.Shown.FindAll(s => !s.StartsWith("[Name]")).Count);
 
 		BririlinPlugin.NextTextBack = true;
 		IApplication.GetCurrentApp().Frame();
@@ -81,6 +84,7 @@ public class DeviceTests
 	[Fact]
 	public void NotifyManagerKeepsTheDeviceNotificationDataAndRemovesIt()
 	{
+		new DeviceApp();
 		PlayerPrefs.SetString("_notification_data", "gift\nnews");
 		MyNotify notify = MyNotify.GetInstance();
 		Assert.Equal(2, notify.GetValuesNum());
@@ -99,6 +103,7 @@ public class DeviceTests
 	[Fact]
 	public void TheLicenceCheckOfARegistrationFailsWhenTheDeviceRefuses()
 	{
+		new DeviceApp();
 		HttpObject http = new HttpObject();
 		Assert.Throws<IOException>(() => http.Connect("http://rank.test/regist.php?id=1", null, false));
 		Assert.Equal(-1, http.GetErrorCode());

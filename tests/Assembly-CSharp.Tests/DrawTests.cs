@@ -4,7 +4,7 @@ using bririlin.unity.ui;
 using StandIn;
 using Xunit;
 
-[Collection("App")]
+[Collection("IApplication")]
 public class DrawTests
 {
 	private class DrawApp : IApplication
