@@ -23,9 +23,14 @@ namespace Player
 
 		private int shown_;
 
-		/// <summary>Sets the screen and loads the scene: the scripts are made (Awake) and started (Start).</summary>
+		/// <summary>Sets the device (its data folder and screen) and loads the scene: the scripts are made (Awake)
+		/// and started (Start). The data folder is $PLAYER_DATA, or a new one for each run, as on a fresh install.</summary>
 		public void Load()
 		{
+			string data = Environment.GetEnvironmentVariable("PLAYER_DATA")
+				?? Path.Combine(Path.GetTempPath(), "player-" + Guid.NewGuid().ToString("N"));
+			Host.PrefsFile = Path.Combine(data, "PlayerPrefs.json");
+			bririlin.unity.io.Storage.SetRoot(bririlin.unity.io.StorageType.INTERNAL_STORAGE, Path.Combine(data, "storage"));
 			Screen.SetResolution(SCREEN_WIDTH, SCREEN_HEIGHT, false);
 			GameObject main = new GameObject("Main");
 			List<MonoBehaviour> added = new List<MonoBehaviour>();

@@ -2,7 +2,6 @@ using System;
 using System.Text;
 
 using bririlin.unity.io;
-using bririlin.unity.panel;
 using bririlin.unity.system;
 using bririlin.unity.ui;
 
@@ -107,12 +106,6 @@ namespace mySystem.main
 			if (IsTermination())
 			{
 				return;
-			}
-
-			// 文字入力パネル
-			if (FepPanel.Current != null)
-			{
-				FepPanel.Current.Update();
 			}
 
 			// タイトルが閉じたら新しいゲーム

@@ -18,7 +18,7 @@ namespace mySystem.main
 		}
 
 		/// <summary>
-		/// フレームの後処理: 文字入力パネル、タイトルの結果、ジングル.
+		/// フレームの後処理: タイトルの結果、ジングル.
 		/// </summary>
 		public void LateUpdate()
 		{
