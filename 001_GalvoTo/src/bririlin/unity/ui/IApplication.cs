@@ -46,6 +46,10 @@ namespace bririlin.unity.ui
 		// 起動済みかどうか
 		private bool started_;
 
+		// フレームの処理中かどうかと、最後のフレームを終えた時刻
+		private volatile bool inFrame_;
+		private long lastFrameTime_ = long.MinValue / 2;
+
 		// 終了要求されたかどうか
 		private volatile bool termination_;
 
@@ -118,33 +122,36 @@ namespace bririlin.unity.ui
 		public void Frame()
 		{
 			uiThread_ = Thread.CurrentThread;
-			if (!started_)
+			inFrame_ = true;
+			try
 			{
-				started_ = true;
-				Start();
+				if (!started_)
+				{
+					started_ = true;
+					Start();
+				}
+				totalFrames_++;
+
+				RunUiTasks();
+				DoAppEvents();
+
+				if (termination_)
+				{
+					return;
+				}
+
+				Canvas.GetInstance().DoEvents();
+
+				FormManagerBase formManager = GetFormManager();
+				if (formManager != null)
+				{
+					formManager.Update();
+				}
 			}
-			totalFrames_++;
-
-			RunUiTasks();
-			DoAppEvents();
-
-			if (termination_)
+			finally
 			{
-				return;
-			}
-
-			Canvas.GetInstance().DoEvents();
-
-			// 入力パネルが開いている間は、閉じたかどうかを毎フレーム確かめる
-			if (bririlin.unity.panel.FepPanel.Current != null)
-			{
-				bririlin.unity.panel.FepPanel.Current.Update();
-			}
-
-			FormManagerBase formManager = GetFormManager();
-			if (formManager != null)
-			{
-				formManager.Update();
+				inFrame_ = false;
+				lastFrameTime_ = Environment.TickCount64;
 			}
 		}
 
@@ -160,6 +167,7 @@ namespace bririlin.unity.ui
 			}
 			paintedFrame_ = totalFrames_;
 			rendering_ = true;
+			inFrame_ = true;
 			try
 			{
 				Canvas.GetInstance().Paint();
@@ -167,6 +175,8 @@ namespace bririlin.unity.ui
 			finally
 			{
 				rendering_ = false;
+				inFrame_ = false;
+				lastFrameTime_ = Environment.TickCount64;
 			}
 		}
 
@@ -234,6 +244,7 @@ namespace bririlin.unity.ui
 		/// <summary>
 		/// 処理をUIスレッドで実行します. UIスレッドから呼ばれた時はその場で実行します.
 		/// 他のスレッドから呼ばれた時は次のフレームで実行し、waitがtrueなら終わるまで待ちます.
+		/// エンジンがフレームを呼んでいない時(起動前、停止後)は、待っている処理を呼び出したスレッドで実行します.
 		/// </summary>
 		/// <returns> 処理の戻り値(待たない時はnull) </returns>
 		public object RunOnUiThread(UIMethod method, bool wait)
@@ -253,7 +264,20 @@ namespace bririlin.unity.ui
 				}
 				while (!task.done)
 				{
-					Monitor.Wait(uiTasksLock_);
+					Monitor.Wait(uiTasksLock_, 100);
+					if (!task.done && !IsFrameRunning() && uiTasks_.Remove(task))
+					{
+						// エンジンがフレームを呼ばなくなった(止まった)時は、呼び出したスレッドで実行する
+						Monitor.Exit(uiTasksLock_);
+						try
+						{
+							RunUiTask(task);
+						}
+						finally
+						{
+							Monitor.Enter(uiTasksLock_);
+						}
+					}
 				}
 			}
 			if (task.error != null)
@@ -292,20 +316,31 @@ namespace bririlin.unity.ui
 			}
 			foreach (UITask task in tasks)
 			{
-				try
-				{
-					task.result = task.method();
-				}
-				catch (Exception e)
-				{
-					task.error = e;
-				}
-				lock (uiTasksLock_)
-				{
-					task.done = true;
-					Monitor.PulseAll(uiTasksLock_);
-				}
+				RunUiTask(task);
 			}
+		}
+
+		private void RunUiTask(UITask task)
+		{
+			try
+			{
+				task.result = task.method();
+			}
+			catch (Exception e)
+			{
+				task.error = e;
+			}
+			lock (uiTasksLock_)
+			{
+				task.done = true;
+				Monitor.PulseAll(uiTasksLock_);
+			}
+		}
+
+		/// <returns> エンジンがフレームを呼んでいる(フレームの処理中か、最後のフレームから3秒以内)かどうかを返します. </returns>
+		private bool IsFrameRunning()
+		{
+			return inFrame_ || Environment.TickCount64 - lastFrameTime_ < 3000;
 		}
 
 		/// <summary>
