@@ -293,4 +293,18 @@ public class DataTests
 		Assert.Equal(c.GetPassCount(), back.GetPassCount());
 		Assert.Equal(c.GetFlag(), back.GetFlag());
 	}
+
+	[Fact]
+	public void ContainerPluginReadsTheHighscoresOfTheSettingSave()
+	{
+		bririlin.unity.io.Storage.SetRoot(bririlin.unity.io.StorageType.INTERNAL_STORAGE, System.IO.Path.Combine(System.IO.Path.GetTempPath(), "container-" + Guid.NewGuid()));
+		main.ContainerPlugin plugin = new main.ContainerPlugin();
+		Assert.Null(plugin.GetGamePlayData("highscores"));
+		main.AppData ap = main.AppData.GetInstance();
+		ap.SetLocalHighscore(1, 5000000000L);
+		ap.SaveSettingData();
+		long[][] scores = (long[][])plugin.GetGamePlayData("highscores")["highscores"];
+		Assert.Equal(new long[] { 1, 5000000000L }, scores[1]);
+		Assert.Equal(3, scores.Length);
+	}
 }
