@@ -1,5 +1,6 @@
 // Stand-in for the game's servers, which can't be had here: the game server (<host>/android/gm20/cgi/*.php),
-// the common server (com/cgi/appli.php, lineup.php, langpack.php), the backup server (cgi/server.php,
+// the common server (com/cgi/appli.php, lineup.php, langpack.php), the payment server (vc/cgi/virtual_currency.php,
+// the virtual currency), the purchase log (regist_market_purchase.php, get_market_purchase.php), the backup server (cgi/server.php,
 // savedata.php) and the old score CGIs (cgi/regist_score.php, ranking.php) in one plain HTTP server on 127.0.0.1.
 // It speaks the wire format the code reads (HttpObject, BririlinBase.MakeUrl): the encrypted query `_1` with its
 // checks `_2`/`_3`, bodies "OK" + one byte + data (or [int32 length][bytes] chunks), errors "NG\n" + "code\ntext".
@@ -34,6 +35,9 @@ namespace StandIn.Server
 			public HashSet<string> gifts = new HashSet<string>();
 			public Dictionary<string, long> counters = new Dictionary<string, long>();
 			public byte[] backup;
+			public long money;
+			public HashSet<string> orders = new HashSet<string>();
+			public Dictionary<string, string[]> market = new Dictionary<string, string[]>();
 		}
 
 		private class Score
@@ -162,6 +166,15 @@ namespace StandIn.Server
 			lock (lock_) return FindUser(userId)?.backup;
 		}
 
+		/// <summary>The payment server answers that it is under maintenance.</summary>
+		public bool PaymentMaintenance { get; set; }
+
+		/// <summary>A user's virtual currency on the payment server (vc/cgi/virtual_currency.php).</summary>
+		public long Money(string userId)
+		{
+			lock (lock_) return FindUser(userId)?.money ?? 0;
+		}
+
 		/// <summary>The CGI names called so far, in order (the calls inside batch.php too).</summary>
 		public string[] Calls()
 		{
@@ -274,9 +287,79 @@ namespace StandIn.Server
 					case "langpack.php": return LangPack(q, post);
 					case "regist_score.php": return encrypted ? Ok(RegistScore(q)) : RegistScore(q);
 					case "ranking.php": return encrypted ? Ok(Ranking(q)) : Ranking(q);
+					case "virtual_currency.php": return VirtualCurrency(q, post);
+					case "regist_market_purchase.php": return RegistMarketPurchase(q, post);
+					case "get_market_purchase.php": return GetMarketPurchase(q);
 				}
 			}
 			return null;
+		}
+
+		//------------------------------------------------------------------
+		// Payment server and purchase log
+		//------------------------------------------------------------------
+
+		// Lines "mode,orderId,productId,package,amount,action,time,token[,1]" (tab separated). Answers a 4-byte
+		// result: the balance (mode 1), 1 credited / 2 an order already credited / 3 no purchase token (mode 2),
+		// 1 used / 3 not enough (mode 3).
+		private byte[] VirtualCurrency(Dictionary<string, string> q, byte[] post)
+		{
+			if (PaymentMaintenance)
+			{
+				return Error(-1, "サーバーメンテナンス中です。");
+			}
+			User u = GetUser(q);
+			if (u.userId == null || post == null)
+			{
+				return Error(-1, "no user");
+			}
+			int ret = 1;
+			foreach (string line in Encoding.UTF8.GetString(post).Split('\t'))
+			{
+				string[] f = line.Split(',');
+				int mode = int.Parse(f[0]);
+				long amount = f.Length > 4 ? long.Parse(f[4]) : 0;
+				if (mode == 1)
+				{
+					return Ok(Int32((int)u.money));
+				}
+				if (mode == 2)
+				{
+					if (u.orders.Contains(f[1])) { ret = 2; continue; }
+					if (f.Length < 8 || f[7].Trim().Length == 0) { ret = 3; continue; }
+					u.orders.Add(f[1]);
+					u.money += amount;
+				}
+				else if (mode == 3)
+				{
+					if (u.money < amount) { ret = 3; continue; }
+					u.money -= amount;
+				}
+			}
+			return Ok(Int32(ret));
+		}
+
+		// Lines "productId,orderId,state,time..." (tab separated): the latest state of each order.
+		private byte[] RegistMarketPurchase(Dictionary<string, string> q, byte[] post)
+		{
+			User u = GetUser(q);
+			if (post != null)
+			{
+				foreach (string line in Encoding.UTF8.GetString(post).Split('\t'))
+				{
+					string[] f = line.Split(',');
+					if (f.Length >= 3) u.market[f[1]] = new[] { f[0], f[2] };
+				}
+			}
+			return Ok(new byte[0]);
+		}
+
+		// "productId,orderId" lines of the orders whose latest state is the one asked for.
+		private byte[] GetMarketPurchase(Dictionary<string, string> q)
+		{
+			string state = Get(q, "state") ?? "0";
+			User u = GetUser(q);
+			return Ok(Text(string.Join("\n", u.market.Where(m => m.Value[1] == state).Select(m => m.Value[0] + "," + m.Key))));
 		}
 
 		//------------------------------------------------------------------

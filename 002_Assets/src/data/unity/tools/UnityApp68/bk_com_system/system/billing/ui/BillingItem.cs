@@ -16,6 +16,7 @@ public class BillingItem {
 	public const int FLAG_GAMEONLY=0x02;//ゲーム中のみ有効
 	public const int FLAG_NOTSALE=0x04;//非売品
 	public const int FLAG_NEW=0x08;//新着
+	public const int FLAG_OTHER_PLATFORM=0x100;//他プラットフォームの商品
 
 	internal int id_;
 	internal SecureString productId_;
