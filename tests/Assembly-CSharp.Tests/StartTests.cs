@@ -8,8 +8,6 @@ using system.tapjoy;
 using UnityEngine;
 using Xunit;
 
-// The program's start, the application and the engine's frames are shared by the whole process: one test at a time.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 public class StartTests
 {
