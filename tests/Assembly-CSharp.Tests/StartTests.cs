@@ -8,7 +8,6 @@ using system.tapjoy;
 using UnityEngine;
 using Xunit;
 
-
 public class StartTests
 {
 	private static void Frames(int n)
