@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using bririlin.unity.native;
 using bririlin.unity.ui;
 using main;
@@ -7,9 +10,18 @@ using StandIn;
 using system.tapjoy;
 using UnityEngine;
 using Xunit;
+using Xunit.Abstractions;
 
-// The program's start, the application and the engine's frames are shared by the whole process: one test at a time.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
+// The program starts once a process and keeps running threads (the autosave): the start test runs last.
+[assembly: TestCollectionOrderer("StartLast", "Assembly-CSharp.Tests")]
+
+public class StartLast : ITestCollectionOrderer
+{
+	public IEnumerable<ITestCollection> OrderTestCollections(IEnumerable<ITestCollection> collections)
+	{
+		return collections.OrderBy(c => c.DisplayName.Contains("StartTests") ? 1 : 0);
+	}
+}
 
 public class StartTests
 {
@@ -34,9 +46,19 @@ public class StartTests
 		Frames(1);
 	}
 
-	[Fact(Skip = "the sound and image lists that AppData.InitResource reads (002_Assets/Resources/sound/bgm.inf, se.inf, img/img.inf...) are not shipped yet")]
+	[Fact]
 	public void TheStartClassShowsTheTitleAndItsNewGameRunsTheStudioClock()
 	{
+		// the scene of the tests before gone, the surfaces (made once a process) back on the canvas
+		for (GameObject left = GameObject.Find("Main"); left != null; left = GameObject.Find("Main"))
+		{
+			Object.Destroy(left);
+		}
+		object surfaces = typeof(surface.SurfaceManager).GetField("instance_", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+		if (surfaces != null)
+		{
+			bririlin.unity.ui.Canvas.GetInstance().SetSurfaceManager((bririlin.unity.surface.SurfaceManagerBase)surfaces);
+		}
 		// a fresh install: no save yet
 		string data = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "start-test-" + System.Guid.NewGuid().ToString("N"));
 		Host.PrefsFile = System.IO.Path.Combine(data, "PlayerPrefs.json");
