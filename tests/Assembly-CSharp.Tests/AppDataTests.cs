@@ -66,6 +66,9 @@ public class AppDataTests
 		Assert.Equal(Human.DEF_TYPE_ASSISTANT, loaded.GetDefType());
 		Assert.Equal(2, loaded.assistantID_);
 		Assert.Equal(0, ap.systemSettingInfo_[AppData.SYS_INFO_NO_SAVE]);
+
+		// the tests after this one start from a fresh install again
+		ap.systemSettingInfo_[AppData.SYS_INFO_NO_SAVE] = 1;
 	}
 
 	[Fact]
