@@ -1,5 +1,4 @@
 using System;
-using bririlin.unity.graphics;
 using bririlin.unity.ui;
 using bririlin.unity.graphics;
 using bririlin.unity.util;
