@@ -67,6 +67,7 @@ namespace mySystem.main
 		public override void Start()
 		{
 			// 通信サービス(サーバに届かなければオフラインで続けます)
+			BririlinBase.SetServerAddress(GetSetting("commonServer", null), GetSetting("saveServer", null), GetSetting("paymentServer", null));
 			KairoService service = KairoService.GetInstance();
 			service.Init(APPLI_VERSION, GetSetting("devHost", string.Empty), GetSetting("pubHost", string.Empty), null, NETWORK_LEVEL, ROOT_BAN);
 			if (IsTermination())
