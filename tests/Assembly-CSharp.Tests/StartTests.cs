@@ -85,6 +85,12 @@ public class StartTests
 		}
 		Key(bririlin.unity.ui.Canvas.KEY_ENTER);
 		Key(bririlin.unity.ui.Canvas.KEY_ENTER);
+		Frames(2);
+		if (ap.subEvent.Contains(title))
+		{
+			// the data of an earlier game (left by the tests before) is overwritten: yes
+			Key(bririlin.unity.ui.Canvas.KEY_ENTER);
+		}
 		Frames(60);
 		Assert.False(ap.subEvent.Contains(title));
 		Assert.StartsWith("Taro", ap.player.name_);
