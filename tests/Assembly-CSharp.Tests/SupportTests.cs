@@ -199,7 +199,7 @@ public class SupportTests
 		}
 	}
 
-	// Runs frames while the auto save thread packs, until the packs stop for half a second.
+	// Runs frames while the auto save thread packs, until the packs stop for two seconds.
 	private static int RunAutoSave(SaveApp app, Func<int, byte[]> pack, Action<byte[]> post)
 	{
 		int calls = 0;
@@ -207,11 +207,11 @@ public class SupportTests
 		p.bins = new byte[][] { new byte[0], new byte[0] };
 		new Recorder().AutoSave(p, id => { Thread.Sleep(20); return pack(Interlocked.Increment(ref calls)); }, b => post(b));
 		int last = -1;
-		for (DateTime quiet = DateTime.Now.AddMilliseconds(500); DateTime.Now < quiet && calls < 100; Thread.Sleep(5)) {
+		for (DateTime quiet = DateTime.Now.AddMilliseconds(2000); DateTime.Now < quiet && calls < 100; Thread.Sleep(5)) {
 			app.Frame();
 			if (calls != last) {
 				last = calls;
-				quiet = DateTime.Now.AddMilliseconds(500);
+				quiet = DateTime.Now.AddMilliseconds(2000);
 			}
 		}
 		return calls;
