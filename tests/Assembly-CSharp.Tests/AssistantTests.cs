@@ -9,8 +9,18 @@ using Xunit;
 
 // アシスタントの採用・育成・解雇と毎月の給料
 [Collection("IApplication")]
-public class AssistantTests
+public class AssistantTests : System.IDisposable
 {
+	private IApplication app_;
+
+	// ゲーム画面を片付け、次のテストに残さない
+	public void Dispose()
+	{
+		AppData.GetInstance().subEvent.RemoveAllElements();
+		form.FormManager.GetInstance().RemoveAllForms();
+		app_.Frame();
+	}
+
 	// 1フレーム進めて描き、描いた文字列をつなげて返す
 	private static string Step(IApplication app, int key = 0)
 	{
@@ -82,9 +92,9 @@ public class AssistantTests
 	}
 
 	// 起動クラスでゲームを始め、タイトルを閉じてスタジオに入る
-	private static IApplication Studio(bool assiRoom, long money)
+	private IApplication Studio(bool assiRoom, long money)
 	{
-		IApplication app = new mySystem.main.Main();
+		IApplication app = app_ = new mySystem.main.Main();
 		Step(app);
 		AppData ap = AppData.GetInstance();
 		ap.subEvent.RemoveAllElements();	// タイトル(新しいゲームはStartで始まっている)
