@@ -16,6 +16,7 @@ public class AppTests
 	class App : IApplication
 	{
 		public override void Start() { }
+		public override FormManagerBase GetFormManager() { return form.FormManager.GetInstance(); }
 	}
 
 	class Form : FormBase

@@ -45,6 +45,9 @@ namespace mySystem.main
 		// タイトルのウインドウ(新しいゲームが始まるまで)
 		private EventWindow title_;
 
+		// エンディングのキャラ作成(タイトルのモード1、閉じたらタイトルから次のゲーム)
+		private EventWindow ending_;
+
 		// ジングル
 		private static int jingleWait_;
 		private static bool jingle_;
@@ -118,6 +121,30 @@ namespace mySystem.main
 				{
 					StartNewGame(title);
 				}
+				else
+				{
+					ContinueGame();
+				}
+			}
+
+			// エンディングのキャラ作成が閉じたら、引き継ぎの漫画家で次のゲームを始めるタイトル
+			AppData ap = AppData.GetInstance();
+			if (ending_ == null)
+			{
+				for (int i = 0; i < ap.subEvent.Size(); i++)
+				{
+					EventWindow w = (EventWindow)ap.subEvent.ElementAt(i);
+					if (w != title_ && w.GetWindowType() == EventWindow.TYPE_TITLE)
+					{
+						ending_ = w;
+					}
+				}
+			}
+			else if (!ap.subEvent.Contains(ending_))
+			{
+				ending_ = null;
+				title_ = EventWindow.CreateTitle(-1, 0);
+				ap.subEvent.AddElement(title_);
 			}
 
 			// ジングルが終わったらBGMを戻す
@@ -153,6 +180,22 @@ namespace mySystem.main
 				ap.nextGamePlayerBirthDay_ = (byte)title.newGameBirthDay_;
 			}
 			ap.NewGame(title.newGameRoadSelectFocus_);
+			GetFormManager().ChangeCurrentForm(ap.forms_[AppData.FORMID_GAME]);
+		}
+
+		/// <summary>
+		/// タイトルを「戻る」で閉じたら、セーブしたゲームの続きを始めます(セーブが無ければタイトルに戻ります).
+		/// </summary>
+		private void ContinueGame()
+		{
+			AppData ap = AppData.GetInstance();
+			if (ap.systemSettingInfo_[AppData.SYS_INFO_NO_SAVE] != 0)
+			{
+				title_ = EventWindow.CreateTitle(-1, 0);
+				ap.subEvent.AddElement(title_);
+				return;
+			}
+			ap.LoadSaveData(true);
 			GetFormManager().ChangeCurrentForm(ap.forms_[AppData.FORMID_GAME]);
 		}
 

@@ -1,0 +1,119 @@
+using System.Linq;
+using System.Reflection;
+using bririlin.unity.io;
+using bririlin.unity.ui;
+using main;
+using resource;
+using StandIn;
+using UnityEngine;
+using Xunit;
+using Canvas = bririlin.unity.ui.Canvas;
+using Player = resource.Player;
+
+// システムメニュー: セーブと次の起動でのロード、設定と音、6年目のエンディングと次のゲーム
+[Collection("IApplication")]
+public class SystemMenuTests : System.IDisposable
+{
+	private IApplication app_;
+
+	public void Dispose()
+	{
+		AppData ap = AppData.GetInstance();
+		ap.subEvent.RemoveAllElements();
+		ap.systemSettingInfo_[AppData.SYS_INFO_NO_SAVE] = 1;	// 後のテストは新しいインストールから
+		form.FormManager.GetInstance().RemoveAllForms();
+		app_.Frame();
+	}
+
+	// 1フレーム(エンジンの Update と LateUpdate)進めて描く
+	private void Step(int key = 0)
+	{
+		if (key != 0)
+		{
+			Canvas.GetInstance().KeyClick(key);
+		}
+		app_.Frame();
+		typeof(mySystem.main.Main).GetMethod("LateUpdate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(app_, null);
+		app_.Paint();
+		Host.BeginFrame();
+	}
+
+	// 起動してタイトルの奥の新しいゲーム(スタジオ)に入る
+	private AppData Start(string data)
+	{
+		Storage.SetRoot(StorageType.INTERNAL_STORAGE, data);
+		app_ = new mySystem.main.Main();
+		Step();
+		AppData ap = AppData.GetInstance();
+		return ap;
+	}
+
+	// 起動してタイトルから新しい漫画家(初めの名前)で新しいゲームを始め、始まりのメッセージを閉じる
+	private AppData Studio(string data)
+	{
+		AppData ap = Start(data);
+		foreach (int key in new[] { Canvas.KEY_ENTER, Canvas.KEY_UP, Canvas.KEY_ENTER, Canvas.KEY_ENTER })
+		{
+			Step(key);
+		}
+		for (int i = 0; i < 300 && (i < 60 || ap.subEvent.Size() > 0); i++)
+		{
+			Step(i % 10 == 9 && ap.subEvent.Size() > 0 ? Canvas.KEY_ENTER : 0);
+		}
+		Assert.Null(Top(ap));
+		return ap;
+	}
+
+	private static EventWindow Top(AppData ap)
+	{
+		return ap.subEvent.Size() > 0 ? (EventWindow)ap.subEvent.ElementAt(0) : null;
+	}
+
+	private static AudioSource[] Sources()
+	{
+		object ports = typeof(SoundPlayer).GetField("port_", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(SoundPlayer.GetInstance());
+		return ((System.Array)ports).Cast<object>()
+			.Select(p => (AudioSource)p.GetType().GetField("component", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(p)).ToArray();
+	}
+
+	private static string NewDir()
+	{
+		return System.IO.Path.Combine(System.IO.Path.GetTempPath(), "sysmenu-" + System.Guid.NewGuid().ToString("N"));
+	}
+
+	[Fact]
+	public void SaveFromTheStudioComesBackWhenTheNextStartsTitleIsLeftWithBack()
+	{
+		string data = NewDir();
+		AppData ap = Studio(data);
+		ap.player.haveMoney = 54321;
+		ap.player.stateList[Player.STATE_MONTH] = 9;
+		ap.player.stateList[Player.STATE_DATE] = 12;
+		Comic com = new Comic();
+		com.name_ = "鉄腕";
+		com.createID_ = 3;
+		ap.comicList_.AddElement(com);
+		Step(Canvas.KEY_SOFT1);	// ｾｰﾌﾞ
+		Step();
+		Step(Canvas.KEY_ENTER);
+		Assert.Equal(0, ap.subEvent.Size());
+
+		// 次の起動: タイトルの奥は新しいゲーム、タイトルを「戻る」で続きから
+		Start(data);
+		Assert.Equal(0, ap.comicList_.Size());
+		Assert.Equal(29, Top(ap).GetWindowType());
+		Step(Canvas.KEY_SOFT2);
+		Step();
+		Assert.Equal(54321L, ap.player.haveMoney);
+		Assert.Equal(new[] { 9, 12 }, new[] { ap.player.stateList[Player.STATE_MONTH], ap.player.stateList[Player.STATE_DATE] });
+		Assert.Equal("鉄腕", ap.GetComic(3).name_);
+		Assert.Null(Top(ap));
+
+		// セーブの無いインストールでは「戻る」でタイトルに戻る
+		ap = Start(NewDir());
+		ap.systemSettingInfo_[AppData.SYS_INFO_NO_SAVE] = 1;
+		Step(Canvas.KEY_SOFT2);
+		Step();
+		Assert.Equal(29, Top(ap).GetWindowType());
+	}
+}
