@@ -116,4 +116,53 @@ public class SystemMenuTests : System.IDisposable
 		Step();
 		Assert.Equal(29, Top(ap).GetWindowType());
 	}
+
+	private static int Minutes(AppData ap, int frames, System.Action step)
+	{
+		int[] st = ap.player.stateList;
+		int start = st[Player.STATE_DATE] * 1440 + st[Player.STATE_HOUR] * 60 + st[Player.STATE_MINUTE];
+		for (int i = 0; i < frames; i++)
+		{
+			step();
+		}
+		return st[Player.STATE_DATE] * 1440 + st[Player.STATE_HOUR] * 60 + st[Player.STATE_MINUTE] - start;
+	}
+
+	[Fact]
+	public void SettingsSetInTheSystemMenuReachTheSoundAndTheClockAndAreKept()
+	{
+		AppData ap = Studio(NewDir());
+		int[] was = (int[])ap.systemSettingInfo_.Clone();
+		AudioSource bgm = Sources().Single(s => s.isPlaying && s.loop);
+		EventWindow settings = EventWindow.GetMenuWindow(18);
+		ap.subEvent.AddElement(settings);
+		Step();
+
+		// 音量(0-5)はスライダーのタッチの値: 0 は消音、SE は消音なら鳴らさない
+		settings.SetTouchValue(8 << 16, 0);
+		Assert.Equal(0f, bgm.volume);
+		Assert.True(bgm.isPlaying);
+		settings.SetTouchValue(9 << 16, 0);
+		Assert.DoesNotContain(Sources(), s => s.isPlaying && !s.loop);
+		settings.SetTouchValue(8 << 16, 5);
+		Assert.Equal(1f, bgm.volume);
+		settings.SetTouchValue(9 << 16, 3);
+		Assert.Contains(Sources(), s => s.isPlaying && !s.loop && s.volume == 153f / 255f);
+
+		// 描画は低、速さは高速、「戻る」で設定を保存
+		settings.SetTouchValue(6 << 16, 2);
+		settings.SetTouchValue(7 << 16, 1);
+		Step(Canvas.KEY_SOFT2);
+		Step();
+		Assert.Null(Top(ap));
+		int fast = Minutes(ap, 40, () => Step());
+		ap.systemSettingInfo_[0] = 0;
+		int normal = Minutes(ap, 40, () => Step());
+		Assert.True(fast > normal * 3 / 2, fast + " / " + normal);
+		ap.systemSettingInfo_[1] = 1;
+		Assert.True(ap.LoadSettingData());
+		Assert.Equal(new[] { 2, 1, 5, 3 }, new[] { ap.systemSettingInfo_[8], ap.systemSettingInfo_[0], ap.systemSettingInfo_[1], ap.systemSettingInfo_[2] });
+		was.CopyTo(ap.systemSettingInfo_, 0);
+		ap.SaveSettingData();
+	}
 }
