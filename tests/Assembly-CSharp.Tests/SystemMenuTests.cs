@@ -165,4 +165,52 @@ public class SystemMenuTests : System.IDisposable
 		was.CopyTo(ap.systemSettingInfo_, 0);
 		ap.SaveSettingData();
 	}
+
+	[Fact]
+	public void SixthBirthdayEndsTheGameAndTheNextGameKeepsTheArtistAndTheOpenedThemes()
+	{
+		AppData ap = Studio(NewDir());
+		byte[] themes = (byte[])ap.nextGameComicTheme_.Clone(), cleared = (byte[])ap.systemGameModeClearFlag_.Clone();
+		int theme = System.Array.FindIndex(ap.player.comicTheme_, t => t != 0);
+		ap.player.comicTheme_[theme] = 0;	// このゲームで開いたテーマ
+		ap.player.haveMoney = 99999;
+		int[] st = ap.player.stateList;
+		st[Player.STATE_AGE] = 24;
+		st[Player.STATE_BIRTH_MONTH] = st[Player.STATE_MONTH];
+		st[Player.STATE_BIRTH_DAY] = st[Player.STATE_DATE];
+		st[Player.STATE_HOUR] = 7;
+
+		// 25歳(6年目)の誕生日の9時: 得点、エンディングのキャラ作成(「次へ」で閉じる)
+		for (int i = 0; i < 3000 && !(Top(ap)?.GetWindowType() == 29); i++)
+		{
+			Step(i % 5 != 4 || Top(ap) == null ? 0 : Top(ap).GetWindowType() == 53 ? Canvas.KEY_SOFT2 : Canvas.KEY_ENTER);	// 得点は「戻る」で閉じる
+		}
+		Assert.Equal(29, Top(ap).GetWindowType());
+		Assert.Equal(0, ap.systemGameModeClearFlag_[0]);
+		Step(Canvas.KEY_UP);
+		Step(Canvas.KEY_ENTER);
+		for (int i = 0; i < 100 && Top(ap)?.GetWindowType() != 29; i++)
+		{
+			Step(i % 5 == 4 ? Canvas.KEY_ENTER : 0);
+		}
+
+		// タイトル: 既存の漫画家を使用、道を選ぶと引き継ぎで次のゲーム
+		Assert.Equal(29, Top(ap).GetWindowType());
+		foreach (int key in new[] { Canvas.KEY_DOWN, Canvas.KEY_ENTER, Canvas.KEY_ENTER })
+		{
+			Step(key);
+		}
+		for (int i = 0; i < 300 && (i < 60 || ap.subEvent.Size() > 0); i++)
+		{
+			Step(i % 10 == 9 && ap.subEvent.Size() > 0 ? Canvas.KEY_ENTER : 0);
+		}
+		Assert.Equal("ふじお", ap.player.name_);
+		Assert.Equal(1, ap.player.stateList[Player.STATE_YEAR]);
+		Assert.NotEqual(99999L, ap.player.haveMoney);
+		Assert.Equal(0, ap.player.comicTheme_[theme]);
+
+		themes.CopyTo(ap.nextGameComicTheme_, 0);
+		cleared.CopyTo(ap.systemGameModeClearFlag_, 0);
+		ap.SaveSettingData();
+	}
 }
