@@ -213,4 +213,41 @@ public class SystemMenuTests : System.IDisposable
 		cleared.CopyTo(ap.systemGameModeClearFlag_, 0);
 		ap.SaveSettingData();
 	}
+
+	[Fact]
+	public void MorningAutoSaveSiteAndQuitRunAsTheMenuSaysAndTheDebugMenuStaysOff()
+	{
+		AppData ap = Studio(NewDir());
+		int[] st = ap.player.stateList;
+
+		// 朝6時、ウインドウが無ければ自動セーブ
+		ap.systemSettingInfo_[AppData.SYS_INFO_NO_SAVE] = 1;
+		st[Player.STATE_HOUR] = 5;
+		st[Player.STATE_MINUTE] = 40;
+		for (int i = 0; i < 600 && ap.systemSettingInfo_[AppData.SYS_INFO_NO_SAVE] == 1; i++)
+		{
+			Step(i % 5 == 4 && Top(ap) != null ? Canvas.KEY_ENTER : 0);
+		}
+		Assert.Equal(0, ap.systemSettingInfo_[AppData.SYS_INFO_NO_SAVE]);
+		Assert.Equal(6, st[Player.STATE_HOUR]);
+
+		// サイト: 「はい」でURLを端末のブラウザへ
+		ap.subEvent.RemoveAllElements();
+		ap.subEvent.AddElement(EventWindow.CreateSystemMenuWindow(-1, 5));
+		Step();
+		Step(Canvas.KEY_ENTER);
+		Step();
+		Assert.Contains(NetRank.siteURL, bririlin.unity.native.BririlinPlugin.Opened);
+
+		// 終了: 「はい」でフォームを全部閉じる
+		ap.subEvent.AddElement(EventWindow.GetMenuWindow(20));
+		Step();
+		Step(Canvas.KEY_ENTER);
+		Step();
+		Assert.Equal(0, form.FormManager.GetInstance().GetFormsNum());
+
+		// デバッグメニューは出ない(リリース)
+		Assert.False(AppData.DEBUG_INFO);
+		Assert.False(bririlin.common.cfg.Config.DEBUG);
+	}
 }
