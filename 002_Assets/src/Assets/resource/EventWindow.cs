@@ -333,7 +333,7 @@ namespace resource
 					if (addDay <= 0) {
 						pdString = KairoText.LT ("本日中");
 					} else {
-						pdString = KairoText.LT ("", addDay);
+						pdString = KairoText.LT ("<0>日", addDay);
 					}
 
 					GraphicsEx.DrawStringEx (g, KairoText.LT ("作業 "), 129, 179, 1);

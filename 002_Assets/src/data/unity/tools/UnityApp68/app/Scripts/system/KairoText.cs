@@ -55,17 +55,18 @@ public class KairoText
 	//--------------------------------------------------
 	static public string LT(string text,string arg){
 		if(arg.Length==0){arg="\t";}
+		if(text.Length==0){text="<0>";}// 空の文字列は値だけを表示
 		return StringUtil.Replace(LT(text),arg);
      }
 
 	//------------------------------------------------------
 	static public string LT(string text,int arg){
-		return StringUtil.Replace(LT(text),java.lang.JString.ValueOf(arg));
+		return LT(text,java.lang.JString.ValueOf(arg));
     }
 	
 	//------------------------------------------------------
 	static public string LT(string text,long arg){
-		return StringUtil.Replace(LT(text),java.lang.JString.ValueOf(arg));
+		return LT(text,java.lang.JString.ValueOf(arg));
     }
     
 }

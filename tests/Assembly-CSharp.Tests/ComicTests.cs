@@ -1,0 +1,167 @@
+using bririlin.unity.native;
+using bririlin.unity.ui;
+using main;
+using resource;
+using script;
+using Xunit;
+
+[Collection("IApplication")]
+public class ComicTests
+{
+	private const int KEY_RHYTHM = 1 << 25;
+	private const int KEY_CREATE = 1 << 26;
+
+	private static void Press(IApplication app, int key)
+	{
+		Canvas.GetInstance().KeyClick(key);
+		app.Frame();
+	}
+
+	private static void Frames(IApplication app, int n)
+	{
+		for (int i = 0; i < n; i++)
+		{
+			app.Frame();
+		}
+	}
+
+	// ゲームの起動クラスで始め、タイトルの「はじめから」で新しい漫画家を作り、最初のお知らせを閉じます
+	private static mySystem.main.Main StartNewGame()
+	{
+		mySystem.main.Main app = new mySystem.main.Main();
+		app.Frame();
+		Press(app, Canvas.KEY_ENTER);
+		Frames(app, 2);
+		Press(app, Canvas.KEY_DOWN);
+		Press(app, Canvas.KEY_DOWN);
+		Press(app, Canvas.KEY_ENTER);
+		BririlinPlugin.NextText = "Taro";
+		Frames(app, 3);
+		Press(app, Canvas.KEY_UP);
+		Press(app, Canvas.KEY_UP);
+		Press(app, Canvas.KEY_UP);
+		Press(app, Canvas.KEY_ENTER);
+		Frames(app, 2);
+		Press(app, Canvas.KEY_ENTER);
+		Frames(app, 40);
+		Press(app, Canvas.KEY_ENTER);
+		AppData ap = AppData.GetInstance();
+		for (int i = 0; i < 300 && ap.subEvent.Size() == 0; i++)
+		{
+			app.Frame();
+		}
+		Frames(app, 60);
+		Press(app, Canvas.KEY_ENTER);
+		Assert.Equal(0, ap.subEvent.Size());
+		return app;
+	}
+
+	// 開いているウインドウを読み終えるまで待って決定で閉じます
+	private static void CloseMessages(IApplication app, AppData ap, int keep)
+	{
+		for (int n = 0; n < 10 && keep < ap.subEvent.Size(); n++)
+		{
+			Frames(app, 60);
+			Press(app, Canvas.KEY_ENTER);
+		}
+	}
+
+	[Fact]
+	public void ComicFromTheCreateShortcutIsTitledAndWorkedOverTheDaysToItsEnd()
+	{
+		mySystem.main.Main app = StartNewGame();
+		AppData ap = AppData.GetInstance();
+		int comics = ap.comicList_.Size();
+		Press(app, KEY_CREATE);
+		CloseMessages(app, ap, 1);
+		Press(app, Canvas.KEY_UP);
+		Press(app, Canvas.KEY_ENTER);
+		BririlinPlugin.NextText = "Hero";
+		Frames(app, 2);
+		for (int i = 0; i < 5; i++)
+		{
+			Press(app, Canvas.KEY_DOWN);
+		}
+		Press(app, Canvas.KEY_ENTER);
+		app.Frame();
+		Press(app, Canvas.KEY_ENTER);
+		Assert.Equal(comics + 1, ap.comicList_.Size());
+		Comic comic = (Comic)ap.comicList_.LastElement();
+		Assert.StartsWith("Hero", comic.name_);
+		Assert.Equal(Comic.STATE_CREATE_NOW, comic.comicState_);
+		int day = ap.player.stateList[resource.Player.STATE_DATE];
+
+		for (int f = 0; f < 40000 && comic.createNowPeriod_ < comic.createEndPeriod_; f++)
+		{
+			app.Frame();
+			if (comic.createNowPeriod_ < comic.createEndPeriod_)
+			{
+				CloseMessages(app, ap, 0);
+			}
+		}
+		Assert.Equal(comic.createEndPeriod_, comic.createNowPeriod_);
+		for (int i = 0; i < 600 && ap.subEvent.Size() == 0; i++)
+		{
+			app.Frame();
+		}
+		Assert.NotEqual(day, ap.player.stateList[resource.Player.STATE_DATE]);
+		Assert.True(0 < ap.subEvent.Size());
+	}
+
+	[Fact]
+	public void RhythmShortcutSwitchesTheWorkRhythmAndTheBedTimeFollows()
+	{
+		mySystem.main.Main app = StartNewGame();
+		AppData ap = AppData.GetInstance();
+		int[] state = ap.player.stateList;
+		Press(app, KEY_RHYTHM);
+		Assert.Equal(1, ap.subEvent.Size());
+		Assert.Equal(resource.Player.LIFE_RHYTHM_NORMAL, state[resource.Player.STATE_LIFE_RHYTHM]);
+		Press(app, Canvas.KEY_RIGHT);
+		Assert.Equal(resource.Player.LIFE_RHYTHM_EASY, state[resource.Player.STATE_LIFE_RHYTHM]);
+		Press(app, Canvas.KEY_RIGHT);
+		Assert.Equal(resource.Player.LIFE_RHYTHM_HARD, state[resource.Player.STATE_LIFE_RHYTHM]);
+		Press(app, Canvas.KEY_SOFT2);
+		CloseMessages(app, ap, 0);
+		Assert.Equal(0, ap.subEvent.Size());
+		Assert.Equal(resource.Player.LIFE_RHYTHM_HARD, state[resource.Player.STATE_LIFE_RHYTHM]);
+
+		// 描いている間は仕事のリズムで寝る時間が決まる
+		ap.player.actionState[1] = 0;
+		state[resource.Player.STATE_HOUR] = 20;
+		Assert.False(ap.player.CheckSleepTime());
+		state[resource.Player.STATE_LIFE_RHYTHM] = resource.Player.LIFE_RHYTHM_EASY;
+		Assert.True(ap.player.CheckSleepTime());
+	}
+
+	[Fact]
+	public void SubmittedComicIsJudgedOnThePublishersPolicyAndPassingPoint()
+	{
+		IApplication app = StartNewGame();
+		AppData ap = AppData.GetInstance();
+		Publisher pu = ap.publishData_[ap.player.myRoad_][0];
+		Comic com = new Comic();
+
+		// 出版姿勢に合うパラメータは4割、ほかは2割5分
+		for (int i = 0; i < com.param_.Length; i++)
+		{
+			com.param_[i] = (i == 4) ? 0 : 4000;
+		}
+		int expected = 0;
+		for (int i = 0; i < 4; i++)
+		{
+			expected += (i == pu.policy_) ? 16 : 10;
+		}
+		Assert.Equal(expected, pu.ColComicPoint(com, false));
+
+		// 通過点に届かなければ不採用で稿料なし、届けば採用で稿料がつき、大きく越えれば上の判定
+		int[] low = pu.GetPointJudgment(0, pu.passingDefPoint_ - 1, com);
+		Assert.Equal(new int[] { 1, 0 }, low);
+		int[] pass = pu.GetPointJudgment(0, pu.passingDefPoint_, com);
+		Assert.True(2 <= pass[0]);
+		Assert.True(pu.payDef_ <= pass[1]);
+		int[] high = pu.GetPointJudgment(0, pu.passingDefPoint_ * 10, com);
+		Assert.Equal(4, high[0]);
+		Assert.True(pass[1] <= high[1]);
+	}
+}
