@@ -67,7 +67,7 @@ public class ComicTests
 	}
 
 	[Fact]
-	public void ComicFromTheCreateShortcutIsTitledAndWorkedOverTheDaysToItsEnd()
+	public void ComicFromTheCreateShortcutIsTitledWorkedOverTheDaysAndEnteredForThePrize()
 	{
 		mySystem.main.Main app = StartNewGame();
 		AppData ap = AppData.GetInstance();
@@ -106,6 +106,23 @@ public class ComicTests
 		}
 		Assert.NotEqual(day, ap.player.stateList[resource.Player.STATE_DATE]);
 		Assert.True(0 < ap.subEvent.Size());
+
+		// 描き上がり: 次へ、行き先を選ぶ(最初の作品はストックできず新人賞へ)
+		Press(app, Canvas.KEY_ENTER);
+		Press(app, Canvas.KEY_ENTER);
+		CloseMessages(app, ap, 2);
+		Press(app, Canvas.KEY_ENTER);
+		CloseMessages(app, ap, 2);
+		Assert.Equal(Comic.STATE_CREATE_NOW, comic.comicState_);
+		Press(app, Canvas.KEY_DOWN);
+		Press(app, Canvas.KEY_DOWN);
+		Press(app, Canvas.KEY_ENTER);
+		Press(app, Canvas.KEY_ENTER);
+		Frames(app, 80);
+		Press(app, Canvas.KEY_ENTER);
+		Assert.Equal(2, comic.comicState_);
+		Assert.Equal(0, comic.publisherIndex_);
+		Assert.Equal(ap.publishData_[ap.player.myRoad_][0].releaseDate_[0], comic.contributeJudgeDay_);
 	}
 
 	[Fact]
