@@ -2,7 +2,6 @@ using System;
 using System.Text;
 
 using bririlin.unity.io;
-using bririlin.unity.panel;
 using bririlin.unity.system;
 using bririlin.unity.ui;
 
@@ -68,6 +67,7 @@ namespace mySystem.main
 		public override void Start()
 		{
 			// 通信サービス(サーバに届かなければオフラインで続けます)
+			BririlinBase.SetServerAddress(GetSetting("commonServer", null), GetSetting("saveServer", null), GetSetting("paymentServer", null));
 			KairoService service = KairoService.GetInstance();
 			service.Init(APPLI_VERSION, GetSetting("devHost", string.Empty), GetSetting("pubHost", string.Empty), null, NETWORK_LEVEL, ROOT_BAN);
 			if (IsTermination())
@@ -107,12 +107,6 @@ namespace mySystem.main
 			if (IsTermination())
 			{
 				return;
-			}
-
-			// 文字入力パネル
-			if (FepPanel.Current != null)
-			{
-				FepPanel.Current.Update();
 			}
 
 			// タイトルが閉じたら新しいゲーム
