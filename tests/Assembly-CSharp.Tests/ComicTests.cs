@@ -66,8 +66,10 @@ public class ComicTests
 		}
 	}
 
-	[Fact]
-	public void ComicFromTheCreateShortcutIsTitledWorkedOverTheDaysAndEnteredForThePrize()
+	[Theory]
+	[InlineData(2)]
+	[InlineData(1)]
+	public void ComicFromTheCreateShortcutIsTitledWorkedOverTheDaysAndEnteredForThePrizeOrBrought(int destination)
 	{
 		mySystem.main.Main app = StartNewGame();
 		AppData ap = AppData.GetInstance();
@@ -114,10 +116,19 @@ public class ComicTests
 		Press(app, Canvas.KEY_ENTER);
 		CloseMessages(app, ap, 2);
 		Assert.Equal(Comic.STATE_CREATE_NOW, comic.comicState_);
-		Press(app, Canvas.KEY_DOWN);
-		Press(app, Canvas.KEY_DOWN);
+		for (int i = 0; i < destination; i++)
+		{
+			Press(app, Canvas.KEY_DOWN);
+		}
 		Press(app, Canvas.KEY_ENTER);
 		Press(app, Canvas.KEY_ENTER);
+		if (destination == 1)
+		{
+			// 持ち込み: 編集者の判定(不採用 8、新人賞へ回す 19)と、その場面・評価の窓
+			Assert.Contains(comic.comicState_, new int[] { 8, 19 });
+			Assert.True(3 <= ap.subEvent.Size());
+			return;
+		}
 		Frames(app, 80);
 		Press(app, Canvas.KEY_ENTER);
 		Assert.Equal(2, comic.comicState_);
