@@ -151,6 +151,46 @@ public class AppTests
 		}
 	}
 
+	class OffscreenSurface : Surface
+	{
+		public bririlin.unity.graphics.Offscreen offscreen;
+		public override void Draw(Graphics g) { g.DrawImage(offscreen.Image, 30, 20); }
+	}
+
+	[Fact]
+	public void AComponentRegisteredWhileDrawingIntoAnOffscreenIsTouchedWhereTheImageIsDrawn()
+	{
+		ApplicationBehaviour engine = Engine();
+		OffscreenSurface surface = new OffscreenSurface();
+		surface.SetSize(100, 50);
+		surface.offscreen = bririlin.unity.graphics.Offscreen.CreateOffscreen(
+			(g, o) => { surface.AddTouchComponent(1, 0, 0, 20, 20, 0, null); return true; }, null,
+			(out int w, out int h, out Image.Format f, out Image.Filter m) => { w = 40; h = 20; f = Image.Format.ARGB8888; m = Image.Filter.NEAREST; });
+		Canvas.GetInstance().SetSurfaceManager(new Surfaces(surface));
+		try
+		{
+			engine.Update();
+			StandIn.Host.Send(surface.offscreen, "OnPostRender");
+			engine.OnPostRender();
+			// (35, 25) lies in the component once the image is drawn at (30, 20); (5, 5) is where it was drawn inside the image
+			foreach (int[] at in new[] { new[] { 5, 5 }, new[] { 35, 25 } })
+			{
+				StandIn.Host.SetMouse(at[0], Screen.height - at[1], true);
+				engine.Update();
+				engine.OnPostRender();
+				StandIn.Host.SetMouse(at[0], Screen.height - at[1], false);
+				engine.Update();
+				engine.OnPostRender();
+				Assert.Equal(at[0] == 35, surface.events.Contains("1:" + TouchEvent.DOWN));
+			}
+		}
+		finally
+		{
+			Canvas.GetInstance().SetSurfaceManager(null);
+			surface.offscreen.Dispose();
+		}
+	}
+
 	[Fact]
 	public void AKeyClickIsOnePulseForTheNextUpdateAndATouchHeldKeyLastsUntilTheTouchEnds()
 	{

@@ -40,6 +40,23 @@ namespace form
 			}
 		}
 
+		//======================================
+		// タッチで決まる値は処理中のウインドウ([0])のもの
+		//======================================
+		public override int GetTouchValue(int type, int index)
+		{
+			return 0 < ap_.subEvent.Size() ? ((EventWindow)ap_.subEvent.ElementAt(0)).GetTouchValue(type, index) : base.GetTouchValue(type, index);
+		}
+
+		public override void SetTouchValue(int type, int value)
+		{
+			if (0 < ap_.subEvent.Size())
+			{
+				((EventWindow)ap_.subEvent.ElementAt(0)).SetTouchValue(type, value);
+			}
+			base.SetTouchValue(type, value);
+		}
+
 		//-----------------------------------------------------
 		// 画面の中身を描く(オフスクリーンから毎フレーム)
 		//-----------------------------------------------------

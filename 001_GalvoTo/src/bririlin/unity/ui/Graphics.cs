@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using bririlin.unity.graphics;
+using bririlin.unity.surface;
 using UnityEngine;
 
 namespace bririlin.unity.ui
@@ -975,6 +976,33 @@ namespace bririlin.unity.ui
 					AddText(t0.Text, tx, ty, t0.Color, t0.Font);
 				}
 			}
+			if (image != render_ && sw > 0 && sh > 0)
+			{
+				// イメージに積まれたタッチコンポーネントを描画位置へ移してサーフェースに登録
+				foreach (var task in image.touchTasks_)
+				{
+					var c = new TouchComponent(task.Component);
+					c.x = (int)(x + (c.x - sx) * width / sw);
+					c.y = (int)(y + (c.y - sy) * height / sh);
+					c.width = (int)(c.width * width / sw);
+					c.height = (int)(c.height * height / sh);
+					task.Surface.AddTouchComponent(c);
+				}
+			}
+		}
+
+		/// <summary>
+		/// 描画先イメージにタッチコンポーネントを積みます. イメージが画面に描かれたときにサーフェースへ登録されます.
+		/// </summary>
+		internal TouchComponent AddTouchTask(SurfaceBase surface, TouchComponent component)
+		{
+			render_.touchTasks_.Add(new Image.TouchTask(surface, component));
+			component.hasCount++;
+			if (component.option != null)
+			{
+				component.option.hasCount++;
+			}
+			return component;
 		}
 
 		// 画面座標の4頂点の四角をメッシュへ

@@ -723,7 +723,7 @@ namespace bririlin.unity.surface
 		/// <param name="option"> オプション </param>
 		public TouchComponent AddTouchComponent(int id, int x, int y, int width, int height, int value, TouchOption option)
 		{
-			Graphics.GetCurrent();
+			Graphics g = Graphics.GetCurrent();
 
 			if (registTouch == false)
 			{
@@ -753,6 +753,11 @@ namespace bririlin.unity.surface
 			tc.value = value;
 			tc.option = option;
 			tc.isLock = true;
+			if (g != null && g.offscreen_ != null)
+			{
+				/* オフスクリーンへの描画中はイメージに積み、イメージが画面に描かれたときに登録する */
+				return g.AddTouchTask(this, tc);
+			}
 			AddTouchComponent(tc);
 			return tc;
 		}
@@ -1493,15 +1498,16 @@ namespace bririlin.unity.surface
 		/// <returns> 当サーフェースが持っているTouchComponentの数 </returns>
 		public int GetComponentLength()
 		{
-			Graphics.GetCurrent();
-			return components_.Size();
+			Graphics g = Graphics.GetCurrent();
+			/* オフスクリーンへの描画中はそのイメージに積んだもの */
+			return g != null && g.offscreen_ != null ? g.render_.touchTasks_.Count : components_.Size();
 		}
 
 		/// <returns> 当サーフェースが持っている指定値TouchComponent </returns>
 		public TouchComponent GetComponent(int index)
 		{
-			Graphics.GetCurrent();
-			return components_.ElementAt(index);
+			Graphics g = Graphics.GetCurrent();
+			return g != null && g.offscreen_ != null ? g.render_.touchTasks_[index].Component : components_.ElementAt(index);
 		}
 
 		/// <returns> 当サーフェースが持っている指定値TouchComponent </returns>
