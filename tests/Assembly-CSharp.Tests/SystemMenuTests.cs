@@ -250,4 +250,24 @@ public class SystemMenuTests : System.IDisposable
 		Assert.False(AppData.DEBUG_INFO);
 		Assert.False(bririlin.common.cfg.Config.DEBUG);
 	}
+
+	[Fact]
+	public void InfoScreensAndHelpShowTheirPagesAndCloseWithBack()
+	{
+		AppData ap = Studio(NewDir());
+		var shown = new[] { (13, "プロフィール"), (14, "作品がありません"), (EventWindow.CALL_MENU_PRIZE, "漫画賞一覧　1/4"), (25, "ﾗｲﾊﾞﾙ001"), (19, "遊び方　1/1") };
+		foreach ((int type, string text) in shown)
+		{
+			EventWindow w = EventWindow.GetMenuWindow(type);
+			ap.subEvent.AddElement(w);
+			Step();
+			Step();
+			Assert.Contains(Host.LastFrame(), t => t.text == text);
+			for (int i = 0; i < 10 && ap.subEvent.Contains(w); i++)
+			{
+				Step(Canvas.KEY_SOFT2);
+			}
+			Assert.False(ap.subEvent.Contains(w));
+		}
+	}
 }
