@@ -75,7 +75,7 @@ public class DataTests
 		Assert.Equal("ｱﾙﾊﾞｲﾄ", g.name_);
 		Assert.Equal(0, g.defOpen_);
 		Assert.Equal(new[] { "ｱﾙﾊﾞｲﾄ代" }, g.effectName_);
-		Assert.Equal(new[] { 100, 0, 3000, 8000, 0 }, g.effectScr_[0]);
+		Assert.Equal(new[] { 100, 0, 3, 8, 0 }, g.effectScr_[0]);
 	}
 
 	[Fact]
@@ -118,7 +118,7 @@ public class DataTests
 		ProblemData q = new ProblemData();
 		q.Load(Rows("problem.txt")[6]);
 		Assert.Equal("ｱｼｽﾀﾝﾄ研修", q.name);
-		Assert.Equal(new[] { new[] { new[] { 1, 5000 } } }, q.termScript);
+		Assert.Equal(new[] { new[] { new[] { 1, 5 } } }, q.termScript);
 		Assert.Equal(new[] { 4, 0 }, q.moveScript[0][0]);
 		Assert.Equal(0, q.defEquip_);
 

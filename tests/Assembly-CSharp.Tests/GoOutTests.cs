@@ -1,0 +1,158 @@
+using System.Linq;
+using bririlin.unity.ui;
+using main;
+using resource;
+using script;
+using StandIn;
+using Xunit;
+
+// 外出・修行と買い物・体力切れの入院
+[Collection("IApplication")]
+public class GoOutTests : System.IDisposable
+{
+	private IApplication app_;
+
+	// ゲーム画面を片付け、次のテストに残さない
+	public void Dispose()
+	{
+		AppData ap = AppData.GetInstance();
+		ap.subEvent.RemoveAllElements();
+		ap.workWindow_ = null;
+		form.FormManager.GetInstance().RemoveAllForms();
+		app_.Frame();
+	}
+
+	// 1フレーム進めて描き、描いた文字列をつなげて返す
+	private static string Step(IApplication app, int key = 0)
+	{
+		if (key != 0)
+		{
+			Canvas.GetInstance().KeyClick(key);
+		}
+		app.Frame();
+		app.Paint();
+		Host.BeginFrame();
+		return string.Concat(Host.LastFrame().Select(t => t.text));
+	}
+
+	// 起動クラスでゲームを始め、タイトルを閉じてスタジオに入る
+	private IApplication Studio(long money)
+	{
+		IApplication app = app_ = new mySystem.main.Main();
+		Step(app);
+		AppData ap = AppData.GetInstance();
+		ap.subEvent.RemoveAllElements();	// タイトル(新しいゲームはStartで始まっている)
+		ap.player.haveMoney = money;
+		for (int i = 0; i < 5; i++)
+		{
+			Step(app);
+		}
+		return app;
+	}
+
+	// 外出先を選んで決定し、帰宅するまで決定を押し続ける
+	private static string GoOut(IApplication app, int place, int frames = 3000)
+	{
+		AppData ap = AppData.GetInstance();
+		EventWindow ew = EventWindow.CreateGoOutHome(-1);
+		ap.workWindow_ = ew;
+		string seen = string.Empty;
+		for (int i = 0; i < place; i++)
+		{
+			seen += Step(app, Canvas.KEY_DOWN);
+		}
+		string last = Step(app, Canvas.KEY_ENTER);
+		seen += last;
+		for (int i = 0; i < frames && ap.workWindow_ == ew; i++)
+		{
+			int key = last.Contains("無料") ? Canvas.KEY_SOFT2 : 0;	// 一覧に戻ったら戻る
+			last = Step(app, last.Contains("了解") || 0 < ap.subEvent.Size() ? Canvas.KEY_ENTER : key);
+			seen += last;
+		}
+		return seen;
+	}
+
+	// 修行・買い物のウインドウを開き(最初の案内は閉じておく)、下へdown回動かして一度決定し、frames待つ
+	private static string Problem(IApplication app, int menu, int down, int frames = 120)
+	{
+		AppData ap = AppData.GetInstance();
+		EventWindow ew = EventWindow.GetMenuWindow(menu);
+		ap.subEvent.RemoveAllElements();
+		ap.subEvent.AddElement(ew);
+		string seen = Step(app);
+		for (int i = 0; i < down; i++)
+		{
+			seen += Step(app, Canvas.KEY_DOWN) + Step(app);
+		}
+		seen += Step(app, Canvas.KEY_ENTER);
+		for (int i = 0; i < frames; i++)
+		{
+			seen += Step(app, ap.subEvent.ElementAt(0) != ew && i % 10 == 9 ? Canvas.KEY_ENTER : 0);
+		}
+		return seen;
+	}
+
+	[Fact]
+	public void GoingToTheLibraryCostsItsMoneyAndStaminaAndBringsKnowledge()
+	{
+		IApplication app = Studio(300);
+		AppData ap = AppData.GetInstance();
+		int know = ap.player.stateList[8];
+		int hour = ap.player.stateList[resource.Player.STATE_HOUR];
+		GoOut(app, 1);
+		Assert.Null(ap.workWindow_);
+		Assert.Equal(300 - 1, ap.player.haveMoney);
+		Assert.Equal(250 - 3 * 10, ap.player.physicalPoint_);
+		Assert.Equal(hour + 3, ap.player.stateList[resource.Player.STATE_HOUR]);
+		Assert.True(know < ap.player.stateList[8]);
+		Assert.Equal(1, ap.goOutData_[1].playNum);
+	}
+
+	[Fact]
+	public void TrainingRaisesStaminaAndShoppingBuysAPenStand()
+	{
+		IApplication app = Studio(300);
+		AppData ap = AppData.GetInstance();
+		Problem(app, 22, 0);
+		Assert.Equal(300 - 3, ap.player.haveMoney);
+		Assert.True(25 < ap.player.skillState[0]);
+
+		int[] pen = ap.player.itemList[2][0];
+		int have = pen[resource.Player.ITEM_HAVE_NUM];
+		Problem(app, 23, 2, 5);
+		Assert.Equal(300 - 3 - 10, ap.player.haveMoney);
+		Assert.Equal(have + 1, pen[resource.Player.ITEM_HAVE_NUM]);
+	}
+
+	[Fact]
+	public void WhenStaminaRunsOutThePlayerGoesToHospital()
+	{
+		IApplication app = Studio(300);
+		AppData ap = AppData.GetInstance();
+		ap.player.physicalPoint_ = 10;
+		string seen = string.Empty;
+		for (int i = 0; i < 2000 && ap.player.actionState[3] == 1; i++)
+		{
+			seen += Step(app);
+		}
+		Assert.Equal(0, ap.player.actionState[3]);
+		Assert.Contains("入院しました", seen + Step(app) + Step(app));
+	}
+
+	[Fact]
+	public void TooLittleMoneyOrStaminaRefusesTheTripOrTrainingAndChangesNothing()
+	{
+		IApplication app = Studio(0);
+		AppData ap = AppData.GetInstance();
+		Assert.Contains("お金が足りません", GoOut(app, 1));
+		Assert.Contains("お金がたりません", Problem(app, 22, 0));
+		Assert.Equal(0, ap.player.haveMoney);
+		Assert.Equal(25, ap.player.skillState[0]);
+		Assert.Equal(0, ap.goOutData_[1].playNum);
+
+		ap.player.physicalPoint_ = 20;
+		Assert.Contains("体力が足りません", GoOut(app, 0));
+		Assert.Equal(20, ap.player.physicalPoint_);
+		Assert.Equal(0, ap.goOutData_[0].playNum);
+	}
+}
