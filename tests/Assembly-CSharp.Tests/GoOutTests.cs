@@ -140,6 +140,21 @@ public class GoOutTests : System.IDisposable
 	}
 
 	[Fact]
+	public void ThePartTimeJobPaysThreeToEightEachFindButOnlyOneOnceTheStudioHoldsAThousand()
+	{
+		IApplication app = Studio(300);
+		AppData ap = AppData.GetInstance();
+		GoOut(app, 3);
+		Assert.Equal(1, ap.goOutData_[4].playNum);
+		Assert.InRange(ap.player.haveMoney, 300 + 3, 300 + 8 * 3);
+		Assert.Equal(250 - 6 * 10, ap.player.physicalPoint_);
+
+		ap.player.haveMoney = 1000;
+		GoOut(app, 3);
+		Assert.InRange(ap.player.haveMoney, 1000 + 1, 1000 + 3);
+	}
+
+	[Fact]
 	public void TooLittleMoneyOrStaminaRefusesTheTripOrTrainingAndChangesNothing()
 	{
 		IApplication app = Studio(0);
