@@ -73,7 +73,7 @@ public class GoOutTests : System.IDisposable
 	}
 
 	// 修行・買い物のウインドウを開き(最初の案内は閉じておく)、下へdown回動かして一度決定し、frames待つ
-	private static string Problem(IApplication app, int menu, int down, int frames = 120)
+	private static string Problem(IApplication app, int menu, int down, int frames = 120, bool press = false)
 	{
 		AppData ap = AppData.GetInstance();
 		EventWindow ew = EventWindow.GetMenuWindow(menu);
@@ -87,7 +87,7 @@ public class GoOutTests : System.IDisposable
 		seen += Step(app, Canvas.KEY_ENTER);
 		for (int i = 0; i < frames; i++)
 		{
-			seen += Step(app, ap.subEvent.ElementAt(0) != ew && i % 10 == 9 ? Canvas.KEY_ENTER : 0);
+			seen += Step(app, (press || ap.subEvent.ElementAt(0) != ew) && i % 10 == 9 ? Canvas.KEY_ENTER : 0);
 		}
 		return seen;
 	}
@@ -122,6 +122,29 @@ public class GoOutTests : System.IDisposable
 		Problem(app, 23, 2, 5);
 		Assert.Equal(300 - 3 - 10, ap.player.haveMoney);
 		Assert.Equal(have + 1, pen[resource.Player.ITEM_HAVE_NUM]);
+	}
+
+	[Fact]
+	public void AThemeFromTheMonthsShopListIsBoughtWithKnowledge()
+	{
+		IApplication app = Studio(300);
+		AppData ap = AppData.GetInstance();
+		ap.player.comicTheme_[0] = 1;	// ﾗﾝｸ1の売り場に並ぶﾃｰﾏ0はまだ持っていない
+		ap.UpDataShopList();
+		int row = System.Array.FindIndex(ap.problemData_, d => d.name == "ﾃｰﾏ購入");
+		for (int i = 0; i < ap.problemData_.Length; i++)
+		{
+			if (ap.problemData_[i].attribute == 1 && i != row)
+			{
+				ap.player.problemList[i][0] = 0;	// 売り場にはﾃｰﾏだけ
+			}
+		}
+		ap.player.problemList[row][0] = 1;
+		ap.player.stateList[8] = 100;
+		Problem(app, 23, 0, 35, true);
+		Assert.Equal(0, ap.player.comicTheme_[0]);
+		Assert.Equal(100 - 30, ap.player.stateList[8]);
+		Assert.Equal(300, ap.player.haveMoney);
 	}
 
 	[Fact]
