@@ -109,7 +109,7 @@ public class GoOutTests : System.IDisposable
 	}
 
 	[Fact]
-	public void TrainingRaisesStaminaAndShoppingBuysAPenStand()
+	public void TrainingRaisesStaminaAndShoppingBuysAToneShelf()
 	{
 		IApplication app = Studio(300);
 		AppData ap = AppData.GetInstance();
@@ -117,11 +117,11 @@ public class GoOutTests : System.IDisposable
 		Assert.Equal(300 - 3, ap.player.haveMoney);
 		Assert.True(25 < ap.player.skillState[0]);
 
-		int[] pen = ap.player.itemList[2][0];
-		int have = pen[resource.Player.ITEM_HAVE_NUM];
-		Problem(app, 23, 2, 5);
-		Assert.Equal(300 - 3 - 10, ap.player.haveMoney);
-		Assert.Equal(have + 1, pen[resource.Player.ITEM_HAVE_NUM]);
+		int[] tone = ap.player.itemList[2][1];
+		int have = tone[resource.Player.ITEM_HAVE_NUM];
+		Problem(app, 23, 2, 5);	// 増築・ﾍﾟﾝ立て・ﾄｰﾝ棚
+		Assert.Equal(300 - 3 - 20, ap.player.haveMoney);
+		Assert.Equal(have + 1, tone[resource.Player.ITEM_HAVE_NUM]);
 	}
 
 	[Fact]
@@ -192,5 +192,21 @@ public class GoOutTests : System.IDisposable
 		Assert.Contains("体力が足りません", GoOut(app, 0));
 		Assert.Equal(20, ap.player.physicalPoint_);
 		Assert.Equal(0, ap.goOutData_[0].playNum);
+	}
+
+	[Fact]
+	public void AnAssistantRoomIsBuiltForItsPriceByTheBuilder()
+	{
+		IApplication app = Studio(5000);
+		AppData ap = AppData.GetInstance();
+		System.Func<int> rooms = () => ap.room_.Sum(r => r.Count(x => x != null && x.floorType_ != -1));
+		Problem(app, 23, 0, 20);
+		Step(app, Canvas.KEY_DOWN);	// 部屋の一覧から｢増築｣へ
+		for (int i = 0; i < 150 && rooms() == 4; i++)
+		{
+			Step(app, i % 10 == 0 ? Canvas.KEY_ENTER : 0);
+		}
+		Assert.Equal(5, rooms());
+		Assert.Equal(5000 - 3000, ap.player.haveMoney);
 	}
 }

@@ -529,7 +529,7 @@ namespace main
 		/// </summary>
 		private void InitDrawInfo()
 		{
-			int itemImgNum = 1;
+			int itemImgNum = Math.Max(1, objData_[RoomObject.OBJ_ITEM].Length);	// 持ち数の表は機材ごとに一段
 			for (int i = 0; i < objData_[RoomObject.OBJ_ITEM].Length; i++)
 			{
 				itemImgNum = Math.Max(itemImgNum, objData_[RoomObject.OBJ_ITEM][i].imgID_ + 1);
