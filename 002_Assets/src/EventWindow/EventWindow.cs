@@ -392,13 +392,13 @@ namespace resource
 					}
 					return winFocus_[1];
 				case 1441792:
-					if (winFocus_ == null)
+					if (winFocus_ == null || problemFocus_ == null)
 					{
 						return 0;
 					}
 					return problemFocus_[winFocus_[0]];
 				case 1114112:
-					if (winFocus_ == null)
+					if (winFocus_ == null || problemWorkFocus_ == null)
 					{
 						return 0;
 					}
