@@ -113,13 +113,13 @@ public class AssistantTests : System.IDisposable
 	[Fact]
 	public void AssistantHiredFromTheMenuIsTrainedPaidAtTheMonthsEndAndFiredFromTheDesk()
 	{
-		IApplication app = Studio(true, 20000);
+		IApplication app = Studio(true, 300);
 		AppData ap = AppData.GetInstance();
 
 		Open(app, EventWindow.GetMenuWindow(9), () => Assistants(ap) == 1);
 		CloseAll(app);
 		AssistantData assi = ap.assiData_[0];
-		Assert.Equal(20000 - 3000, ap.player.haveMoney);
+		Assert.Equal(300 - 3, ap.player.haveMoney);
 		Assert.Equal(2, Desks(ap, 0));
 		Assert.Equal(0, ap.player.openPlan_[assi.havePlan_]);
 
@@ -132,11 +132,11 @@ public class AssistantTests : System.IDisposable
 		CloseAll(app);
 		Assert.Equal(2, assi.Lv_);
 		Assert.Equal(new[] { 3, 4, 3, 4, 3 }, assi.param_);
-		Assert.Equal(4500, assi.pay_);
+		Assert.Equal(4, assi.pay_);
 
 		long money = ap.player.haveMoney;
 		ToNextMonth(app, ap);
-		Assert.Equal(money - 4500, ap.player.haveMoney);
+		Assert.Equal(money - 4, ap.player.haveMoney);
 
 		Open(app, EventWindow.GetMenuWindow(10), () => Assistants(ap) == 0);
 		CloseAll(app);
@@ -146,27 +146,27 @@ public class AssistantTests : System.IDisposable
 	[Fact]
 	public void HiringWithoutAFreeDeskOrTheMoneyShowsWhyAndHiresNobody()
 	{
-		IApplication app = Studio(false, 20000);
+		IApplication app = Studio(false, 300);
 		AppData ap = AppData.GetInstance();
 		Assert.Contains("席が空いていません", Open(app, EventWindow.GetMenuWindow(9), () => false));
 		CloseAll(app);
 		Assert.Equal(0, Assistants(ap));
 
-		app = Studio(true, 2999);
+		app = Studio(true, 2);
 		ap = AppData.GetInstance();
 		Assert.Contains("お金が足りません", Open(app, EventWindow.GetMenuWindow(9), () => false));
 		CloseAll(app);
 		Assert.Equal(0, Assistants(ap));
-		Assert.Equal(2999, ap.player.haveMoney);
+		Assert.Equal(2, ap.player.haveMoney);
 	}
 
 	[Fact]
 	public void MonthsEndTakesEverySalaryOnlyWithAssistantsAndEachLevelRaisesPayByHalf()
 	{
-		IApplication app = Studio(true, 20000);
+		IApplication app = Studio(true, 300);
 		AppData ap = AppData.GetInstance();
 		ToNextMonth(app, ap);
-		Assert.Equal(20000, ap.player.haveMoney);
+		Assert.Equal(300, ap.player.haveMoney);
 
 		for (int id = 0; id < 2; id++)
 		{
@@ -175,10 +175,10 @@ public class AssistantTests : System.IDisposable
 			ap.human_.AddElement(h);
 		}
 		ToNextMonth(app, ap);
-		Assert.Equal(20000 - 3000 - 4500, ap.player.haveMoney);
+		Assert.Equal(300 - 3 - 4, ap.player.haveMoney);
 
 		AssistantData assi = ap.assiData_[0];
 		assi.ColLvUpPay(3);
-		Assert.Equal(3000 * 3 / 2 * 3 / 2, assi.pay_);
+		Assert.Equal(3 * 3 / 2 * 3 / 2, assi.pay_);
 	}
 }

@@ -30,7 +30,7 @@ public class DataTests
 		Assert.Equal("ﾃﾝﾎﾟよく描けます,背景が得意です。", a.introduce);
 		Assert.Equal(new[] { 10 }, a.adoptTalk);
 		Assert.Equal(new[] { 11 }, a.dismissTalk);
-		Assert.Equal(3000, a.pay_);
+		Assert.Equal(3, a.pay_);
 		Assert.Equal(new[] { 2, 3, 2, 3, 2 }, a.param_);
 		Assert.Equal(0, a.defEquip_);	// open from the start
 		a.Load(rows[47]);
@@ -166,7 +166,7 @@ public class DataTests
 		Assert.Equal(3, r.shopList_.Length);
 		Ranking rival = new Ranking();
 		rival.Load(Rows("ranking.txt")[0]);
-		Assert.Equal(50000000L, rival.money_);
+		Assert.Equal(50000L, rival.money_);
 
 		TalkData t = new TalkData();
 		t.Load(Rows("talk.txt")[109]);
