@@ -152,6 +152,7 @@ public class DataTests
 		Assert.Equal(new[] { 9, 18 }, s.exeTime_);
 		Assert.Equal(new[] { 1, 1, 3 }, s.termScr_[0]);
 		Assert.Empty(s.evasionTermScr_);
+		Assert.Equal(new[] { 1, 100 }, s.moveScr_[0]);	// 100万円
 		Assert.Equal("連載が好調です,おめでとう", s.moveRepParam_);
 
 		FindData f = new FindData();
@@ -197,6 +198,9 @@ public class DataTests
 		Assert.Equal(new[] { 15 }, pub.releaseDate_);
 		Assert.Equal(new[] { 6, 100 }, pub.fanLayer_[0]);
 		Assert.Equal(65, pub.passingDefPoint_);
+		Assert.Equal(50, pub.payDef_);	// 原稿料 50万円
+		Assert.Equal(new[] { 1, 50 }, pub.nominatOKMove_[0]);
+		Assert.Equal(new[] { 1, 100 }, pub.winnigOKMove_[0]);
 		Assert.Equal(1, pub.defOpen_);	// found later in the game
 		Assert.Equal("企画が通りました,おめでとう!", pub.nominatOKStr_);
 		Assert.Equal(ap.comEvent_.Length, pub.fanAddCount_[2].Length);
