@@ -1,7 +1,7 @@
 // Stand-in for the game's servers, which can't be had here: the game server (<host>/android/gm20/cgi/*.php),
 // the common server (com/cgi/appli.php, lineup.php, langpack.php), the payment server (vc/cgi/virtual_currency.php,
 // the virtual currency), the purchase log (regist_market_purchase.php, get_market_purchase.php), the backup server (cgi/server.php,
-// savedata.php) and the old score CGIs (cgi/regist_score.php, ranking.php) in one plain HTTP server on 127.0.0.1.
+// savedata.php), the friend CGIs (friend/*.php) and the old score CGIs (cgi/regist_score.php, ranking.php) in one plain HTTP server on 127.0.0.1.
 // It speaks the wire format the code reads (HttpObject, BririlinBase.MakeUrl): the encrypted query `_1` with its
 // checks `_2`/`_3`, bodies "OK" + one byte + data (or [int32 length][bytes] chunks), errors "NG\n" + "code\ntext".
 // Everything it answers comes from what it was sent (or given by its host through the Add*/Set* members), kept in
@@ -36,6 +36,7 @@ namespace StandIn.Server
 			public Dictionary<string, long> counters = new Dictionary<string, long>();
 			public byte[] backup;
 			public long money;
+			public int minute;
 			public HashSet<string> orders = new HashSet<string>();
 			public Dictionary<string, string[]> market = new Dictionary<string, string[]>();
 		}
@@ -72,6 +73,8 @@ namespace StandIn.Server
 		private readonly Dictionary<string, byte[]> lineupImages_ = new Dictionary<string, byte[]>();
 		private readonly List<string> notifications_ = new List<string>();
 		private readonly List<string> calls_ = new List<string>();
+		// friend requests and friendships: from friend id, to friend id, approved
+		private readonly List<Tuple<string, string, bool>> friends_ = new List<Tuple<string, string, bool>>();
 		private byte[] appList_;
 		private int appListDate_;
 		private int nextUser_ = 100001;
@@ -176,6 +179,26 @@ namespace StandIn.Server
 		}
 
 		/// <summary>The CGI names called so far, in order (the calls inside batch.php too).</summary>
+		/// <summary>Registers another player with a friend name and play minutes; returns its friend id.</summary>
+		public string AddFriendPlayer(string name, int minute)
+		{
+			lock (lock_)
+			{
+				User u = new User { userId = (nextUser_++).ToString(), friendId = (nextFriend_++).ToString(), name = name, minute = minute };
+				users_.Add(u);
+				return u.friendId;
+			}
+		}
+
+		/// <summary>The player with friend id `from` applies to be the friend of `to`.</summary>
+		public void ApplyFriend(string from, string to)
+		{
+			lock (lock_)
+			{
+				friends_.Add(Tuple.Create(from, to, false));
+			}
+		}
+
 		public string[] Calls()
 		{
 			lock (lock_) return calls_.ToArray();
@@ -290,6 +313,15 @@ namespace StandIn.Server
 					case "virtual_currency.php": return VirtualCurrency(q, post);
 					case "regist_market_purchase.php": return RegistMarketPurchase(q, post);
 					case "get_market_purchase.php": return GetMarketPurchase(q);
+					case "regist_friend.php": return RegistFriend(q);
+					case "friend_get.php": return FriendGet(q);
+					case "friend_search.php": return Ok(Text(FriendLine(FindFriend(Get(q, "friendid")), 0)));
+					case "friend_apply.php": return FriendApply(q);
+					case "friend_approve.php": return FriendApprove(q);
+					case "friend_refuse.php":
+						friends_.RemoveAll(f => Pair(f, GetUser(q).friendId, Get(q, "friendid")));
+						return Ok(new byte[0]);
+					case "friend_random.php": return FriendRandom(q);
 				}
 			}
 			return null;
@@ -832,6 +864,73 @@ namespace StandIn.Server
 				return OkSplit(images);
 			}
 			return OkSplit(lineup_);
+		}
+
+		//------------------------------------------------------------------
+		// Friends
+		//------------------------------------------------------------------
+		private User FindFriend(string friendId)
+		{
+			return users_.FirstOrDefault(u => u.friendId == friendId && !string.IsNullOrEmpty(u.name));
+		}
+
+		private static bool Pair(Tuple<string, string, bool> f, string a, string b)
+		{
+			return (f.Item1 == a && f.Item2 == b) || (f.Item1 == b && f.Item2 == a);
+		}
+
+		// friendid|name|state|minute|updated (state 1: applied to me, 2: waiting for the other, 3: friend)
+		private static string FriendLine(User u, int state)
+		{
+			return u == null ? string.Empty : u.friendId + "|" + WebUtility.UrlEncode(u.name) + "|" + state + "|" + u.minute + "|0";
+		}
+
+		private byte[] RegistFriend(Dictionary<string, string> q)
+		{
+			User u = GetUser(q);
+			if (Get(q, "name") != null) u.name = Get(q, "name");
+			u.minute = Int(q, "m", u.minute);
+			return Ok(new byte[0]);
+		}
+
+		private byte[] FriendGet(Dictionary<string, string> q)
+		{
+			string me = GetUser(q).friendId;
+			IEnumerable<string> lines = friends_.Where(f => f.Item1 == me || f.Item2 == me).Select(f =>
+				FriendLine(FindFriend(f.Item1 == me ? f.Item2 : f.Item1), f.Item3 ? 3 : f.Item2 == me ? 1 : 2));
+			return Ok(Text(string.Join(",", lines)));
+		}
+
+		private int FriendCount(string friendId)
+		{
+			return friends_.Count(f => f.Item3 && (f.Item1 == friendId || f.Item2 == friendId));
+		}
+
+		private byte[] FriendApply(Dictionary<string, string> q)
+		{
+			User u = GetUser(q);
+			string to = Get(q, "friendid");
+			if (FindFriend(to) == null || to == u.friendId) return Error(1, "no such friend id");
+			if (FriendCount(u.friendId) >= Int(q, "max", 5)) return Error(2, "too many friends");
+			if (!friends_.Any(f => Pair(f, u.friendId, to))) friends_.Add(Tuple.Create(u.friendId, to, false));
+			return Ok(new byte[0]);
+		}
+
+		private byte[] FriendApprove(Dictionary<string, string> q)
+		{
+			User u = GetUser(q);
+			int i = friends_.FindIndex(f => f.Item1 == Get(q, "friendid") && f.Item2 == u.friendId);
+			if (i < 0) return Error(1, "no such request");
+			if (FriendCount(u.friendId) >= Int(q, "max", 5)) return Error(2, "too many friends");
+			friends_[i] = Tuple.Create(friends_[i].Item1, friends_[i].Item2, true);
+			return Ok(new byte[0]);
+		}
+
+		private byte[] FriendRandom(Dictionary<string, string> q)
+		{
+			string me = GetUser(q).friendId;
+			User u = users_.FirstOrDefault(x => x.friendId != me && !string.IsNullOrEmpty(x.name) && !friends_.Any(f => Pair(f, me, x.friendId)));
+			return Ok(Text(FriendLine(u, 0)));
 		}
 
 		private byte[] LangPack(Dictionary<string, string> q, byte[] post)

@@ -1,0 +1,147 @@
+using System;
+using System.IO;
+using bririlin.unity.system;
+using bririlin.unity.ui;
+using bririlin.unity.util;
+using StandIn.Server;
+using system;
+using system.form;
+using system.friend;
+using system.friend.ui;
+using Xunit;
+
+// The friend job (FriendData, MyFriend, Friend, FriendForm) against the servers' stand-in.
+[Collection("IApplication")]
+public class FriendTests : IDisposable
+{
+	private class FreshService : KairoService
+	{
+		public static void Clear()
+		{
+			instance_ = null;
+		}
+	}
+
+	// フレンドデータを作り直す
+	private static class FreshFriend
+	{
+		public static MyFriend Make()
+		{
+			typeof(FriendData).GetField("instance_", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
+			return MyFriend.GetInstance();
+		}
+	}
+
+	private class NetApp : IApplication
+	{
+		public NetApp(string source)
+		{
+			packageName_ = "jp.manga.studio";
+			sourceURL_ = source;
+		}
+
+		public override void Start()
+		{
+		}
+	}
+
+	private static GameServer server_;
+	private static readonly string PREFS = Path.Combine(Path.GetTempPath(), "friend-tests-" + Guid.NewGuid() + ".json");
+
+	public void Dispose()
+	{
+		server_?.Stop();
+		FreshService.Clear();
+		FreshFriend.Make();
+		File.Delete(PREFS);
+	}
+
+	// ログインした通信サービスと、名前を登録したフレンドデータ
+	private static MyFriend Registered(string name = "Aki")
+	{
+		server_?.Stop();
+		server_ = GameServer.Start(0);
+		StandIn.Host.PrefsFile = PREFS;
+		new NetApp(server_.BaseUrl + "app/bin/manga.jar");
+		BririlinBase.SetServerAddress(server_.BaseUrl, server_.BaseUrl, server_.BaseUrl);
+		FreshService.Clear();
+		KairoService service = KairoService.GetInstance();
+		service.Init(112, server_.BaseUrl, server_.BaseUrl, null, BririlinBase.NETLEVEL_LOW, true);
+		Assert.True(service.ConnectLogin(true));
+		MyFriend friend = FreshFriend.Make();
+		if (name != null)
+		{
+			friend.SetFriendName(name);
+			friend.CgiRegistFriend(name, 30);
+		}
+		return friend;
+	}
+
+	[Fact]
+	public void APlayerFindsAnotherByIdAppliesApprovesAndRefuses()
+	{
+		MyFriend me = Registered();
+		Assert.Equal(BririlinBase.GetInstance().GetFriendId(), me.GetFriendID());
+		string mio = server_.AddFriendPlayer("Mio", 50);
+		Friend found = me.CgiSearchFriend(mio);
+		Assert.Equal("Mio\b", found.name_.ToString());
+		me.CgiApplyFriend(mio);
+		string ren = server_.AddFriendPlayer("Ren", 10), sora = server_.AddFriendPlayer("Sora", 0);
+		server_.ApplyFriend(ren, me.GetFriendID());
+		server_.ApplyFriend(sora, me.GetFriendID());
+		me.RefreshFriendList();
+		Assert.Equal(2, me.applyList_.Size());
+		me.CgiApproveFriend(ren);
+		me.CgiRefuseFriend(sora);
+		me.RefreshFriendList();
+		Assert.Equal(ren, ((Friend)me.friendList_.ElementAt(0)).friendId_.ToString());
+		Assert.Equal(0, me.applyList_.Size());
+		Assert.Null(me.CgiSearchFriend("999999"));
+	}
+
+	[Fact]
+	public void WithoutANameNoFriendCgiIsCalledAndTheFormAsksForTheName()
+	{
+		MyFriend me = Registered(null);
+		Assert.ThrowsAny<Exception>(() => me.CgiSearchFriend("500001"));
+		Assert.Null(me.CgiRandomFriend());
+		Assert.Equal(FriendForm.TYPE_INPUT_NAME, me.GetCurrentForm().type_);
+		me.SetFriendName("Aki");
+		Assert.Equal(FriendForm.TYPE_FRIEND_LIST, me.GetCurrentForm().type_);
+	}
+
+	[Fact]
+	public void ARandomFriendIsAPlayerNotYetLinked()
+	{
+		MyFriend me = Registered();
+		Assert.False(me.UpdateRandomFriend());
+		string mio = server_.AddFriendPlayer("Mio", 50);
+		Assert.True(me.UpdateRandomFriend());
+		Assert.Equal(mio, me.GetRandomFriend().friendId_.ToString());
+		me.CgiApplyFriend(mio);
+		Assert.False(me.UpdateRandomFriend());
+	}
+
+	[Fact]
+	public void FriendsPlayTimeGivesOneBonusPer40MinutesUpTo20()
+	{
+		MyFriend me = Registered();
+		server_.ApplyFriend(server_.AddFriendPlayer("Mio", 85), me.GetFriendID());
+		me.RefreshFriendList();
+		me.CgiApproveFriend(((Friend)me.applyList_.ElementAt(0)).friendId_.ToString());
+		me.RefreshFriendList();
+		Assert.Equal(2, me.GetPlayBonus());
+		Assert.Equal(1, me.newFriendList_.Size());
+		me.friSave_.ints[3] = new SecureInt(40 * 25);
+		Assert.Equal(20, me.GetPlayBonus());
+	}
+
+	[Fact]
+	public void RegistNamesMustHaveVisibleCharactersAndFitTheMaximum()
+	{
+		Assert.True(FriendData.IsEffectiveRegistName("Aki"));
+		Assert.False(FriendData.IsEffectiveRegistName("   "));
+		Assert.False(FriendData.IsEffectiveRegistName(null));
+		Assert.False(FriendData.IsEffectiveRegistName("Akihiro", 4));
+	}
+}
