@@ -33,6 +33,9 @@ namespace bririlin.unity.native
 		/// <summary>The entry the next language list answers; -1 = the entry already chosen.</summary>
 		public static int NextLanguage = -1;
 
+		/// <summary>The address the next language list answers with -1 (download a pack from it); null: none.</summary>
+		public static string NextLanguageUrl;
+
 		/// <summary>What the device showed (dialogs and toasts), oldest first, for the Player to print.</summary>
 		public static readonly List<string> Shown = new List<string>();
 
@@ -155,9 +158,11 @@ namespace bririlin.unity.native
 			lock (lock_)
 			{
 				int id = NextLanguage >= 0 && NextLanguage < languages_.Length ? NextLanguage : languageCur_;
+				string url = NextLanguageUrl;
 				NextLanguage = -1;
+				NextLanguageUrl = null;
 				languages_ = null;
-				return new string[] { id.ToString(), null };
+				return url != null ? new string[] { "-1", url } : new string[] { id.ToString(), null };
 			}
 		}
 

@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using bririlin.unity.system;
+using bririlin.unity.io;
+using bririlin.unity.native;
 using bririlin.unity.ui;
 using bririlin.unity.util;
 using StandIn.Server;
@@ -134,6 +136,39 @@ public class FriendTests : IDisposable
 		Assert.Equal(1, me.newFriendList_.Size());
 		me.friSave_.ints[3] = new SecureInt(40 * 25);
 		Assert.Equal(20, me.GetPlayBonus());
+	}
+
+	// 言語選択を進め、言語パックの切り替えを待つ
+	private static void ChooseLanguage(string file)
+	{
+		form.FormManager fm = form.FormManager.GetInstance();
+		fm.Push(new LanguageForm());
+		for (int i = 0; i < 200 && Language.GetLanguagePackFile() != file; i++)
+		{
+			fm.Update();
+			System.Threading.Thread.Sleep(5);
+		}
+		fm.RemoveAllForms();
+	}
+
+	// 言語選択: 取得元を入れると置かれたパックを落として使い、同梱の言語を選ぶと元に戻る
+	[Fact]
+	public void TheLanguageFormDownloadsAPackFromTheServerAndSwitchesBackToTheBuiltInLanguage()
+	{
+		Storage.SetRoot(StorageType.INTERNAL_STORAGE, Path.Combine(Path.GetTempPath(), "friend-tests-" + Guid.NewGuid()));
+		Registered(null);
+		string builtIn = Language.GetLanguagePackFile();
+		string pack = "#title=Test\n#code=fr\n\"原稿を描く\",\"Dessiner\"\n";
+		BririlinBase.GetInstance().ConnectLangPackSet("fr.csv", 100, 1, pack);
+		string url = server_.BaseUrl + "com/cgi/langpack.php?file=fr.csv";
+		BririlinPlugin.NextLanguageUrl = url;
+		ChooseLanguage(url);
+		Assert.Equal(url, Language.GetLanguagePackFile());
+		Assert.Equal("Dessiner", system.KairoText.LT("原稿を描く"));
+		BririlinPlugin.NextLanguage = 0;
+		ChooseLanguage(builtIn);
+		Assert.Equal(builtIn, Language.GetLanguagePackFile());
+		Assert.Equal("原稿を描く", system.KairoText.LT("原稿を描く"));
 	}
 
 	[Fact]
