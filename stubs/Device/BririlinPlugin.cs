@@ -33,8 +33,9 @@ namespace bririlin.unity.native
 		/// <summary>The entry the next language list answers; -1 = the entry already chosen.</summary>
 		public static int NextLanguage = -1;
 
-		/// <summary>The address the next language list answers with -1 (download a pack from it); null: none.</summary>
-		public static string NextLanguageUrl;
+		/// <summary>The next language list's answer as given ({"-1", address}: download a pack, {"-2", code}: make a
+		/// translation template); null: answer with NextLanguage.</summary>
+		public static string[] NextLanguageAnswer;
 
 		/// <summary>What the device showed (dialogs and toasts), oldest first, for the Player to print.</summary>
 		public static readonly List<string> Shown = new List<string>();
@@ -158,11 +159,11 @@ namespace bririlin.unity.native
 			lock (lock_)
 			{
 				int id = NextLanguage >= 0 && NextLanguage < languages_.Length ? NextLanguage : languageCur_;
-				string url = NextLanguageUrl;
+				string[] answer = NextLanguageAnswer ?? new string[] { id.ToString(), null };
 				NextLanguage = -1;
-				NextLanguageUrl = null;
+				NextLanguageAnswer = null;
 				languages_ = null;
-				return url != null ? new string[] { "-1", url } : new string[] { id.ToString(), null };
+				return answer;
 			}
 		}
 

@@ -139,11 +139,11 @@ public class FriendTests : IDisposable
 	}
 
 	// 言語選択を進め、言語パックの切り替えを待つ
-	private static void ChooseLanguage(string file)
+	private static void ChooseLanguage(string file, Func<bool> done = null)
 	{
 		form.FormManager fm = form.FormManager.GetInstance();
 		fm.Push(new LanguageForm());
-		for (int i = 0; i < 200 && Language.GetLanguagePackFile() != file; i++)
+		for (int i = 0; i < 200 && (done != null ? !done() : Language.GetLanguagePackFile() != file); i++)
 		{
 			fm.Update();
 			System.Threading.Thread.Sleep(5);
@@ -161,7 +161,7 @@ public class FriendTests : IDisposable
 		string pack = "#title=Test\n#code=fr\n\"原稿を描く\",\"Dessiner\"\n";
 		BririlinBase.GetInstance().ConnectLangPackSet("fr.csv", 100, 1, pack);
 		string url = server_.BaseUrl + "com/cgi/langpack.php?file=fr.csv";
-		BririlinPlugin.NextLanguageUrl = url;
+		BririlinPlugin.NextLanguageAnswer = new string[] { "-1", url };
 		ChooseLanguage(url);
 		Assert.Equal(url, Language.GetLanguagePackFile());
 		Assert.Equal("Dessiner", system.KairoText.LT("原稿を描く"));
@@ -169,6 +169,13 @@ public class FriendTests : IDisposable
 		ChooseLanguage(builtIn);
 		Assert.Equal(builtIn, Language.GetLanguagePackFile());
 		Assert.Equal("原稿を描く", system.KairoText.LT("原稿を描く"));
+
+		// 翻訳のひな形を作って送り、ウェブの編集ページを開く
+		int opened = BririlinPlugin.Opened.Count;
+		BririlinPlugin.NextLanguageAnswer = new string[] { "-2", "en" };
+		ChooseLanguage(null, () => BririlinPlugin.Opened.Count > opened);
+		Assert.Contains("langpack.php?file=langpack_", BririlinPlugin.Opened[opened]);
+		Assert.StartsWith("#title=", new System.Net.Http.HttpClient().GetStringAsync(BririlinPlugin.Opened[opened]).Result);
 	}
 
 	[Fact]
