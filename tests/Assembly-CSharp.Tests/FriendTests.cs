@@ -101,6 +101,17 @@ public class FriendTests : IDisposable
 		Assert.Null(me.CgiSearchFriend("999999"));
 	}
 
+	// 知らないIDへの申請は通信の失敗になり、フレンド画面は通信できない旨と人数の上限を出す
+	[Fact]
+	public void ApplyingToAnUnknownIdFailsAndTheFormGivesItsMessage()
+	{
+		MyFriend me = Registered();
+		Assert.ThrowsAny<Exception>(() => me.CgiApplyFriend("999999"));
+		FriendForm f = new FriendForm(FriendForm.TYPE_SEARCH);
+		f.Init();
+		Assert.Equal(FriendForm.TYPE_ERROR_MSG, ((FriendForm)f.MakeErrorDialog()).type_);
+	}
+
 	[Fact]
 	public void WithoutANameNoFriendCgiIsCalledAndTheFormAsksForTheName()
 	{
