@@ -101,12 +101,22 @@ public class FriendTests : IDisposable
 		Assert.Null(me.CgiSearchFriend("999999"));
 	}
 
-	// 知らないIDへの申請は通信の失敗になり、フレンド画面は通信できない旨と人数の上限を出す
+	// 知らないIDへの申請と上限(5人)を超える承認は通信の失敗になり、フレンド画面は通信できない旨と人数の上限を出す
 	[Fact]
-	public void ApplyingToAnUnknownIdFailsAndTheFormGivesItsMessage()
+	public void AnUnknownIdOrASixthFriendFailsAndTheFormGivesItsMessage()
 	{
 		MyFriend me = Registered();
 		Assert.ThrowsAny<Exception>(() => me.CgiApplyFriend("999999"));
+		for (int i = 0; i < 6; i++)
+		{
+			server_.ApplyFriend(server_.AddFriendPlayer("P" + i, 0), me.GetFriendID());
+		}
+		me.RefreshFriendList();
+		for (int i = 0; i < 5; i++)
+		{
+			me.CgiApproveFriend(((Friend)me.applyList_.ElementAt(i)).friendId_.ToString());
+		}
+		Assert.ThrowsAny<Exception>(() => me.CgiApproveFriend(((Friend)me.applyList_.ElementAt(5)).friendId_.ToString()));
 		FriendForm f = new FriendForm(FriendForm.TYPE_SEARCH);
 		f.Init();
 		Assert.Equal(FriendForm.TYPE_ERROR_MSG, ((FriendForm)f.MakeErrorDialog()).type_);
