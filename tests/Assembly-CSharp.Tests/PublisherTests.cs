@@ -1,0 +1,229 @@
+using System.Reflection;
+using bririlin.unity.native;
+using bririlin.unity.ui;
+using main;
+using resource;
+using script;
+using Xunit;
+
+[Collection("IApplication")]
+public class PublisherTests
+{
+	private static void Press(IApplication app, int key)
+	{
+		Canvas.GetInstance().KeyClick(key);
+		app.Frame();
+	}
+
+	private static void Frames(IApplication app, int n)
+	{
+		for (int i = 0; i < n; i++)
+		{
+			app.Frame();
+		}
+	}
+
+	// ゲームの起動クラスで始め、タイトルの「はじめから」で新しい漫画家を作り、最初のお知らせを閉じます
+	private static mySystem.main.Main StartNewGame()
+	{
+		mySystem.main.Main app = new mySystem.main.Main();
+		app.Frame();
+		Press(app, Canvas.KEY_ENTER);
+		Frames(app, 2);
+		Press(app, Canvas.KEY_DOWN);
+		Press(app, Canvas.KEY_DOWN);
+		Press(app, Canvas.KEY_ENTER);
+		BririlinPlugin.NextText = "Taro";
+		Frames(app, 3);
+		Press(app, Canvas.KEY_UP);
+		Press(app, Canvas.KEY_UP);
+		Press(app, Canvas.KEY_UP);
+		Press(app, Canvas.KEY_ENTER);
+		Frames(app, 2);
+		Press(app, Canvas.KEY_ENTER);
+		Frames(app, 40);
+		Press(app, Canvas.KEY_ENTER);
+		AppData ap = AppData.GetInstance();
+		for (int i = 0; i < 300 && ap.subEvent.Size() == 0; i++)
+		{
+			app.Frame();
+		}
+		Frames(app, 60);
+		Press(app, Canvas.KEY_ENTER);
+		Assert.Equal(0, ap.subEvent.Size());
+		return app;
+	}
+
+	// 開いているウインドウを読み終えるまで待って決定で閉じます
+	private static void CloseMessages(IApplication app, AppData ap, int keep)
+	{
+		for (int n = 0; n < 10 && keep < ap.subEvent.Size(); n++)
+		{
+			Frames(app, 60);
+			Press(app, Canvas.KEY_ENTER);
+		}
+	}
+
+	// 信頼度1の編集部が刊行曜日の13時に訪ね、読切の依頼を出すまで時を進めます
+	private static Publisher AwaitRequest(IApplication app, AppData ap)
+	{
+		Publisher pu = ap.publishData_[ap.player.myRoad_][0];
+		pu.confidence_ = 1;
+		pu.visitWait_ = 0;
+		int[] state = ap.player.stateList;
+		for (int f = 0; f < 20000 && ap.subEvent.Size() == 0; f++)
+		{
+			pu.releaseDate_[0] = state[resource.Player.STATE_WEEK];
+			app.Frame();
+		}
+		Assert.Equal(13, state[resource.Player.STATE_HOUR]);
+		Assert.Equal(2, ap.subEvent.Size());
+		CloseMessages(app, ap, 1);
+		return pu;
+	}
+
+	private static int Step(EventWindow win)
+	{
+		return (int)typeof(EventWindow).GetField("winExeNum_", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(win);
+	}
+
+	[Theory]
+	[InlineData(0)]
+	[InlineData(1)]
+	public void PublishersRequestArrivesAndIsAcceptedOrDeclined(int answer)
+	{
+		mySystem.main.Main app = StartNewGame();
+		AppData ap = AppData.GetInstance();
+		Publisher pu = AwaitRequest(app, ap);
+		Answer(app, ap, answer);
+		if (answer == 0)
+		{
+			// 受ければ依頼中になり、編集部の〆切が走る
+			Assert.Equal(pu.ID, ap.player.requestIndex_);
+			Assert.Equal(1, ap.player.requestState_[pu.ID]);
+			Assert.True(0 < pu.deadLine_);
+			int dl = pu.deadLine_;
+			for (int f = 0; f < 20000 && pu.deadLine_ == dl; f++)
+			{
+				app.Frame();
+				CloseMessages(app, ap, 0);
+			}
+			Assert.Equal(dl - 1, pu.deadLine_);
+		}
+		else
+		{
+			// 断れば依頼はなく、都道府県誌の編集部はそれ以上断れないようにする
+			Assert.Equal(int.MinValue, ap.player.requestIndex_);
+			Assert.Equal(0, ap.player.requestState_[pu.ID]);
+			Assert.Equal(0, pu.noRequestModeFlag_);
+		}
+	}
+
+	// 依頼の窓を読み、はい(0)かいいえ(1)を選び、窓が閉じるまで読み進めます
+	private static void Answer(IApplication app, AppData ap, int answer)
+	{
+		EventWindow win = (EventWindow)ap.subEvent.ElementAt(0);
+		for (int i = 0; i < 10 && Step(win) == 0; i++)
+		{
+			Frames(app, 60);
+			Press(app, Canvas.KEY_ENTER);
+		}
+		Assert.Equal(1, Step(win));
+		if (answer == 1)
+		{
+			Press(app, Canvas.KEY_RIGHT);
+		}
+		Press(app, Canvas.KEY_ENTER);
+		for (int i = 0; i < 10 && ap.subEvent.Contains(win); i++)
+		{
+			Frames(app, 60);
+			Press(app, Canvas.KEY_ENTER);
+		}
+		Assert.False(ap.subEvent.Contains(win));
+	}
+
+	// 〆切の日の20時に編集部が原稿を取りに来ます: 原稿を渡す(0)、〆切を延長(1)、渡さない(2)
+	[Theory]
+	[InlineData(0)]
+	[InlineData(1)]
+	[InlineData(2)]
+	public void AcceptedRequestsDeadlineComesAndTheChoiceHasItsConsequence(int choice)
+	{
+		mySystem.main.Main app = StartNewGame();
+		AppData ap = AppData.GetInstance();
+		Publisher pu = AwaitRequest(app, ap);
+		Answer(app, ap, 0);
+		CloseMessages(app, ap, 0);
+		Comic stock = new Comic();
+		stock.name_ = "Stock";
+		stock.comicState_ = 4;
+		for (int i = 0; i < 4; i++)
+		{
+			stock.param_[i] = 4000;
+		}
+		ap.comicList_.AddElement(stock);
+		pu.confidence_ = 3;
+		pu.deadLine_ = 0;
+		int[] state = ap.player.stateList;
+		for (int f = 0; f < 20000 && ap.subEvent.Size() == 0; f++)
+		{
+			app.Frame();
+		}
+		Assert.Equal(20, state[resource.Player.STATE_HOUR]);
+		CloseMessages(app, ap, 1);
+		EventWindow win = (EventWindow)ap.subEvent.ElementAt(0);
+		for (int i = 0; i < 10 && Step(win) == 0; i++)
+		{
+			Frames(app, 60);
+			Press(app, Canvas.KEY_ENTER);
+		}
+		Assert.Equal(1, Step(win));
+		for (int i = 0; i < choice; i++)
+		{
+			Press(app, Canvas.KEY_DOWN);
+		}
+		for (int n = 0; n < 2; n++)
+		{
+			Press(app, Canvas.KEY_ENTER);
+			for (int i = 0; i < 10 && ap.subEvent.Contains(win) && Step(win) != 1; i++)
+			{
+				Frames(app, 60);
+				Press(app, Canvas.KEY_ENTER);
+			}
+		}
+		Assert.False(ap.subEvent.Contains(win));
+		if (choice == 0)
+		{
+			// 渡した原稿は3日後の14時に読切として判定され、採用なら稿料が入る
+			Assert.Equal(9, stock.comicState_);
+			Assert.Equal(3, ap.player.requestState_[pu.ID]);
+			long money = ap.player.haveMoney;
+			for (int f = 0; f < 40000 && stock.comicState_ == 9; f++)
+			{
+				app.Frame();
+				CloseMessages(app, ap, 0);
+			}
+			Assert.Equal(14, state[resource.Player.STATE_HOUR]);
+			Assert.Equal(10, stock.comicState_);
+			CloseMessages(app, ap, 0);
+			app.Frame();
+			Assert.True(money < ap.player.haveMoney);
+			Assert.Equal(0, ap.player.requestState_[pu.ID]);
+		}
+		else if (choice == 1)
+		{
+			// 一度だけ一日延びる
+			Assert.Equal(1, ap.player.requestState_[pu.ID]);
+			Assert.Equal(1, pu.deadLine_);
+			Assert.Equal(1, pu.deadLinePlus_);
+		}
+		else
+		{
+			// 二度断れば依頼は消え、信頼度は1に落ちる
+			Assert.Equal(0, ap.player.requestState_[pu.ID]);
+			Assert.Equal(1, pu.confidence_);
+			Assert.Equal(2, pu.visitWait_);
+			Assert.Equal(4, stock.comicState_);
+		}
+	}
+}
