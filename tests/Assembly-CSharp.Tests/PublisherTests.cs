@@ -226,4 +226,42 @@ public class PublisherTests
 			Assert.Equal(4, stock.comicState_);
 		}
 	}
+
+	// 読切が載ると、読者からのﾌｧﾝﾚﾀｰが確率で3〜7日後の昼に届き、読むとﾌｧﾝが増える
+	[Fact]
+	public void FanLetterArrivesByChanceAfterAOneShotAndIsRead()
+	{
+		mySystem.main.Main app = StartNewGame();
+		AppData ap = AppData.GetInstance();
+		Publisher pu = ap.publishData_[ap.player.myRoad_][0];
+		Comic com = new Comic();
+		com.name_ = "OneShot";
+		com.comicState_ = 10;
+		ap.comicList_.AddElement(com);
+		int tries = 0;
+		while (ap.player.fanLetterStack_.Size() == 0 && tries++ < 100)
+		{
+			ap.player.PublishFanLetter(0, com, pu);
+		}
+		Assert.Equal(1, ap.player.fanLetterStack_.Size());
+		FanLetterEvent letter = (FanLetterEvent)ap.player.fanLetterStack_.ElementAt(0);
+		Assert.InRange(letter.wait_, 3 * 24, 7 * 24);
+		Assert.Equal("OneShot", letter.comic_.name_);
+		long fans = ap.player.playerFan_;
+		int[] state = ap.player.stateList;
+		for (int f = 0; f < 40000 && ap.player.fanLetterStack_.Size() == 1; f++)
+		{
+			app.Frame();
+			if (ap.player.fanLetterStack_.Size() == 1)
+			{
+				CloseMessages(app, ap, 0);
+			}
+		}
+		Assert.Equal(0, ap.player.fanLetterStack_.Size());
+		Assert.InRange(state[resource.Player.STATE_HOUR], 11, 15);
+		Assert.Equal(3, ap.subEvent.Size());
+		CloseMessages(app, ap, 0);
+		Assert.Equal(0, ap.subEvent.Size());
+		Assert.True(fans < ap.player.playerFan_);
+	}
 }
