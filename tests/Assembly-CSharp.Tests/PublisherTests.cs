@@ -264,4 +264,67 @@ public class PublisherTests
 		Assert.Equal(0, ap.subEvent.Size());
 		Assert.True(fans < ap.player.playerFan_);
 	}
+
+	// 連載の売上: 毎時、売上率だけ部数が伸び、率は順位の履歴で落ち、その 1/220 がお金になる
+	[Fact]
+	public void SerialSalesGrowByTheRateWhichDecaysByTheRanksAndPayAFraction()
+	{
+		mySystem.main.Main app = StartNewGame();
+		AppData ap = AppData.GetInstance();
+		Publisher pu = ap.publishData_[ap.player.myRoad_][0];
+		Comic serial = new Comic();
+		serial.name_ = "Serial";
+		serial.createID_ = 99;
+		serial.comicState_ = 12;
+		serial.comicSaleNum_ = 1;
+		serial.comicSaleRate_ = 22001;
+		serial.rankHistory.AddElement(new int[] { 1 });
+		serial.rankHistory.AddElement(new int[] { 1 });
+		ap.comicList_.AddElement(serial);
+		ap.player.createType_ = 2;
+		ap.player.serialIndex_ = 99;
+		ap.player.requestIndex_ = pu.ID;
+		ap.player.requestState_[pu.ID] = 2;
+		pu.deadLine_ = 12;
+		long money = ap.player.haveMoney;
+		for (int f = 0; f < 2000 && serial.comicSaleAllNum_ == 0; f++)
+		{
+			app.Frame();
+		}
+		Assert.Equal(22001, serial.comicSaleAllNum_);
+		Assert.Equal(22000, serial.comicSaleRate_);
+		Assert.Equal(money + 100, ap.player.haveMoney);
+
+		// 率が尽きても、部数は少しずつ伸び続ける
+		serial.comicSaleRate_ = 0;
+		long all = serial.comicSaleAllNum_;
+		for (int f = 0; f < 2000 && serial.comicSaleAllNum_ == all; f++)
+		{
+			app.Frame();
+		}
+		Assert.InRange(serial.comicSaleAllNum_ - all, 1, 2);
+	}
+
+	// 自動お断り: 読切の依頼を断る設定の編集部は、刊行曜日の13時にも訪ねて来ない
+	[Fact]
+	public void AutoRefusalKeepsThePublisherFromVisiting()
+	{
+		mySystem.main.Main app = StartNewGame();
+		AppData ap = AppData.GetInstance();
+		Publisher pu = ap.publishData_[ap.player.myRoad_][0];
+		pu.confidence_ = 1;
+		pu.visitWait_ = 0;
+		pu.readOneAutoDenial_ = 0;
+		int[] state = ap.player.stateList;
+		int day = state[resource.Player.STATE_DATE];
+		for (int f = 0; f < 20000 && state[resource.Player.STATE_DATE] == day; f++)
+		{
+			pu.releaseDate_[0] = state[resource.Player.STATE_WEEK];
+			app.Frame();
+			CloseMessages(app, ap, 0);
+		}
+		Assert.NotEqual(day, state[resource.Player.STATE_DATE]);
+		Assert.Equal(int.MinValue, ap.player.requestIndex_);
+		Assert.Equal(0, pu.visitWait_);
+	}
 }
