@@ -327,4 +327,83 @@ public class PublisherTests
 		Assert.Equal(int.MinValue, ap.player.requestIndex_);
 		Assert.Equal(0, pu.visitWait_);
 	}
+
+	// 信頼度4の編集部は連載を持ちかけ、受けると12日後の〆切にストック原稿を渡して連載が始まり、
+	// 原稿料が入って、次回を続けるか休む(1)か終える(2)かを選ぶ: どちらも一度は考え直すよう言われる
+	[Theory]
+	[InlineData(1)]
+	[InlineData(2)]
+	public void SerialOfferAcceptedStartsTheSerialWhichThenRestsOrEnds(int choice)
+	{
+		mySystem.main.Main app = StartNewGame();
+		AppData ap = AppData.GetInstance();
+		Publisher pu = ap.publishData_[ap.player.myRoad_][0];
+		pu.confidence_ = 4;
+		pu.visitWait_ = 0;
+		int[] state = ap.player.stateList;
+		for (int f = 0; f < 20000 && ap.subEvent.Size() == 0; f++)
+		{
+			pu.releaseDate_[0] = state[resource.Player.STATE_WEEK];
+			app.Frame();
+		}
+		CloseMessages(app, ap, 1);
+		Answer(app, ap, 0);
+		Assert.Equal(2, ap.player.requestState_[pu.ID]);
+		Assert.Equal(12, pu.deadLine_);
+		CloseMessages(app, ap, 0);
+		Comic stock = new Comic();
+		stock.name_ = "Stock";
+		stock.createID_ = 77;
+		stock.comicState_ = 4;
+		ap.comicList_.AddElement(stock);
+		pu.deadLine_ = 0;
+		for (int f = 0; f < 20000 && ap.subEvent.Size() == 0; f++)
+		{
+			app.Frame();
+		}
+		CloseMessages(app, ap, 1);
+		EventWindow win = (EventWindow)ap.subEvent.ElementAt(0);
+		for (int i = 0; i < 10 && Step(win) == 0; i++)
+		{
+			Frames(app, 60);
+			Press(app, Canvas.KEY_ENTER);
+		}
+		long money = ap.player.haveMoney;
+		Press(app, Canvas.KEY_ENTER);
+		Press(app, Canvas.KEY_ENTER);
+		Assert.Equal(12, stock.comicState_);
+		Assert.Equal(77, ap.player.serialIndex_);
+		Assert.Equal(2, ap.player.createType_);
+		Assert.True(money < ap.player.haveMoney);
+		CloseMessages(app, ap, 1);
+		win = (EventWindow)ap.subEvent.ElementAt(0);
+		Assert.Equal(1, Step(win));
+		for (int i = 0; i < choice; i++)
+		{
+			Press(app, Canvas.KEY_DOWN);
+		}
+		for (int n = 0; n < 2; n++)
+		{
+			Press(app, Canvas.KEY_ENTER);
+			for (int i = 0; i < 10 && ap.subEvent.Contains(win) && Step(win) != 1; i++)
+			{
+				Frames(app, 60);
+				Press(app, Canvas.KEY_ENTER);
+			}
+		}
+		Assert.False(ap.subEvent.Contains(win));
+		if (choice == 1)
+		{
+			Assert.Equal(3, ap.player.createType_);
+			Assert.Equal(1, stock.restCount_);
+			Assert.Equal(7, pu.deadLine_);
+		}
+		else
+		{
+			Assert.Equal(13, stock.comicState_);
+			Assert.Equal(0, ap.player.requestState_[pu.ID]);
+			Assert.Equal(int.MinValue, ap.player.serialIndex_);
+			Assert.Equal(2, pu.confidence_);
+		}
+	}
 }
