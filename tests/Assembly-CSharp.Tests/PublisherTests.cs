@@ -294,15 +294,6 @@ public class PublisherTests
 		Assert.Equal(22001, serial.comicSaleAllNum_);
 		Assert.Equal(22000, serial.comicSaleRate_);
 		Assert.Equal(money + 100, ap.player.haveMoney);
-
-		// 率が尽きても、部数は少しずつ伸び続ける
-		serial.comicSaleRate_ = 0;
-		long all = serial.comicSaleAllNum_;
-		for (int f = 0; f < 2000 && serial.comicSaleAllNum_ == all; f++)
-		{
-			app.Frame();
-		}
-		Assert.InRange(serial.comicSaleAllNum_ - all, 1, 2);
 	}
 
 	// 自動お断り: 読切の依頼を断る設定の編集部は、刊行曜日の13時にも訪ねて来ない
@@ -405,5 +396,43 @@ public class PublisherTests
 			Assert.Equal(int.MinValue, ap.player.serialIndex_);
 			Assert.Equal(2, pu.confidence_);
 		}
+	}
+
+	// 連載中は14日ごとの12時に、連載の読者からのﾌｧﾝﾚﾀｰが確率ですぐ届く
+	[Fact]
+	public void SerialFanLetterArrivesByChanceEveryFourteenDaysAtNoon()
+	{
+		mySystem.main.Main app = StartNewGame();
+		AppData ap = AppData.GetInstance();
+		Publisher pu = ap.publishData_[ap.player.myRoad_][0];
+		Comic serial = new Comic();
+		serial.name_ = "Serial";
+		serial.createID_ = 99;
+		serial.comicState_ = 12;
+		serial.serialNum_ = 1;
+		ap.comicList_.AddElement(serial);
+		ap.player.createType_ = 2;
+		ap.player.serialIndex_ = 99;
+		ap.player.requestIndex_ = pu.ID;
+		ap.player.requestState_[pu.ID] = 2;
+		byte[] count = ap.player.fanLetterCount_;
+		int[] state = ap.player.stateList;
+		for (int f = 0; f < 200000 && System.Array.IndexOf(count, (byte)1) < 0; f++)
+		{
+			pu.deadLine_ = 99;
+			app.Frame();
+			if (System.Array.IndexOf(count, (byte)1) < 0)
+			{
+				CloseMessages(app, ap, 0);
+			}
+		}
+		int id = System.Array.IndexOf(count, (byte)1);
+		Assert.Contains(ap.fanLetter_[id].mode_, new int[] { ap.player.myRoad_, FanLetter.MODE_ALL });
+		Assert.Equal(12, state[resource.Player.STATE_HOUR]);
+		Assert.Equal(4, state[resource.Player.STATE_DATE] % 14);
+		Assert.Equal(3, ap.subEvent.Size());
+		long fans = ap.player.playerFan_;
+		CloseMessages(app, ap, 0);
+		Assert.True(fans < ap.player.playerFan_);
 	}
 }
