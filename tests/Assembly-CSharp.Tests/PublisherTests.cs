@@ -435,4 +435,30 @@ public class PublisherTests
 		CloseMessages(app, ap, 0);
 		Assert.True(fans < ap.player.playerFan_);
 	}
+
+	// 「すぐ渡す」: 読切の依頼中にストック原稿があれば、〆切を待たずに渡せる
+	[Fact]
+	public void DeliverNowHandsTheStockedComicBeforeTheDeadline()
+	{
+		mySystem.main.Main app = StartNewGame();
+		AppData ap = AppData.GetInstance();
+		Press(app, 1 << 29);
+		Assert.Equal(0, ap.subEvent.Size());
+		Publisher pu = AwaitRequest(app, ap);
+		Answer(app, ap, 0);
+		CloseMessages(app, ap, 0);
+		Comic stock = new Comic();
+		stock.name_ = "Stock";
+		stock.comicState_ = 4;
+		ap.comicList_.AddElement(stock);
+		Press(app, 1 << 29);
+		Assert.Equal(1, ap.subEvent.Size());
+		for (int i = 0; i < 6 && stock.comicState_ == 4; i++)
+		{
+			Frames(app, 60);
+			Press(app, Canvas.KEY_ENTER);
+		}
+		Assert.Equal(9, stock.comicState_);
+		Assert.Equal(3, ap.player.requestState_[pu.ID]);
+	}
 }
