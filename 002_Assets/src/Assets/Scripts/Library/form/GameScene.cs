@@ -555,6 +555,7 @@ namespace form {
 		/// <returns><c>true</c>, if delivery ok was checkd, <c>false</c> otherwise.</returns>
 		public bool CheckDeliveryOK() {
 			// 依頼状態と連載生成IDで判断する
+			if(ap_.player.requestIndex_ == int.MinValue) return false;
 			int reqState = ap_.player.requestState_[ap_.player.requestIndex_];
 			// 原稿が存在しているとき
 			bool checkFlag = true;
