@@ -6,6 +6,7 @@ using resource;
 using script;
 using StandIn;
 using Xunit;
+using static GameDriver;
 
 // アシスタントの採用・育成・解雇と毎月の給料
 [Collection("IApplication")]
@@ -19,19 +20,6 @@ public class AssistantTests : System.IDisposable
 		AppData.GetInstance().subEvent.RemoveAllElements();
 		form.FormManager.GetInstance().RemoveAllForms();
 		app_.Frame();
-	}
-
-	// 1フレーム進めて描き、描いた文字列をつなげて返す
-	private static string Step(IApplication app, int key = 0)
-	{
-		if (key != 0)
-		{
-			Canvas.GetInstance().KeyClick(key);
-		}
-		app.Frame();
-		app.Paint();
-		Host.BeginFrame();
-		return string.Concat(Host.LastFrame().Select(t => t.text));
 	}
 
 	// ウインドウを開き、条件が満たされるか開いたウインドウが閉じるまで決定を押す

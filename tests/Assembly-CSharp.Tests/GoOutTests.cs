@@ -5,6 +5,7 @@ using resource;
 using script;
 using StandIn;
 using Xunit;
+using static GameDriver;
 
 // 外出・修行と買い物・体力切れの入院
 [Collection("IApplication")]
@@ -20,19 +21,6 @@ public class GoOutTests : System.IDisposable
 		ap.workWindow_ = null;
 		form.FormManager.GetInstance().RemoveAllForms();
 		app_.Frame();
-	}
-
-	// 1フレーム進めて描き、描いた文字列をつなげて返す
-	private static string Step(IApplication app, int key = 0)
-	{
-		if (key != 0)
-		{
-			Canvas.GetInstance().KeyClick(key);
-		}
-		app.Frame();
-		app.Paint();
-		Host.BeginFrame();
-		return string.Concat(Host.LastFrame().Select(t => t.text));
 	}
 
 	// 起動クラスでゲームを始め、タイトルを閉じてスタジオに入る

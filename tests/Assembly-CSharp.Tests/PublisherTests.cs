@@ -5,65 +5,11 @@ using main;
 using resource;
 using script;
 using Xunit;
+using static GameDriver;
 
 [Collection("IApplication")]
 public class PublisherTests
 {
-	private static void Press(IApplication app, int key)
-	{
-		Canvas.GetInstance().KeyClick(key);
-		app.Frame();
-	}
-
-	private static void Frames(IApplication app, int n)
-	{
-		for (int i = 0; i < n; i++)
-		{
-			app.Frame();
-		}
-	}
-
-	// ゲームの起動クラスで始め、タイトルの「はじめから」で新しい漫画家を作り、最初のお知らせを閉じます
-	private static mySystem.main.Main StartNewGame()
-	{
-		mySystem.main.Main app = new mySystem.main.Main();
-		app.Frame();
-		Press(app, Canvas.KEY_ENTER);
-		Frames(app, 2);
-		Press(app, Canvas.KEY_DOWN);
-		Press(app, Canvas.KEY_DOWN);
-		Press(app, Canvas.KEY_ENTER);
-		BririlinPlugin.NextText = "Taro";
-		Frames(app, 3);
-		Press(app, Canvas.KEY_UP);
-		Press(app, Canvas.KEY_UP);
-		Press(app, Canvas.KEY_UP);
-		Press(app, Canvas.KEY_ENTER);
-		Frames(app, 2);
-		Press(app, Canvas.KEY_ENTER);
-		Frames(app, 40);
-		Press(app, Canvas.KEY_ENTER);
-		AppData ap = AppData.GetInstance();
-		for (int i = 0; i < 300 && ap.subEvent.Size() == 0; i++)
-		{
-			app.Frame();
-		}
-		Frames(app, 60);
-		Press(app, Canvas.KEY_ENTER);
-		Assert.Equal(0, ap.subEvent.Size());
-		return app;
-	}
-
-	// 開いているウインドウを読み終えるまで待って決定で閉じます
-	private static void CloseMessages(IApplication app, AppData ap, int keep)
-	{
-		for (int n = 0; n < 10 && keep < ap.subEvent.Size(); n++)
-		{
-			Frames(app, 60);
-			Press(app, Canvas.KEY_ENTER);
-		}
-	}
-
 	// 信頼度1の編集部が刊行曜日の13時に訪ね、読切の依頼を出すまで時を進めます
 	private static Publisher AwaitRequest(IApplication app, AppData ap)
 	{

@@ -3,6 +3,7 @@ using form;
 using main;
 using resource;
 using Xunit;
+using static GameDriver;
 
 [Collection("IApplication")]
 public class SceneTests
@@ -12,13 +13,6 @@ public class SceneTests
 		public override void Start()
 		{
 		}
-	}
-
-	// キーを1回押してフレームを進める
-	private static void Press(IApplication app, int key)
-	{
-		Canvas.GetInstance().KeyClick(key);
-		app.Frame();
 	}
 
 	[Fact]
