@@ -16,14 +16,6 @@ using Xunit;
 [Collection("IApplication")]
 public class FriendTests : IDisposable
 {
-	private class FreshService : KairoService
-	{
-		public static void Clear()
-		{
-			instance_ = null;
-		}
-	}
-
 	// フレンドデータを作り直す
 	private static class FreshFriend
 	{
@@ -34,42 +26,18 @@ public class FriendTests : IDisposable
 		}
 	}
 
-	private class NetApp : IApplication
-	{
-		public NetApp(string source)
-		{
-			packageName_ = "jp.manga.studio";
-			sourceURL_ = source;
-		}
-
-		public override void Start()
-		{
-		}
-	}
-
-	private static GameServer server_;
-	private static readonly string PREFS = Path.Combine(Path.GetTempPath(), "friend-tests-" + Guid.NewGuid() + ".json");
-
 	public void Dispose()
 	{
-		server_?.Stop();
-		FreshService.Clear();
+		ServerTests.server_?.Stop();
+		ServerTests.FreshService.Clear();
 		FreshFriend.Make();
-		File.Delete(PREFS);
+		File.Delete(ServerTests.PREFS);
 	}
 
 	// ログインした通信サービスと、名前を登録したフレンドデータ
 	private static MyFriend Registered(string name = "Aki")
 	{
-		server_?.Stop();
-		server_ = GameServer.Start(0);
-		StandIn.Host.PrefsFile = PREFS;
-		new NetApp(server_.BaseUrl + "app/bin/manga.jar");
-		BririlinBase.SetServerAddress(server_.BaseUrl, server_.BaseUrl, server_.BaseUrl);
-		FreshService.Clear();
-		KairoService service = KairoService.GetInstance();
-		service.Init(112, server_.BaseUrl, server_.BaseUrl, null, BririlinBase.NETLEVEL_LOW, true);
-		Assert.True(service.ConnectLogin(true));
+		ServerTests.Service();
 		MyFriend friend = FreshFriend.Make();
 		if (name != null)
 		{
@@ -84,13 +52,13 @@ public class FriendTests : IDisposable
 	{
 		MyFriend me = Registered();
 		Assert.Equal(BririlinBase.GetInstance().GetFriendId(), me.GetFriendID());
-		string mio = server_.AddFriendPlayer("Mio", 50);
+		string mio = ServerTests.server_.AddFriendPlayer("Mio", 50);
 		Friend found = me.CgiSearchFriend(mio);
 		Assert.Equal("Mio\b", found.name_.ToString());
 		me.CgiApplyFriend(mio);
-		string ren = server_.AddFriendPlayer("Ren", 10), sora = server_.AddFriendPlayer("Sora", 0);
-		server_.ApplyFriend(ren, me.GetFriendID());
-		server_.ApplyFriend(sora, me.GetFriendID());
+		string ren = ServerTests.server_.AddFriendPlayer("Ren", 10), sora = ServerTests.server_.AddFriendPlayer("Sora", 0);
+		ServerTests.server_.ApplyFriend(ren, me.GetFriendID());
+		ServerTests.server_.ApplyFriend(sora, me.GetFriendID());
 		me.RefreshFriendList();
 		Assert.Equal(2, me.applyList_.Size());
 		me.CgiApproveFriend(ren);
@@ -109,7 +77,7 @@ public class FriendTests : IDisposable
 		Assert.ThrowsAny<Exception>(() => me.CgiApplyFriend("999999"));
 		for (int i = 0; i < 6; i++)
 		{
-			server_.ApplyFriend(server_.AddFriendPlayer("P" + i, 0), me.GetFriendID());
+			ServerTests.server_.ApplyFriend(ServerTests.server_.AddFriendPlayer("P" + i, 0), me.GetFriendID());
 		}
 		me.RefreshFriendList();
 		for (int i = 0; i < 5; i++)
@@ -138,7 +106,7 @@ public class FriendTests : IDisposable
 	{
 		MyFriend me = Registered();
 		Assert.False(me.UpdateRandomFriend());
-		string mio = server_.AddFriendPlayer("Mio", 50);
+		string mio = ServerTests.server_.AddFriendPlayer("Mio", 50);
 		Assert.True(me.UpdateRandomFriend());
 		Assert.Equal(mio, me.GetRandomFriend().friendId_.ToString());
 		me.CgiApplyFriend(mio);
@@ -149,7 +117,7 @@ public class FriendTests : IDisposable
 	public void FriendsPlayTimeGivesOneBonusPer40MinutesUpTo20()
 	{
 		MyFriend me = Registered();
-		server_.ApplyFriend(server_.AddFriendPlayer("Mio", 85), me.GetFriendID());
+		ServerTests.server_.ApplyFriend(ServerTests.server_.AddFriendPlayer("Mio", 85), me.GetFriendID());
 		me.RefreshFriendList();
 		me.CgiApproveFriend(((Friend)me.applyList_.ElementAt(0)).friendId_.ToString());
 		me.RefreshFriendList();
@@ -181,7 +149,7 @@ public class FriendTests : IDisposable
 		string builtIn = Language.GetLanguagePackFile();
 		string pack = "#title=Test\n#code=fr\n\"原稿を描く\",\"Dessiner\"\n";
 		BririlinBase.GetInstance().ConnectLangPackSet("fr.csv", 100, 1, pack);
-		string url = server_.BaseUrl + "com/cgi/langpack.php?file=fr.csv";
+		string url = ServerTests.server_.BaseUrl + "com/cgi/langpack.php?file=fr.csv";
 		BririlinPlugin.NextLanguageAnswer = new string[] { "-1", url };
 		ChooseLanguage(url);
 		Assert.Equal(url, Language.GetLanguagePackFile());

@@ -16,7 +16,7 @@ using Xunit;
 public class ServerTests : IDisposable
 {
 	// 通信サービスを作り直せるようにする(テストの後はユーザIDの無い状態に戻す)
-	private class FreshService : KairoService
+	internal class FreshService : KairoService
 	{
 		public static void Clear()
 		{
@@ -37,8 +37,8 @@ public class ServerTests : IDisposable
 		}
 	}
 
-	private static GameServer server_;
-	private static readonly string PREFS = Path.Combine(Path.GetTempPath(), "server-tests-" + Guid.NewGuid() + ".json");
+	internal static GameServer server_;
+	internal static readonly string PREFS = Path.Combine(Path.GetTempPath(), "server-tests-" + Guid.NewGuid() + ".json");
 
 	public void Dispose()
 	{
@@ -48,7 +48,7 @@ public class ServerTests : IDisposable
 	}
 
 	// 新しいスタンドインに向けて通信サービスを初期化し直す
-	private static KairoService Service(bool login = true)
+	internal static KairoService Service(bool login = true)
 	{
 		server_?.Stop();
 		server_ = GameServer.Start(0);
