@@ -66,14 +66,14 @@ public class FriendTests : IDisposable
 		me.RefreshFriendList();
 		Assert.Equal(ren, ((Friend)me.friendList_.ElementAt(0)).friendId_.ToString());
 		Assert.Equal(0, me.applyList_.Size());
-		Assert.Null(me.CgiSearchFriend("999999"));
 	}
 
-	// 知らないIDへの申請と上限(5人)を超える承認は通信の失敗になり、フレンド画面は通信できない旨と人数の上限を出す
+	// 知らないIDは見つからず、申請と上限(5人)を超える承認は通信の失敗になり、フレンド画面は通信できない旨と人数の上限を出す
 	[Fact]
 	public void AnUnknownIdOrASixthFriendFailsAndTheFormGivesItsMessage()
 	{
 		MyFriend me = Registered();
+		Assert.Null(me.CgiSearchFriend("999999"));
 		Assert.ThrowsAny<Exception>(() => me.CgiApplyFriend("999999"));
 		for (int i = 0; i < 6; i++)
 		{
@@ -87,7 +87,9 @@ public class FriendTests : IDisposable
 		Assert.ThrowsAny<Exception>(() => me.CgiApproveFriend(((Friend)me.applyList_.ElementAt(5)).friendId_.ToString()));
 		FriendForm f = new FriendForm(FriendForm.TYPE_SEARCH);
 		f.Init();
-		Assert.Equal(FriendForm.TYPE_ERROR_MSG, ((FriendForm)f.MakeErrorDialog()).type_);
+		FriendForm error = (FriendForm)f.MakeErrorDialog();
+		Assert.Equal(FriendForm.TYPE_ERROR_MSG, error.type_);
+		Assert.Equal("ﾌﾚﾝﾄﾞは5人まで登録できます", typeof(FriendForm).GetField("text_", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(error));
 	}
 
 	[Fact]
@@ -146,6 +148,7 @@ public class FriendTests : IDisposable
 	{
 		Storage.SetRoot(StorageType.INTERNAL_STORAGE, Path.Combine(Path.GetTempPath(), "friend-tests-" + Guid.NewGuid()));
 		Registered(null);
+		Assert.True(Language.IsLanguageSwitch() && Language.IsLanguageCreate());	// language.txt
 		string builtIn = Language.GetLanguagePackFile();
 		string pack = "#title=Test\n#code=fr\n\"原稿を描く\",\"Dessiner\"\n";
 		BririlinBase.GetInstance().ConnectLangPackSet("fr.csv", 100, 1, pack);
