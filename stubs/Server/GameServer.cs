@@ -93,6 +93,9 @@ namespace StandIn.Server
 		/// <summary>The package name of the official app (null: every package is official).</summary>
 		public string OfficialPackage { get; set; }
 
+		/// <summary>Where one line a request is written (the CGI, the user id it came with, the answer); null: nowhere.</summary>
+		public System.IO.TextWriter Log { get; set; }
+
 		/// <summary>The argument line given at login (comma separated, empty: none).</summary>
 		public string Arguments { get; set; } = string.Empty;
 
@@ -178,7 +181,6 @@ namespace StandIn.Server
 			lock (lock_) return FindUser(userId)?.money ?? 0;
 		}
 
-		/// <summary>The CGI names called so far, in order (the calls inside batch.php too).</summary>
 		/// <summary>Registers another player with a friend name and play minutes; returns its friend id.</summary>
 		public string AddFriendPlayer(string name, int minute)
 		{
@@ -199,6 +201,7 @@ namespace StandIn.Server
 			}
 		}
 
+		/// <summary>The CGI names called so far, in order (the calls inside batch.php too).</summary>
 		public string[] Calls()
 		{
 			lock (lock_) return calls_.ToArray();
@@ -289,40 +292,52 @@ namespace StandIn.Server
 			lock (lock_)
 			{
 				calls_.Add(cgi);
-				switch (cgi)
+				byte[] body = Route(cgi, q, post);
+				if (Log != null)
 				{
-					case "login.php": return Login(q, post);
-					case "counter.php": return AddCounters(counters_, q);
-					case "user_counter.php": return AddCounters(GetUser(q).counters, q);
-					case "time.php": return Ok(Text(DateTimeOffset.UtcNow.ToUnixTimeSeconds().ToString()));
-					case "version.php": return Ok(Text(Version(q).ToString()));
-					case "gift.php": return Gift(q);
-					case "gamedata.php": return GameData(q, post);
-					case "batch.php": return Batch(post);
-					case "server.php": return Ok(new byte[0]);
-					case "savedata.php": return SaveData(q, post);
-					case "migration.php": return MigrationCgi(q, post);
-					case "notification.php":
-						notifications_.Add(Get(q, "mode") + "\t" + Get(q, "friendid") + "\t" + Get(q, "to_friendid") + "\t" + (post == null ? Get(q, "gcmid") : Encoding.UTF8.GetString(post)));
-						return Ok(new byte[0]);
-					case "appli.php": return Ok(appList_ != null && appListDate_ > Int(q, "date", 0) ? appList_ : new byte[0]);
-					case "lineup.php": return Lineup(q);
-					case "langpack.php": return LangPack(q, post);
-					case "regist_score.php": return encrypted ? Ok(RegistScore(q)) : RegistScore(q);
-					case "ranking.php": return encrypted ? Ok(Ranking(q)) : Ranking(q);
-					case "virtual_currency.php": return VirtualCurrency(q, post);
-					case "regist_market_purchase.php": return RegistMarketPurchase(q, post);
-					case "get_market_purchase.php": return GetMarketPurchase(q);
-					case "regist_friend.php": return RegistFriend(q);
-					case "friend_get.php": return FriendGet(q);
-					case "friend_search.php": return Ok(Text(FriendLine(FindFriend(Get(q, "friendid")), 0)));
-					case "friend_apply.php": return FriendApply(q);
-					case "friend_approve.php": return FriendApprove(q);
-					case "friend_refuse.php":
-						friends_.RemoveAll(f => Pair(f, GetUser(q).friendId, Get(q, "friendid")));
-						return Ok(new byte[0]);
-					case "friend_random.php": return FriendRandom(q);
+					string text = body == null ? "(not served)" : Encoding.UTF8.GetString(body, 0, Math.Min(body.Length, 80));
+					Log.WriteLine(cgi + " userid=" + (Get(q, "userid") ?? Get(q, "uid") ?? "") + (Get(q, "mode") != null ? " mode=" + Get(q, "mode") : "") + " -> " + Regex.Replace(text, @"[\x00-\x1f]+", " "));
+					Log.Flush();
 				}
+				return body;
+			}
+		}
+
+		private byte[] Route(string cgi, Dictionary<string, string> q, byte[] post)
+		{
+			switch (cgi)
+			{
+				case "login.php": return Login(q, post);
+				case "counter.php": return AddCounters(counters_, q);
+				case "user_counter.php": return AddCounters(GetUser(q).counters, q);
+				case "time.php": return Ok(Text(DateTimeOffset.UtcNow.ToUnixTimeSeconds().ToString()));
+				case "version.php": return Ok(Text(Version(q).ToString()));
+				case "gift.php": return Gift(q);
+				case "gamedata.php": return GameData(q, post);
+				case "batch.php": return Batch(post);
+				case "server.php": return Ok(new byte[0]);
+				case "savedata.php": return SaveData(q, post);
+				case "migration.php": return MigrationCgi(q, post);
+				case "notification.php":
+					notifications_.Add(Get(q, "mode") + "\t" + Get(q, "friendid") + "\t" + Get(q, "to_friendid") + "\t" + (post == null ? Get(q, "gcmid") : Encoding.UTF8.GetString(post)));
+					return Ok(new byte[0]);
+				case "appli.php": return Ok(appList_ != null && appListDate_ > Int(q, "date", 0) ? appList_ : new byte[0]);
+				case "lineup.php": return Lineup(q);
+				case "langpack.php": return LangPack(q, post);
+				case "regist_score.php": return RegistScore(q);
+				case "ranking.php": return Ranking(q);
+				case "virtual_currency.php": return VirtualCurrency(q, post);
+				case "regist_market_purchase.php": return RegistMarketPurchase(q, post);
+				case "get_market_purchase.php": return GetMarketPurchase(q);
+				case "regist_friend.php": return RegistFriend(q);
+				case "friend_get.php": return FriendGet(q);
+				case "friend_search.php": return Ok(Text(FriendLine(FindFriend(Get(q, "friendid")), 0)));
+				case "friend_apply.php": return FriendApply(q);
+				case "friend_approve.php": return FriendApprove(q);
+				case "friend_refuse.php":
+					friends_.RemoveAll(f => Pair(f, GetUser(q).friendId, Get(q, "friendid")));
+					return Ok(new byte[0]);
+				case "friend_random.php": return FriendRandom(q);
 			}
 			return null;
 		}
@@ -982,7 +997,7 @@ namespace StandIn.Server
 				List<Score> best = Best(mode, p);
 				ranks.Add((best.FindIndex(s => s.uid == uid) + 1) + "|" + best.Count);
 			}
-			return Text(string.Join(",", ranks) + "\n" + Best(mode, PERIODS.Length - 1).First(s => s.uid == uid).score);
+			return Ok(Text(string.Join(",", ranks) + "\n" + Best(mode, PERIODS.Length - 1).First(s => s.uid == uid).score));
 		}
 
 		private byte[] Ranking(Dictionary<string, string> q)
@@ -994,7 +1009,7 @@ namespace StandIn.Server
 			int next = (page + 1) * PAGE_SIZE < best.Count ? page + 1 : -1;
 			IEnumerable<string> rows = best.Skip(page * PAGE_SIZE).Take(PAGE_SIZE).Select((s, i) =>
 				(page * PAGE_SIZE + i + 1) + "|" + s.score + "|" + Base64.Encode(Text(FindUser(s.uid)?.name ?? s.uid)));
-			return Text(page + "," + next + "\n" + string.Join(",", rows));
+			return Ok(Text(page + "," + next + "\n" + string.Join(",", rows)));
 		}
 	}
 }

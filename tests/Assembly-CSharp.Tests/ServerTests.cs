@@ -7,9 +7,11 @@ using bririlin.unity.system;
 using bririlin.unity.ui;
 using bririlin.unity.util;
 using mySystem.io;
+using resource;
 using StandIn.Server;
 using system;
 using Xunit;
+using static GameDriver;
 
 // The network jobs of the program (KairoService on BririlinBase, HttpObject, MyConnection) against the servers' stand-in.
 [Collection("IApplication")]
@@ -214,16 +216,32 @@ public class ServerTests : IDisposable
 	public void AScoreRegisteredOnTheOldCgiIsInTheRankingAndRegistrationStaysBehindTheLicenceCheck()
 	{
 		KairoService service = Service();
-		string cgi = server_.BaseUrl + "app/bin/../../cgi/";
-		string uid = "?uid=" + MyConnection.UID_PLACEHOLDER + "&pid=20&ver=112";
-		string regist = Encoding.UTF8.GetString(MyConnection.Connect(cgi + "regist_score.php" + uid + "&m=0&s=1200&r=0", null, false));
+		NetRank.Init();
+		Assert.Equal(server_.BaseUrl + "app/bin/../../cgi/", NetRank.URL_CGI);
+		string regist = Encoding.UTF8.GetString(MyConnection.Connect(NetRank.CgiRegistScoreURL("0", "1200", "0"), null, true));
 		Assert.Equal("1|1,1|1,1|1,1|1\n1200", regist);
-		string ranking = Encoding.UTF8.GetString(MyConnection.Connect(cgi + "ranking.php" + uid + "&m=0&r=3&p=-1", null, false));
+		string ranking = Encoding.UTF8.GetString(MyConnection.Connect(NetRank.CgiRankingURL("0", "3", "-1"), null, true));
 		Assert.Equal("0,-1\n1|1200|" + Base64.Encode(Encoding.UTF8.GetBytes(service.GetUserId())), ranking);
 
-		Assert.Throws<IOException>(() => MyConnection.Connect(cgi + "regist.php" + uid + "&cm=0&r=0", null, true));
+		Assert.Throws<IOException>(() => NetRank.CgiRegist("0", "0"));
 		Assert.Equal(-1, MyConnection.errorCode_);
 		Assert.DoesNotContain("regist.php", server_.Calls());
+	}
+
+	[Fact]
+	public void TheSystemMenusHighScoreShowsThePlayPointsOfThePlay()
+	{
+		mySystem.main.Main app = StartNewGame();
+		Press(app, Canvas.KEY_SOFT2);
+		foreach (int key in new[] { Canvas.KEY_DOWN, Canvas.KEY_DOWN, Canvas.KEY_DOWN, Canvas.KEY_DOWN, Canvas.KEY_ENTER, Canvas.KEY_ENTER })
+		{
+			Step(app, key);
+		}
+		string screen = Step(app);
+		Assert.Contains("ﾌﾟﾚｲﾎﾟｲﾝﾄ記録", screen);
+		Assert.Contains("詳細を見る", screen);
+		Assert.Equal("http://127.0.0.1:8620/app/bin/../../cgi/", NetRank.URL_CGI);
+		main.AppData.GetInstance().subEvent.RemoveAllElements();
 	}
 
 	[Fact]

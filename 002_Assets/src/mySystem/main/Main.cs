@@ -83,6 +83,9 @@ namespace mySystem.main
 				return;
 			}
 
+			// ハイスコアの文字とスコアCGIの場所(アプリの取得元から)
+			NetRank.Init();
+
 			// データテーブル、画像、サウンド、フォーム
 			AppData ap = AppData.GetInstance();
 			ap.InitResource();
