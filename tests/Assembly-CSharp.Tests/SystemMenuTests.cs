@@ -128,30 +128,49 @@ public class SystemMenuTests : System.IDisposable
 		return st[Player.STATE_DATE] * 1440 + st[Player.STATE_HOUR] * 60 + st[Player.STATE_MINUTE] - start;
 	}
 
+	// ゲーム画面(240x400)の X,Y に当たる画面の点を1フレーム押して次のフレームで離す(横長の画面では上の240まで)
+	private void Tap(int x, int y)
+	{
+		surface.GameView view = surface.GameView.GetInstance();
+		float sx = view.GetX() + x * view.GetScaleRatio() / 100, sy = Screen.height - (view.GetY() + y * view.GetScaleRatio() / 100);
+		Host.SetMouse(sx, sy, true);
+		Host.TouchCount = 1;
+		Step();
+		Host.SetMouse(sx, sy, false);
+		Host.TouchCount = 0;
+		Step();
+	}
+
 	[Fact]
-	public void SettingsSetInTheSystemMenuReachTheSoundAndTheClockAndAreKept()
+	public void SettingsTappedInTheSystemMenuReachTheSoundAndTheClockAndAreKept()
 	{
 		AppData ap = Studio(NewDir());
 		int[] was = (int[])ap.systemSettingInfo_.Clone();
 		AudioSource bgm = Sources().Single(s => s.isPlaying && s.loop);
-		EventWindow settings = EventWindow.GetMenuWindow(18);
-		ap.subEvent.AddElement(settings);
-		Step();
+		// ﾒﾆｭｰ、ｼｽﾃﾑ、設定変更
+		foreach (int key in new[] { Canvas.KEY_SOFT2, Canvas.KEY_DOWN, Canvas.KEY_DOWN, Canvas.KEY_DOWN, Canvas.KEY_DOWN, Canvas.KEY_ENTER, Canvas.KEY_DOWN, Canvas.KEY_DOWN, Canvas.KEY_ENTER })
+		{
+			Step(key);
+			Step();
+		}
+		Assert.Contains(Host.LastFrame(), t => t.text == "設定");
 
-		// 音量(0-5)はスライダーのタッチの値: 0 は消音、SE は消音なら鳴らさない
-		settings.SetTouchValue(8 << 16, 0);
-		Assert.Equal(0f, bgm.volume);
+		// 音量(初め3)はスライダーの左右、SE は変えるたびに鳴る: 0 は鳴っている音も消音
+		for (int i = 0; i < 3; i++)
+		{
+			Tap(85, 124);
+			Tap(85, 156);
+		}
 		Assert.True(bgm.isPlaying);
-		settings.SetTouchValue(9 << 16, 0);
-		Assert.DoesNotContain(Sources(), s => s.isPlaying && !s.loop);
-		settings.SetTouchValue(8 << 16, 5);
-		Assert.Equal(1f, bgm.volume);
-		settings.SetTouchValue(9 << 16, 3);
-		Assert.Contains(Sources(), s => s.isPlaying && !s.loop && s.volume == 153f / 255f);
+		Assert.DoesNotContain(Sources(), s => s.isPlaying && s.volume > 0f);
+		Tap(220, 124);
+		Tap(220, 156);
+		Assert.Equal(51f / 255f, bgm.volume);
+		Assert.Contains(Sources(), s => s.isPlaying && !s.loop && s.volume == 51f / 255f);
 
-		// 描画は低、速さは高速、「戻る」で設定を保存
-		settings.SetTouchValue(6 << 16, 2);
-		settings.SetTouchValue(7 << 16, 1);
+		// 描画は中から低、速さは高速(右の矢印)、「戻る」で設定を保存
+		Tap(210, 60);
+		Tap(210, 92);
 		Step(Canvas.KEY_SOFT2);
 		Step();
 		Assert.Null(Top(ap));
@@ -159,9 +178,9 @@ public class SystemMenuTests : System.IDisposable
 		ap.systemSettingInfo_[0] = 0;
 		int normal = Minutes(ap, 40, () => Step());
 		Assert.True(fast > normal * 3 / 2, fast + " / " + normal);
-		ap.systemSettingInfo_[1] = 1;
+		ap.systemSettingInfo_[1] = 3;
 		Assert.True(ap.LoadSettingData());
-		Assert.Equal(new[] { 2, 1, 5, 3 }, new[] { ap.systemSettingInfo_[8], ap.systemSettingInfo_[0], ap.systemSettingInfo_[1], ap.systemSettingInfo_[2] });
+		Assert.Equal(new[] { 2, 1, 1, 1 }, new[] { ap.systemSettingInfo_[8], ap.systemSettingInfo_[0], ap.systemSettingInfo_[1], ap.systemSettingInfo_[2] });
 		was.CopyTo(ap.systemSettingInfo_, 0);
 		ap.SaveSettingData();
 	}
