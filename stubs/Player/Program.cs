@@ -3,12 +3,14 @@
 // frame and feeds the input that the commands on standard input give, one a line:
 //   frames N       run N frames
 //   tap X Y        touch the screen at X,Y (pixels from the top left): down for one frame, up the next
-//   key NAME       press a Canvas key for one frame (ENTER, SOFT1, SOFT2, UP, DOWN, LEFT, RIGHT, or its value)
+//   key NAME       press a Canvas key for one frame (ENTER, SOFT1, SOFT2, UP, DOWN, LEFT, RIGHT, or its value),
+//                  or BACK, the device's back button
 //   text STRING    the text typed into the open (or next) text entry panel, closed with OK; runs one frame
 //   button yes|no|ok   the button the device's next dialog is answered with
 //   screen         print the texts drawn in the last frame with their positions
 //   quit           end the program
 // Lines starting with # and empty lines are skipped. What the device shows (dialogs, toasts) is printed too.
+// The program ends when the game has ended (the application terminated or no form is left).
 using System;
 using System.IO;
 
@@ -42,6 +44,11 @@ namespace Player
 				{
 					if (!scene.Command(line, Console.Out))
 					{
+						break;
+					}
+					if (scene.Ended())
+					{
+						Console.Out.WriteLine("[the game has ended]");
 						break;
 					}
 				}

@@ -84,9 +84,18 @@ namespace Player
 			Frames(1);
 		}
 
-		/// <summary>Presses a Canvas key (KEY_ENTER, ENTER, or the key's value) for one frame.</summary>
+		/// <summary>Presses a Canvas key (KEY_ENTER, ENTER, or the key's value) for one frame, or BACK, the device's back button.</summary>
 		public void Key(string name)
 		{
+			if (name.ToUpperInvariant() == "BACK")
+			{
+				// the device's back button: the engine's Escape key, down for one frame
+				Host.SetKey(KeyCode.Escape, true);
+				Frames(1);
+				Host.SetKey(KeyCode.Escape, false);
+				Frames(1);
+				return;
+			}
 			int key;
 			if (!int.TryParse(name, out key))
 			{
@@ -166,6 +175,13 @@ namespace Player
 					output.WriteLine("[device] " + BririlinPlugin.Shown[shown_].Replace("\n", " / "));
 				}
 			}
+		}
+
+		/// <summary>Whether the game has ended: the application terminated or no form is left to run.</summary>
+		public bool Ended()
+		{
+			bririlin.unity.ui.IApplication app = bririlin.unity.ui.IApplication.GetCurrentApp();
+			return app == null || app.IsTermination() || app.GetFormManager().GetFormsNum() == 0;
 		}
 
 		/// <summary>Ends the scene as the engine does when the player quits.</summary>

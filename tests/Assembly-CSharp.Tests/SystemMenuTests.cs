@@ -234,7 +234,7 @@ public class SystemMenuTests : System.IDisposable
 	}
 
 	[Fact]
-	public void MorningAutoSaveSiteAndQuitRunAsTheMenuSaysAndTheDebugMenuStaysOff()
+	public void MorningAutoSaveSiteAndQuitRunAsTheMenuAndTheBackButtonSayAndTheDebugMenuStaysOff()
 	{
 		AppData ap = Studio(NewDir());
 		int[] st = ap.player.stateList;
@@ -258,12 +258,30 @@ public class SystemMenuTests : System.IDisposable
 		Step();
 		Assert.Contains(NetRank.siteURL, bririlin.unity.native.BririlinPlugin.Opened);
 
-		// 終了: 「はい」でフォームを全部閉じる
+		// 終了: 「いいえ」のタップで続き、「はい」でフォームを全部閉じる
+		EventWindow quit = EventWindow.GetMenuWindow(20);
+		ap.subEvent.AddElement(quit);
+		Step();
+		Tap(155, 237);
+		Assert.False(ap.subEvent.Contains(quit));
+		Assert.Equal(1, form.FormManager.GetInstance().GetFormsNum());
 		ap.subEvent.AddElement(EventWindow.GetMenuWindow(20));
 		Step();
 		Step(Canvas.KEY_ENTER);
 		Step();
 		Assert.Equal(0, form.FormManager.GetInstance().GetFormsNum());
+
+		// 端末の戻るボタン: 端末の確認ダイアログで「はい」ならアプリを終える
+		bririlin.unity.native.BririlinPlugin.NextButton = bririlin.unity.native.BririlinPlugin.BUTTON_YES;
+		Host.SetKey(KeyCode.Escape, true);
+		Step();
+		Host.SetKey(KeyCode.Escape, false);
+		for (int i = 0; i < 100 && !app_.IsTermination(); i++)
+		{
+			Step();
+			System.Threading.Thread.Sleep(5);
+		}
+		Assert.True(app_.IsTermination());
 
 		// デバッグメニューは出ない(リリース)
 		Assert.False(AppData.DEBUG_INFO);

@@ -41,18 +41,24 @@ namespace form
 		}
 
 		//======================================
-		// タッチで決まる値は処理中のウインドウ([0])のもの
+		// タッチで決まる値は処理中のウインドウ([0])のもの、ダイアログを出していればそのダイアログのもの
 		//======================================
+		private EventWindow TouchWindow()
+		{
+			EventWindow w = (EventWindow)ap_.subEvent.ElementAt(0);
+			return w.dialog_ != null ? w.dialog_ : w;
+		}
+
 		public override int GetTouchValue(int type, int index)
 		{
-			return 0 < ap_.subEvent.Size() ? ((EventWindow)ap_.subEvent.ElementAt(0)).GetTouchValue(type, index) : base.GetTouchValue(type, index);
+			return 0 < ap_.subEvent.Size() ? TouchWindow().GetTouchValue(type, index) : base.GetTouchValue(type, index);
 		}
 
 		public override void SetTouchValue(int type, int value)
 		{
 			if (0 < ap_.subEvent.Size())
 			{
-				((EventWindow)ap_.subEvent.ElementAt(0)).SetTouchValue(type, value);
+				TouchWindow().SetTouchValue(type, value);
 			}
 			base.SetTouchValue(type, value);
 		}

@@ -83,6 +83,9 @@ namespace mySystem.main
 				return;
 			}
 
+			// ハイスコアのCGIのアドレスと文字
+			NetRank.Init();
+
 			// データテーブル、画像、サウンド、フォーム
 			AppData ap = AppData.GetInstance();
 			ap.InitResource();
