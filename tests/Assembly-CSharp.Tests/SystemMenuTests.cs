@@ -289,7 +289,7 @@ public class SystemMenuTests : System.IDisposable
 	}
 
 	[Fact]
-	public void InfoScreensAndHelpShowTheirPagesAndCloseWithBack()
+	public void InfoScreensPlayPointsAndHelpShowTheirPagesAndCloseWithBack()
 	{
 		AppData ap = Studio(NewDir());
 		var shown = new[] { (13, "プロフィール"), (14, "作品がありません"), (EventWindow.CALL_MENU_PRIZE, "漫画賞一覧　1/4"), (25, "ﾗｲﾊﾞﾙ001"), (19, "遊び方　1/1") };
@@ -306,5 +306,23 @@ public class SystemMenuTests : System.IDisposable
 			}
 			Assert.False(ap.subEvent.Contains(w));
 		}
+
+		// ﾌﾟﾚｲﾎﾟｲﾝﾄ: セーブの後、ハイスコアの「詳細を見る」で今のプレイの得点の内訳
+		Step(Canvas.KEY_SOFT1);
+		Step();
+		Step(Canvas.KEY_ENTER);
+		EventWindow rank = EventWindow.GetMenuWindow(EventWindow.CALL_MENU_NETRANK);
+		ap.subEvent.AddElement(rank);
+		Step();
+		Step();
+		Assert.Contains(Host.LastFrame(), t => t.text == "詳細を見る");
+		Step(Canvas.KEY_ENTER);
+		Step();
+		Assert.Contains(Host.LastFrame(), t => t.text == "現在のﾌﾟﾚｲの詳細");
+		for (int i = 0; i < 10 && ap.subEvent.Contains(rank); i++)
+		{
+			Step(Canvas.KEY_SOFT2);
+		}
+		Assert.False(ap.subEvent.Contains(rank));
 	}
 }
