@@ -174,6 +174,15 @@ public class SystemMenuTests : System.IDisposable
 		Step(Canvas.KEY_SOFT2);
 		Step();
 		Assert.Null(Top(ap));
+
+		// 締め切りの迫った依頼があると曲が替わり、スタジオの曲は止まる
+		Assert.Equal("bgm2", bgm.clip.name);
+		ap.player.requestIndex_ = 0;
+		ap.player.requestState_[0] = 2;
+		Step();
+		ap.player.requestIndex_ = int.MinValue;
+		ap.player.requestState_[0] = 0;
+		Assert.Equal("bgm1", Sources().Single(s => s.isPlaying && s.loop).clip.name);
 		int fast = Minutes(ap, 40, () => Step());
 		ap.systemSettingInfo_[0] = 0;
 		int normal = Minutes(ap, 40, () => Step());
