@@ -128,40 +128,68 @@ public class SystemMenuTests : System.IDisposable
 		return st[Player.STATE_DATE] * 1440 + st[Player.STATE_HOUR] * 60 + st[Player.STATE_MINUTE] - start;
 	}
 
+	// ゲーム画面(240x400)の X,Y に当たる画面の点を1フレーム押して次のフレームで離す(横長の画面では上の240まで)
+	private void Tap(int x, int y)
+	{
+		surface.GameView view = surface.GameView.GetInstance();
+		float sx = view.GetX() + x * view.GetScaleRatio() / 100, sy = Screen.height - (view.GetY() + y * view.GetScaleRatio() / 100);
+		Host.SetMouse(sx, sy, true);
+		Host.TouchCount = 1;
+		Step();
+		Host.SetMouse(sx, sy, false);
+		Host.TouchCount = 0;
+		Step();
+	}
+
 	[Fact]
-	public void SettingsSetInTheSystemMenuReachTheSoundAndTheClockAndAreKept()
+	public void SettingsTappedInTheSystemMenuReachTheSoundAndTheClockAndAreKept()
 	{
 		AppData ap = Studio(NewDir());
 		int[] was = (int[])ap.systemSettingInfo_.Clone();
 		AudioSource bgm = Sources().Single(s => s.isPlaying && s.loop);
-		EventWindow settings = EventWindow.GetMenuWindow(18);
-		ap.subEvent.AddElement(settings);
-		Step();
+		// ﾒﾆｭｰ、ｼｽﾃﾑ、設定変更
+		foreach (int key in new[] { Canvas.KEY_SOFT2, Canvas.KEY_DOWN, Canvas.KEY_DOWN, Canvas.KEY_DOWN, Canvas.KEY_DOWN, Canvas.KEY_ENTER, Canvas.KEY_DOWN, Canvas.KEY_DOWN, Canvas.KEY_ENTER })
+		{
+			Step(key);
+			Step();
+		}
+		Assert.Contains(Host.LastFrame(), t => t.text == "設定");
 
-		// 音量(0-5)はスライダーのタッチの値: 0 は消音、SE は消音なら鳴らさない
-		settings.SetTouchValue(8 << 16, 0);
-		Assert.Equal(0f, bgm.volume);
+		// 音量(初め3)はスライダーの左右、SE は変えるたびに鳴る: 0 は鳴っている音も消音
+		for (int i = 0; i < 3; i++)
+		{
+			Tap(85, 124);
+			Tap(85, 156);
+		}
 		Assert.True(bgm.isPlaying);
-		settings.SetTouchValue(9 << 16, 0);
-		Assert.DoesNotContain(Sources(), s => s.isPlaying && !s.loop);
-		settings.SetTouchValue(8 << 16, 5);
-		Assert.Equal(1f, bgm.volume);
-		settings.SetTouchValue(9 << 16, 3);
-		Assert.Contains(Sources(), s => s.isPlaying && !s.loop && s.volume == 153f / 255f);
+		Assert.DoesNotContain(Sources(), s => s.isPlaying && s.volume > 0f);
+		Tap(220, 124);
+		Tap(220, 156);
+		Assert.Equal(51f / 255f, bgm.volume);
+		Assert.Contains(Sources(), s => s.isPlaying && !s.loop && s.volume == 51f / 255f);
 
-		// 描画は低、速さは高速、「戻る」で設定を保存
-		settings.SetTouchValue(6 << 16, 2);
-		settings.SetTouchValue(7 << 16, 1);
+		// 描画は中から低、速さは高速(右の矢印)、「戻る」で設定を保存
+		Tap(210, 60);
+		Tap(210, 92);
 		Step(Canvas.KEY_SOFT2);
 		Step();
 		Assert.Null(Top(ap));
+
+		// 締め切りの迫った依頼があると曲が替わり、スタジオの曲は止まる
+		Assert.Equal("bgm2", bgm.clip.name);
+		ap.player.requestIndex_ = 0;
+		ap.player.requestState_[0] = 2;
+		Step();
+		ap.player.requestIndex_ = int.MinValue;
+		ap.player.requestState_[0] = 0;
+		Assert.Equal("bgm1", Sources().Single(s => s.isPlaying && s.loop).clip.name);
 		int fast = Minutes(ap, 40, () => Step());
 		ap.systemSettingInfo_[0] = 0;
 		int normal = Minutes(ap, 40, () => Step());
 		Assert.True(fast > normal * 3 / 2, fast + " / " + normal);
-		ap.systemSettingInfo_[1] = 1;
+		ap.systemSettingInfo_[1] = 3;
 		Assert.True(ap.LoadSettingData());
-		Assert.Equal(new[] { 2, 1, 5, 3 }, new[] { ap.systemSettingInfo_[8], ap.systemSettingInfo_[0], ap.systemSettingInfo_[1], ap.systemSettingInfo_[2] });
+		Assert.Equal(new[] { 2, 1, 1, 1 }, new[] { ap.systemSettingInfo_[8], ap.systemSettingInfo_[0], ap.systemSettingInfo_[1], ap.systemSettingInfo_[2] });
 		was.CopyTo(ap.systemSettingInfo_, 0);
 		ap.SaveSettingData();
 	}
@@ -215,7 +243,7 @@ public class SystemMenuTests : System.IDisposable
 	}
 
 	[Fact]
-	public void MorningAutoSaveSiteAndQuitRunAsTheMenuSaysAndTheDebugMenuStaysOff()
+	public void MorningAutoSaveSiteAndQuitRunAsTheMenuAndTheBackButtonSayAndTheDebugMenuStaysOff()
 	{
 		AppData ap = Studio(NewDir());
 		int[] st = ap.player.stateList;
@@ -239,12 +267,30 @@ public class SystemMenuTests : System.IDisposable
 		Step();
 		Assert.Contains(NetRank.siteURL, bririlin.unity.native.BririlinPlugin.Opened);
 
-		// 終了: 「はい」でフォームを全部閉じる
+		// 終了: 「いいえ」のタップで続き、「はい」でフォームを全部閉じる
+		EventWindow quit = EventWindow.GetMenuWindow(20);
+		ap.subEvent.AddElement(quit);
+		Step();
+		Tap(155, 237);
+		Assert.False(ap.subEvent.Contains(quit));
+		Assert.Equal(1, form.FormManager.GetInstance().GetFormsNum());
 		ap.subEvent.AddElement(EventWindow.GetMenuWindow(20));
 		Step();
 		Step(Canvas.KEY_ENTER);
 		Step();
 		Assert.Equal(0, form.FormManager.GetInstance().GetFormsNum());
+
+		// 端末の戻るボタン: 端末の確認ダイアログで「はい」ならアプリを終える
+		bririlin.unity.native.BririlinPlugin.NextButton = bririlin.unity.native.BririlinPlugin.BUTTON_YES;
+		Host.SetKey(KeyCode.Escape, true);
+		Step();
+		Host.SetKey(KeyCode.Escape, false);
+		for (int i = 0; i < 100 && !app_.IsTermination(); i++)
+		{
+			Step();
+			System.Threading.Thread.Sleep(5);
+		}
+		Assert.True(app_.IsTermination());
 
 		// デバッグメニューは出ない(リリース)
 		Assert.False(AppData.DEBUG_INFO);
@@ -252,7 +298,7 @@ public class SystemMenuTests : System.IDisposable
 	}
 
 	[Fact]
-	public void InfoScreensAndHelpShowTheirPagesAndCloseWithBack()
+	public void InfoScreensPlayPointsAndHelpShowTheirPagesAndCloseWithBack()
 	{
 		AppData ap = Studio(NewDir());
 		var shown = new[] { (13, "プロフィール"), (14, "作品がありません"), (EventWindow.CALL_MENU_PRIZE, "漫画賞一覧　1/4"), (25, "ﾗｲﾊﾞﾙ001"), (19, "遊び方　1/1") };
@@ -269,5 +315,23 @@ public class SystemMenuTests : System.IDisposable
 			}
 			Assert.False(ap.subEvent.Contains(w));
 		}
+
+		// ﾌﾟﾚｲﾎﾟｲﾝﾄ: セーブの後、ハイスコアの「詳細を見る」で今のプレイの得点の内訳
+		Step(Canvas.KEY_SOFT1);
+		Step();
+		Step(Canvas.KEY_ENTER);
+		EventWindow rank = EventWindow.GetMenuWindow(EventWindow.CALL_MENU_NETRANK);
+		ap.subEvent.AddElement(rank);
+		Step();
+		Step();
+		Assert.Contains(Host.LastFrame(), t => t.text == "詳細を見る");
+		Step(Canvas.KEY_ENTER);
+		Step();
+		Assert.Contains(Host.LastFrame(), t => t.text == "現在のﾌﾟﾚｲの詳細");
+		for (int i = 0; i < 10 && ap.subEvent.Contains(rank); i++)
+		{
+			Step(Canvas.KEY_SOFT2);
+		}
+		Assert.False(ap.subEvent.Contains(rank));
 	}
 }
