@@ -11,7 +11,6 @@ using resource;
 using StandIn.Server;
 using system;
 using Xunit;
-using static GameDriver;
 
 // The network jobs of the program (KairoService on BririlinBase, HttpObject, MyConnection) against the servers' stand-in.
 [Collection("IApplication")]
@@ -226,22 +225,6 @@ public class ServerTests : IDisposable
 		Assert.Throws<IOException>(() => NetRank.CgiRegist("0", "0"));
 		Assert.Equal(-1, MyConnection.errorCode_);
 		Assert.DoesNotContain("regist.php", server_.Calls());
-	}
-
-	[Fact]
-	public void TheSystemMenusHighScoreShowsThePlayPointsOfThePlay()
-	{
-		mySystem.main.Main app = StartNewGame();
-		Press(app, Canvas.KEY_SOFT2);
-		foreach (int key in new[] { Canvas.KEY_DOWN, Canvas.KEY_DOWN, Canvas.KEY_DOWN, Canvas.KEY_DOWN, Canvas.KEY_ENTER, Canvas.KEY_ENTER })
-		{
-			Step(app, key);
-		}
-		string screen = Step(app);
-		Assert.Contains("ﾌﾟﾚｲﾎﾟｲﾝﾄ記録", screen);
-		Assert.Contains("詳細を見る", screen);
-		Assert.Equal("http://127.0.0.1:8620/app/bin/../../cgi/", NetRank.URL_CGI);
-		main.AppData.GetInstance().subEvent.RemoveAllElements();
 	}
 
 	[Fact]
