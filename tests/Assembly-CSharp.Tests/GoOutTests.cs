@@ -107,7 +107,7 @@ public class GoOutTests : System.IDisposable
 
 		int[] tone = ap.player.itemList[2][1];
 		int have = tone[resource.Player.ITEM_HAVE_NUM];
-		Problem(app, 23, 2, 5);	// 増築・ﾍﾟﾝ立て・ﾄｰﾝ棚
+		Problem(app, 23, 3, 5);	// 引越し・増築・ﾍﾟﾝ立て・ﾄｰﾝ棚
 		Assert.Equal(300 - 3 - 20, ap.player.haveMoney);
 		Assert.Equal(have + 1, tone[resource.Player.ITEM_HAVE_NUM]);
 	}
@@ -136,7 +136,7 @@ public class GoOutTests : System.IDisposable
 	}
 
 	[Fact]
-	public void WhenStaminaRunsOutThePlayerGoesToHospital()
+	public void WhenStaminaRunsOutThePlayerGoesToHospitalAndComesBackWithFullStamina()
 	{
 		IApplication app = Studio(300);
 		AppData ap = AppData.GetInstance();
@@ -148,6 +148,16 @@ public class GoOutTests : System.IDisposable
 		}
 		Assert.Equal(0, ap.player.actionState[3]);
 		Assert.Contains("入院しました", seen + Step(app) + Step(app));
+
+		ap.player.physicalPoint_ = 240;	// 入院中は1時間に6ずつ戻る
+		seen = string.Empty;
+		for (int i = 0; i < 2000 && ap.player.actionState[3] == 0; i++)
+		{
+			seen += Step(app, 0 < ap.subEvent.Size() && i % 10 == 0 ? Canvas.KEY_ENTER : 0);
+		}
+		Assert.Equal(1, ap.player.actionState[3]);
+		Assert.Equal(ap.player.GetTotalParam()[0] * 10, ap.player.physicalPoint_);	// 体力の上限
+		Assert.Contains("退院しました", seen + Step(app) + Step(app));
 	}
 
 	[Fact]
@@ -188,7 +198,7 @@ public class GoOutTests : System.IDisposable
 		IApplication app = Studio(5000);
 		AppData ap = AppData.GetInstance();
 		System.Func<int> rooms = () => ap.room_.Sum(r => r.Count(x => x != null && x.floorType_ != -1));
-		Problem(app, 23, 0, 20);
+		Problem(app, 23, 1, 20);
 		Step(app, Canvas.KEY_DOWN);	// 部屋の一覧から｢増築｣へ
 		for (int i = 0; i < 150 && rooms() == 4; i++)
 		{
@@ -196,5 +206,21 @@ public class GoOutTests : System.IDisposable
 		}
 		Assert.Equal(5, rooms());
 		Assert.Equal(5000 - 3000, ap.player.haveMoney);
+	}
+
+	[Fact]
+	public void MovingHouseFromTheShopTakesItsPriceAndTheMoverBringsTheWallEquipmentToTheMansion()
+	{
+		IApplication app = Studio(800);
+		AppData ap = AppData.GetInstance();
+		objects.RoomObject shelf = ap.room_[0][1].obj_[2];	// 仕事部屋の機材
+		shelf.Init(shelf.defType, 1, shelf.angle_);
+		string seen = Problem(app, 23, 0, 400, true);
+		Assert.Contains("森野引越しｾﾝﾀｰ", seen);
+		Assert.Equal(1, ap.player.stateList[11]);
+		Assert.Equal(800 - 500, ap.player.haveMoney);
+		Assert.Equal(5, ap.room_[0].Length);
+		Assert.Equal(4, ap.room_[0][2].attribute_);	// ｱｼｽﾀﾝﾄ部屋がある
+		Assert.Equal(1, ap.room_[0][1].obj_[2].objType_);
 	}
 }
