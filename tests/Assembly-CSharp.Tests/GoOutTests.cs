@@ -223,4 +223,109 @@ public class GoOutTests : System.IDisposable
 		Assert.Equal(4, ap.room_[0][2].attribute_);	// ｱｼｽﾀﾝﾄ部屋がある
 		Assert.Equal(1, ap.room_[0][1].obj_[2].objType_);
 	}
+
+	// 引越し先のﾏﾝｼｮﾝに移り、仕事部屋の機材置き場にｶｰｿﾙを合わせる
+	private static objects.RoomObject MansionShelf(IApplication app)
+	{
+		AppData ap = AppData.GetInstance();
+		ap.player.stateList[11] = 1;
+		((form.GameScene)mySystem.ui.CanvasEx.GetExeProcess(Canvas.GetInstance())).MoveInit(1);
+		objects.RoomObject shelf = ap.room_[0][1].obj_[2];
+		ap.mainCurPos_.SetPos((shelf.pos_.x + 22) * 4096, (shelf.pos_.y + 11) * 4096);
+		Step(app);
+		return shelf;
+	}
+
+	// 決定で機材のｺﾏﾝﾄﾞを開き(最初の案内は読んで閉じる)、ｺﾏﾝﾄﾞを選ぶ
+	private static string Command(IApplication app, int down)
+	{
+		AppData ap = AppData.GetInstance();
+		string seen = Step(app, Canvas.KEY_ENTER);
+		for (int i = 0; i < 400 && ((EventWindow)ap.subEvent.ElementAt(0)).GetWindowType() != 13; i++)
+		{
+			seen += Step(app, i % 60 == 59 ? Canvas.KEY_ENTER : 0);
+		}
+		for (int i = 0; i < down; i++)
+		{
+			seen += Step(app, Canvas.KEY_DOWN) + Step(app);
+		}
+		return seen + Step(app, Canvas.KEY_ENTER);
+	}
+
+	// ｷｰを押してから、開いたウインドウが全部閉じるまで決定を押し続ける
+	private static string Close(IApplication app, int key = 0)
+	{
+		AppData ap = AppData.GetInstance();
+		string seen = key == 0 ? string.Empty : Step(app, key);
+		for (int i = 0; i < 600 && 0 < ap.subEvent.Size(); i++)
+		{
+			seen += Step(app, i % 20 == 19 ? Canvas.KEY_ENTER : 0);
+		}
+		return seen;
+	}
+
+	[Fact]
+	public void EquipmentIsPlacedOnAShelfInspectedWatchedAndLevelledUpWithExperience()
+	{
+		IApplication app = Studio(300);
+		AppData ap = AppData.GetInstance();
+		objects.RoomObject shelf = MansionShelf(app);
+		int[] light = ap.player.itemList[2][2];	// 初めから持っているﾃﾞｽｸﾗｲﾄ
+		int skill = ap.player.GetTotalParam()[2];
+
+		string seen = Command(app, 0);	// 設置: なし・ﾃﾞｽｸﾗｲﾄ・本棚から選び、詳細を見る
+		seen += Step(app, Canvas.KEY_DOWN) + Step(app) + Step(app, Canvas.KEY_SOFT1);
+		for (int i = 0; i < 30; i++)
+		{
+			seen += Step(app);
+		}
+		Assert.Contains("機材の詳細", seen);
+		Step(app, Canvas.KEY_SOFT2);
+		Step(app);
+		Close(app, Canvas.KEY_ENTER);	// ﾃﾞｽｸﾗｲﾄを設置
+		Assert.Equal(2, shelf.objType_);
+		Assert.Equal(0, light[resource.Player.ITEM_HAVE_NUM]);
+		Assert.Equal(skill + 3, ap.player.GetTotalParam()[2]);
+
+		Command(app, 1);	// 注目
+		Assert.Equal(0, shelf.watchPlayerFlag_);
+		Close(app);
+		script.ObjectData data = ap.objData_[2][2];
+		for (int i = 0; i < 5000 && data.materMaxExpCount_ == 0; i++)
+		{
+			Step(app, 0 < ap.subEvent.Size() && i % 20 == 19 ? Canvas.KEY_ENTER : 0);
+		}
+		Assert.Equal(1, data.materMaxExpCount_);	// 注目した機材を使って経験がたまる
+		data.materMaxExpCount_ = data.LvUpScr_[0][0];	// 使い続けてﾒｰﾀｰが満ちた
+		ap.player.stateList[resource.Player.STATE_EXP_STOCK] = 20 / 4 + 5 - 1;
+		Assert.Contains("経験値が足りません", Command(app, 0) + Close(app));
+		Assert.Equal(0, data.Lv);
+
+		ap.player.stateList[resource.Player.STATE_EXP_STOCK] = 20 / 4 + 5;
+		Assert.Contains("機材のレベルアップ", Command(app, 0) + Close(app));
+		Assert.Equal(1, data.Lv);
+		Assert.Equal(0, ap.player.stateList[resource.Player.STATE_EXP_STOCK]);
+		Assert.Equal(skill + 3 + 1, ap.player.GetTotalParam()[2]);
+	}
+
+	[Fact]
+	public void AnItemFoundOnEquipmentIsUsedForItsSkillsOrThrownAway()
+	{
+		IApplication app = Studio(300);
+		AppData ap = AppData.GetInstance();
+		objects.RoomObject shelf = MansionShelf(app);
+		int[] skill = (int[])ap.player.skillState.Clone();
+		shelf.item_ = objects.ObjectBase.CreateItem(2, shelf.pos_.x, shelf.pos_.y);	// 使っていて見つけた参考資料
+		Assert.Contains("能力アップ", Command(app, 0) + Step(app) + Step(app, Canvas.KEY_ENTER) + Close(app));
+		Assert.Null(shelf.item_);
+		Assert.Equal(new[] { skill[2] + 1, skill[3] + 1 }, new[] { ap.player.skillState[2], ap.player.skillState[3] });
+
+		shelf.item_ = objects.ObjectBase.CreateItem(2, shelf.pos_.x, shelf.pos_.y);
+		Command(app, 0);
+		Step(app, Canvas.KEY_SOFT1);	// 破棄、確かめの｢いいえ｣から｢はい｣へ
+		Step(app, Canvas.KEY_LEFT);
+		Close(app, Canvas.KEY_ENTER);
+		Assert.Null(shelf.item_);
+		Assert.Equal(skill[2] + 1, ap.player.skillState[2]);
+	}
 }
