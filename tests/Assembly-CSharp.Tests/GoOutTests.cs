@@ -53,7 +53,7 @@ public class GoOutTests : System.IDisposable
 		seen += last;
 		for (int i = 0; i < frames && ap.workWindow_ == ew; i++)
 		{
-			int key = last.Contains("無料") ? Canvas.KEY_SOFT2 : 0;	// 一覧に戻ったら戻る
+			int key = last.Contains("無料") || last.Contains("帰宅しますか") ? Canvas.KEY_SOFT2 : 0;	// 一覧に戻ったら戻る、途中の帰宅は｢いいえ｣
 			last = Step(app, last.Contains("了解") || 0 < ap.subEvent.Size() ? Canvas.KEY_ENTER : key);
 			seen += last;
 		}
