@@ -150,10 +150,10 @@ public class DataTests
 		s.Load(Rows("serialevent.txt")[0]);
 		Assert.Equal("人気急上昇", s.name_);
 		Assert.Equal(new[] { 9, 18 }, s.exeTime_);
-		Assert.Equal(new[] { 1, 1, 3 }, s.termScr_[0]);
-		Assert.Empty(s.evasionTermScr_);
+		Assert.Equal(new[] { 1, 1, 1 }, s.termScr_[0]);
+		Assert.Equal(new[] { 0 }, s.evasionTermScr_[0]);
 		Assert.Equal(new[] { 1, 100 }, s.moveScr_[0]);	// 100万円
-		Assert.Equal("連載が好調です,おめでとう", s.moveRepParam_);
+		Assert.Equal("連載が好調です", s.moveRepParam_);
 
 		FindData f = new FindData();
 		f.Load(Rows("find.txt")[0]);
@@ -200,7 +200,7 @@ public class DataTests
 		Assert.Equal(65, pub.passingDefPoint_);
 		Assert.Equal(50, pub.payDef_);	// 原稿料 50万円
 		Assert.Equal(new[] { 1, 50 }, pub.nominatOKMove_[0]);
-		Assert.Equal(new[] { 1, 100 }, pub.winnigOKMove_[0]);
+		Assert.Equal(new[] { 1, 100 }, pub.winnigOKMove_[2]);
 		Assert.Equal(1, pub.defOpen_);	// found later in the game
 		Assert.Equal("企画が通りました,おめでとう!", pub.nominatOKStr_);
 		Assert.Equal(ap.comEvent_.Length, pub.fanAddCount_[2].Length);

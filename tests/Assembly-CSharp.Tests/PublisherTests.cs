@@ -407,4 +407,269 @@ public class PublisherTests
 		Assert.Equal(9, stock.comicState_);
 		Assert.Equal(3, ap.player.requestState_[pu.ID]);
 	}
+
+	// 連載中の状態を作ります: 編集部0の連載 serialNum 話目、〆切はまだ先
+	private static Comic StartSerial(AppData ap, Publisher pu, int serialNum)
+	{
+		Comic serial = new Comic();
+		serial.name_ = "Serial";
+		serial.createID_ = 99;
+		serial.comicState_ = 12;
+		serial.serialNum_ = serialNum;
+		serial.createEndPeriod_ = 1000;
+		serial.publisherIndex_ = pu.ID;
+		serial.rankHistory.AddElement(new int[] { 5 });
+		ap.comicList_.AddElement(serial);
+		ap.player.createType_ = 2;
+		ap.player.serialIndex_ = 99;
+		ap.player.requestIndex_ = pu.ID;
+		ap.player.requestState_[pu.ID] = 2;
+		pu.deadLine_ = 99;
+		return serial;
+	}
+
+	private static EventWindow Window(AppData ap, int type)
+	{
+		for (int i = 0; i < ap.subEvent.Size(); i++)
+		{
+			EventWindow w = (EventWindow)ap.subEvent.ElementAt(i);
+			if (w.GetWindowType() == type)
+			{
+				return w;
+			}
+		}
+		return null;
+	}
+
+	// 連載限定ｲﾍﾞﾝﾄ: 1話目の連載には「人気急上昇」だけが条件に合い、日に一度の抽選で9〜18時に起き、
+	// 知らせを読み終えると賞金が入って、作品のｲﾍﾞﾝﾄ履歴に残る
+	[Fact]
+	public void SerialEventComesUpDuringTheSerialAndItsMoveRuns()
+	{
+		mySystem.main.Main app = StartNewGame();
+		AppData ap = AppData.GetInstance();
+		Publisher pu = ap.publishData_[ap.player.myRoad_][0];
+		Comic serial = StartSerial(ap, pu, 1);
+		int[] state = ap.player.stateList;
+		for (int f = 0; f < 200000 && Window(ap, EventWindow.TYPE_SERIAL_EVENT) == null; f++)
+		{
+			pu.deadLine_ = 99;
+			app.Frame();
+			if (Window(ap, EventWindow.TYPE_SERIAL_EVENT) == null)
+			{
+				CloseMessages(app, ap, 0);
+			}
+		}
+		Assert.Equal(1, serial.serialEventCount_[0]);
+		Assert.Equal(1, System.Linq.Enumerable.Sum(serial.serialEventCount_));
+		Assert.InRange(state[resource.Player.STATE_HOUR], 9, 18);
+		Frames(app, 30);
+		Assert.Contains("連載が好調です!", GameDriver.Step(app));
+		long money = ap.player.haveMoney;
+		CloseMessages(app, ap, 0);
+		Assert.Equal(0, serial.serialEventFlag_[0]);
+		Assert.Equal(money + 100, ap.player.haveMoney);
+	}
+
+	// 話を受けるかを尋ねる連載ｲﾍﾞﾝﾄ(ｱﾆﾒ化): はい(0)なら売上率が上がって履歴に残り、いいえ(1)なら何も起きない
+	[Theory]
+	[InlineData(0)]
+	[InlineData(1)]
+	public void SerialEventWithAQuestionRunsOnlyWhenAccepted(int answer)
+	{
+		mySystem.main.Main app = StartNewGame();
+		AppData ap = AppData.GetInstance();
+		Publisher pu = ap.publishData_[ap.player.myRoad_][0];
+		Comic serial = StartSerial(ap, pu, 3);
+		System.Array.Fill(serial.serialEventCount_, 1);
+		ap.subEvent.AddElement(EventWindow.CreateSerialEvent(-1, ap.seEvent_[9], serial, pu));
+		Frames(app, 2);
+		Assert.Contains("ｱﾆﾒ化の話が来ています。", GameDriver.Step(app));
+		int rate = serial.comicSaleRate_;
+		if (answer == 1)
+		{
+			Press(app, Canvas.KEY_RIGHT);
+		}
+		Press(app, Canvas.KEY_ENTER);
+		CloseMessages(app, ap, 0);
+		Assert.Equal(0, ap.subEvent.Size());
+		Assert.Equal(answer == 0 ? rate + 3000 : rate, serial.comicSaleRate_);
+		Assert.Equal(answer, serial.serialEventFlag_[9]);
+	}
+
+	// 新人賞: 投稿した作品は15時に編集部が判定し、大賞なら賞金とﾄﾛﾌｨｰ、信頼度3で迎えられる
+	[Fact]
+	public void EntryForTheRookiePrizeIsJudgedAndTheGrandPrizeAnnounced()
+	{
+		mySystem.main.Main app = StartNewGame();
+		AppData ap = AppData.GetInstance();
+		Publisher pu = ap.publishData_[ap.player.myRoad_][0];
+		Comic entry = new Comic();
+		entry.name_ = "Entry";
+		entry.comicState_ = 2;
+		entry.publisherIndex_ = pu.ID;
+		entry.contributeJudgeDay_ = pu.releaseDate_[0];
+		for (int i = 0; i < 4; i++)
+		{
+			entry.param_[i] = 4000;
+		}
+		ap.comicList_.AddElement(entry);
+		int[] judgment = pu.GetPointJudgment(1, pu.ColComicPoint(entry, false), entry);
+		Assert.Equal(4, judgment[0]);
+		for (int f = 0; f < 20000 && ap.subEvent.Size() == 0; f++)
+		{
+			app.Frame();
+		}
+		Assert.Equal(15, ap.player.stateList[resource.Player.STATE_HOUR]);
+		Assert.Equal(17, entry.comicState_);
+		Assert.Equal(3, pu.confidence_);
+		Assert.Equal(0, pu.getTrophyFlag_[0]);
+		Assert.NotNull(Window(ap, EventWindow.TYPE_TROPHY));
+		long money = ap.player.haveMoney;
+		CloseAll(app, ap);
+		Assert.Equal(money + judgment[1], ap.player.haveMoney);
+	}
+
+	// 連載の賞ﾚｰｽ: 連載中は賞ﾚｰｽの状況を見られ、奇数月15日の11時に2話以上ならﾉﾐﾈｰﾄ、
+	// 偶数月15日の11時に3話以上なら授賞式で大賞を受け、ﾄﾛﾌｨｰと賞金が入る
+	[Fact]
+	public void SerialIsNominatedAndWinsTheGrandPrizeAtTheCeremony()
+	{
+		mySystem.main.Main app = StartNewGame();
+		AppData ap = AppData.GetInstance();
+		Publisher pu = ap.publishData_[ap.player.myRoad_][0];
+		Comic serial = StartSerial(ap, pu, 3);
+		System.Array.Fill(serial.serialEventCount_, 1);
+		Press(app, 1 << 30);
+		Assert.NotNull(Window(ap, EventWindow.TYPE_AWARD_RACE));
+		Assert.Contains("賞レースの状況", GameDriver.Step(app));
+		Press(app, Canvas.KEY_ENTER);
+		Assert.Equal(0, ap.subEvent.Size());
+
+		int[] state = ap.player.stateList;
+		long money = ap.player.haveMoney;
+		AwaitEleven(app, ap, pu, 1);
+		Assert.Equal(0, serial.nominationFlag_);
+		Assert.Equal(0, pu.nominatFlag_);
+		Assert.Contains("大賞にﾉﾐﾈｰﾄされました", Text(app));
+		CloseAll(app, ap);
+		Assert.Equal(money + 50, ap.player.haveMoney);
+
+		AwaitEleven(app, ap, pu, 2);
+		Assert.NotNull(Window(ap, EventWindow.TYPE_WINNING));
+		Assert.NotNull(Window(ap, EventWindow.TYPE_TROPHY));
+		CloseAll(app, ap);
+		Assert.Equal(1, serial.nominationFlag_);
+		Assert.Equal(0, pu.getTrophyFlag_[2]);
+		Assert.Equal(0, ap.player.openTrophy_[pu.ID * 3 + 2]);
+		Assert.Equal(money + 150, ap.player.haveMoney);
+	}
+
+	// その月の15日10時から、窓が出るまで時を進めます
+	private static void AwaitEleven(IApplication app, AppData ap, Publisher pu, int month)
+	{
+		int[] state = ap.player.stateList;
+		state[resource.Player.STATE_MONTH] = month;
+		state[resource.Player.STATE_DATE] = 15;
+		state[resource.Player.STATE_HOUR] = 10;
+		for (int f = 0; f < 2000 && state[resource.Player.STATE_HOUR] < 11; f++)
+		{
+			pu.deadLine_ = 99;
+			app.Frame();
+			if (state[resource.Player.STATE_HOUR] < 11)
+			{
+				CloseMessages(app, ap, 0);
+			}
+		}
+		Assert.Equal(11, state[resource.Player.STATE_HOUR]);
+	}
+
+	// 続けて出る窓をすべて読み終えて閉じます(漫画賞一覧は戻るで閉じる)
+	private static void CloseAll(IApplication app, AppData ap)
+	{
+		for (int n = 0; n < 20 && 0 < ap.subEvent.Size(); n++)
+		{
+			if (((EventWindow)ap.subEvent.ElementAt(0)).GetWindowType() == EventWindow.TYPE_TROPHY)
+			{
+				Press(app, Canvas.KEY_SOFT2);
+			}
+			CloseMessages(app, ap, ap.subEvent.Size() - 1);
+		}
+		Assert.Equal(0, ap.subEvent.Size());
+		app.Frame();
+	}
+
+	private static string Text(IApplication app)
+	{
+		Frames(app, 30);
+		return GameDriver.Step(app);
+	}
+
+	// 連載の〆切(20時): 次の話が描き上がっていれば(0)原稿を受け取り、原稿料を払って次回を尋ねる。
+	// 描けていなければ一日だけ延び、翌日も駄目なら固定ｲﾍﾞﾝﾄ74で一度だけ休載に救われ(1)、
+	// それが済んでいれば(2)連載は打ち切られ、信頼度は1に落ちる
+	[Theory]
+	[InlineData(0)]
+	[InlineData(1)]
+	[InlineData(2)]
+	public void SerialDeadlineTakesTheEpisodeOrExtendsThenRescuesOnceOrEndsTheSerial(int state)
+	{
+		mySystem.main.Main app = StartNewGame();
+		AppData ap = AppData.GetInstance();
+		Publisher pu = ap.publishData_[ap.player.myRoad_][0];
+		Comic serial = StartSerial(ap, pu, 1);
+		System.Array.Fill(serial.serialEventCount_, 1);
+		serial.createEndFlag_ = (byte)(state == 0 ? 0 : 1);
+		serial.createEndPeriod_ = 1000000;
+		if (state == 2)
+		{
+			ap.comEvent_[74].exeCount_ = 1;
+		}
+		pu.confidence_ = 4;
+		pu.deadLine_ = 0;
+		long money = ap.player.haveMoney;
+		int fee = pu.GetPayDefault();
+		AwaitDeadline(app, ap);
+		if (state == 0)
+		{
+			Assert.NotNull(Window(ap, EventWindow.TYPE_RECIEVE_SERIAL));
+			Assert.NotNull(Window(ap, EventWindow.TYPE_NEXT_SERIAL));
+			Assert.Equal(money + fee, ap.player.haveMoney);
+			return;
+		}
+		Assert.Equal(1, pu.deadLine_);
+		Assert.Equal(1, pu.deadLinePlus_);
+		CloseAll(app, ap);
+		AwaitDeadline(app, ap);
+		if (state == 1)
+		{
+			Assert.Equal(3, ap.player.createType_);
+			Assert.Equal(1, serial.restCount_);
+			Assert.Equal(0, serial.serialNum_);
+			Assert.NotNull(Window(ap, EventWindow.TYPE_NEXT_SERIAL));
+		}
+		else
+		{
+			Assert.Equal(13, serial.comicState_);
+			Assert.Equal(1, pu.confidence_);
+			Assert.Equal(0, ap.player.requestState_[pu.ID]);
+			Assert.Equal(int.MinValue, ap.player.serialIndex_);
+		}
+		Assert.Equal(money, ap.player.haveMoney);
+	}
+
+	// 次の20時に窓が出るまで時を進めます
+	private static void AwaitDeadline(IApplication app, AppData ap)
+	{
+		int[] state = ap.player.stateList;
+		for (int f = 0; f < 20000 && (ap.subEvent.Size() == 0 || state[resource.Player.STATE_HOUR] != 20); f++)
+		{
+			if (0 < ap.subEvent.Size())
+			{
+				CloseMessages(app, ap, 0);
+			}
+			app.Frame();
+		}
+		Assert.Equal(20, state[resource.Player.STATE_HOUR]);
+	}
 }
