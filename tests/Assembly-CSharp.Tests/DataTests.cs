@@ -195,7 +195,7 @@ public class DataTests
 		Assert.Equal("ﾏｰｶﾞﾚｯﾄ夢社", pub.name);
 		Assert.Equal(1, pub.roadID_);
 		Assert.Equal("ﾏﾝｶﾞ雑誌を出している出版社です。\n新人を歓迎しています。", pub.explain);
-		Assert.Equal(new[] { 15 }, pub.releaseDate_);
+		Assert.Equal(new[] { 2 }, pub.releaseDate_);	// 刊行曜日
 		Assert.Equal(new[] { 6, 100 }, pub.fanLayer_[0]);
 		Assert.Equal(65, pub.passingDefPoint_);
 		Assert.Equal(50, pub.payDef_);	// 原稿料 50万円

@@ -17,12 +17,16 @@ public class PublisherTests
 		pu.confidence_ = 1;
 		pu.visitWait_ = 0;
 		int[] state = ap.player.stateList;
-		for (int f = 0; f < 20000 && ap.subEvent.Size() == 0; f++)
+		for (int f = 0; f < 60000 && Window(ap, EventWindow.TYPE_REQUEST) == null; f++)
 		{
-			pu.releaseDate_[0] = state[resource.Player.STATE_WEEK];
 			app.Frame();
+			if (Window(ap, EventWindow.TYPE_REQUEST) == null)
+			{
+				CloseMessages(app, ap, 0);
+			}
 		}
 		Assert.Equal(13, state[resource.Player.STATE_HOUR]);
+		Assert.Equal(pu.releaseDate_[0], state[resource.Player.STATE_WEEK]);
 		Assert.Equal(2, ap.subEvent.Size());
 		CloseMessages(app, ap, 1);
 		return pu;
@@ -450,6 +454,7 @@ public class PublisherTests
 		AppData ap = AppData.GetInstance();
 		Publisher pu = ap.publishData_[ap.player.myRoad_][0];
 		Comic serial = StartSerial(ap, pu, 1);
+		Assert.Contains("5/20位発売まで6日", GameDriver.Step(app));
 		int[] state = ap.player.stateList;
 		for (int f = 0; f < 200000 && Window(ap, EventWindow.TYPE_SERIAL_EVENT) == null; f++)
 		{

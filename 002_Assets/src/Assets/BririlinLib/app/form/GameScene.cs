@@ -141,7 +141,7 @@ namespace form
 					}
 					else if(0 < com.rankHistory.Size()){
 						int[] rank = (int[])com.rankHistory.LastElement();
-						GraphicsEx.DrawAnchorString( g, LT("{1}", rank[0]), 88, 238, 4);
+						GraphicsEx.DrawAnchorString( g, LT("<0>/20位", rank[0]), 88, 238, 4);
 					}
 					else{
 						GraphicsEx.DrawAnchorString( g, LT("--/20位"), 88, 238, 4);
@@ -168,7 +168,7 @@ namespace form
 						wait = AppData.ClampMin(wait, 0);
 						int strX = Language.English()?123:143;
 						GraphicsEx.DrawStringEx( g, LT("発売まで"), strX, 238, 1);
-						GraphicsEx.DrawAnchorString( g, LT("{1}日", wait), 234, 238, 4);
+						GraphicsEx.DrawAnchorString( g, LT("<0>日", wait), 234, 238, 4);
 					}
 
 					// デバッグ表示
