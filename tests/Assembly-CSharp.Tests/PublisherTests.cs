@@ -29,6 +29,7 @@ public class PublisherTests
 		Assert.Equal(pu.releaseDate_[0], state[resource.Player.STATE_WEEK]);
 		Assert.Equal(2, ap.subEvent.Size());
 		CloseMessages(app, ap, 1);
+		Assert.Contains("今日は原稿の依頼に来ました", Text(app));
 		return pu;
 	}
 
