@@ -552,7 +552,6 @@ public class PublisherTests
 		Press(app, Canvas.KEY_ENTER);
 		Assert.Equal(0, ap.subEvent.Size());
 
-		int[] state = ap.player.stateList;
 		long money = ap.player.haveMoney;
 		AwaitEleven(app, ap, pu, 1);
 		Assert.Equal(0, serial.nominationFlag_);
