@@ -150,10 +150,10 @@ public class DataTests
 		s.Load(Rows("serialevent.txt")[0]);
 		Assert.Equal("人気急上昇", s.name_);
 		Assert.Equal(new[] { 9, 18 }, s.exeTime_);
-		Assert.Equal(new[] { 1, 1, 3 }, s.termScr_[0]);
-		Assert.Empty(s.evasionTermScr_);
+		Assert.Equal(new[] { 1, 1, 1 }, s.termScr_[0]);
+		Assert.Equal(new[] { 0 }, s.evasionTermScr_[0]);
 		Assert.Equal(new[] { 1, 100 }, s.moveScr_[0]);	// 100万円
-		Assert.Equal("連載が好調です,おめでとう", s.moveRepParam_);
+		Assert.Equal("連載が好調です", s.moveRepParam_);
 
 		FindData f = new FindData();
 		f.Load(Rows("find.txt")[0]);
@@ -195,12 +195,12 @@ public class DataTests
 		Assert.Equal("ﾏｰｶﾞﾚｯﾄ夢社", pub.name);
 		Assert.Equal(1, pub.roadID_);
 		Assert.Equal("ﾏﾝｶﾞ雑誌を出している出版社です。\n新人を歓迎しています。", pub.explain);
-		Assert.Equal(new[] { 15 }, pub.releaseDate_);
+		Assert.Equal(new[] { 2 }, pub.releaseDate_);	// 刊行曜日
 		Assert.Equal(new[] { 6, 100 }, pub.fanLayer_[0]);
 		Assert.Equal(65, pub.passingDefPoint_);
 		Assert.Equal(50, pub.payDef_);	// 原稿料 50万円
 		Assert.Equal(new[] { 1, 50 }, pub.nominatOKMove_[0]);
-		Assert.Equal(new[] { 1, 100 }, pub.winnigOKMove_[0]);
+		Assert.Equal(new[] { 1, 100 }, pub.winnigOKMove_[2]);
 		Assert.Equal(1, pub.defOpen_);	// found later in the game
 		Assert.Equal("企画が通りました,おめでとう!", pub.nominatOKStr_);
 		Assert.Equal(ap.comEvent_.Length, pub.fanAddCount_[2].Length);
