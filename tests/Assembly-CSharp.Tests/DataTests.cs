@@ -246,6 +246,7 @@ public class DataTests
 	[Fact]
 	public void NetRankUrlIsNotSentWhileThePlayerHasNoUserId()
 	{
+		ServerTests.FreshService.Clear();
 		Assert.Throws<System.IO.IOException>(() =>
 			MyConnection.Connect("http://127.0.0.1:9/cgi/regist.php?uid=NULLGWDOCOMO&pid=20", null, true));
 		Assert.Equal(bririlin.unity.io.Http.HTTP_NG, MyConnection.errorCode_);
