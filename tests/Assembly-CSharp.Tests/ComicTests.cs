@@ -48,12 +48,18 @@ public class ComicTests
 			}
 		}
 		Assert.Equal(comic.createEndPeriod_, comic.createNowPeriod_);
-		for (int i = 0; i < 600 && ap.subEvent.Size() == 0; i++)
+		// 描き上がりの窓を待つ(その時に体力が尽きていれば先に入院し、退院してから描き上がる)
+		for (int i = 0; i < 6000 && !(0 < ap.subEvent.Size() && ((EventWindow)ap.subEvent.ElementAt(0)).GetWindowType() == 22); i++)
 		{
 			app.Frame();
+			if (0 < ap.subEvent.Size() && ((EventWindow)ap.subEvent.ElementAt(0)).GetWindowType() != 22)
+			{
+				Frames(app, 60);
+				Press(app, Canvas.KEY_ENTER);
+			}
 		}
 		Assert.NotEqual(day, ap.player.stateList[resource.Player.STATE_DATE]);
-		Assert.True(0 < ap.subEvent.Size());
+		Assert.Equal(22, ((EventWindow)ap.subEvent.ElementAt(0)).GetWindowType());
 
 		// 描き上がり: 次へ、行き先を選ぶ(最初の作品はストックできず新人賞へ)
 		Press(app, Canvas.KEY_ENTER);
