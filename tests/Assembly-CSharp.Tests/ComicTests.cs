@@ -144,4 +144,67 @@ public class ComicTests
 		Assert.Equal(4, high[0]);
 		Assert.True(pass[1] <= high[1]);
 	}
+
+	[Fact]
+	public void StartingAnotherComicWhileOneIsDrawnIsRefusedWithNoNewComic()
+	{
+		mySystem.main.Main app = StartNewGame();
+		AppData ap = AppData.GetInstance();
+		Press(app, KEY_CREATE);
+		CloseMessages(app, ap, 1);
+		for (int i = 0; i < 4; i++)
+		{
+			Press(app, Canvas.KEY_DOWN);
+		}
+		Press(app, Canvas.KEY_ENTER);
+		Press(app, Canvas.KEY_ENTER);
+		int comics = ap.comicList_.Size();
+		Assert.Equal(0, ap.player.actionState[1]);
+
+		// 描いている間は創作の近道は何もせず、ﾒﾆｭｰの「創作」は「創作中です」で断る
+		CloseMessages(app, ap, 0);
+		Press(app, KEY_CREATE);
+		Assert.Equal(0, ap.subEvent.Size());
+		Press(app, Canvas.KEY_SOFT2);
+		Assert.Contains("創作中です", Step(app, Canvas.KEY_ENTER) + Step(app));
+		Press(app, Canvas.KEY_ENTER);
+		CloseMessages(app, ap, 0);
+		Assert.Equal(comics, ap.comicList_.Size());
+	}
+
+	[Theory]
+	[InlineData(1000, 17)]
+	[InlineData(1, 18)]
+	public void PrizeEntryIsJudgedAtThreeOClockFromItsValues(int scale, int state)
+	{
+		mySystem.main.Main app = StartNewGame();
+		AppData ap = AppData.GetInstance();
+		Publisher pu = ap.publishData_[ap.player.myRoad_][0];
+		Comic com = new Comic();
+		for (int i = 0; i < 4; i++)
+		{
+			com.param_[i] = pu.passingDefPoint_ * scale;
+		}
+		com.comicState_ = 2;
+		com.publisherIndex_ = 0;
+		com.contributeJudgeDay_ = pu.releaseDate_[0];
+		ap.comicList_.AddElement(com);
+		int[] judgment = pu.GetPointJudgment(1, pu.ColComicPoint(com, false), com);
+
+		// 15時に審査: 大賞(17)は賞金が窓のあとで入り、通過点に届かなければ落選(18)で賞金なし
+		for (int f = 0; f < 3000 && com.comicState_ == 2; f++)
+		{
+			app.Frame();
+			Assert.True(ap.player.stateList[resource.Player.STATE_HOUR] <= 15);
+			if (0 < ap.subEvent.Size() && com.comicState_ == 2)
+			{
+				Frames(app, 60);
+				Press(app, Canvas.KEY_ENTER);
+			}
+		}
+		Assert.Equal(15, ap.player.stateList[resource.Player.STATE_HOUR]);
+		Assert.Equal(state, com.comicState_);
+		Assert.Equal(state == 17 ? judgment[1] : 0, ap.eventAfterAddMoney_);
+		Assert.True(state != 17 || 0 < judgment[1]);
+	}
 }
