@@ -25,6 +25,8 @@ public static class GameDriver
 	// ゲームの起動クラスで始め、タイトルの「はじめから」で新しい漫画家を作り、最初のお知らせを閉じます
 	public static mySystem.main.Main StartNewGame()
 	{
+		// 新しいプロセスと同じく、ﾒﾆｭｰのカーソルは先頭から
+		typeof(resource.EventWindow).GetField("menuMainFocus_", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, 0);
 		mySystem.main.Main app = new mySystem.main.Main();
 		app.Frame();
 		Press(app, Canvas.KEY_ENTER);
