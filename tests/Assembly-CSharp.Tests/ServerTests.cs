@@ -110,6 +110,23 @@ public class ServerTests : IDisposable
 		Assert.Equal(3, server_.Counter("play", service.GetUserId()));
 	}
 
+	// 改ざんを検出した後のフレームで、通信サービスは不正ユーザになり、"cheat" を共通とユーザのカウンタに数える
+	[Fact]
+	public void AfterATamperedSecureValueTheNextFrameMarksTheUserACheaterAndCountsIt()
+	{
+		KairoService service = Service();
+		Assert.False(service.IsCheater());
+		byte[] plain = { 1 };
+		SecureByteArray secure = new SecureByteArray(plain);
+		plain[0] = 2;
+		secure.Get();
+		IApplication.GetCurrentApp().Frame();
+		Assert.True(service.IsCheater());
+		service.ConnectAccessCounter();
+		Assert.Equal(1, server_.Counter("cheat"));
+		Assert.Equal(1, server_.Counter("cheat", service.GetUserId()));
+	}
+
 	[Fact]
 	public void TimeAndVersionFollowTheServer()
 	{

@@ -147,6 +147,13 @@ namespace bririlin.unity.ui
 				{
 					formManager.Update();
 				}
+
+				// 初期化した通信サービスの状態(改ざんの記録、バックアップの予約)
+				bririlin.unity.system.BririlinBase service = bririlin.unity.system.BririlinBase.GetInstance();
+				if (service.IsInit())
+				{
+					service.Update();
+				}
 			}
 			finally
 			{
