@@ -70,6 +70,26 @@ public class PublisherTests
 		}
 	}
 
+	// 窓の選択肢から上からchoice番目を選び、次の問いにも同じ答えで、窓が閉じるまで読み進めます
+	private static void ChooseTwice(IApplication app, AppData ap, EventWindow win, int choice)
+	{
+		Assert.Equal(1, Step(win));
+		for (int i = 0; i < choice; i++)
+		{
+			Press(app, Canvas.KEY_DOWN);
+		}
+		for (int n = 0; n < 2; n++)
+		{
+			Press(app, Canvas.KEY_ENTER);
+			for (int i = 0; i < 10 && ap.subEvent.Contains(win) && Step(win) != 1; i++)
+			{
+				Frames(app, 60);
+				Press(app, Canvas.KEY_ENTER);
+			}
+		}
+		Assert.False(ap.subEvent.Contains(win));
+	}
+
 	// 依頼の窓を読み、はい(0)かいいえ(1)を選び、窓が閉じるまで読み進めます
 	private static void Answer(IApplication app, AppData ap, int answer)
 	{
@@ -128,21 +148,7 @@ public class PublisherTests
 			Frames(app, 60);
 			Press(app, Canvas.KEY_ENTER);
 		}
-		Assert.Equal(1, Step(win));
-		for (int i = 0; i < choice; i++)
-		{
-			Press(app, Canvas.KEY_DOWN);
-		}
-		for (int n = 0; n < 2; n++)
-		{
-			Press(app, Canvas.KEY_ENTER);
-			for (int i = 0; i < 10 && ap.subEvent.Contains(win) && Step(win) != 1; i++)
-			{
-				Frames(app, 60);
-				Press(app, Canvas.KEY_ENTER);
-			}
-		}
-		Assert.False(ap.subEvent.Contains(win));
+		ChooseTwice(app, ap, win, choice);
 		if (choice == 0)
 		{
 			// 渡した原稿は3日後の14時に読切として判定され、採用なら稿料が入る
@@ -319,21 +325,7 @@ public class PublisherTests
 		Assert.True(money < ap.player.haveMoney);
 		CloseMessages(app, ap, 1);
 		win = (EventWindow)ap.subEvent.ElementAt(0);
-		Assert.Equal(1, Step(win));
-		for (int i = 0; i < choice; i++)
-		{
-			Press(app, Canvas.KEY_DOWN);
-		}
-		for (int n = 0; n < 2; n++)
-		{
-			Press(app, Canvas.KEY_ENTER);
-			for (int i = 0; i < 10 && ap.subEvent.Contains(win) && Step(win) != 1; i++)
-			{
-				Frames(app, 60);
-				Press(app, Canvas.KEY_ENTER);
-			}
-		}
-		Assert.False(ap.subEvent.Contains(win));
+		ChooseTwice(app, ap, win, choice);
 		if (choice == 1)
 		{
 			Assert.Equal(3, ap.player.createType_);
@@ -356,16 +348,7 @@ public class PublisherTests
 		mySystem.main.Main app = StartNewGame();
 		AppData ap = AppData.GetInstance();
 		Publisher pu = ap.publishData_[ap.player.myRoad_][0];
-		Comic serial = new Comic();
-		serial.name_ = "Serial";
-		serial.createID_ = 99;
-		serial.comicState_ = 12;
-		serial.serialNum_ = 1;
-		ap.comicList_.AddElement(serial);
-		ap.player.createType_ = 2;
-		ap.player.serialIndex_ = 99;
-		ap.player.requestIndex_ = pu.ID;
-		ap.player.requestState_[pu.ID] = 2;
+		StartSerial(ap, pu, 1);
 		byte[] count = ap.player.fanLetterCount_;
 		int[] state = ap.player.stateList;
 		for (int f = 0; f < 200000 && System.Array.IndexOf(count, (byte)1) < 0; f++)
