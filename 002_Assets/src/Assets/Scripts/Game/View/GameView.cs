@@ -2912,7 +2912,6 @@ namespace surface
 				float w, float h, int imgId) {
 			// IF
 			int [] tex = TEXTURES[imgId];
-			if (images_ == null || images_[tex[T_IMG]] == null) return;	// 同梱されていない画像
 			bririlin.unity.ui.Image img = images_[tex[T_IMG]];
 			float rt = img.GetWidth() / (float) IMAGE_WIDTH[tex[T_IMG]];
 			float SCALE = 0.75f;
