@@ -10,7 +10,8 @@
 //   screen         print the texts drawn in the last frame with their positions
 //   quit           end the program
 // Lines starting with # and empty lines are skipped. What the device shows (dialogs, toasts) is printed too.
-// The program ends when the game has ended (the application terminated or no form is left).
+// The program ends when the game has ended (the application terminated or no form is left); on quit and at the
+// end of input it first runs frames while the game still asks whether to end.
 using System;
 using System.IO;
 
@@ -57,6 +58,14 @@ namespace Player
 					Console.Out.WriteLine("! " + e.Message);
 				}
 				Console.Out.Flush();
+			}
+			if (!scene.Ended())
+			{
+				scene.AwaitTermination();
+				if (scene.Ended())
+				{
+					Console.Out.WriteLine("[the game has ended]");
+				}
 			}
 			scene.Quit();
 			return 0;

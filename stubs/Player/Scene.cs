@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Threading;
 
 using UnityEngine;
 using StandIn;
@@ -20,6 +21,10 @@ namespace Player
 
 		/// <summary>The scripts on the scene's "Main" GameObject, as the scene file names them.</summary>
 		public static readonly string[] MAIN_SCRIPTS = { "mySystem.main.MainBehaviour", "system.tapjoy.MyTapjoy" };
+
+		/// <summary>Whether the game is still asking, on a thread of its own, whether to end (the back button's question).</summary>
+		private static readonly FieldInfo TERMINATION_ASKING = typeof(bririlin.unity.form.FormManagerBase)
+			.GetField("terminationAsking_", BindingFlags.Instance | BindingFlags.NonPublic);
 
 		private int shown_;
 
@@ -182,6 +187,18 @@ namespace Player
 		{
 			bririlin.unity.ui.IApplication app = bririlin.unity.ui.IApplication.GetCurrentApp();
 			return app == null || app.IsTermination() || app.GetFormManager().GetFormsNum() == 0;
+		}
+
+		/// <summary>Runs frames a frame's time apart, as the engine goes on doing, until the game no longer asks whether
+		/// to end: the thread that asks gets the time to have its answer and end the game.</summary>
+		public void AwaitTermination()
+		{
+			bririlin.unity.ui.IApplication app = bririlin.unity.ui.IApplication.GetCurrentApp();
+			while (app != null && (bool)TERMINATION_ASKING.GetValue(app.GetFormManager()))
+			{
+				Thread.Sleep(1000 / app.GetFormManager().GetTargetFps());
+				Frames(1);
+			}
 		}
 
 		/// <summary>Ends the scene as the engine does when the player quits.</summary>
