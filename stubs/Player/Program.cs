@@ -43,13 +43,8 @@ namespace Player
 				Console.Out.WriteLine("> " + line);
 				try
 				{
-					if (!scene.Command(line, Console.Out))
+					if (!scene.Command(line, Console.Out) || scene.Ended())
 					{
-						break;
-					}
-					if (scene.Ended())
-					{
-						Console.Out.WriteLine("[the game has ended]");
 						break;
 					}
 				}
@@ -62,10 +57,10 @@ namespace Player
 			if (!scene.Ended())
 			{
 				scene.AwaitTermination();
-				if (scene.Ended())
-				{
-					Console.Out.WriteLine("[the game has ended]");
-				}
+			}
+			if (scene.Ended())
+			{
+				Console.Out.WriteLine("[the game has ended]");
 			}
 			scene.Quit();
 			return 0;
