@@ -206,10 +206,11 @@ namespace bririlin.unity.graphics
 				materlas_[img] = dic = new Dictionary<string, Material>();
 			}
 
-			if (dic.ContainsKey(material.key_))
+			Material cached;
+			if (dic.TryGetValue(material.key_, out cached))
 			{
-				material.NotAccessFrame = 0;
-				return material;
+				cached.NotAccessFrame = 0;
+				return cached;
 			}
 
 			Material newMaterial;
