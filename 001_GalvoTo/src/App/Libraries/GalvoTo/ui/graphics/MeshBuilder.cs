@@ -52,6 +52,7 @@ namespace bririlin.unity.graphics
 		{
 			foreach (var layer in layers.Values)
 			{
+				layer.currentGroup = 0;
 				foreach (var group in layer.groups)
 				{
 					group.vertexCount = 0;
@@ -101,8 +102,11 @@ namespace bririlin.unity.graphics
 			if (group.vertexCount >= 60000 || group.indexCount >= 55000)
 			{
 				// Meshの容量制限は65536
-				layer.groups.Add(group = new Group(this));
-				layer.currentGroup++;
+				if (++layer.currentGroup == layer.groups.Count)
+				{
+					layer.groups.Add(new Group(this));
+				}
+				group = layer.Current;	// Resetで空にしたグループを使い回す
 			}
 			group.change = true;
 		}
@@ -117,7 +121,7 @@ namespace bririlin.unity.graphics
 
 			if (group.verticies.Length < group.vertexCount + add)
 			{
-				int len = group.vertexCount + add + group.vertexCount / 2;
+				int len = Math.Min(group.vertexCount + add + group.vertexCount / 2, Math.Max(65535, group.vertexCount + add));
 				var newVerticies = new Vector3[len];
 				var newTexcoords = new Vector2[len];
 				Array.Copy(group.verticies, 0, newVerticies, 0, group.verticies.Length);
