@@ -97,6 +97,9 @@ public class SupportTests
 		Assert.True(Language.SetLanguagePack("http://127.0.0.1/pack.csv", pack, true));
 		Assert.Equal("Dessiner", system.KairoText.LT("原稿を描く"));
 		Assert.Equal("12 pages", system.KairoText.LT("<0>枚", 12));
+		System.Threading.Tasks.Task<string> titled = System.Threading.Tasks.Task.Run(() => system.KairoText.LT("<0>枚", "<0>"));	// 差し込む文字列が <0> を含んでも止まらない
+		Assert.True(titled.Wait(5000));
+		Assert.Equal("<0> pages", titled.Result);
 		Assert.Equal("fr", Language.GetLanguageCode());
 		Assert.Equal("http://127.0.0.1/pack.csv", Language.GetLanguagePackFile());
 		Assert.True(Storage.Exists(StorageType.INTERNAL_STORAGE, "_custom_lang_pack.csv"));

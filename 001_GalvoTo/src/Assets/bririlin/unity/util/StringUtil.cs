@@ -23,12 +23,14 @@ namespace bririlin.unity.util {
 		}
 
 		public static string Replace(string value, string oldStr, string newStr) {
-			while (true) {
-				int n = value.IndexOf(oldStr);
+			int start = 0;
+			while (oldStr.Length > 0) {
+				int n = value.IndexOf(oldStr, start);
 				if (n == -1) {
 					break;
 				}
 				value = value.SubstringJ(0, n) + newStr + value.SubstringJ(n + oldStr.Length);
+				start = n + newStr.Length;
 			}
 			return value;
 		}
