@@ -20,9 +20,9 @@ namespace bririlin.unity.ui
         {
             PostData data = new PostData(start);
             data.uptimeMillis = uptimeMillis;
-            postQueue_.Add(data);
+            lock (postQueue_) postQueue_.Add(data);
 
-            if (thread_ == null)
+            lock (postQueue_) if (thread_ == null)
             {
                 thread_ = new Thread(Run);
                 thread_.Start();
@@ -34,9 +34,9 @@ namespace bririlin.unity.ui
         {
             PostData data = new PostData(start);
             data.delayMillis = delayMillis;
-            postQueue_.Add(data);
+            lock (postQueue_) postQueue_.Add(data);
 
-            if (thread_ == null)
+            lock (postQueue_) if (thread_ == null)
             {
                 thread_ = new Thread(Run);
                 thread_.Start();
@@ -50,6 +50,7 @@ namespace bririlin.unity.ui
                 for (; ; )
                 {
                     long sleepMin = 1000;
+                    lock (postQueue_)
                     for (int n = 0; n < postQueue_.Count; n++)
                     {
                         PostData data = postQueue_[n];
@@ -94,7 +95,7 @@ namespace bririlin.unity.ui
                     {
                         java.lang.JThread.Sleep(sleepMin);
                     }
-                    if (postQueue_.Count <= 0) break;
+                    lock (postQueue_) if (postQueue_.Count <= 0) { thread_ = null; break; }
                 }
             }
             finally
