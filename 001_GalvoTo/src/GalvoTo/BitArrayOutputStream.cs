@@ -22,6 +22,7 @@ namespace bririlin.unity.io
 		public void  Reset()
 		{
 			blos_.Reset();
+			buf_ = len_ = count_ = 0;
 		}
 		public int Size()
 		{
@@ -33,7 +34,7 @@ namespace bririlin.unity.io
 		}
 		public byte[] ToByteArray()
 		{
-			if (len_ >= 0)
+			if (len_ > 0)
 			{
 				blos_.Write(buf_);
 				buf_ = len_ = 0;
@@ -46,7 +47,7 @@ namespace bririlin.unity.io
 		}
 		public byte[] ToByteArray(int index, int length, byte[] dst)
 		{
-			if (len_ >= 0)
+			if (len_ > 0)
 			{
 				blos_.Write(buf_);
 				buf_ = len_ = 0;
@@ -56,6 +57,7 @@ namespace bririlin.unity.io
 		public void  Write(int b)
 		{
 			buf_ |= (b & 1) << len_;
+			count_++;
 			int tmp = len_ + 1;
 			len_ = tmp;
 			if (tmp >= 8)
