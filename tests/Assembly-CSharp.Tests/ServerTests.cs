@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using bririlin.unity.io;
 using bririlin.unity.system;
@@ -116,9 +117,8 @@ public class ServerTests : IDisposable
 	{
 		KairoService service = Service();
 		Assert.False(service.IsCheater());
-		byte[] plain = { 1 };
-		SecureByteArray secure = new SecureByteArray(plain);
-		plain[0] = 2;
+		SecureByteArray secure = new SecureByteArray(new byte[] { 1 });
+		((byte[])typeof(SecureByteArray).GetField("original_", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(secure))[0] = 2;
 		secure.Get();
 		IApplication.GetCurrentApp().Frame();
 		Assert.True(service.IsCheater());

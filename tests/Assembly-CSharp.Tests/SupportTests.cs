@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Net;
+using System.Reflection;
 using System.Threading;
 using System.IO.Compression;
 using System.Text;
@@ -51,8 +52,11 @@ public class SupportTests
 		Assert.Equal(before, SecureNumber.GetHackingCount());
 		plain[1] = 99;
 		Assert.Equal(new byte[] { 10, 20, 30 }, s.Get());
+		Assert.Equal(before, SecureNumber.GetHackingCount());
+		Assert.Equal(99, plain[1]);
+		((byte[])typeof(SecureByteArray).GetField("original_", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(s))[1] = 99;
+		Assert.Equal(new byte[] { 10, 20, 30 }, s.Get());
 		Assert.Equal(before + 1, SecureNumber.GetHackingCount());
-		Assert.Equal(20, plain[1]);
 
 		SecureInt i = new SecureInt(-123456);
 		i++;

@@ -53,7 +53,7 @@ namespace bririlin.unity.util
 			}
 			bitmask_ = 34 | random_.NextInt();
 			
-			original_ = ary;
+			original_ = (byte[])ary.Clone();
 			
 			value_ = new byte[ary.Length];
 			Generate(original_, value_);
