@@ -46,7 +46,9 @@ namespace bririlin.unity.util
 			if (data == null) return;
 			
 			ints = new SecureInt[data.Length];
-			JSystem.Arraycopy(data, 0, ints, 0, ints.Length);
+			for ( int i = 0; i < data.Length; ++i ) {
+				ints[i] = data[i] == null ? null : new SecureInt(data[i].Get());
+			}
 		}
 		public void SetData(int[] data)
 		{
@@ -64,7 +66,9 @@ namespace bririlin.unity.util
 			if (data == null) return;
 			
 			lngs = new SecureLong[data.Length];
-			JSystem.Arraycopy(data, 0, lngs, 0, lngs.Length);
+			for ( int i = 0; i < data.Length; ++i ) {
+				lngs[i] = data[i] == null ? null : new SecureLong(data[i].Get());
+			}
 		}
 		public void SetData(long[] data)
 		{
@@ -170,7 +174,7 @@ namespace bririlin.unity.util
 			if (type==0) {
 				if (pros==null) pros = new SecureProperty[size];
 				for (int i=0; i<size; ++i) {
-					SecureProperty p = new SecureProperty(pros[i]);
+					SecureProperty p = new SecureProperty(i < pros.Length ? pros[i] : null);
 					p.Load( StreamUtil.Read(stream,true) );
 					if ( 0<=i && i<pros.Length ) pros[i] = p;
 				}
