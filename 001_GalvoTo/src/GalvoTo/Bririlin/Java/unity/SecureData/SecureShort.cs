@@ -87,6 +87,12 @@ namespace bririlin.unity.util
                     dstArray[i] = new SecureShort();
                 }
             }
+            if (srcArray == dstArray && dstIndex > srcIndex) {
+                for (int i = length - 1; i >= 0; --i) {
+                    dstArray[dstIndex + i].Set(srcArray[srcIndex + i]);
+                }
+                return;
+            }
             for (int i = 0; i < length; ++i) {
                 dstArray[dstIndex + i].Set(srcArray[srcIndex + i]);
             }
