@@ -105,7 +105,7 @@ namespace bririlin.unity.util
 
             hashCode_ = 0;
             for (int i = 0; i < value_.Length; ++i) {
-                hashCode_ ^= value_[i];
+                hashCode_ ^= original_[i];
             }
             return this;
         }
@@ -167,7 +167,8 @@ namespace bririlin.unity.util
         public static void Arraycopy(SecureString[] srcArray, int srcIndex, 
                                      SecureString[] dstArray, int dstIndex, int length)
         {
-            for (int i = 0; i < length; ++i) {
+            for (int k = 0; k < length; ++k) {
+                int i = (srcArray == dstArray && dstIndex > srcIndex) ? length - 1 - k : k;
                 if (srcArray[srcIndex+i]==null) {
                     dstArray[dstIndex+i] = null;
                 }
