@@ -17,7 +17,7 @@ namespace bririlin.unity.io
 		public ByteListOutputStream(int size) : base()
 		{
 			int n = (size + BUFFER_SIZE - 1) / BUFFER_SIZE;
-			_init(n);
+			_init(n > 0 ? n : 1);
 		}
 		protected void  _init(int listNum)
 		{
