@@ -44,7 +44,7 @@ namespace bririlin.unity.system.notification.ui
 		}
 		
 		public void SendString(int id, long delay, String text, String customField = "") {
-			if (!Regex.IsMatch(customField, @"\b@level\s")) {
+			if (!Regex.IsMatch(customField, @"(?<!\S)@level\s")) {
 				customField = "@level 0 " + customField;
 			}
 			customField = "@id " + id + " " + customField;
@@ -56,8 +56,8 @@ namespace bririlin.unity.system.notification.ui
 		}
 		
 		public void SendText(int id, long delay, String text, String customField = "") {
-			customField = "@id " + id + " @multiline on " + customField;
-			SendString(delay, text, customField);
+			customField = "@multiline on " + customField;
+			SendString(id, delay, text, customField);
 		}
 
 		public void SendPushString(String friendId, String text, String customField = "") {
@@ -65,7 +65,7 @@ namespace bririlin.unity.system.notification.ui
 		}
 		
 		public void SendPushString(int id, String friendId, String text, String customField = "") {
-			if (!Regex.IsMatch(customField, @"\b@level\s")) {
+			if (!Regex.IsMatch(customField, @"(?<!\S)@level\s")) {
 				customField = "@level 1 " + customField;
 			}
 			BririlinBase bririlinBase = BririlinBase.GetInstance();
@@ -82,8 +82,8 @@ namespace bririlin.unity.system.notification.ui
 		}
 
 		public void SendPushText(int id, String friendId, String text, String customField = "") {
-			customField = "@id " + id + " @multiline on " + customField;
-			SendPushString(friendId, text, customField);
+			customField = "@multiline on " + customField;
+			SendPushString(id, friendId, text, customField);
 		}
 		
 		internal void DoNotify() {
