@@ -166,6 +166,7 @@ namespace bririlin.unity.io
 			}
 			while (url.IndexOf("NULLGWDOCOMO") != - 1)
 			{
+				url = url.Remove(url.IndexOf("NULLGWDOCOMO"), "NULLGWDOCOMO".Length);
 			}
 			if (url.Contains("?"))
 			{
