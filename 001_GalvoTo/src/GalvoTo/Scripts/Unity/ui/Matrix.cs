@@ -175,6 +175,9 @@ namespace bririlin.unity.ui
 		/// <returns>自分</returns>
 		public Matrix SetConcat(float[] a, float[] b)
 		{
+			if (b == mtx_) {
+				return PreConcat(a);	// bが自分自身の場合はaを前から乗算する
+			}
 			System.Array.Copy(a, 0, mtx_, 0, a.Length);	// aを自分自身にコピーしてbで乗算する
 			PostConcat(b);
 			return this;
