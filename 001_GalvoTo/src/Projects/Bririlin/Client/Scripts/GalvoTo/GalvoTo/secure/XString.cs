@@ -320,7 +320,7 @@ namespace bririlin.unity.secure
 		}
 
 		public int CompareTo(object value) {
-			return Value.CompareTo(value);
+			return Value.CompareTo(value is XString ? ((XString)value).Value : value);
 		}
 
 		public int CompareTo(string strB) {
