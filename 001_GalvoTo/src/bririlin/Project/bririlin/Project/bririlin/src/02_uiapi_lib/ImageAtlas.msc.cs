@@ -221,6 +221,12 @@ namespace bririlin.unity.ui
 							bspMap_[i][j].Clear();
 						}
 					}
+					//ヒント領域をBSPマップに再登録
+					foreach( AtlasRegion hintRegion in hintRegions_.Values ){
+						if( hintRegion.X != -1 ){
+							RegistBSP(hintRegion);
+						}
+					}
 
 					//AtlasRegionの無効化処理。
 					for( int i=0;i<regions.Length;i++ ){
