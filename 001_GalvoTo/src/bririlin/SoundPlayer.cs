@@ -197,6 +197,12 @@ namespace bririlin.unity.ui
 		 * @param volume			音量。0は消音。MFASound#MAX_VOLUMEは最大の音量。
 		 */
 		public void SetVolume(int type, int volume) {
+			if (type == TYPE_MAX) {
+				for (int t = 0; t < TYPE_MAX; t++) {
+					SetVolume(t, volume);
+				}
+				return;
+			}
 			volume_ [type] = volume;
 
 			for (int i = 0; i < playingList_.Size(); i++) {
@@ -242,6 +248,12 @@ namespace bririlin.unity.ui
 		 * @param mute				ミュート状態に設定する。
 		 */
 		public void SetMute(int type, bool mute) {
+			if (type == TYPE_MAX) {
+				for (int t = 0; t < TYPE_MAX; t++) {
+					SetMute(t, mute);
+				}
+				return;
+			}
 			mute_ [type] = mute;
 
 			for (int i = 0; i < playingList_.Size(); i++) {
@@ -360,7 +372,7 @@ namespace bririlin.unity.ui
 			for (int yourPriority = 0; yourPriority <= priority; yourPriority++) {
 				for (int index = 0; index < port_.Length; index++) {
 					if (port_[index].sound.priority_ == yourPriority) {
-						return availablePort;
+						return index;
 					}
 				}
 			}
