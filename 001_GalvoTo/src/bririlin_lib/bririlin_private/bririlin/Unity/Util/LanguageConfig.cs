@@ -223,7 +223,10 @@ namespace bririlin.unity.util
 					if (l == "priority")
 					{
 						result = TryReadInt(r, out current.priority_);
-						current.priority_ = current.priority_ * 100;
+						if (current.priority_ != -1)
+						{
+							current.priority_ = current.priority_ * 100;
+						}
 					}
 					if (l == "flag")
 					{
@@ -250,7 +253,10 @@ namespace bririlin.unity.util
 			for (int i = 0; i < settings_.Count; i++)
 			{
 				Settings s = settings_[i];
-				s.priority_ += (settings_.Count - i);
+				if (s.priority_ != -1)
+				{
+					s.priority_ += (settings_.Count - i);
+				}
 			}
 		}
 
