@@ -494,7 +494,7 @@ namespace bririlin.unity.util
 				}
 				for (int i = 0; i < size; i++)
 				{
-					Property t = new Property(pros[i]);
+					Property t = new Property(i < pros.Length ? pros[i] : null);
 					t.Load(StreamUtil.Read(stream, true));
 					if ((0 <= i) && (i < pros.Length))
 					{
