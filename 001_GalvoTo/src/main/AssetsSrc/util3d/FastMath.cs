@@ -74,7 +74,7 @@ namespace bririlin.unity.m3d4.util3d {
 			// この計算はラジアン値を返すAPIが用意されているので、度数値に変換する
 			float degree = (float)(JMath.ToDegrees(System.Math.Atan2(b, a)));
 			if( b < 0 )
-				degree += 180;
+				degree += 360;
 			return degree;
 		}
 
