@@ -191,7 +191,14 @@ namespace bririlin.unity.ui
             }
             requestFormat_ = format;
             requestFilter_ = filterMode;
-            CreateImage(width, height, requestFormat_, requestFilter_).SetRGBPixels(0, 0, width, height, rgb, 0);
+            Image created = CreateImage(width, height, requestFormat_, requestFilter_);
+            image_ = created.image_;
+            isCreateImage_ = true;
+            lockExpiration_ = true;
+            checkCount_ = created.checkCount_;
+            sourceImageList_.RemoveElement(created);
+            sourceImageList_.AddElement(this);
+            SetRGBPixels(0, 0, width, height, rgb, 0);
             width_ = width;
             height_ = height;
         }
@@ -303,7 +310,7 @@ namespace bririlin.unity.ui
                         int typeAlpha = GetAlphaType(data);
                         if (typeAlpha != -1)
                         {
-                            image.SetAlpha(typeAlpha);
+                            image.SetAlphaType(typeAlpha);
                         }
                         return image;
                     }
@@ -411,7 +418,9 @@ namespace bririlin.unity.ui
                         short id = -1;
                         if ((trans[0] != src[j]) || ((trans[1] & 0xff) != src[j + 1]) || ((trans[2] & 0xff) != src[j + 2]) || ((trans[3] & 0xff) != src[j + 3]) || ((trans[4] & 0xff) != src[j + 4]) || ((trans[5] & 0xff) != src[j + 5]) || ((trans[6] & 0xff) != src[j + 6]))
                         {
-                            voptex.AddElement(src);
+                            short[] ext = new short[OPT_END];
+                            JSystem.Arraycopy(src, j, ext, 0, OPT_END);
+                            voptex.AddElement(ext);
                             id = (short)(voptex.Size() - 1);
                             if (optexMax < id)
                             {
@@ -488,7 +497,9 @@ namespace bririlin.unity.ui
                             short id = -1;
                             if ((trans[0] != src[j]) || ((trans[1] & 0xff) != src[j + 1]) || ((trans[2] & 0xff) != src[j + 2]) || ((trans[3] & 0xff) != src[j + 3]) || ((trans[4] & 0xff) != src[j + 4]) || ((trans[5] & 0xff) != src[j + 5]) || ((trans[6] & 0xff) != src[j + 6]))
                             {
-                                voptex.AddElement(src);
+                                short[] ext = new short[OPT_END];
+                                JSystem.Arraycopy(src, j, ext, 0, OPT_END);
+                                voptex.AddElement(ext);
                                 id = (short)(voptex.Size() - 1);
                                 if (optexMax < id)
                                 {
@@ -710,7 +721,7 @@ namespace bririlin.unity.ui
             {
                 try
                 {
-                    image_ = DecodeByteArray(src);
+                    image_ = DecodeByteArray(src, requestFormat_, requestFilter_);
                     break;
                 }
                 catch (OutOfMemoryException e)
@@ -729,7 +740,7 @@ namespace bririlin.unity.ui
                 int typeAlpha = GetAlphaType(src);
                 if (typeAlpha != -1)
                 {
-                    SetAlpha(typeAlpha);
+                    SetAlphaType(typeAlpha);
                 }
             }
 
@@ -781,6 +792,10 @@ namespace bririlin.unity.ui
                 else
                 {
                     victim.Unuse();
+                }
+                if (sourceImageList_.RemoveElement(victim))
+                {
+                    sourceImagePixels_ -= victim.GetWidth() * victim.GetHeight();	// Unuseが何もせずに戻ったとき
                 }
             }
             if ((this.imageAtlasId_ != -1) && atlasMan_.enable_)
@@ -859,7 +874,7 @@ namespace bririlin.unity.ui
             {
                 return;
             }
-            if (this.alpha_ != alpha)
+            if (this.alpha_ == alpha)
             {
                 return;
             }
@@ -1088,13 +1103,13 @@ namespace bririlin.unity.ui
                 return image;
             }
 
-            if ((imageOffset + colors) > (palette.Length / 3))
+            if ((paletteOffset + colors) > (palette.Length / 3))
             {
-                colors = (palette.Length / 3) - imageOffset;
+                colors = (palette.Length / 3) - paletteOffset;
             }
-            if ((paletteOffset + colors) > paletteInfo[1])
+            if ((imageOffset + colors) > paletteInfo[1])
             {
-                colors = paletteInfo[1] - paletteOffset;
+                colors = paletteInfo[1] - imageOffset;
             }
 
             JSystem.Arraycopy(palette, paletteOffset * 3, image, paletteInfo[0] + (imageOffset * 3), colors * 3);
@@ -1191,7 +1206,7 @@ namespace bririlin.unity.ui
                     }
                     pos += section_size;
                 }
-                while (true);
+                while (pos + 3 < data.Length);
             }
             return result;
         }
@@ -1724,6 +1739,10 @@ namespace bririlin.unity.ui
                     else
                     {
                         img.Unuse();
+                    }
+                    if (sourceImageList_.RemoveElement(img))
+                    {
+                        sourceImagePixels_ -= img.GetWidth() * img.GetHeight();	// Unuseが何もせずに戻ったとき
                     }
                 }
             }
