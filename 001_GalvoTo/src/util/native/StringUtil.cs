@@ -62,6 +62,16 @@ namespace bririlin.unity.native.util {
 		/// <param name="src">文字列</param>
 		/// <param name="sep">分離に使用する文字列</param>
 		/// <returns>分離した文字列配列</returns>
+		static private string[] SplitUnescape(string src, char sep)
+		{
+			string[] tmp = Split(src, sep);
+			for (int i = 0; i < tmp.Length; i++)
+			{
+				tmp[i] = Unescape(tmp[i]);
+			}
+			return tmp;
+		}
+
 		static private string[] Split(string src, char sep)
 		{
 			List<string> list = new List<string>();
@@ -212,11 +222,11 @@ namespace bririlin.unity.native.util {
 			{
 				return null;
 			}
-			String[] tmp = Split(src, '&');
+			String[] tmp = Split(src, ',');
 			String[][] result = new String[tmp.Length][];
 			for (int i = 0; i < result.Length; i++)
 			{
-				result[i] = GetStrArray(tmp[i]);
+				result[i] = SplitUnescape(tmp[i], '&');
 			}
 			return result;
 		}
@@ -232,11 +242,16 @@ namespace bririlin.unity.native.util {
 			{
 				return null;
 			}
-			String[] tmp = Split(src, '@');
+			String[] tmp = Split(src, ',');
 			String[][][] result = new String[tmp.Length][][];
 			for (int i = 0; i < result.Length; i++)
 			{
-				result[i] = GetStrArray2(tmp[i]);
+				String[] mid = Split(tmp[i], '&');
+				result[i] = new String[mid.Length][];
+				for (int j = 0; j < mid.Length; j++)
+				{
+					result[i][j] = SplitUnescape(mid[j], '@');
+				}
 			}
 			return result;
 		}
