@@ -705,7 +705,7 @@ namespace resource
 			if (rhythm == LIFE_RHYTHM_NORMAL)
 			{
 				// 24時なったら
-				if (stateList[STATE_HOUR] == 24)
+				if (stateList[STATE_HOUR] == 0)
 				{
 					result = true;
 				}
