@@ -145,6 +145,8 @@ namespace mySystem.lib.graphics
             this.h = v.h;
             this.drawFlag = v.drawFlag;
             this.imageID = v.imageID;
+            this.animeID = v.animeID;
+            this.animeState = v.animeState;
         }
         /// <summary>
         /// MySpriteクラスのコピー
@@ -154,12 +156,16 @@ namespace mySystem.lib.graphics
         {
             this.x = v.x;
             this.y = v.y;
+            this.offx = v.offx;
+            this.offy = v.offy;
             this.u = v.u;
             this.v = v.v;
             this.w = v.w;
             this.h = v.h;
             this.drawFlag = v.drawFlag;
             this.imageID = v.imageID;
+            this.animeID = v.animeID;
+            this.animeState = v.animeState;
         }
         /// <summary>
         /// Spriteの中心座標を取得
