@@ -59,7 +59,7 @@ namespace mySystem.ui {
                 return range1;
             }
             if (range1 < 0 && range2 < 0) {
-                return range1;
+                return -GetRand(c, -range1, -range2);
             }
             int i = 0;
             //もし負の値が入力されても、最小値まで返す
@@ -74,7 +74,7 @@ namespace mySystem.ui {
                 rangeMin = range1;
             }
             while (true) {
-                i = GetRand(c, JMath.Abs(rangeMax) + 1);
+                i = GetRand(c, (JMath.Abs(rangeMax) > JMath.Abs(rangeMin) ? JMath.Abs(rangeMax) : JMath.Abs(rangeMin)) + 1);
                 if (rangeMin <= i && i <= rangeMax) {
                     break;
                 }
@@ -102,7 +102,7 @@ namespace mySystem.ui {
             }
             //強制的に変換した変数よりも確保する配列の数を求める
             int len = i + j;
-            if (0 < range1 && 0 < range2) {
+            if ((0 < range1 && 0 < range2) || (range1 < 0 && range2 < 0)) {
                 if (i < j) {
                     len = j - i;
                 }
