@@ -250,6 +250,8 @@ namespace resource
 						regist_ = null;
 						
 						cmPage_ = 0;
+						if (cmImage_ != null) cmImage_.Dispose();
+						cmImage_ = ImageManager.LoadImage(cmImageData_[cmPageTable_[cmPage_]]);
 						state_ = STATE_CM;
 					}
 					break;
@@ -703,8 +705,8 @@ namespace resource
 					int ofx = GraphicsEx.getDrawOffsetPosX();
 					int ofy = GraphicsEx.getDrawOffsetPosY();
 					
-					GameView.AddTouch(g, 1, ofy, ofy, 120, 64, 65552, TouchOption.Create().Margin(0, 0, 15, 0));
-					GameView.AddTouch(g, 1, ofy + 120, ofy, 120, 64, 65554, TouchOption.Create().Margin(0, 0, 15, 0));
+					GameView.AddTouch(g, 1, ofx, ofy, 120, 64, 65552, TouchOption.Create().Margin(0, 0, 15, 0));
+					GameView.AddTouch(g, 1, ofx + 120, ofy, 120, 64, 65554, TouchOption.Create().Margin(0, 0, 15, 0));
 					
 					GraphicsEx.SetOffsetPos(0, 0);
 					
@@ -761,7 +763,9 @@ namespace resource
 						GraphicsEx.DrawStringEx(g, BririlinText.LT("通信中"), 102, 166 + gy_ + 12, 1);
 					}
 
-					Human.DrawHuman(g, 0, ad.player.headID_, ad.player.bodyID_, 10, 189);
+					if (ad.player != null) {
+						Human.DrawHuman(g, 0, ad.player.headID_, ad.player.bodyID_, 10, 189);
+					}
 					Human.DrawHuman(g, 2, 8, 5, 202, 189);
 				
 					break;
