@@ -512,7 +512,7 @@ namespace objects {
 				} else if(defType == 4) {
 					obj = roomDrawInfo[0];
 				} else {
-					obj = objList[defType][0][0];
+					obj = objList[defType][defType == 3 ? objType_ : 0][0];
 				}
 
 				if(defType == 0) {//desk
