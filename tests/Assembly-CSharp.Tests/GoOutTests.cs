@@ -118,6 +118,8 @@ public class GoOutTests : System.IDisposable
 		IApplication app = Studio(300);
 		AppData ap = AppData.GetInstance();
 		ap.player.comicTheme_[0] = 1;	// ﾗﾝｸ1の売り場に並ぶﾃｰﾏ0はまだ持っていない
+		ap.player.comicTheme_[1] = 1;	// ﾗﾝｸ2のﾃｰﾏ1も
+		ap.player.comicRank_ = 2;
 		ap.UpDataShopList();
 		int row = System.Array.FindIndex(ap.problemData_, d => d.name == "ﾃｰﾏ購入");
 		for (int i = 0; i < ap.problemData_.Length; i++)
@@ -133,6 +135,7 @@ public class GoOutTests : System.IDisposable
 		Assert.Equal(0, ap.player.comicTheme_[0]);
 		Assert.Equal(100 - 30, ap.player.stateList[8]);
 		Assert.Equal(300, ap.player.haveMoney);
+		Assert.Equal(1, ap.player.problemList[row][0]);	// 売り場にﾃｰﾏが残る間はﾃｰﾏ購入も残る
 	}
 
 	[Fact]

@@ -55,7 +55,7 @@ namespace resource
 				int size = ((Vector)this.problemList_[this.winFocus_[0]]).Size();
 				if (size <= this.problemFocus_[this.winFocus_[0]])
 				{
-					this.problemFocus_[this.winFocus_[0]] = size;
+					this.problemFocus_[this.winFocus_[0]] = size > 0 ? size - 1 : 0;
 				}
 				if (size != 0)
 				{
@@ -442,7 +442,7 @@ namespace resource
 							{
 								if (this.dialog_.Process())
 								{
-									bool atFlag = true;
+									bool atFlag = false;
 									if (this.dialog_.getStateType_ == 0 && ((java.util.Vector)this.ap_.player.shopPlanList_).Size() <= 0)
 									{
 										atFlag = true;
