@@ -1030,7 +1030,7 @@ namespace mySystem.ui
             {
                 tempY = minCameraArea_.y;
             }
-            cameraPos_.SetPos(tempX, tempY);
+            cameraPos_.SetPos(tempX / 4096, tempY / 4096);
         }
         /// <summary>
         /// カメラ位置を取得
