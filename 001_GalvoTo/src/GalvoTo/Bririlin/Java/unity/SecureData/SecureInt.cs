@@ -95,7 +95,8 @@ namespace bririlin.unity.util
                     dstArray[i] = new SecureInt();
                 }
             }
-            for (int i = 0; i < length; ++i) {
+            for (int k = 0; k < length; ++k) {
+                int i = (srcArray == dstArray && dstIndex > srcIndex) ? length - 1 - k : k;
                 dstArray[dstIndex + i].Set(srcArray[srcIndex + i]);
             }
         }

@@ -151,8 +151,9 @@ namespace bririlin.unity.util
 					dstArray[i] = new SecureByte();
 				}
 			}
-			for (int i = 0; i < length; i++)
+			for (int k = 0; k < length; k++)
 			{
+				int i = (srcArray == dstArray && dstIndex > srcIndex) ? length - 1 - k : k;
 				dstArray[dstIndex + i].Set(srcArray[srcIndex + i]);
 			}
 		}
