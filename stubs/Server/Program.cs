@@ -1,6 +1,6 @@
 // Stand-in for the game's servers (game server, common server, backup server, score CGIs): the entry point that
 // runs the stand-in on its own, `dotnet run --project stubs/Server [port]` (port 8620 by default, as in
-// 002_Assets/Resources/server.txt), until Enter is pressed or the process ends. It prints one line a request: the
+// Assets/Resources/server.txt), until Enter is pressed or the process ends. It prints one line a request: the
 // CGI, the user id the request came with and the start of the answer.
 using System;
 using System.Threading;

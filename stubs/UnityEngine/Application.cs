@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine.Application): the engine can't run here; the network is reachable,
-// the platform is a Linux player, and the data path is the project's 002_Assets folder (Unity's Assets).
+// the platform is a Linux player, and the data path is the project's Assets folder.
 using System.IO;
 
 namespace UnityEngine

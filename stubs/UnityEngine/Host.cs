@@ -22,8 +22,8 @@ namespace StandIn
 		internal static Vector3 mousePosition_;
 		internal static int touchCount_;
 
-		/// <summary>The folder Resources.Load reads: $UNITYENGINE_RESOURCES, or 002_Assets/Resources in the
-		/// nearest folder above the program (or the working folder) that holds 002_Assets.</summary>
+		/// <summary>The folder Resources.Load reads: $UNITYENGINE_RESOURCES, or Assets/Resources in the
+		/// nearest folder above the program (or the working folder) that holds it.</summary>
 		public static string ResourcesFolder
 		{
 			get
@@ -32,7 +32,7 @@ namespace StandIn
 				{
 					resourcesFolder_ = Environment.GetEnvironmentVariable("UNITYENGINE_RESOURCES")
 						?? FindResources(AppContext.BaseDirectory) ?? FindResources(Directory.GetCurrentDirectory())
-						?? Path.Combine(Directory.GetCurrentDirectory(), "002_Assets", "Resources");
+						?? Path.Combine(Directory.GetCurrentDirectory(), "Assets", "Resources");
 				}
 				return resourcesFolder_;
 			}
@@ -43,9 +43,9 @@ namespace StandIn
 		{
 			for (DirectoryInfo dir = new DirectoryInfo(from); dir != null; dir = dir.Parent)
 			{
-				if (Directory.Exists(Path.Combine(dir.FullName, "002_Assets")))
+				if (Directory.Exists(Path.Combine(dir.FullName, "Assets", "Resources")))
 				{
-					return Path.Combine(dir.FullName, "002_Assets", "Resources");
+					return Path.Combine(dir.FullName, "Assets", "Resources");
 				}
 			}
 			return null;

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine.Resources): the engine can't run here and there are no built assets;
-// Load reads 002_Assets/Resources/ (a font file, a PNG or JPEG image, a WAV sound) and otherwise answers null, or a
+// Load reads Assets/Resources/ (a font file, a PNG or JPEG image, a WAV sound) and otherwise answers null, or a
 // blank placeholder where the project needs one: the default font, a silent sound of one second, and the
 // "Prefabs/Offscreen" prefab, a GameObject with a Camera.
 using System;

@@ -7,7 +7,7 @@ namespace bririlin.unity.io
 	/// ファイル保存領域.
 	/// 種類(StorageType)ごとにフォルダを持ち、その下のファイルを読み書きします。
 	/// フォルダは起動時に SetRoot で指定できます。
-	/// 指定が無ければ、同梱データ(3)は 002_Assets/Resources、アプリ領域(1)はユーザーのローカルデータ領域です。
+	/// 指定が無ければ、同梱データ(3)は Assets/Resources、アプリ領域(1)はユーザーのローカルデータ領域です。
 	/// </summary>
 	public class Storage
 	{
@@ -151,13 +151,13 @@ namespace bririlin.unity.io
 		}
 
 		/// <summary>
-		/// 実行フォルダから上へたどって 002_Assets/Resources を探します
+		/// 実行フォルダから上へたどって Assets/Resources を探します
 		/// </summary>
 		private static string FindResources()
 		{
 			foreach (string start in new string[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() }) {
 				for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent) {
-					string path = Path.Combine(d.FullName, "002_Assets", "Resources");
+					string path = Path.Combine(d.FullName, "Assets", "Resources");
 					if (Directory.Exists(path)) {
 						return path;
 					}
