@@ -1974,14 +1974,14 @@ namespace objects
 					o.materMaxExpCount_++; 
 
 					errLine_ = 5; 
-					Int32 materBourusu = 0; 
+					Int32 theaterBonus = 0; 
 					Vector v = ap_.GetRoomAllObj (); 
 					for ( Int32 i = 0; i < v.Size (); i++ ) { 
 						RoomObject obj2 = ( RoomObject )v.ElementAt( i ); 
 						if ( obj2.defType == 4 ) { 
 							if ( ap_.objData_[obj2.defType][obj2.objType_].name.Equals( "ﾌﾟﾗｲﾍﾞｰﾄｼｱﾀｰ" ) 
 									|| ap_.objData_[obj2.defType][obj2.objType_].name.Equals( system.KairoText.LT( "ﾌﾟﾗｲﾍﾞｰﾄｼｱﾀｰ" ) ) ) { 
-								materBourusu = ANIM_EVENT_RIGHT_DRAW;
+								theaterBonus = ANIM_EVENT_RIGHT_DRAW;
 							}
 						}
 					}
@@ -1999,7 +1999,7 @@ namespace objects
 
 	                            o.meterMaxCount_[ i ] = 0; 
 								if ( mySystem.ui.CanvasEx.GetRandInt( gc_, 100 ) 
-										<= tmp[ 1 ] + materBourusu ) { 
+										<= tmp[ 1 ] + theaterBonus ) { 
 
 									MySprite draw = null; 
 									if ( obj.defType == 2 ) { 
@@ -3637,7 +3637,7 @@ namespace objects
 		/// <param name="anim">アニメーション番号</param>
 		/// <param name="frame">コマ番号</param>
 		/// <param name="scale">拡大率（％）</param>
-		public static void UWOON_MarudeOrewaNingenKaryokuHatsudenzyoDa( bririlin.unity.ui.Graphics g, Int32 x, Int32 y, 
+		public static void DrawHumanScaled( bririlin.unity.ui.Graphics g, Int32 x, Int32 y, 
 					Int32 body, Int32 head, Int32 anim, Int32 frame, Int32 scale = 100 ) { 
 			main.AppData ap = main.AppData.GetInstance(); 
 			bririlin.unity.ui.Matrix matrix = null; 

@@ -513,14 +513,14 @@ namespace resource
 				if (cmove[0] == 0)
 				{
 					this.ap_.player.problemList[cpd.ID][2]--;
-					bool lanmark = false;
+					bool superUp = false;
 					if (this.ap_.player.problemList[cpd.ID][2] <= 0)
 					{
-						lanmark = true;
+						superUp = true;
 						this.ap_.player.problemList[cpd.ID][2] = CanvasEx.GetRand(this.gc_, 6, 10);
 					}
 					this.refreshBackImgFlag_ = true;
-					((java.util.Vector)this.ap_.subEvent).InsertElementAt((object)CreateGrowUpWindow(-1, cpd, int.MinValue, lanmark), 0);
+					((java.util.Vector)this.ap_.subEvent).InsertElementAt((object)CreateGrowUpWindow(-1, cpd, int.MinValue, superUp), 0);
 					Vector ev = new Vector();
 					if (cpd.ID == 50 && this.ap_.CheckExeEvent(68))
 					{

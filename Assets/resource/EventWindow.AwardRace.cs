@@ -492,7 +492,7 @@ namespace resource
 				ap_.Draw_MenuList1_20_KNOW(g, 43, 151);
 				GraphicsEx.DrawAnchorString(g, BririlinText.LT("を使った"), 140, 149, 2);
 
-				String[] KankyoKissPrivateSingle_slot = new String[] { BririlinText.LT("初挑戦"), BririlinText.LT("最悪"), BririlinText.LT("微妙"), BririlinText.LT("普通"), BririlinText.LT("良作"), BririlinText.LT("傑作") };
+				String[] combiLabels = new String[] { BririlinText.LT("初挑戦"), BririlinText.LT("最悪"), BririlinText.LT("微妙"), BririlinText.LT("普通"), BririlinText.LT("良作"), BririlinText.LT("傑作") };
 				//今作品の組合せから追加
 				int combi = 0;
 				if (ap_.player.comicCombiFirstFlag_[ap_.comTheme_[com.setting_[1]].ID][com.setting_[2]] == 0)
@@ -524,7 +524,7 @@ namespace resource
 							col = bririlin.unity.ui.Graphics.GetColorOfRGB(255, 255, 128);
 							break;
 					}
-					GraphicsEx.DrawStringBoldEx(g, KankyoKissPrivateSingle_slot[combi + 2 + 1], 66, 166, col, GraphicsEx.DEFAULT_COLOR_BLACK, 4);
+					GraphicsEx.DrawStringBoldEx(g, combiLabels[combi + 2 + 1], 66, 166, col, GraphicsEx.DEFAULT_COLOR_BLACK, 4);
 					g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
 					GraphicsEx.DrawAnchorString(g, BririlinText.LT("な組合せ"), 69, 166, 1);
 				}

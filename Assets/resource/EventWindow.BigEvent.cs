@@ -228,8 +228,8 @@ namespace resource
                                     rate += ((int[])winCom_.rankHistory.ElementAt(m))[0];
                                 }
                                 rate /= winCom_.rankHistory.Size() - 1;
-                                int recticRate = ((int[])winCom_.rankHistory.LastElement())[0];
-                                bigEventSubRate_ = CanvasEx.GetRand(gc_, recticRate, rate);
+                                int lastRank = ((int[])winCom_.rankHistory.LastElement())[0];
+                                bigEventSubRate_ = CanvasEx.GetRand(gc_, lastRank, rate);
                                 winCom_.comicSaleRate_ -= bigEventSubRate_;
                                 if (0 < winCom_.comicSaleRate_ / 160)
                                 {

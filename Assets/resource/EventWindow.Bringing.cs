@@ -237,8 +237,8 @@ namespace resource
 
         public static EventWindow CreateBringing(int after, script.Publisher pub)
         {
-            EventWindow surotto = new EventWindow(TYPE_BRINGING, after, 0);
-            surotto.winPub_ = pub;
+            EventWindow window = new EventWindow(TYPE_BRINGING, after, 0);
+            window.winPub_ = pub;
             
             ObjectBase.BALLOON[] comicBalloons = new ObjectBase.BALLOON[] 
 												{
@@ -261,7 +261,7 @@ namespace resource
             bringingComment_[1] = queryBalloon[CanvasEx.GetRandInt(Canvas.GetInstance(), queryBalloon.Length)];
             bringingComment_[2] = answerBalloon[CanvasEx.GetRandInt(Canvas.GetInstance(), answerBalloon.Length)];
 
-            return surotto;
+            return window;
         }
 
         private bool ProBringing()
@@ -472,12 +472,12 @@ namespace resource
 
         public static EventWindow CreateEvaluation(int after, Comic com, script.Publisher pub, int judg)
         {
-            EventWindow survivor = new EventWindow(TYPE_EVALUATION, after, 0);
-            survivor.winPub_ = pub;
-            survivor.winCom_ = com;
-            survivor.winExeNum_ = judg;
+            EventWindow window = new EventWindow(TYPE_EVALUATION, after, 0);
+            window.winPub_ = pub;
+            window.winCom_ = com;
+            window.winExeNum_ = judg;
 
-            return survivor;
+            return window;
         }
 
         private bool ProEvaluation()

@@ -439,8 +439,8 @@ namespace resource
 					} else {
 						// 経過
 						if (goOutTime_ > 0) {
-							int rezaCol = winExeNum_ == 2 || winExeNum_ == 3 ? GraphicsEx.DEFAULT_COLOR_GRAY : GraphicsEx.DEFAULT_COLOR_BLACK;
-							DrawWindowBottom (g, dispW, dispH - 14, KairoText.LT ("\u5e30\u5bb6\u3059\u308b"), true, -1, rezaCol, -1);
+							int returnHomeCol = winExeNum_ == 2 || winExeNum_ == 3 ? GraphicsEx.DEFAULT_COLOR_GRAY : GraphicsEx.DEFAULT_COLOR_BLACK;
+							DrawWindowBottom (g, dispW, dispH - 14, KairoText.LT ("\u5e30\u5bb6\u3059\u308b"), true, -1, returnHomeCol, -1);
 						}
 					}
 

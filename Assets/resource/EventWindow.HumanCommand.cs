@@ -107,9 +107,9 @@ namespace resource
 						GraphicsEx.DrawImageEx(g,ap_.getFloorSetImg().GetImg(14),x2+obj.x+EventWindow.CALL_MENU_PRIZE,y2+obj.y+ 6,0,11,19,10);//#238
 						GraphicsEx.DrawImageEx(g,ap_.getFloorSetImg().GetImg(14),x2+obj.x+EventWindow.TYPE_DEBUG_HUMAN_ANIME,y2+obj.y-2,19,1,21,12);//#238
 		
-						Human.UWOON_MarudeOrewaNingenKaryokuHatsudenzyoDa(g, xx,      yy     ,2,6,0,aboutFrame_/10%Human.animList[0].Length,100);//#278
+						Human.DrawHumanScaled(g, xx,      yy     ,2,6,0,aboutFrame_/10%Human.animList[0].Length,100);//#278
 		
-						Human.UWOON_MarudeOrewaNingenKaryokuHatsudenzyoDa(g, X2,Y2,EventWindow.TYPE_REQUEST,EventWindow.TYPE_REQUEST,9,
+						Human.DrawHumanScaled(g, X2,Y2,EventWindow.TYPE_REQUEST,EventWindow.TYPE_REQUEST,9,
 						                                                  2+(aboutFrame_/3)%(Human.animList[9].Length-2),100);//#278
 						
 						GraphicsEx.DrawStringEx(g,KairoText.LT("まんが一本道〆"),78,166,1);

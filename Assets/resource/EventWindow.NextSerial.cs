@@ -228,12 +228,12 @@ public partial class EventWindow
 					KairoText.LT("<0>冊を記録しました。",CanvasEx.CommaSeparate(comic.comicSaleAllNum_)),
 					KairoText.LT("次回連載も、うちでよろしくお願いしますね。"),
 					KairoText.LT("それでは失礼します。")};
-				int loyaltyDonus = publisher.confidence_;
+				int oldConfidence = publisher.confidence_;
 				comic.serialNum_  = publisher.maxSerialNum_;
 				ret.dialog_ = CreateTalkWindow(-1,publisher.headID_,publisher.bodyID_,publisher.name,msgBuf,string.Empty);
 				ret.grandFinal_ = true;
 				publisher.confidence_ = 5 ;
-				if(loyaltyDonus < publisher.confidence_){
+				if(oldConfidence < publisher.confidence_){
 					(AppData.GetInstance().subEvent as java.util.Vector<object>).AddElement(CreateConfidenceChange(-1,publisher,1));
 				}
 			}
@@ -390,11 +390,11 @@ public partial class EventWindow
 					ap_.player.requestState_[ap_.player.requestIndex_] = 0;
 					ap_.player.createType_ = 0;
 					comic.comicState_ = 13;
-					int loyaltyDonus = publisher.confidence_;
+					int oldConfidence = publisher.confidence_;
 					publisher.confidence_ -= 2;
 					publisher.visitWait_ = 2;
 					ap_.player.serialIndex_=int.MinValue;
-					if(loyaltyDonus > publisher.confidence_){
+					if(oldConfidence > publisher.confidence_){
 						(ap_.subEvent as java.util.Vector<object>).AddElement(CreateConfidenceChange(-1,publisher,2));
 					}
 					return true;

@@ -276,28 +276,28 @@ namespace resource {
 				if(selectPubMode_ == 0) {
 					DrawWindowBottom(g, width, height - 14, KairoText.LT("決定"), true, -1, -1, -1);
 				} else { 
-					int pppx = 0;
+					int offsetX = 0;
 					g.SetColor(Graphics.GetColorOfRGB(72, 128, DISP_PAGE_ARRORW_SPACE));
-					GraphicsEx.DrawRectEx(g, pppx + 8, height - TYPE_GROW_ASSI, 104, 24);
+					GraphicsEx.DrawRectEx(g, offsetX + 8, height - TYPE_GROW_ASSI, 104, 24);
 					g.SetColor(Graphics.GetColorOfRGB(160, 192, 255));
-					GraphicsEx.FillRectEx(g, pppx + 8+1, height - TYPE_GROW_ASSI+1, 103, 23);
+					GraphicsEx.FillRectEx(g, offsetX + 8+1, height - TYPE_GROW_ASSI+1, 103, 23);
 					g.SetColor(Graphics.GetColorOfRGB(192, 212, 255));
-					GraphicsEx.FillRectEx(g, pppx + 8+1+TYPE_GET_STATE, height - TYPE_GROW_ASSI+2, TYPE_GET_EXP, 21);
-					GraphicsEx.DrawStringBoldEx(g, KairoText.LT("読切"), pppx + 8+10, height - TYPE_GROW_ASSI+2+CALL_MENU_NETRANK, GraphicsEx.DEFAULT_COLOR_WHITE,GraphicsEx.DEFAULT_COLOR_BLACK, 1);
-					GraphicsEx.DrawStringBoldEx(g, pub.readOneAutoDenial_ == 0 ? KairoText.LT("拒否") : KairoText.LT("手動"), pppx + 8+10 + TYPE_AWARD_RACE, height - TYPE_GROW_ASSI+2+CALL_MENU_NETRANK,
+					GraphicsEx.FillRectEx(g, offsetX + 8+1+TYPE_GET_STATE, height - TYPE_GROW_ASSI+2, TYPE_GET_EXP, 21);
+					GraphicsEx.DrawStringBoldEx(g, KairoText.LT("読切"), offsetX + 8+10, height - TYPE_GROW_ASSI+2+CALL_MENU_NETRANK, GraphicsEx.DEFAULT_COLOR_WHITE,GraphicsEx.DEFAULT_COLOR_BLACK, 1);
+					GraphicsEx.DrawStringBoldEx(g, pub.readOneAutoDenial_ == 0 ? KairoText.LT("拒否") : KairoText.LT("手動"), offsetX + 8+10 + TYPE_AWARD_RACE, height - TYPE_GROW_ASSI+2+CALL_MENU_NETRANK,
 						pub.readOneAutoDenial_ == 0 ? GraphicsEx.DEFAULT_COLOR_RED : GraphicsEx.DEFAULT_COLOR_BLACK, GraphicsEx.DEFAULT_COLOR_WHITE, 2);
-					AddTouchListEx(4,pppx + 8, height - TYPE_GROW_ASSI, 104, 24 ,25, TouchOption.Create().Margin(5,5,5,5));
-					pppx += 115;
+					AddTouchListEx(4,offsetX + 8, height - TYPE_GROW_ASSI, 104, 24 ,25, TouchOption.Create().Margin(5,5,5,5));
+					offsetX += 115;
 					g.SetColor(Graphics.GetColorOfRGB(72, 128, DISP_PAGE_ARRORW_SPACE));
-					GraphicsEx.DrawRectEx(g, pppx + 8, height - TYPE_GROW_ASSI, 104, 24);
+					GraphicsEx.DrawRectEx(g, offsetX + 8, height - TYPE_GROW_ASSI, 104, 24);
 					g.SetColor(Graphics.GetColorOfRGB(160, 192, 255));
-					GraphicsEx.FillRectEx(g, pppx + 8 + 1, height - TYPE_GROW_ASSI + 1, 103, 23);
+					GraphicsEx.FillRectEx(g, offsetX + 8 + 1, height - TYPE_GROW_ASSI + 1, 103, 23);
 					g.SetColor(Graphics.GetColorOfRGB(192, 212, 255));
-					GraphicsEx.FillRectEx(g, pppx + 8 + 1 + TYPE_GET_STATE, height - TYPE_GROW_ASSI + 2, TYPE_GET_EXP, 21);
-					GraphicsEx.DrawStringBoldEx(g, KairoText.LT("連載"), pppx + 8 + 10, height - TYPE_GROW_ASSI + 2 + CALL_MENU_NETRANK, GraphicsEx.DEFAULT_COLOR_WHITE, GraphicsEx.DEFAULT_COLOR_BLACK, 1);
-					GraphicsEx.DrawStringBoldEx(g, pub.serialAutoDenial_ == 0 ? KairoText.LT("拒否") : KairoText.LT("手動"), pppx + 8 + 10 + TYPE_AWARD_RACE, height - TYPE_GROW_ASSI + 2 + CALL_MENU_NETRANK,
+					GraphicsEx.FillRectEx(g, offsetX + 8 + 1 + TYPE_GET_STATE, height - TYPE_GROW_ASSI + 2, TYPE_GET_EXP, 21);
+					GraphicsEx.DrawStringBoldEx(g, KairoText.LT("連載"), offsetX + 8 + 10, height - TYPE_GROW_ASSI + 2 + CALL_MENU_NETRANK, GraphicsEx.DEFAULT_COLOR_WHITE, GraphicsEx.DEFAULT_COLOR_BLACK, 1);
+					GraphicsEx.DrawStringBoldEx(g, pub.serialAutoDenial_ == 0 ? KairoText.LT("拒否") : KairoText.LT("手動"), offsetX + 8 + 10 + TYPE_AWARD_RACE, height - TYPE_GROW_ASSI + 2 + CALL_MENU_NETRANK,
 						pub.serialAutoDenial_ == 0 ? GraphicsEx.DEFAULT_COLOR_RED : GraphicsEx.DEFAULT_COLOR_BLACK, GraphicsEx.DEFAULT_COLOR_WHITE, 2);
-					AddTouchListEx(4, pppx + 8, height - TYPE_GROW_ASSI, 104, 24,TYPE_DEBUG_HUMAN_ANIME, TouchOption.Create().Margin(5,5,5,5));
+					AddTouchListEx(4, offsetX + 8, height - TYPE_GROW_ASSI, 104, 24,TYPE_DEBUG_HUMAN_ANIME, TouchOption.Create().Margin(5,5,5,5));
 				}
 			}
 			if (winFocus_[1] == 1) {

@@ -185,9 +185,9 @@ namespace resource
 							if (winFocus_[13] != -1) {
 								int x = 90;
 								int y = cnt * 15;
-								int soyamtX = 90 * ((winFocus_[13] - 100) / 15);
-								int soyamtY = 23 * ((winFocus_[13] - 100) % 15);
-								GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(175), x, y, soyamtX, soyamtY, 90, 23);
+								int srcX = 90 * ((winFocus_[13] - 100) / 15);
+								int srcY = 23 * ((winFocus_[13] - 100) % 15);
+								GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(175), x, y, srcX, srcY, 90, 23);
 								ObjectBase.DrawFukidashi(g, x + 36, y, (ObjectBase.BALLOON)winFocus_[13]);
 								GraphicsEx.DrawStringEx(g, KairoText.LT("←<0>番→", winFocus_[13]), 160, 20 + cnt * 15);
 							}

@@ -258,42 +258,42 @@ namespace resource
 				g.SetColor (GraphicsEx.DEFAULT_COLOR_WHITE);
 				g.FillRect (13, 176, 212, 16);
 				if (ap_.player.createType_ == 2 || ap_.player.createType_ == 3 || createMode_ == 2) {//603
-					int idPearExeffect = int.MinValue;
+					int knowEffectIndex = int.MinValue;
 					for (int i = 0; i < ap_.knowEffect_.Length; i++) {//604
-						if (idPearExeffect == int.MinValue) {//605
+						if (knowEffectIndex == int.MinValue) {//605
 							if (ap_.knowEffect_ [i].CheckExEffect (createComic)) {//606
-								idPearExeffect = i;
+								knowEffectIndex = i;
 							}//606
 						}//605
 					}//604
 					string prestr = String.Empty;
-					if (idPearExeffect != int.MinValue) {//604
-						prestr = ap_.knowEffect_ [idPearExeffect].name_;
+					if (knowEffectIndex != int.MinValue) {//604
+						prestr = ap_.knowEffect_ [knowEffectIndex].name_;
 					} else {//604
 						for (int i = 0; i < ap_.knowEffect_.Length; i++) {//605
-							if (idPearExeffect == int.MinValue) {//606
+							if (knowEffectIndex == int.MinValue) {//606
 								if (ap_.knowEffect_ [i].CheckUseKnowCheck (createComic, addKnowPoint_)) {//607
-									idPearExeffect = i;
+									knowEffectIndex = i;
 									prestr = ap_.knowEffect_ [i].name_;
 								}//607
 							}//606
 						}//605
 					}//604
 					if (createMode_ == 2) {//604
-						idPearExeffect = createComic.knowEffectHistory_ [createComic.knowEffectHistory_.Length - 1];
-						if (idPearExeffect != int.MinValue) {//605
-							if (ap_.knowEffect_ [idPearExeffect].attribute_ == 0) {//606
-								idPearExeffect = int.MinValue;
+						knowEffectIndex = createComic.knowEffectHistory_ [createComic.knowEffectHistory_.Length - 1];
+						if (knowEffectIndex != int.MinValue) {//605
+							if (ap_.knowEffect_ [knowEffectIndex].attribute_ == 0) {//606
+								knowEffectIndex = int.MinValue;
 								for (int i = 0; i < ap_.knowEffect_.Length; i++) {//607
-									if (idPearExeffect == int.MinValue) {//608
+									if (knowEffectIndex == int.MinValue) {//608
 										if (ap_.knowEffect_ [i].CheckUseKnowCheck (createComic, addKnowPoint_)) {//609
-											idPearExeffect = i;
+											knowEffectIndex = i;
 											prestr = ap_.knowEffect_ [i].name_;
 										}//609
 									}//608
 								}//607
 							} else {//606
-								prestr = ap_.knowEffect_ [idPearExeffect].name_;
+								prestr = ap_.knowEffect_ [knowEffectIndex].name_;
 							}//606
 						}//605
 					}//604

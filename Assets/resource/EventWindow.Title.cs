@@ -537,9 +537,9 @@ namespace resource
             for (int i = 1; i < ew.planComic_.planHistory_.Length; i++) {
                 if (ew.planComic_.planHistory_[i] != 0) {
                     for (int il = ew.openPlanList_.Size() - 1; 0 <= il; il--) {
-                        PlanData ititi = (PlanData)ew.openPlanList_.ElementAt(il);
-                        if (ititi.ID == ew.planComic_.planHistory_[i]) {
-                            ew.openPlanList_.RemoveElement(ititi);
+                        PlanData openPlan = (PlanData)ew.openPlanList_.ElementAt(il);
+                        if (openPlan.ID == ew.planComic_.planHistory_[i]) {
+                            ew.openPlanList_.RemoveElement(openPlan);
                         }
                     }
                 }

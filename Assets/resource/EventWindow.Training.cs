@@ -19,7 +19,7 @@ namespace resource
 			growUpStepCount_ += 3;
 			if (winExeNum_ < 5)
 			{
-				if (winExeNum_ != 4 || bokuno_atamaga_henni_nacchauyo <= 0)
+				if (winExeNum_ != 4 || growUpHoldCount_ <= 0)
 				{
 					growUpCount_.CountTypePassCountLoop(false, Human.animList[20].Length - 1);
 				}
@@ -31,8 +31,8 @@ namespace resource
 			}
 			if (winExeNum_ == 4 && 100 <= growUpStepCount_ * 100 / 80)
 			{
-				bokuno_atamaga_henni_nacchauyo++;
-				if (bokuno_atamaga_henni_nacchauyo > 6)
+				growUpHoldCount_++;
+				if (growUpHoldCount_ > 6)
 				{
 					growUpCount_.SetPassCount(0);
 					winExeNum_++;
@@ -243,7 +243,7 @@ namespace resource
 			GraphicsEx.DrawAnchorString(g, title, 89, 77, 131, 0, GraphicsEx.ANCHOR_WIDTH_CENTER);
 			if (100 <= growUpStepCount_ * 100 / 80)
 			{
-				if (winExeNum_ != 4 || bokuno_atamaga_henni_nacchauyo <= 0)
+				if (winExeNum_ != 4 || growUpHoldCount_ <= 0)
 				{
 					GraphicsEx.DrawAnchorString(g, KairoText.LT("習得!!"), 89, 95, 131, 0, GraphicsEx.ANCHOR_WIDTH_CENTER);
 				}

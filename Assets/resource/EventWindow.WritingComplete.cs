@@ -708,10 +708,10 @@ namespace resource
 						}
 						if(pu.exeSerialNum_==0 /*持込*/ && pu.getTrophyFlag_[0]==1)
 						{
-							string balun="";
+							string balloonText="";
 							if(judg[0]!=1)//良
 							{
-								balun=KairoText.LT("ムムム！<page>…はい。<br><br>これは、いい原稿ですね。"  
+								balloonText=KairoText.LT("ムムム！<page>…はい。<br><br>これは、いい原稿ですね。"  
 								+"<page>これなら新人賞でもいい勝負になるでしょう。<br>次の新人賞に回しますね。");
 								//新人賞に回してOK
 								_com.publisherIndex_=writingCompPublishIndex_;
@@ -722,7 +722,7 @@ namespace resource
 							else//持ち込みダメ
 							{
 								_com.comicState_=8;
-								balun=bririlin.unity.util.Language.LT("うーむ…<page>ちょっと…<br>これはつまらないなぁ。<page>才能はあると思いますので…<br>次もうちに持ち込みしてくださいね。","");
+								balloonText=bririlin.unity.util.Language.LT("うーむ…<page>ちょっと…<br>これはつまらないなぁ。<page>才能はあると思いますので…<br>次もうちに持ち込みしてくださいね。","");
 							}
 							
 							//持ち込みのあいさつ追加
@@ -734,7 +734,7 @@ namespace resource
 							}
 							
 							string[] _tStr=new string[]{KairoText.LT("",aisatu),
-							KairoText.LT("",balun)};
+							KairoText.LT("",balloonText)};
 							ap_.subEvent.InsertElementAt(CreateEvaluation(-1 ,_com,pu,judg[0]),0);//評価画面
 							refreshBackImgFlag_=true;
 							ap_.subEvent.InsertElementAt(CreateTalkWindow(-1,pu.headID_,pu.bodyID_,KairoText.LT("<0>編集者",ap_.publishData_[ap_.player.myRoad_][publish].name),

@@ -435,7 +435,7 @@ namespace resource
 	    private script.Publisher 			winPub_;		//!< 出版社
 
     //--- ニュース関連 ---
-	    private int     						bokuno_atamaga_henni_nacchauyo;
+	    private int     						growUpHoldCount_;
         private object[][]						obj_list;
 
         //--- ﾃｷｽﾄﾃﾞｰﾀ ---

@@ -447,13 +447,13 @@ namespace bririlin.unity.ui
 		{
 			return (UnityEngine.Font)RunOnUiThread(new IApplication.UIMethod(delegate
 			{
-				UnityEngine.Font fonthoge = Font.GetDefaultGUIFont();
+				UnityEngine.Font defaultFont = Font.GetDefaultGUIFont();
 				string s = Font.GetFontKey(this.guiStyle_.font);
 				for (int i = 0; i < Font.invalidFontNames_.Count; i ++)
 				{
 					if(Font.invalidFontNames_[i].Length == s.Length && Font.invalidFontNames_[i] == s)
 					{
-						this.guiStyle_.font = fonthoge;
+						this.guiStyle_.font = defaultFont;
 						break;
 					}
 				}
