@@ -77,8 +77,8 @@ namespace form
 
 			// 所持金
 			g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
-			int hanamoStrX = Language.English()?221:216;
-			GraphicsEx.DrawAnchorString( g, ""+CanvasEx.CommaSeparate(ap_.player.haveMoney), hanamoStrX, 19, 4 );
+			int moneyX = Language.English()?221:216;
+			GraphicsEx.DrawAnchorString( g, ""+CanvasEx.CommaSeparate(ap_.player.haveMoney), moneyX, 19, 4 );
 		}
 
 		//-----------------------------------------------------
@@ -159,8 +159,8 @@ namespace form
 							GraphicsEx.DrawImageEx( g, ap_.commonImg.GetImg(14), 120, 226, 111, 147, 38, 14);
 						}
 						g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
-						int hanamoStrX = Language.English()?238:234;
-						GraphicsEx.DrawAnchorString( g, LT("<0>冊", CanvasEx.CommaSeparate(com.comicSaleAllNum_)), hanamoStrX, 238, 4);
+						int salesX = Language.English()?238:234;
+						GraphicsEx.DrawAnchorString( g, LT("<0>冊", CanvasEx.CommaSeparate(com.comicSaleAllNum_)), salesX, 238, 4);
 					}
 					else{
 						g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
