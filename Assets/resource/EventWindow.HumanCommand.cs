@@ -43,11 +43,11 @@ namespace resource
 				AddTouchListEx(1,120,-10,120,EventWindow.TYPE_GROW_ASSI, 65554, TouchOption.Create(4).Margin(0,0,0,0));
 
 				{//　枠の描画
-					main.AppData.DrawBox(g, 8, EventWindow.TYPE_DETAILS, 218, 176);//#152
+					main.AppData.DrawBox(g, 8, EventWindow.TYPE_DETAILS, 218, 176);
 
 				}
 
-				main.AppData.DrawCurSor(g,EventWindow.TYPE_GET_STATE,EventWindow.TYPE_TROPHY+helpFocus_.y*24,141,14,true,2);//#157
+				main.AppData.DrawCurSor(g,EventWindow.TYPE_GET_STATE,EventWindow.TYPE_TROPHY+helpFocus_.y*24,141,14,true,2);
 				{	//項目の描画
 					int cnt = 0;
 					for(int i = helpFocus_.x*7;i<helpFocus_.x*7+7;i++)
@@ -57,10 +57,10 @@ namespace resource
 							if(ap_.helpData_[i].look == 0)g.SetColor(97,0,172);
 							else                                g.SetColor(9,EventWindow.TYPE_EXE_PLAN,254);
 
-							int[] pos = GraphicsEx.DrawAnchorString(g,ap_.helpData_[i].tag,0,EventWindow.TYPE_WINNING+cnt*24,w,h,GraphicsEx.ANCHOR_WIDTH_CENTER);//#238
+							int[] pos = GraphicsEx.DrawAnchorString(g,ap_.helpData_[i].tag,0,EventWindow.TYPE_WINNING+cnt*24,w,h,GraphicsEx.ANCHOR_WIDTH_CENTER);
 							int tx = g.GetFont(null).StringWidth(ap_.helpData_[i].tag);
 							GraphicsEx.DrawLineEx(g,pos[0],pos[1],pos[0]+tx,pos[1]);
-							AddTouchListEx(3,EventWindow.TYPE_MOVE,pos[1]-14,140,EventWindow.CALL_MENU_NETRANK,983040|(i%7),TouchOption.Create().Margin(0,0,0,0));//#327
+							AddTouchListEx(3,EventWindow.TYPE_MOVE,pos[1]-14,140,EventWindow.CALL_MENU_NETRANK,983040|(i%7),TouchOption.Create().Margin(0,0,0,0));
 
 							cnt++;
 						}
@@ -74,14 +74,14 @@ namespace resource
 				int pos = helpFocus_.x*7+helpFocus_.y;
 				main.AppData.DrawWindow(g,-1,ap_.helpData_[pos].tag+" "+(pos+1)+"/"+ap_.helpData_.Length,w,h,0,null,true,false);
 
-				main.AppData.DrawMoveArrow(g, 1, 2, 20, 5, EventWindow.DISP_PAGE_ARRORW_SPACE);//#263
+				main.AppData.DrawMoveArrow(g, 1, 2, 20, 5, EventWindow.DISP_PAGE_ARRORW_SPACE);
 				//touch登録
-				AddTouchListEx(1,    0,-10, EventWindow.TYPE_AUTO_DENIAL,EventWindow.TYPE_GROW_ASSI, 65552, TouchOption.Create(4).Margin(0,0,0,0));		//#321
-				AddTouchListEx(1,  180,-10, EventWindow.TYPE_AUTO_DENIAL,EventWindow.TYPE_GROW_ASSI, 65554, TouchOption.Create(4).Margin(0,0,0,0));		//#321
+				AddTouchListEx(1,    0,-10, EventWindow.TYPE_AUTO_DENIAL,EventWindow.TYPE_GROW_ASSI, 65552, TouchOption.Create(4).Margin(0,0,0,0));
+				AddTouchListEx(1,  180,-10, EventWindow.TYPE_AUTO_DENIAL,EventWindow.TYPE_GROW_ASSI, 65554, TouchOption.Create(4).Margin(0,0,0,0));
 
 				if(pos+1 == ap_.helpData_.Length)
 				{
-						main.AppData.DrawBox(g, 8, EventWindow.TYPE_DEBUG_HUMAN_ANIME, 218,179);//#238
+						main.AppData.DrawBox(g, 8, EventWindow.TYPE_DEBUG_HUMAN_ANIME, 218,179);
 
 						g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
 						
@@ -96,39 +96,39 @@ namespace resource
 						int x2 = X2 + EventWindow.TYPE_GET_STATE - EventWindow.TYPE_PARAM_UP;
 						int y2 = Y2 + EventWindow.TYPE_GET_STATE - EventWindow.TYPE_MOVE;
 		
-						obj=objects.RoomObject.objList[5][2][0];//机//#157
+						obj=objects.RoomObject.objList[5][2][0];//机
 						GraphicsEx.DrawImageEx(g,ap_.getFloorSetImg().GetImg(obj.imageID),obj,xx-13,yy+EventWindow.CALL_MENU_PRIZE);
 						
-						obj=objects.RoomObject.objList[3][1][0];//階段//#157
+						obj=objects.RoomObject.objList[3][1][0];//階段
 						GraphicsEx.DrawImageEx(g,ap_.getFloorSetImg().GetImg(obj.imageID),obj,x2-EventWindow.TYPE_GET_STATE+EventWindow.TYPE_PARAM_UP,y2-EventWindow.TYPE_GET_STATE+EventWindow.TYPE_MOVE);
 		
-						obj=objects.RoomObject.objList[0][1][0];//ドア付き壁  //#157
+						obj=objects.RoomObject.objList[0][1][0];//ドア付き壁
 						GraphicsEx.DrawImageEx(g,ap_.getFloorSetImg().GetImg(obj.imageID),obj,x2,y2);
-						GraphicsEx.DrawImageEx(g,ap_.getFloorSetImg().GetImg(14),x2+obj.x+EventWindow.CALL_MENU_PRIZE,y2+obj.y+ 6,0,11,19,10);//#238
-						GraphicsEx.DrawImageEx(g,ap_.getFloorSetImg().GetImg(14),x2+obj.x+EventWindow.TYPE_DEBUG_HUMAN_ANIME,y2+obj.y-2,19,1,21,12);//#238
+						GraphicsEx.DrawImageEx(g,ap_.getFloorSetImg().GetImg(14),x2+obj.x+EventWindow.CALL_MENU_PRIZE,y2+obj.y+ 6,0,11,19,10);
+						GraphicsEx.DrawImageEx(g,ap_.getFloorSetImg().GetImg(14),x2+obj.x+EventWindow.TYPE_DEBUG_HUMAN_ANIME,y2+obj.y-2,19,1,21,12);
 		
-						Human.DrawHumanScaled(g, xx,      yy     ,2,6,0,aboutFrame_/10%Human.animList[0].Length,100);//#278
+						Human.DrawHumanScaled(g, xx,      yy     ,2,6,0,aboutFrame_/10%Human.animList[0].Length,100);
 		
 						Human.DrawHumanScaled(g, X2,Y2,EventWindow.TYPE_REQUEST,EventWindow.TYPE_REQUEST,9,
-						                                                  2+(aboutFrame_/3)%(Human.animList[9].Length-2),100);//#278
+						                                                  2+(aboutFrame_/3)%(Human.animList[9].Length-2),100);
 						
 						GraphicsEx.DrawStringEx(g,KairoText.LT("まんが一本道〆"),78,166,1);
 						GraphicsEx.DrawStringEx(g,KairoText.LT("(C)カイロソフト"),117,182,2);
 				}
 				else
 				{
-					main.AppData.DrawBox(g, 8, EventWindow.TYPE_DEBUG_HUMAN_ANIME, 218,179);//#238
+					main.AppData.DrawBox(g, 8, EventWindow.TYPE_DEBUG_HUMAN_ANIME, 218,179);
 
 					{	//項目の描画
 						if(bririlin.unity.util.Language.English())
 						{
 							TextLayout.Draw(null,g,ap_.helpData_[pos].text,
 							                8+GraphicsEx.getDrawOffsetPosX()+4,EventWindow.TYPE_DEBUG_HUMAN_ANIME+GraphicsEx.getDrawOffsetPosY()+4,
-							                210,171, GraphicsEx.DEFAULT_COLOR_BLACK,4, 0); //#238
+							                210,171, GraphicsEx.DEFAULT_COLOR_BLACK,4, 0);
 						}
 						else
 						{
-							DrawVerticalScroll(g,EventWindow.DISP_SCROLL_BAR_X,EventWindow.TYPE_DEBUG_HUMAN_ANIME,3,180,3*65536,helpTxt_.Length,10);//#238
+							DrawVerticalScroll(g,EventWindow.DISP_SCROLL_BAR_X,EventWindow.TYPE_DEBUG_HUMAN_ANIME,3,180,3*65536,helpTxt_.Length,10);
 
 							g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
 							
@@ -137,9 +137,9 @@ namespace resource
 							{
 								if(i<helpTxt_.Length)
 								{
-									GraphicsEx.DrawStringEx(g,helpTxt_[i][0],23,EventWindow.TYPE_COMIC_PARAM_INFO+cnt*EventWindow.CALL_MENU_NETRANK,1);//#238
+									GraphicsEx.DrawStringEx(g,helpTxt_[i][0],23,EventWindow.TYPE_COMIC_PARAM_INFO+cnt*EventWindow.CALL_MENU_NETRANK,1);
 									AddTouchListEx(11,23,EventWindow.TYPE_COMIC_PARAM_INFO+cnt*EventWindow.CALL_MENU_NETRANK-13,205,
-                                          EventWindow.CALL_MENU_NETRANK,196608|i,TouchOption.Create().Margin(0,0,0,0));//#327
+                                          EventWindow.CALL_MENU_NETRANK,196608|i,TouchOption.Create().Margin(0,0,0,0));
 									cnt++;
 								}
 							}
@@ -164,18 +164,18 @@ namespace resource
 				{
 					e.selectCommandList_[i] = selectCommandList[mode][i];
 				}
-				e.winFocus_[0] = e.ap_.player.stateList[9];//#67
-				e.selectCommandPos_ = new Vector2D(h.pos_.x/4096+EventWindow.TYPE_PLAN,h.pos_.y/4096);//#47
+				e.winFocus_[0] = e.ap_.player.stateList[9];
+				e.selectCommandPos_ = new Vector2D(h.pos_.x/4096+EventWindow.TYPE_PLAN,h.pos_.y/4096);
 			}
 			if(mode == 1){
 				selectCommandStrList[4]=KairoText.LT("機材");
 				e.selectObj_ = obj;//選択機材
-				e.selectCommandList_ = new int[selectCommandList[mode].Length];//#61
+				e.selectCommandList_ = new int[selectCommandList[mode].Length];
 				for(int i=0;i<e.selectCommandList_.Length;i++)
 				{
 					e.selectCommandList_[i] = selectCommandList[mode][i];
 				}
-				if(obj.watchPlayerFlag_ == 0)//#86
+				if(obj.watchPlayerFlag_ == 0)
 				{
 					for(int i=0;i<e.selectCommandList_.Length;i++){
 						if(e.selectCommandList_[i] == 5)
@@ -184,7 +184,7 @@ namespace resource
 						}
 					}
 				}
-				if(obj.item_ != null)//アイテムを持っているならアイテム使用のコマンドを追加//#45
+				if(obj.item_ != null)//アイテムを持っているならアイテム使用のコマンドを追加
 				{
 					int[] l2 = new int[selectCommandList[mode].Length+1];
 					l2[0] = 8;
@@ -227,18 +227,18 @@ namespace resource
 				{
 					e.selectCommandList_[i] = selectCommandList[mode][i];
 				}
-				if(obj.watchPlayerFlag_ == 0)//#86 //移動できないなら見るにしておく
+				if(obj.watchPlayerFlag_ == 0)//移動できないなら見るにしておく
 				{
 					for(int i=0;i<e.selectCommandList_.Length;i++){
-						if(e.selectCommandList_[i] == 5){//#47
-							e.selectCommandList_[i] = 6;//#33
+						if(e.selectCommandList_[i] == 5){
+							e.selectCommandList_[i] = 6;
 				}	}	}
 
 				if(obj.defType == 2 || obj.defType == 4)
 				{
 					script.ObjectData data = main.AppData.GetInstance().objData_[obj.defType][obj.objType_];
 					if(data.Lv<data.LvUpScr_.Length && data.LvUpScr_[data.Lv][0]<=data.materMaxExpCount_)
-					{//#160
+					{
 						int[] l3 = new int[selectCommandList[mode].Length+1];
 						l3[0] = 9;
 						for(int i=1;i<l3.Length;i++)
@@ -249,7 +249,7 @@ namespace resource
 					}
 				}
 				e.winFocus_[0] = 0;
-				e.selectCommandPos_ = new Vector2D(obj.pos_.x+20,obj.pos_.y);//#47
+				e.selectCommandPos_ = new Vector2D(obj.pos_.x+20,obj.pos_.y);
 
 
 			}
@@ -258,7 +258,7 @@ namespace resource
 		/// コマンド選択ウィンドウの処理
 		private bool ProHumanCommand()
 		{
-			//見つめ位置調整//#92 //#369 //#413
+			//見つめ位置調整
 			if(!GraphicsEx.CenterCamera(ap_.mainCamera_,ap_.mainCurPos_,240,240,1000,10))
 			{
 				refreshBackImgFlag_ = true;
@@ -266,10 +266,10 @@ namespace resource
 
 			selectWindowOpenCount_ ++;
 			if(3 < selectWindowOpenCount_){
-				selectWindowOpenCount_ = 3;//#61
+				selectWindowOpenCount_ = 3;
 			}
 			{//softkey
-				gc_.SetSoftLabel("",KairoText.LT("戻る"),null,null);//#299
+				gc_.SetSoftLabel("",KairoText.LT("戻る"),null,null);
 			}
 
 			{//入力処理	//共通
@@ -328,12 +328,12 @@ namespace resource
 						ap_.player.stateList[9] = 3;
 					}
 					if(createTypeBefor != ap_.player.stateList[9])
-					{//作成タイプが変わっていた時だけ//#47 //#277
-						if(ap_.player.actionState[1] == 0)//#414 //#423//movingflag
+					{//作成タイプが変わっていた時だけ
+						if(ap_.player.actionState[1] == 0)//movingflag
 						{
-							Comic comic = null;//#232
-							if(ap_.player.createType_ == 2 || ap_.player.createType_ == 3)//#277
-							{//#232
+							Comic comic = null;
+							if(ap_.player.createType_ == 2 || ap_.player.createType_ == 3)
+							{
 								comic = ap_.GetComic(ap_.player.serialIndex_);
 							}
 							else
@@ -343,7 +343,7 @@ namespace resource
 							
 							int createSpeedImp = EventWindow.CALL_MENU_PRIZE;
 							if(ap_.player.stateList[9] == 0)
-							{//#290 //#318
+							{
 								createSpeedImp = 19;
 								cmdStr = selectCommandStrList[0];
 							}
@@ -358,19 +358,19 @@ namespace resource
 								cmdStr = selectCommandStrList[2];
 							}
 							
-							int createRemainDay = comic.createEndPeriod_-comic.createNowPeriod_;//#321
-							int	speed = ap_.player.GetCreateSpeed();//#277
+							int createRemainDay = comic.createEndPeriod_-comic.createNowPeriod_;
+							int	speed = ap_.player.GetCreateSpeed();
 							
 							int perDaySpeed = speed*createSpeedImp;
 							int remainDaySpeed = createRemainDay/perDaySpeed ;
 							int remainSpeed = createRemainDay % perDaySpeed/speed;
-							remainSpeed += (24-createSpeedImp)*(remainDaySpeed-1);//#281
+							remainSpeed += (24-createSpeedImp)*(remainDaySpeed-1);
 							remainDaySpeed += remainSpeed/24;
 							remainSpeed %= 24;
 							//時間足す
-							if(0 < remainSpeed - createSpeedImp)//#432
+							if(0 < remainSpeed - createSpeedImp)
 							{
-								remainDaySpeed++;//#432
+								remainDaySpeed++;
 							}	
 							string msg = "";
 							if(remainDaySpeed <= 0)
@@ -423,24 +423,24 @@ namespace resource
 
 					}
 					if(c2 == 9)
-					{//#437 経験値がLVアップペースの + 5
+					{//経験値がLVアップペースの + 5
 						script.ObjectData data = AppData.GetInstance().objData_[selectObj_.defType][selectObj_.objType_];
-						int exp = (data.LvUpScr_[data.Lv][0]/4+5);//#437
+						int exp = (data.LvUpScr_[data.Lv][0]/4+5);
 						if(exp <= ap_.player.stateList[13])
 						{
 							ap_.player.stateList[13] -= exp;
 							//機材のレベルアップイベント
 							EventWindow lvEvent = CreateEventWindow(-1,5,"","\n",1,-1);
 							lvEvent.eventLvUpObjType_ = selectObj_.objType_;
-							lvEvent.eventLvUpObjDefType_ = selectObj_.defType;//#70
+							lvEvent.eventLvUpObjDefType_ = selectObj_.defType;
 							ap_.subEvent.AddElement(lvEvent);
 							if(data.LvUpScr_[data.Lv][1] != -99)
-							{//#88
+							{
 								java.util.Vector l = new java.util.Vector();
 								l.AddElement(new int[]{(data.LvUpScr_[data.Lv][1])});
 								ap_.subEvent.AddElement(CreateNewFind(-1,l));
 							}
-							data.materMaxExpCount_ = 0;//#160
+							data.materMaxExpCount_ = 0;
 							
 							int[] paramBefor = new int[ap_.player.skillState.Length];
 							for(int i=0;i<data.param.Length;i++)
@@ -529,10 +529,10 @@ namespace resource
 					if(data.Lv<data.LvUpScr_.Length && data.LvUpScr_[data.Lv][0]<=data.materMaxExpCount_)
 					{
 						{//数値の取り出し
-							int exp = (data.LvUpScr_[data.Lv][0]/4+5);//#437
+							int exp = (data.LvUpScr_[data.Lv][0]/4+5);
 							GraphicsEx.DrawImageEx(g,ap_.commonImg.GetImg(176),px+6,py-EventWindow.TYPE_WINNING);
 
-							int imgNo = 0;//#460 //#461
+							int imgNo = 0;
 							if(exp <= ap_.player.stateList[13])
 							{
 								imgNo = 137;
@@ -572,14 +572,14 @@ namespace resource
             msg.textLays_[0].SetAnchor(EventWindow.TYPE_USE_ITEM);
             msg.textLays_[0].SetText(GraphicsEx.convEngStr(str));
 
-            msg.popupPos_ = new Vector2D(240 * 4096, 132 * 4096);//#47
+            msg.popupPos_ = new Vector2D(240 * 4096, 132 * 4096);
 
             return msg;
         }
 		/// システム用の簡易的なポップアップウィンドウの処理
 		private bool ProPopUpMessage()
 		{
-			refreshBackImgFlag_ = true;//#59
+			refreshBackImgFlag_ = true;
 			if(winExeNum_ == 0)
 			{//表示位置へ動かす
 				int d = (209*4096-popupPos_.x);
@@ -587,7 +587,7 @@ namespace resource
 				{
 					popupPos_.x = 209*4096;
 					winExeNum_ ++;
-					ap_.sndMana_.PlaySe(6);//#17
+					ap_.sndMana_.PlaySe(6);
 				}
 				else
 				{
@@ -619,12 +619,11 @@ namespace resource
 				}
 				else
 				{
-					//#19
 					int rs = messageStr_.Process(false,false,k);
 					if(rs == 1
 					   || (k && rs==2))
 					{
-						popupStopWait_++;//#240
+						popupStopWait_++;
 						if(20 < popupStopWait_)
 						{
 							winExeNum_= 2;
@@ -657,16 +656,15 @@ namespace resource
 			int gap = 166- g.GetOriginY();
 			popupPos_.y = gap*4096;
 
-			//顔//#320
+			//顔
 			GraphicsEx.SetClipEx(g,popupPos_.x/4096,popupPos_.y/4096,24,22);
 			GraphicsEx.DrawImageEx(g,ap_.commonImg.GetImg(82),popupPos_.x/4096,popupPos_.y/4096,4,4,24,22);
 			int offset = 0;
 			if(popupHeadID_ == popupBodyID_)//2014.4.16
 			{
-				//#316
 				if(popupHeadID_ == EventWindow.TYPE_REQUEST || popupHeadID_ == EventWindow.TYPE_DEAD_LINE || popupHeadID_ == EventWindow.TYPE_READ_ONE_RESULT)
 				{
-					offset = -15;//#24
+					offset = -15;
 				}
 			}
 			Human.DrawHuman(g,2,popupHeadID_,popupBodyID_,
@@ -676,9 +674,8 @@ namespace resource
 			//吹き出し
 			if(winExeNum_ == 1)
 			{
-				GraphicsEx.DrawImageEx(g,ap_.commonImg.GetImg(7),popupPos_.x/4096-152,popupPos_.y/4096-EventWindow.TYPE_FAN_LIST,1,EventWindow.TYPE_DELIVERY,182,EventWindow.TYPE_SELIAL_BALLOON);//#252
-				g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);	//#238
-				//#323
+				GraphicsEx.DrawImageEx(g,ap_.commonImg.GetImg(7),popupPos_.x/4096-152,popupPos_.y/4096-EventWindow.TYPE_FAN_LIST,1,EventWindow.TYPE_DELIVERY,182,EventWindow.TYPE_SELIAL_BALLOON);
+				g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
 				if(bririlin.unity.util.Language.English())
 				{
 					textLays_[0].Draw(g,popupPos_.x/4096-152+10,popupPos_.y/4096-EventWindow.TYPE_FAN_LIST+4);
@@ -694,7 +691,7 @@ namespace resource
 		{
 			EventWindow w = new EventWindow(17,after,1);
 			w.problemFocus_ = new int[2];
-			w.problemWorkFocus_ = new int[2];//#30
+			w.problemWorkFocus_ = new int[2];
 			w.winFocus_[0] = mode;
 			w.problemList_ = new java.util.Vector[2];//ALL/move
 			w.problemList_[0] = new java.util.Vector();
