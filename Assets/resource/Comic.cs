@@ -174,44 +174,44 @@ namespace resource
             int createEndPeriod = this.createEndPeriod_;
             int rate = createNowPeriod * 100 / createEndPeriod;
             int totalParam = this.ap_.player.GetTotalParam()[PARAM_PRODUCTION];
-            int num4 = 2;
+            int step = 2;
             if (rate > 100)
             {
                 rate = 100;
             }
-            if (this.coledRate_ + num4 >= 100)
+            if (this.coledRate_ + step >= 100)
             {
                 this.coledRate_ = 100;
             }
-            if (rate >= this.coledRate_ + num4)
+            if (rate >= this.coledRate_ + step)
             {
-                int[] numArray = new int[5];
+                int[] gains = new int[5];
                 int[] assistParam = this.ap_.player.GetTotalParam();
-                for (int i = this.coledRate_; i < rate; i += num4)
+                for (int i = this.coledRate_; i < rate; i += step)
                 {
-                    int num8 = 0;
+                    int slot = 0;
                     if ((0 <= i) && (i <= 0x19))
                     {
-                        int[] numArray3 = new int[] { 3, 1, 3 };
-                        num8 = numArray3[CanvasEx.GetRandInt(this.gc_, numArray3.Length)];
+                        int[] firstQuarterSlots = new int[] { 3, 1, 3 };
+                        slot = firstQuarterSlots[CanvasEx.GetRandInt(this.gc_, firstQuarterSlots.Length)];
                     }
                     else if ((0x19 < i) && (i <= 50))
                     {
-                        int[] numArray4 = new int[] { 1, 2, 1 };
-                        num8 = numArray4[CanvasEx.GetRandInt(this.gc_, numArray4.Length)];
+                        int[] secondQuarterSlots = new int[] { 1, 2, 1 };
+                        slot = secondQuarterSlots[CanvasEx.GetRandInt(this.gc_, secondQuarterSlots.Length)];
                     }
                     else if ((50 < i) && (i <= 0x4b))
                     {
-                        int[] numArray5 = new int[] { 2, 0, 2 };
-                        num8 = numArray5[CanvasEx.GetRandInt(this.gc_, numArray5.Length)];
+                        int[] thirdQuarterSlots = new int[] { 2, 0, 2 };
+                        slot = thirdQuarterSlots[CanvasEx.GetRandInt(this.gc_, thirdQuarterSlots.Length)];
                     }
                     else if (0x4b < i)
                     {
-                        int[] numArray6 = new int[] { 0, 3, 0 };
-                        num8 = numArray6[CanvasEx.GetRandInt(this.gc_, numArray6.Length)];
+                        int[] lastQuarterSlots = new int[] { 0, 3, 0 };
+                        slot = lastQuarterSlots[CanvasEx.GetRandInt(this.gc_, lastQuarterSlots.Length)];
                     }
                     int index = 0;
-                    switch (num8)
+                    switch (slot)
                     {
                         case 0:
                             index = PARAM_DEVELOP;
@@ -229,43 +229,43 @@ namespace resource
                             index = 5;
                             break;
                     }
-                    int num10 = 0;
-                    num10 = this.setting_[SETTING_KNOW] * 5 + 200;
+                    int knowFactor = 0;
+                    knowFactor = this.setting_[SETTING_KNOW] * 5 + 200;
                     int moundKnow = 0;
                     int key = this.knowEffectHistory_[this.knowEffectHistory_.Length - 1];
                     if (key != int.MinValue)
                     {
                         for (int j = 0; j < this.ap_.knowEffect_[key].moveScr_.Length; j++)
                         {
-                            int[] numArray8 = this.ap_.knowEffect_[key].moveScr_[j];
-                            if ((numArray8[KnowEffect.SCR_COMMAND] == KnowEffect.MOVE_SCR_COMIC) && (numArray8[KnowEffect.SCR_PARAM_1] == i))
+                            int[] moveEntry = this.ap_.knowEffect_[key].moveScr_[j];
+                            if ((moveEntry[KnowEffect.SCR_COMMAND] == KnowEffect.MOVE_SCR_COMIC) && (moveEntry[KnowEffect.SCR_PARAM_1] == i))
                             {
-                                moundKnow = numArray8[KnowEffect.SCR_PARAM_2];
+                                moundKnow = moveEntry[KnowEffect.SCR_PARAM_2];
                             }
                         }
                     }
-                    int num12 = assistParam[index] + moundKnow;
-                    int num13 = assistParam[index] + moundKnow;
-                    if (num12 > 200)
+                    int cappedParam = assistParam[index] + moundKnow;
+                    int rawParam = assistParam[index] + moundKnow;
+                    if (cappedParam > 200)
                     {
-                        num12 = 200 + (num13 / 4);
+                        cappedParam = 200 + (rawParam / 4);
                     }
-                    int num14 = num12 * 100 / 5;
-                    int num15 = num14 + ((num14 * num10) / 0x2710);
-                    num15 += 120;
-                    int num16 = combi;
-                    num15 = (int)(num15 * (CanvasEx.GetRand(this.gc_, (7 + num16) / STATE_READ_ONE_RESULT_OK, (STATE_READ_ONE_RESULT_NG + num16)) / 10f));
-                    numArray[num8] += num15;
+                    int points = cappedParam * 100 / 5;
+                    int gain = points + ((points * knowFactor) / 0x2710);
+                    gain += 120;
+                    int combiType = combi;
+                    gain = (int)(gain * (CanvasEx.GetRand(this.gc_, (7 + combiType) / STATE_READ_ONE_RESULT_OK, (STATE_READ_ONE_RESULT_NG + combiType)) / 10f));
+                    gains[slot] += gain;
                     if (200 <= this.setting_[SETTING_KNOW])
                     {
-                        num14 = (this.setting_[SETTING_KNOW] / 100) * 0x19;
-                        numArray[num8] += num14;
+                        points = (this.setting_[SETTING_KNOW] / 100) * 0x19;
+                        gains[slot] += points;
                     }
-                    int num18 = 0;
-                    numArray[num8] += CanvasEx.GetRand(this.gc_, totalParam * (8 + num18) / STATE_READ_ONE_RESULT_OK, totalParam * (STATE_SERIAL_NOW + num18) / STATE_READ_ONE_RESULT_OK);
+                    int rangeOffset = 0;
+                    gains[slot] += CanvasEx.GetRand(this.gc_, totalParam * (8 + rangeOffset) / STATE_READ_ONE_RESULT_OK, totalParam * (STATE_SERIAL_NOW + rangeOffset) / STATE_READ_ONE_RESULT_OK);
                 }
                 this.coledRate_ = rate;
-                return numArray;
+                return gains;
             }
             return null;
         }
@@ -362,11 +362,11 @@ namespace resource
             this.createID_ = MyConnection.ReadInt(var_in);
             this.readOneWait_ = MyConnection.ReadInt(var_in);
             this.serialNum_ = MyConnection.ReadInt(var_in);
-            int num = MyConnection.ReadInt(var_in);
-            for (int i = 0; i < num; i++)
+            int rankCount = MyConnection.ReadInt(var_in);
+            for (int i = 0; i < rankCount; i++)
             {
-                int num2 = MyConnection.ReadInt(var_in);
-                this.rankHistory.AddElement(new int[] { num2 });
+                int rank = MyConnection.ReadInt(var_in);
+                this.rankHistory.AddElement(new int[] { rank });
             }
             this.comicSaleAllNum_ = MyConnection.ReadLong(var_in);
             this.setting_ = MyConnection.ReadIntArray(var_in);

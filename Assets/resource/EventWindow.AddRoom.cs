@@ -25,11 +25,11 @@ namespace resource
 		{
 			if (this.winExeNum_ == 0 || this.winExeNum_ == 1)
 			{
-				int num = 236;
-				int num2 = 218;
-				AppData.DrawWindow(g, -1, KairoText.LT("行動 <0>/<1>", this.winFocus_[0] + 1 + "\t" + 2), num, num2, 0, null, true, false);
+				int width = 236;
+				int height = 218;
+				AppData.DrawWindow(g, -1, KairoText.LT("行動 <0>/<1>", this.winFocus_[0] + 1 + "\t" + 2), width, height, 0, null, true, false);
 				AppData.DrawBox(g, 8, 43, 218, 130);
-				string[] array = 
+				string[] tabLabels = 
 				{
 					KairoText.LT("修行する"),
 					KairoText.LT("買い物")
@@ -38,19 +38,19 @@ namespace resource
 				{
 					GraphicsEx.DrawImageEx(g, this.ap_.commonImg.GetImg(136), 8, 24, 0, 0, 72, 22);
 					g.SetColor(GraphicsEx.DEFAULT_COLOR_WHITE);
-					GraphicsEx.DrawStringEx(g, array[0], 44, 40, 2);
+					GraphicsEx.DrawStringEx(g, tabLabels[0], 44, 40, 2);
 					GraphicsEx.DrawImageEx(g, this.ap_.commonImg.GetImg(136), 80, 24, 72, 0, 72, 22);
 					g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
-					GraphicsEx.DrawStringEx(g, array[1], 116, 40, 2);
+					GraphicsEx.DrawStringEx(g, tabLabels[1], 116, 40, 2);
 				}
 				else
 				{
 					GraphicsEx.DrawImageEx(g, this.ap_.commonImg.GetImg(136), 8, 24, 72, 0, 72, 22);
 					g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
-					GraphicsEx.DrawStringEx(g, array[0], 44, 40, 2);
+					GraphicsEx.DrawStringEx(g, tabLabels[0], 44, 40, 2);
 					GraphicsEx.DrawImageEx(g, this.ap_.commonImg.GetImg(136), 80, 24, 0, 0, 72, 22);
 					g.SetColor(GraphicsEx.DEFAULT_COLOR_WHITE);
-					GraphicsEx.DrawStringEx(g, array[1], 116, 40, 2);
+					GraphicsEx.DrawStringEx(g, tabLabels[1], 116, 40, 2);
 				}
 				GraphicsEx.DrawImageEx(g, this.ap_.commonImg.GetImg(137), 152, 24);
 				GraphicsEx.DrawImageEx(g, this.ap_.commonImg.GetImg(68), 160, 25, 0, 0, 19, 20);
@@ -58,100 +58,100 @@ namespace resource
 				AppData.DrawMoveArrow(g, 1, 2, 6, 30, 138);
 				AddTouchListEx(1, 10, 16, 72, 32, 65552, TouchOption.Create().Margin(0, 0, 0, 0));
 				AddTouchListEx(1, 82, 16, 72, 32, 65554, TouchOption.Create().Margin(0, 0, 0, 0));
-				int num3 = this.problemList_[this.winFocus_[0]].Size();
-				int num4 = this.problemWorkFocus_[this.winFocus_[0]];
-				int num5 = num3;
-				if (num4 < 0)
+				int listSize = this.problemList_[this.winFocus_[0]].Size();
+				int scroll = this.problemWorkFocus_[this.winFocus_[0]];
+				int scrollCount = listSize;
+				if (scroll < 0)
 				{
-					num4 = 0;
+					scroll = 0;
 				}
-				if (num4 >= this.problemWorkFocus_[this.winFocus_[0]])
+				if (scroll >= this.problemWorkFocus_[this.winFocus_[0]])
 				{
-					num4 = 0;
+					scroll = 0;
 				}
 				int currentStatus = 3;
-				if (num5 - 2 <= 0)
+				if (scrollCount - 2 <= 0)
 				{
-					num4 = 0;
-					num5 = 0;
+					scroll = 0;
+					scrollCount = 0;
 					currentStatus = 1;
 				}
 				AddTouchListEx(12, 226, 46, 3, 160, 1114112, TouchOption.Create(new int[]
 				{
-					num5,
+					scrollCount,
 					currentStatus,
 					1441792
 				}));
 				if (0 < this.problemList_[this.winFocus_[0]].Size())
 				{
-					int num6 = 0;
-					int num7 = -1;
-					int num8 = -1;
+					int visibleRow = 0;
+					int focusDefType = -1;
+					int focusObjType = -1;
 					ProblemData problemData = null;
 					for (int i = this.problemWorkFocus_[this.winFocus_[0]]; i < this.problemWorkFocus_[this.winFocus_[0]] + 3; i++)
 					{
 						if (i < this.problemList_[this.winFocus_[0]].Size())
 						{
-							int num9 = (this.problemWorkFocus_[this.winFocus_[0]] + num6 == this.problemFocus_[this.winFocus_[0]]) ? 1 : 0;
-							GraphicsEx.DrawImageEx(g, this.ap_.commonImg.GetImg(131), 30, 47 + num6 * 40, 0, 40 * num9, 180, 40);
+							int focused = (this.problemWorkFocus_[this.winFocus_[0]] + visibleRow == this.problemFocus_[this.winFocus_[0]]) ? 1 : 0;
+							GraphicsEx.DrawImageEx(g, this.ap_.commonImg.GetImg(131), 30, 47 + visibleRow * 40, 0, 40 * focused, 180, 40);
 							ProblemData problemData2 = (ProblemData)this.problemList_[this.winFocus_[0]].ElementAt(i);
-							GraphicsEx.DrawImageEx(g, this.ap_.commonImg.GetImg(28), 41, 54 + num6 * 40, problemData2.u_ * 24, problemData2.v_ * 24, 24, 24);
+							GraphicsEx.DrawImageEx(g, this.ap_.commonImg.GetImg(28), 41, 54 + visibleRow * 40, problemData2.u_ * 24, problemData2.v_ * 24, 24, 24);
 							if (this.ap_.problemFirstFlag_[problemData2.ID] == 0)
 							{
-								g.DrawImage(this.ap_.commonImg.GetImg(0x28), 23f, (float)(53 + num6 * 40));
+								g.DrawImage(this.ap_.commonImg.GetImg(0x28), 23f, (float)(53 + visibleRow * 40));
 							}
-							AddTouchListEx(11, 30, 47 + num6 * 40, 180, 40, 1441792 | i, TouchOption.Create(16).Margin(0, 0, 0, 0));
-							if (num9 == 1)
+							AddTouchListEx(11, 30, 47 + visibleRow * 40, 180, 40, 1441792 | i, TouchOption.Create(16).Margin(0, 0, 0, 0));
+							if (focused == 1)
 							{
 								problemData = problemData2;
 							}
 							for (int j = 0; j < problemData2.GetMoveScript().Length; j++)
 							{
-								int[] array2 = problemData2.GetMoveScript()[j];
-								if (array2[0] == 5 || array2[0] == 6)
+								int[] moveEntry = problemData2.GetMoveScript()[j];
+								if (moveEntry[0] == 5 || moveEntry[0] == 6)
 								{
-									int num10 = -1;
-									if (array2[0] == 5)
+									int defType = -1;
+									if (moveEntry[0] == 5)
 									{
-										num10 = 2;
+										defType = 2;
 									}
-									if (array2[0] == 6)
+									if (moveEntry[0] == 6)
 									{
-										num10 = 4;
+										defType = 4;
 									}
-									int num11 = this.ap_.player.itemList[num10][array2[1]][0];
+									int ownedCount = this.ap_.player.itemList[defType][moveEntry[1]][0];
 									Vector rayAllObj = this.ap_.GetRoomAllObj();
 									for (int k = 0; k < rayAllObj.Size(); k++)
 									{
 										RoomObject roomObject = (RoomObject)rayAllObj.ElementAt(k);
-										if (roomObject.defType == num10 && roomObject.objType_ == array2[1])
+										if (roomObject.defType == defType && roomObject.objType_ == moveEntry[1])
 										{
-											num11++;
+											ownedCount++;
 										}
 									}
 									g.SetColor(137, 150, 130);
-									if (num11 <= 0)
+									if (ownedCount <= 0)
 									{
-										GraphicsEx.DrawStringEx(g, KairoText.LT("所有なし"), 77, 78 + num6 * 40, 1);
+										GraphicsEx.DrawStringEx(g, KairoText.LT("所有なし"), 77, 78 + visibleRow * 40, 1);
 									}
 									else
 									{
-										GraphicsEx.DrawStringEx(g, KairoText.LT(string.Empty + num11), 77, 78 + num6 * 40, 1);
+										GraphicsEx.DrawStringEx(g, KairoText.LT(string.Empty + ownedCount), 77, 78 + visibleRow * 40, 1);
 									}
-									if (num9 == 1)
+									if (focused == 1)
 									{
-										num7 = num10;
-										num8 = array2[1];
+										focusDefType = defType;
+										focusObjType = moveEntry[1];
 									}
 								}
 							}
 							bool flag = true;
 							for (int l = 0; l < problemData2.GetTermScript().Length; l++)
 							{
-								int[] array3 = problemData2.GetTermScript()[l];
-								if (array3[0] == 1)
+								int[] termEntry = problemData2.GetTermScript()[l];
+								if (termEntry[0] == 1)
 								{
-									if ((long)array3[1] <= this.ap_.player.haveMoney)
+									if ((long)termEntry[1] <= this.ap_.player.haveMoney)
 									{
 										g.SetColor(71, 109, 236);
 									}
@@ -160,45 +160,45 @@ namespace resource
 										g.SetColor(GraphicsEx.DEFAULT_COLOR_RED);
 										flag = false;
 									}
-									GraphicsEx.DrawAnchorString(g, KairoText.LT("<0>万円", CanvasEx.CommaSeparate(array3[1])), 200, 78 + num6 * 40, 4);
+									GraphicsEx.DrawAnchorString(g, KairoText.LT("<0>万円", CanvasEx.CommaSeparate(termEntry[1])), 200, 78 + visibleRow * 40, 4);
 								}
-								if (array3[0] == 3)
+								if (termEntry[0] == 3)
 								{
-									int num12 = 80;
-									if (array3[1] > this.ap_.player.physicalPoint_ / 10)
+									int digitV = 80;
+									if (termEntry[1] > this.ap_.player.physicalPoint_ / 10)
 									{
-										num12 = 67;
+										digitV = 67;
 										flag = false;
 									}
-									GraphicsEx.DrawImageEx(g, this.ap_.commonImg.GetImg(2), 160, 48 + num6 * 40, 194, 163, 15, 16);
-									AppData.DrawNumImage(g, this.ap_.commonImg.GetImg(1), string.Empty + array3[1], 200, 51 + num6 * 40, 1, num12, 8, 12, 0, 4);
+									GraphicsEx.DrawImageEx(g, this.ap_.commonImg.GetImg(2), 160, 48 + visibleRow * 40, 194, 163, 15, 16);
+									AppData.DrawNumImage(g, this.ap_.commonImg.GetImg(1), string.Empty + termEntry[1], 200, 51 + visibleRow * 40, 1, digitV, 8, 12, 0, 4);
 								}
-								if (array3[0] == 2)
+								if (termEntry[0] == 2)
 								{
-									int num13 = 80;
-									if (array3[1] > this.ap_.player.stateList[8])
+									int digitV = 80;
+									if (termEntry[1] > this.ap_.player.stateList[8])
 									{
-										num13 = 67;
+										digitV = 67;
 										flag = false;
 									}
-									GraphicsEx.DrawImageEx(g, this.ap_.commonImg.GetImg(2), 160, 48 + num6 * 40, 194, 179, 15, 16);
-									AppData.DrawNumImage(g, this.ap_.commonImg.GetImg(1), string.Empty + array3[1], 200, 51 + num6 * 40, 1, num13, 8, 12, 0, 4);
+									GraphicsEx.DrawImageEx(g, this.ap_.commonImg.GetImg(2), 160, 48 + visibleRow * 40, 194, 179, 15, 16);
+									AppData.DrawNumImage(g, this.ap_.commonImg.GetImg(1), string.Empty + termEntry[1], 200, 51 + visibleRow * 40, 1, digitV, 8, 12, 0, 4);
 								}
-								if (array3[0] == 4)
+								if (termEntry[0] == 4)
 								{
-									if (this.ap_.player.stateList[13] < array3[1])
+									if (this.ap_.player.stateList[13] < termEntry[1])
 									{
-										GraphicsEx.DrawImageEx(g, this.ap_.commonImg.GetImg(68), 150, 64 + num6 * 40, 0, 20, 19, 20);
-										GraphicsEx.DrawImageEx(g, this.ap_.commonImg.GetImg(68), 186, 64 + num6 * 40, 19, 20, 31, 20);
-										AppData.DrawNumImage(g, this.ap_.commonImg.GetImg(1), string.Empty + array3[1], 184, 67 + num6 * 40, 1, 93, 8, 12, 0, 4);
+										GraphicsEx.DrawImageEx(g, this.ap_.commonImg.GetImg(68), 150, 64 + visibleRow * 40, 0, 20, 19, 20);
+										GraphicsEx.DrawImageEx(g, this.ap_.commonImg.GetImg(68), 186, 64 + visibleRow * 40, 19, 20, 31, 20);
+										AppData.DrawNumImage(g, this.ap_.commonImg.GetImg(1), string.Empty + termEntry[1], 184, 67 + visibleRow * 40, 1, 93, 8, 12, 0, 4);
 										g.SetColor(GraphicsEx.DEFAULT_COLOR_GRAY);
 										flag = false;
 									}
 									else
 									{
-										GraphicsEx.DrawImageEx(g, this.ap_.commonImg.GetImg(68), 150, 64 + num6 * 40, 0, 0, 19, 20);
-										GraphicsEx.DrawImageEx(g, this.ap_.commonImg.GetImg(68), 186, 64 + num6 * 40, 19, 0, 31, 20);
-										AppData.DrawNumImage(g, this.ap_.commonImg.GetImg(1), string.Empty + array3[1], 184, 67 + num6 * 40, 1, 80, 8, 12, 0, 4);
+										GraphicsEx.DrawImageEx(g, this.ap_.commonImg.GetImg(68), 150, 64 + visibleRow * 40, 0, 0, 19, 20);
+										GraphicsEx.DrawImageEx(g, this.ap_.commonImg.GetImg(68), 186, 64 + visibleRow * 40, 19, 0, 31, 20);
+										AppData.DrawNumImage(g, this.ap_.commonImg.GetImg(1), string.Empty + termEntry[1], 184, 67 + visibleRow * 40, 1, 80, 8, 12, 0, 4);
 									}
 								}
 							}
@@ -210,8 +210,8 @@ namespace resource
 							{
 								g.SetColor(GraphicsEx.DEFAULT_COLOR_RED);
 							}
-							GraphicsEx.DrawStringEx(g, problemData2.name, 76, 62 + num6 * 40 + 1, 1);
-							num6++;
+							GraphicsEx.DrawStringEx(g, problemData2.name, 76, 62 + visibleRow * 40 + 1, 1);
+							visibleRow++;
 						}
 					}
 					GraphicsEx.DrawImageEx(g, this.ap_.commonImg.GetImg(138), 9, 170);
@@ -219,34 +219,34 @@ namespace resource
 					{
 						for (int n = 0; n < 2; n++)
 						{
-							int num14 = m * 2 + n;
+							int skill = m * 2 + n;
 							g.SetColor(59, 112, 112);
 							if (Language.English())
 							{
 								GraphicsEx.SetFontSize(g, GraphicsEx.DEFUALT_FONT_SIZE - 1);
 							}
-							GraphicsEx.DrawStringEx(g, Player.skillStrList[num14], 16 + m * 71, 170 + n * 19 + 15, 1);
+							GraphicsEx.DrawStringEx(g, Player.skillStrList[skill], 16 + m * 71, 170 + n * 19 + 15, 1);
 							if (Language.English())
 							{
 								GraphicsEx.SetFontSize(g, GraphicsEx.DEFUALT_FONT_SIZE);
 							}
 						}
 					}
-					if (this.winFocus_[0] == 1 && num7 != -1 && num8 != -1)
+					if (this.winFocus_[0] == 1 && focusDefType != -1 && focusObjType != -1)
 					{
-						int[] param = this.ap_.objData_[num7][num8].GetParam();
-						for (int num15 = 0; num15 < 3; num15++)
+						int[] param = this.ap_.objData_[focusDefType][focusObjType].GetParam();
+						for (int column = 0; column < 3; column++)
 						{
-							for (int num16 = 0; num16 < 2; num16++)
+							for (int row = 0; row < 2; row++)
 							{
-								int num17 = num15 * 2 + num16;
-								if (param[num17] >= 0)
+								int slot = column * 2 + row;
+								if (param[slot] >= 0)
 								{
-									AppData.DrawNumImage(g, this.ap_.commonImg.GetImg(1), ((param[num17] > 0) ? ":" : string.Empty) + param[num17], 78 + num15 * 71, 170 + num16 * 19 + 4, 1, 80, 8, 12, 0, 4);
+									AppData.DrawNumImage(g, this.ap_.commonImg.GetImg(1), ((param[slot] > 0) ? ":" : string.Empty) + param[slot], 78 + column * 71, 170 + row * 19 + 4, 1, 80, 8, 12, 0, 4);
 								}
 								else
 								{
-									AppData.DrawNumImage(g, this.ap_.commonImg.GetImg(1), ":" + param[num17], 78 + num15 * 71, 170 + num16 * 19 + 4, 1, 67, 8, 12, 0, 4);
+									AppData.DrawNumImage(g, this.ap_.commonImg.GetImg(1), ":" + param[slot], 78 + column * 71, 170 + row * 19 + 4, 1, 67, 8, 12, 0, 4);
 								}
 							}
 						}
@@ -254,12 +254,12 @@ namespace resource
 					if (this.winFocus_[0] == 0 && problemData != null)
 					{
 						int[][] moveScript = problemData.GetMoveScript();
-						int[][] array4 = null;
-						for (int num18 = 0; num18 < moveScript.Length; num18++)
+						int[][] growParams = null;
+						for (int moveIndex = 0; moveIndex < moveScript.Length; moveIndex++)
 						{
-							if (moveScript[num18][0] == 4)
+							if (moveScript[moveIndex][0] == 4)
 							{
-								array4 = new int[][]
+								growParams = new int[][]
 								{
 									new int[]
 									{
@@ -275,19 +275,19 @@ namespace resource
 							}
 							else
 							{
-								this.ap_.GetDataList(moveScript[num18][1]);
-								array4 = this.ap_.growUpParam_;
+								this.ap_.GetDataList(moveScript[moveIndex][1]);
+								growParams = this.ap_.growUpParam_;
 							}
-							for (int num19 = 0; num19 < array4.Length; num19++)
+							for (int paramIndex = 0; paramIndex < growParams.Length; paramIndex++)
 							{
-								if (array4[num19] != null)
+								if (growParams[paramIndex] != null)
 								{
-									int[] array5 = array4[num19];
-									if (1 < array5.Length && 0 < array5[1])
+									int[] growParam = growParams[paramIndex];
+									if (1 < growParam.Length && 0 < growParam[1])
 									{
-										int num20 = array5[0] / 2;
-										int num21 = array5[0] % 2;
-										AppData.DrawNumImage(g, this.ap_.commonImg.GetImg(1), "::", 78 + num20 * 71, 170 + num21 * 19 + 4, 1, 80, 8, 12, 0, 4);
+										int growColumn = growParam[0] / 2;
+										int growRow = growParam[0] % 2;
+										AppData.DrawNumImage(g, this.ap_.commonImg.GetImg(1), "::", 78 + growColumn * 71, 170 + growRow * 19 + 4, 1, 80, 8, 12, 0, 4);
 									}
 								}
 							}
@@ -297,7 +297,7 @@ namespace resource
 				else
 				{
 					g.SetColor(121, 121, 121);
-					GraphicsEx.DrawAnchorString(g, KairoText.LT("買えるものがありません"), num / 2, 70, 2);
+					GraphicsEx.DrawAnchorString(g, KairoText.LT("買えるものがありません"), width / 2, 70, 2);
 				}
 			}
 			if (this.winExeNum_ == 1)
@@ -305,12 +305,12 @@ namespace resource
 				ResetTouchList();
 				if (0 < this.problemTransPoint_)
 				{
-					int num22 = Graph.Easing(0, -8, 6, this.problemTransCount_, 100);
-					int num23 = Graph.Easing(0, 255, 6, this.problemTransCount_, 100);
-					g.SetRenderMode(1, num23, 255 - num23);
-					AppData.DrawNumImage(g, this.ap_.commonImg.GetImg(1), string.Empty + -this.problemTransPoint_, 218, 25 + num22, 1, 67, 8, 12, 0, 4);
+					int costOffsetY = Graph.Easing(0, -8, 6, this.problemTransCount_, 100);
+					int costAlpha = Graph.Easing(0, 255, 6, this.problemTransCount_, 100);
+					g.SetRenderMode(1, costAlpha, 255 - costAlpha);
+					AppData.DrawNumImage(g, this.ap_.commonImg.GetImg(1), string.Empty + -this.problemTransPoint_, 218, 25 + costOffsetY, 1, 67, 8, 12, 0, 4);
 					int length = this.problemTransPoint_.ToString().Length;
-					GraphicsEx.DrawImageEx(g, this.ap_.commonImg.GetImg(1), 208 - length * 8, 29 + num22, 81, 71, 8, 4);
+					GraphicsEx.DrawImageEx(g, this.ap_.commonImg.GetImg(1), 208 - length * 8, 29 + costOffsetY, 81, 71, 8, 4);
 					g.SetRenderMode();
 				}
 			}
@@ -325,20 +325,20 @@ namespace resource
 		public static EventWindow CreateAddRoomSelect(int after, int x, int y, int defPrice)
 		{
 			EventWindow eventWindow = new EventWindow(19, after, 2);
-			int num = 0;
+			int clearedRoads = 0;
 			for (int i = 0; i < eventWindow.ap_.systemGameModeClearFlag_.Length; i++)
 			{
 				if (eventWindow.ap_.systemGameModeClearFlag_[i] == 0)
 				{
-					num++;
-					if (2 <= num)
+					clearedRoads++;
+					if (2 <= clearedRoads)
 					{
-						num = 2;
+						clearedRoads = 2;
 					}
 				}
 			}
 			eventWindow.addRoomPos_ = new Vector2D(x, y);
-			int[][][] array = 
+			int[][][] roomLists = 
 			{
 				new int[][]
 				{
@@ -386,8 +386,8 @@ namespace resource
 					}
 				}
 			};
-			eventWindow.addRoomList_ = array[num][y];
-			int[][] array2 = 
+			eventWindow.addRoomList_ = roomLists[clearedRoads][y];
+			int[][] basePrices = 
 			{
 				new int[]
 				{
@@ -408,10 +408,10 @@ namespace resource
 					2000
 				}
 			};
-			eventWindow.addRoomPrice_ = new int[array2[num].Length];
+			eventWindow.addRoomPrice_ = new int[basePrices[clearedRoads].Length];
 			for (int j = 0; j < eventWindow.addRoomPrice_.Length; j++)
 			{
-				eventWindow.addRoomPrice_[j] = array2[num][j];
+				eventWindow.addRoomPrice_[j] = basePrices[clearedRoads][j];
 			}
 			for (int k = 0; k < eventWindow.addRoomPrice_.Length; k++)
 			{
@@ -456,9 +456,9 @@ namespace resource
 				this.winFocus_[1] = this.FocusPro(this.winFocus_[1], 2, 0);
 				if (this.winFocus_[1] == 0)
 				{
-					int num = this.winFocus_[0];
+					int oldFocus = this.winFocus_[0];
 					this.winFocus_[0] = this.FocusPro(this.winFocus_[0], this.addRoomList_.Length, 1);
-					if (num != this.winFocus_[0])
+					if (oldFocus != this.winFocus_[0])
 					{
 						this.addTmpRoom_ = new Room(this.addRoomList_[this.winFocus_[0]], 0, 0);
 					}
@@ -538,9 +538,9 @@ namespace resource
 					}
 					else
 					{
-						int num2 = this.ap_.room_[0].Length - 1;
-						this.ap_.room_[0][num2] = new Room(17, num2, 0);
-						this.ap_.room_[1][num2] = new Room(17, num2, 1);
+						int lastX = this.ap_.room_[0].Length - 1;
+						this.ap_.room_[0][lastX] = new Room(17, lastX, 0);
+						this.ap_.room_[1][lastX] = new Room(17, lastX, 1);
 					}
 					this.ap_.player.stateList[18]++;
 					this.ap_.UpdataWall();
@@ -578,12 +578,12 @@ namespace resource
 		{
 			if (this.winExeNum_ == 0)
 			{
-				int num = 236;
-				int num2 = 218;
-				AppData.DrawWindow(g, -1, KairoText.LT("増築 <0>/<1>", this.winFocus_[0] + 1 + "\t" + this.addRoomList_.Length), num, num2, 1, null, true, true);
+				int width = 236;
+				int height = 218;
+				AppData.DrawWindow(g, -1, KairoText.LT("増築 <0>/<1>", this.winFocus_[0] + 1 + "\t" + this.addRoomList_.Length), width, height, 1, null, true, true);
 				AppData.DrawBox(g, 8, 43, 218, 129);
 				g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
-				GraphicsEx.FillString(g, AppData.roomName[this.addTmpRoom_.roomNameIndex_], num / 2, 38, GraphicsEx.DEFAULT_COLOR_BLACK, this.winFocus_[1] == 0, GraphicsEx.DEFAULT_CURSOR_COLOR, 2, 4, 1);
+				GraphicsEx.FillString(g, AppData.roomName[this.addTmpRoom_.roomNameIndex_], width / 2, 38, GraphicsEx.DEFAULT_COLOR_BLACK, this.winFocus_[1] == 0, GraphicsEx.DEFAULT_CURSOR_COLOR, 2, 4, 1);
 				AppData.DrawMoveArrow(g, 1, 2, 20, 5, 186);
 				if (this.winFocus_[1] != 0)
 				{
@@ -594,7 +594,7 @@ namespace resource
 				g.SetColor(96, 164, 131);
 				GraphicsEx.DrawRectEx(g, 30, 44, 160, 96);
 				GraphicsEx.SetClipEx(g, 31, 45, 159, 95);
-				int[] anchorPos = GraphicsEx.GetAnchorPos(220, 109, 0, 0, num, num2, 2);
+				int[] anchorPos = GraphicsEx.GetAnchorPos(220, 109, 0, 0, width, height, 2);
 				int[] offSetPos = GraphicsEx.GetOffSetPos();
 				GraphicsEx.SetOffsetPos(offSetPos[0] + anchorPos[0], offSetPos[1] + anchorPos[1] - 10);
 				this.addTmpRoom_.Draw(g, 0, 0);
@@ -608,27 +608,27 @@ namespace resource
 				GraphicsEx.DrawStringEx(g, KairoText.LT("ｱｼｽﾀﾝﾄ数"), 39, 163, 1);
 				GraphicsEx.DrawStringEx(g, KairoText.LT("機材置場"), 117, 163, 1);
 				g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
-				int num3 = 0;
-				int num4 = 0;
+				int assistantCount = 0;
+				int equipmentCount = 0;
 				for (int i = 0; i < this.addTmpRoom_.obj_.Length; i++)
 				{
 					if (this.addTmpRoom_.obj_[i].defType == 0)
 					{
-						num3++;
+						assistantCount++;
 					}
 					if (this.addTmpRoom_.obj_[i].defType == 2)
 					{
-						num4++;
+						equipmentCount++;
 					}
 				}
-				GraphicsEx.DrawAnchorString(g, string.Empty + num3, 102, 163, 4);
-				GraphicsEx.DrawAnchorString(g, string.Empty + num4, 180, 163, 4);
+				GraphicsEx.DrawAnchorString(g, string.Empty + assistantCount, 102, 163, 4);
+				GraphicsEx.DrawAnchorString(g, string.Empty + equipmentCount, 180, 163, 4);
 				GraphicsEx.SetOffsetPos(offSetPos[0], offSetPos[1]);
 				g.SetColor(16, 95, 255);
 				GraphicsEx.DrawStringEx(g, KairoText.LT("費用"), 68, 169, 1);
 				g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
 				GraphicsEx.DrawAnchorString(g, KairoText.LT("<0>万円", CanvasEx.CommaSeparate(this.addRoomPrice_[this.winFocus_[0]])), 154, 169, 4);
-				DrawWindowBottom(g, num, num2 - 14, KairoText.LT("増築"), this.winFocus_[1] == 1, 1048577, -1, -1);
+				DrawWindowBottom(g, width, height - 14, KairoText.LT("増築"), this.winFocus_[1] == 1, 1048577, -1, -1);
 			}
 			else if (this.winExeNum_ == 1)
 			{
@@ -640,20 +640,20 @@ namespace resource
 			}
 			if (this.winExeNum_ == 3 || this.winExeNum_ == 4)
 			{
-				int num5 = this.addRoomBlackCount_;
-				if (num5 < 0)
+				int blackCount = this.addRoomBlackCount_;
+				if (blackCount < 0)
 				{
-					num5 = 0;
+					blackCount = 0;
 				}
-				if (255 < num5)
+				if (255 < blackCount)
 				{
-					num5 = 255;
+					blackCount = 255;
 				}
 				int originX = g.GetOriginX();
 				int originY = g.GetOriginY();
 				g.SetOrigin(0, 0);
 				g.SetColor(0, 0, 0);
-				g.SetRenderMode(1, 255, num5);
+				g.SetRenderMode(1, 255, blackCount);
 				GraphicsEx.FillRectEx(g, 0, 0, surface.GameView.GetInstance().GetGameWidth() + 1, surface.GameView.GetInstance().GetGameHeight() + 1);
 				g.SetRenderMode(0, 255, 0);
 				g.SetOrigin(originX, originY);

@@ -376,14 +376,14 @@ namespace resource
 							exePlanWord_[i] = new MyString(CanvasEx.ToStrCustomArray(CanvasEx.Split(exePlanStr_[i], "\n", false, false), 4, 12), CALL_MENU_NETRANK, 4, 0);
 						}
 						
-						int num2 = 0;
+						int layoutCount = 0;
 						for(int i=0;i<exePlanWord_.Length;i++)
 						{
-							num2 += exePlanWord_[i].strArray_.Length;
+							layoutCount += exePlanWord_[i].strArray_.Length;
 						}
 						
-						textLays_ = new TextLayout[num2];
-						int num3 = 0;
+						textLays_ = new TextLayout[layoutCount];
+						int layoutIndex = 0;
 						for(int i=0;i<exePlanWord_.Length;i++)
 						{
 							for(int j=0;j<exePlanWord_[i].strArray_.Length;j++)
@@ -393,14 +393,14 @@ namespace resource
 								{
 									sStr += exePlanWord_[i].strArray_[j][k];
 								}
-								textLays_[num3] = new TextLayout();
-								textLays_[num3].SetSize(132,56);
-								textLays_[num3].SetSpeed(2000);
-								textLays_[num3].SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
-								textLays_[num3].SetLineSpace(6);
-								textLays_[num3].SetAnchor(TYPE_USE_ITEM);
-								textLays_[num3].SetText(sStr);
-								num3++;
+								textLays_[layoutIndex] = new TextLayout();
+								textLays_[layoutIndex].SetSize(132,56);
+								textLays_[layoutIndex].SetSpeed(2000);
+								textLays_[layoutIndex].SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
+								textLays_[layoutIndex].SetLineSpace(6);
+								textLays_[layoutIndex].SetAnchor(TYPE_USE_ITEM);
+								textLays_[layoutIndex].SetText(sStr);
+								layoutIndex++;
 							}
 						}
 											

@@ -43,9 +43,9 @@ namespace resource
                 for (int n = 0; n < window.talkStr_[m].strArray_.Length; n++)
                 {
                     string text3 = string.Empty;
-                    for (int num4 = 0; num4 < window.talkStr_[m].strArray_[n].Length; num4++)
+                    for (int charIndex = 0; charIndex < window.talkStr_[m].strArray_[n].Length; charIndex++)
                     {
-                        text3 = text3 + window.talkStr_[m].strArray_[n][num4];
+                        text3 = text3 + window.talkStr_[m].strArray_[n][charIndex];
                     }
                     window.textLays_[index] = new TextLayout();
                     window.textLays_[index].SetSize(198f, 64f);
@@ -217,8 +217,8 @@ namespace resource
             window.menuMainList = new string[window.menuExeList.Size()];
             for (int i = 0; i < window.menuMainList.Length; i++)
             {
-                int[][] numArray = (int[][])window.menuExeList.ElementAt(i);
-                window.menuMainList[i] = JString.New(menuStrList[numArray[0][0]]);
+                int[][] menuEntry = (int[][])window.menuExeList.ElementAt(i);
+                window.menuMainList[i] = JString.New(menuStrList[menuEntry[0][0]]);
             }
             window.subMenuList = null;
             window.problemList_ = new java.util.Vector[2];
@@ -230,7 +230,7 @@ namespace resource
                 {
                     int attribute;
                     bool flag;
-                    int num4;
+                    int assistantCount;
                     Human human;
                     if (window.ap_.problemData_[j].attribute == 1)
                     {
@@ -244,16 +244,16 @@ namespace resource
                         flag = false;
                         if (window.ap_.problemData_[j].GetMoveScript()[0][0] == 4)
                         {
-                            num4 = 0;
+                            assistantCount = 0;
                             for (attribute = 0; attribute < window.ap_.human_.Size(); attribute++)
                             {
                                 human = (Human)window.ap_.human_.ElementAt(attribute);
                                 if (human.GetDefType() == 1)
                                 {
-                                    num4++;
+                                    assistantCount++;
                                 }
                             }
-                            if (num4 == 0)
+                            if (assistantCount == 0)
                             {
                                 flag = true;
                             }
@@ -340,7 +340,7 @@ namespace resource
                 else
                 {
                     this.subMenuOpenTime_++;
-                    int[][] numArray = (int[][])this.menuExeList.ElementAt(menuMainFocus_);
+                    int[][] openMenuEntry = (int[][])this.menuExeList.ElementAt(menuMainFocus_);
                     this.gc_.SetSoftLabel(KairoText.LT("ｾｰﾌﾞ"), KairoText.LT("戻る"), null, null);
                     if (CanvasEx.GetKeyD(this.gc_, 0x200000))
                     {
@@ -358,14 +358,14 @@ namespace resource
                         }
                         if (CanvasEx.GetKeyD(this.gc_, 0x100000))
                         {
-                            int[][] numArray2 = (int[][])this.menuExeList.ElementAt(menuMainFocus_);
-                            if (((numArray2[1][this.winFocus_[0]] == 5) || (numArray2[1][this.winFocus_[0]] == 1)))
+                            int[][] menuEntry = (int[][])this.menuExeList.ElementAt(menuMainFocus_);
+                            if (((menuEntry[1][this.winFocus_[0]] == 5) || (menuEntry[1][this.winFocus_[0]] == 1)))
                             {
                                 this.ap_.workWindow_ = CreateGoOutHome(-1);
                             }
                             else
                             {
-                                EventWindow menuWindow = GetMenuWindow(numArray2[1][this.winFocus_[0]]);
+                                EventWindow menuWindow = GetMenuWindow(menuEntry[1][this.winFocus_[0]]);
                                 if (menuWindow != null)
                                 {
                                     this.ap_.subEvent.AddElement(menuWindow);
@@ -448,8 +448,8 @@ namespace resource
                     return UpdateTextLayout(this.winFocus_[0]);
                 }
                 this.talkCharCount_.CountTypePassCountLoop(false, Human.animList[2].Length - 1);
-                int num = this.talkStr_[this.winFocus_[0]].Process(false, false, CanvasEx.GetKeyD(this.gc_, 0x100000));
-                if (num == 2)
+                int talkState = this.talkStr_[this.winFocus_[0]].Process(false, false, CanvasEx.GetKeyD(this.gc_, 0x100000));
+                if (talkState == 2)
                 {
                     this.winFocus_[0]++;
                     if (this.talkStr_.Length - 1 < this.winFocus_[0])
@@ -463,7 +463,7 @@ namespace resource
             {
                 this.gc_.SetSoftLabel(string.Empty, string.Empty, null, null);
                 this.eventAnimCount_.Count();
-                int num2 = this.eventAnimCount_.GetPassCount() * 2;
+                int animCount = this.eventAnimCount_.GetPassCount() * 2;
                 if (!this.eventSeCheck_)
                 {
                     this.eventSeCheck_ = true;
@@ -481,35 +481,35 @@ namespace resource
                 }
                 if (this.eventType == 3)
                 {
-                    int num3;
+                    int pieceIndex;
                     if (this.obj_list == null)
                     {
                         this.obj_list = new object[40][];
-                        for (num3 = 0; num3 < this.obj_list.Length; num3++)
+                        for (pieceIndex = 0; pieceIndex < this.obj_list.Length; pieceIndex++)
                         {
-                            this.obj_list[num3] = new object[] { AppData.Random(5), AppData.Random(240), -AppData.Random(50), AppData.Random(3) - 1, AppData.Random(3) + 1, AppData.Random(4) };
+                            this.obj_list[pieceIndex] = new object[] { AppData.Random(5), AppData.Random(240), -AppData.Random(50), AppData.Random(3) - 1, AppData.Random(3) + 1, AppData.Random(4) };
                         }
                     }
-                    for (num3 = 0; num3 < this.obj_list.Length; num3++)
+                    for (pieceIndex = 0; pieceIndex < this.obj_list.Length; pieceIndex++)
                     {
-                        object[] objArray = this.obj_list[num3];
-                        int num4 = (int)objArray[1];
-                        objArray[1] = num4 + ((int)objArray[3]);
-                        int num5 = (int)objArray[2];
-                        objArray[2] = num5 + ((int)objArray[4]);
-                        if (((int)objArray[2]) > 160)
+                        object[] piece = this.obj_list[pieceIndex];
+                        int num4 = (int)piece[1];
+                        piece[1] = num4 + ((int)piece[3]);
+                        int num5 = (int)piece[2];
+                        piece[2] = num5 + ((int)piece[4]);
+                        if (((int)piece[2]) > 160)
                         {
-                            objArray[2] = AppData.Random(20);
+                            piece[2] = AppData.Random(20);
                         }
-                        num4 = (int)objArray[5];
-                        objArray[5] = num4 + 1;
-                        if (((int)objArray[5]) > 4)
+                        num4 = (int)piece[5];
+                        piece[5] = num4 + 1;
+                        if (((int)piece[5]) > 4)
                         {
-                            objArray[5] = 0;
+                            piece[5] = 0;
                         }
                     }
                 }
-                if (0x36 < num2)
+                if (0x36 < animCount)
                 {
                     this.gc_.SetSoftLabel(string.Empty, KairoText.LT("戻る"), null, null);
                     if (CanvasEx.GetKeyD(this.gc_, 0x400000))

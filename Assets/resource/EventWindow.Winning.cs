@@ -108,14 +108,14 @@ namespace resource
 			else
 			{
 				eventWindow.winningIndex_ = CanvasEx.GetRandInt(eventWindow.gc_, eventWindow.winningList_.Size() - 1);
-				string[] array = Publisher.winningManStrList_;
-				text = array[eventWindow.winningIndex_];
+				string[] winnerNames = Publisher.winningManStrList_;
+				text = winnerNames[eventWindow.winningIndex_];
 			}
-			string[] array2 = new string[]
+			string[] message = new string[]
 			{
 				BririlinText.LT("", text)
 			};
-			eventWindow.winningWord_ = new MyString(CanvasEx.ToStrCustomArray(CanvasEx.Split(GraphicsEx.convEngStr(array2[0]), "\n"), 4, 14 + (Language.English() ? 6 : 0)), 16, 4, 0);
+			eventWindow.winningWord_ = new MyString(CanvasEx.ToStrCustomArray(CanvasEx.Split(GraphicsEx.convEngStr(message[0]), "\n"), 4, 14 + (Language.English() ? 6 : 0)), 16, 4, 0);
 			eventWindow.winningWordEndCnt_ = new Counter(6);
 			eventWindow.winningBgmFlag_ = false;
 			eventWindow.winningRoolFlag_ = false;
@@ -137,12 +137,12 @@ namespace resource
 						this.ap_.sndMana_.StopBgm();
 						this.ap_.sndMana_.PlayBgm(3, true);
 					}
-					int num = (this.ap_.player.stateList[2] - 1) * 12 + this.ap_.player.stateList[3] / 2;
-					string[] array = new string[]
+					int awardNumber = (this.ap_.player.stateList[2] - 1) * 12 + this.ap_.player.stateList[3] / 2;
+					string[] message = new string[]
 					{
-						BririlinText.LT("第<0>回<1>大賞\n授賞式が始まりました。", num + "\t" + this.winPub_.name)
+						BririlinText.LT("第<0>回<1>大賞\n授賞式が始まりました。", awardNumber + "\t" + this.winPub_.name)
 					};
-					this.winningWord_ = new MyString(CanvasEx.ToStrCustomArray(CanvasEx.Split(array[0], "\n"), 4, 14 + (Language.English() ? 6 : 0)), 16, 4, 0, 1);
+					this.winningWord_ = new MyString(CanvasEx.ToStrCustomArray(CanvasEx.Split(message[0], "\n"), 4, 14 + (Language.English() ? 6 : 0)), 16, 4, 0, 1);
 					this.winExeNum_ = 1;
 					this.aboutFrame_ = 0;
 				}
@@ -199,12 +199,12 @@ namespace resource
 				{
 					this.winExeNum_ = 4;
 					this.aboutFrame_ = 0;
-					object[] array2 = (object[])this.winningList_.ElementAt(this.winningIndex_);
-					string[] array3 = new string[]
+					object[] winner = (object[])this.winningList_.ElementAt(this.winningIndex_);
+					string[] message = new string[]
 					{
-						BririlinText.LT("<0>さんです！\nおめでとうございます！<page><1>さんには\n素敵なﾄﾛﾌｨｰが贈られます。<page>また次回会いましょう。\nさようなら。", (string)array2[0] + "\t" + (string)array2[0])
+						BririlinText.LT("<0>さんです！\nおめでとうございます！<page><1>さんには\n素敵なﾄﾛﾌｨｰが贈られます。<page>また次回会いましょう。\nさようなら。", (string)winner[0] + "\t" + (string)winner[0])
 					};
-					this.winningWord_ = new MyString(CanvasEx.ToStrCustomArray(CanvasEx.Split(array3[0], "\n"), 4, 14 + (Language.English() ? 5 : 0)), 16, 4, 0, 1);
+					this.winningWord_ = new MyString(CanvasEx.ToStrCustomArray(CanvasEx.Split(message[0], "\n"), 4, 14 + (Language.English() ? 5 : 0)), 16, 4, 0, 1);
 				}
 			}
 			else if (this.winExeNum_ == 4 && this.winningWord_.Process(false, false, CanvasEx.GetKeyD(this.gc_, 1048576)) == 2)
@@ -330,34 +330,34 @@ namespace resource
 				new JLong(eventWindow.ap_.player.maxHaveMoney_),
 				new JInteger(-2147483648)
 			});
-			object[][] array = new object[vector.Size()][];
-			for (int j = 0; j < array.Length; j++)
+			object[][] entries = new object[vector.Size()][];
+			for (int j = 0; j < entries.Length; j++)
 			{
-				array[j] = (object[])vector.ElementAt(j);
+				entries[j] = (object[])vector.ElementAt(j);
 			}
 			bool flag = true;
 			while (flag)
 			{
 				flag = false;
-				for (int k = 0; k < array.Length - 1; k++)
+				for (int k = 0; k < entries.Length - 1; k++)
 				{
-					long current = ((JLong)array[k][1]).LongValue();
-					long num = ((JLong)array[k + 1][1]).LongValue();
-					if (current < num)
+					long current = ((JLong)entries[k][1]).LongValue();
+					long next = ((JLong)entries[k + 1][1]).LongValue();
+					if (current < next)
 					{
-						object[] array2 = array[k + 1];
-						array[k + 1] = array[k];
-						array[k] = array2;
+						object[] temp = entries[k + 1];
+						entries[k + 1] = entries[k];
+						entries[k] = temp;
 						flag = true;
 					}
 				}
 			}
 			eventWindow.rankingList_ = new Vector();
-			for (int l = 0; l < array.Length; l++)
+			for (int l = 0; l < entries.Length; l++)
 			{
-				if (!(array.Length - 1 == l && ((JInteger)array[l][2]).IntValue() == -2147483648))
+				if (!(entries.Length - 1 == l && ((JInteger)entries[l][2]).IntValue() == -2147483648))
 				{
-					eventWindow.rankingList_.AddElement(array[l]);
+					eventWindow.rankingList_.AddElement(entries[l]);
 				}
 			}
 			return eventWindow;
@@ -391,27 +391,27 @@ namespace resource
 
 		private void DrawRanking(global::bririlin.unity.ui.Graphics g)
 		{
-			int num = 236;
-			int num2 = 218;
-			AppData.DrawWindow(g, -1, BririlinText.LT("資産ﾗﾝｷﾝｸﾞ"), num, num2, 1, null, true, false);
-			AppData.DrawBox(g, 8, 40, 218, num2 - (40 + 27));
+			int width = 236;
+			int height = 218;
+			AppData.DrawWindow(g, -1, BririlinText.LT("資産ﾗﾝｷﾝｸﾞ"), width, height, 1, null, true, false);
+			AppData.DrawBox(g, 8, 40, 218, height - (40 + 27));
 			g.SetColor(GraphicsEx.DEFAULT_COLOR_BLUE);
-			GraphicsEx.DrawAnchorString(g, BririlinText.LT("資産を競うﾗﾝｷﾝｸﾞ"), num / 2, 36, 2);
+			GraphicsEx.DrawAnchorString(g, BririlinText.LT("資産を競うﾗﾝｷﾝｸﾞ"), width / 2, 36, 2);
 			this.DrawVerticalScroll(g, 226, 40, 3, 152, 196608, this.rankingList_.Size(), 9);
-			int num3 = 0;
-			int num4 = Language.English() ? 12 : 0;
-			int num5 = 9;
-			for (int i = this.scrollFocus_; i < this.scrollFocus_ + num5; i++)
+			int row = 0;
+			int offsetX = Language.English() ? 12 : 0;
+			int visibleRows = 9;
+			for (int i = this.scrollFocus_; i < this.scrollFocus_ + visibleRows; i++)
 			{
 				if (i < this.rankingList_.Size())
 				{
 					if (this.winFocus_[0] == i)
 					{
 						g.SetColor(global::bririlin.unity.ui.Graphics.GetColorOfRGB(255, 174, 42));
-						GraphicsEx.FillRectEx(g, 12, 58 + num3 * 16 - 13, 210, 16);
+						GraphicsEx.FillRectEx(g, 12, 58 + row * 16 - 13, 210, 16);
 					}
-					object[] array = (object[])this.rankingList_.ElementAt(i);
-					if (((JInteger)array[2]).IntValue() == -2147483648)
+					object[] entry = (object[])this.rankingList_.ElementAt(i);
+					if (((JInteger)entry[2]).IntValue() == -2147483648)
 					{
 						g.SetColor(GraphicsEx.DEFAULT_COLOR_RED);
 					}
@@ -422,40 +422,40 @@ namespace resource
 					if (i == 0)
 					{
 						int value = (!Language.English()) ? 15 : 3;
-						GraphicsEx.DrawImageEx(g, this.ap_.commonImg.GetImg(1), num4 + value, 47, 72, 39, 9, 9);
+						GraphicsEx.DrawImageEx(g, this.ap_.commonImg.GetImg(1), offsetX + value, 47, 72, 39, 9, 9);
 					}
-					GraphicsEx.DrawAnchorString(g, BririlinText.LT("<0>位", i + 1), num4 + 45, 58 + num3 * 16, 4);
-					GraphicsEx.SetClipEx(g, num4 + 59, 58 + num3 * 16 - 13, 94, 15);
-					string text = (string)array[0];
+					GraphicsEx.DrawAnchorString(g, BririlinText.LT("<0>位", i + 1), offsetX + 45, 58 + row * 16, 4);
+					GraphicsEx.SetClipEx(g, offsetX + 59, 58 + row * 16 - 13, 94, 15);
+					string text = (string)entry[0];
 					if (text == this.ap_.player.GetFullName() && Language.English())
 					{
 						text = this.ap_.player.GetFullNameShortening(12);
 					}
-					GraphicsEx.DrawStringEx(g, text, num4 + 59, 58 + num3 * 16, 1);
+					GraphicsEx.DrawStringEx(g, text, offsetX + 59, 58 + row * 16, 1);
 					GraphicsEx.ClearClipEx(g);
-					GraphicsEx.DrawAnchorString(g, BririlinText.LT("<0>万", CanvasEx.CommaSeparate(((JLong)array[1]).LongValue())), num4 + 204, 58 + num3 * 16, 4);
-					AddTouchListEx(11, num4 + 12, 58 + num3 * 16 - 13, 210 - num4, 16, 196608 | i, TouchOption.Create().Margin(0, 0, 0, 0));
-					num3++;
+					GraphicsEx.DrawAnchorString(g, BririlinText.LT("<0>万", CanvasEx.CommaSeparate(((JLong)entry[1]).LongValue())), offsetX + 204, 58 + row * 16, 4);
+					AddTouchListEx(11, offsetX + 12, 58 + row * 16 - 13, 210 - offsetX, 16, 196608 | i, TouchOption.Create().Margin(0, 0, 0, 0));
+					row++;
 				}
 			}
 			g.SetColor(GraphicsEx.DEFAULT_COLOR_RED);
 			bool flag = false;
 			for (int j = 0; j < this.rankingList_.Size(); j++)
 			{
-				object[] array2 = (object[])this.rankingList_.ElementAt(j);
-				if (((JInteger)array2[2]).IntValue() == -2147483648)
+				object[] entry = (object[])this.rankingList_.ElementAt(j);
+				if (((JInteger)entry[2]).IntValue() == -2147483648)
 				{
 					flag = true;
 					GraphicsEx.DrawAnchorString(g, BririlinText.LT("<0>位", j + 1), 45, 206, 4);
 					GraphicsEx.SetClipEx(g, 59, 193, 102, 15);
-					string text2 = (string)array2[0];
+					string text2 = (string)entry[0];
 					if (Language.English())
 					{
 						text2 = this.ap_.player.GetFullNameShortening(12);
 					}
 					GraphicsEx.DrawStringEx(g, text2, 59, 206, 1);
 					GraphicsEx.ClearClipEx(g);
-					GraphicsEx.DrawAnchorString(g, BririlinText.LT("<0>万", CanvasEx.CommaSeparate(((JLong)array2[1]).LongValue())), 204, 206, 4);
+					GraphicsEx.DrawAnchorString(g, BririlinText.LT("<0>万", CanvasEx.CommaSeparate(((JLong)entry[1]).LongValue())), 204, 206, 4);
 				}
 			}
 			if (!flag)
@@ -519,7 +519,7 @@ namespace resource
 
 		private bool ProGetState()
 		{
-			int num = 8;
+			int pageSize = 8;
 			if (this.winExeNum_ == 0)
 			{
 				this.gc_.SetSoftLabel(string.Empty, "次へ", null, null);
@@ -550,14 +550,14 @@ namespace resource
 				{
 					this.textLays_[0].Frame();
 				}
-				int num2 = this.getStateList_.Size() / num;
-				if (this.getStateList_.Size() % num != 0)
+				int pageCount = this.getStateList_.Size() / pageSize;
+				if (this.getStateList_.Size() % pageSize != 0)
 				{
-					num2++;
+					pageCount++;
 				}
-				this.getStateFocus_.y = this.FocusPro(this.getStateFocus_.y, num, 0);
-				this.getStateFocus_.x = this.FocusPro(this.getStateFocus_.x, num2, 1);
-				if (this.getStateList_.Size() - 1 < this.getStateFocus_.x * num + this.getStateFocus_.y)
+				this.getStateFocus_.y = this.FocusPro(this.getStateFocus_.y, pageSize, 0);
+				this.getStateFocus_.x = this.FocusPro(this.getStateFocus_.x, pageCount, 1);
+				if (this.getStateList_.Size() - 1 < this.getStateFocus_.x * pageSize + this.getStateFocus_.y)
 				{
 					this.getStateFocus_.y = 0;
 				}
@@ -576,20 +576,20 @@ namespace resource
 				this.gc_.SetSoftLabel(string.Empty, BririlinText.LT("戻る"), null, null);
 				if (CanvasEx.GetKeyD(this.gc_, 1048576) || CanvasEx.GetKeyD(this.gc_, 4194304))
 				{
-					int num3 = ((int[])this.getStateList_.ElementAt(this.getStateFocus_.x * num + this.getStateFocus_.y))[0];
+					int id = ((int[])this.getStateList_.ElementAt(this.getStateFocus_.x * pageSize + this.getStateFocus_.y))[0];
 					if (this.getStateType_ == 0)
 					{
-						this.ap_.player.openPlan_[num3] = 0;
+						this.ap_.player.openPlan_[id] = 0;
 					}
 					if (this.getStateType_ == 1)
 					{
-						this.ap_.player.comicTheme_[num3] = 0;
+						this.ap_.player.comicTheme_[id] = 0;
 					}
 					if (this.getStateType_ == 2)
 					{
-						this.ap_.player.comicStage_[num3] = 0;
+						this.ap_.player.comicStage_[id] = 0;
 					}
-					this.getStateList_.RemoveElementAt(this.getStateFocus_.x * num + this.getStateFocus_.y);
+					this.getStateList_.RemoveElementAt(this.getStateFocus_.x * pageSize + this.getStateFocus_.y);
 					return true;
 				}
 			}

@@ -185,18 +185,18 @@ namespace mySystem.ui {
         public static int Sin(this Canvas c, int angle) {
             if (angle < 0) {
                 angle = -angle;
-                int num = angle / 360 + 1;
-                angle = 360 * num - angle;
+                int turns = angle / 360 + 1;
+                angle = 360 * turns - angle;
             }
-            int num2 = angle / 180;
-            angle -= num2 * 180;
+            int halfTurns = angle / 180;
+            angle -= halfTurns * 180;
             if (angle > 90) {
                 angle = 90 - (angle - 90);
             }
-            if (num2 % 2 == 0) {
+            if (halfTurns % 2 == 0) {
                 return sin_angle[angle];
             }
-            if (num2 % 2 == 1) {
+            if (halfTurns % 2 == 1) {
                 return -sin_angle[angle];
             }
             return 0;
@@ -465,15 +465,15 @@ namespace mySystem.ui {
         /// <returns>折り返す位置</returns>
         public static int GetStrLenIndex(string s, int n) {
             int stringLength = StringEx.Length(s);
-            int num2 = n * 2;
+            int remainingWidth = n * 2;
             for (int i = 0; i < stringLength; i++) {
                 if (IsSimpleChara(StringEx.CharAt(s, i))) {
-                    num2--;
+                    remainingWidth--;
                 }
                 else {
-                    num2 -= 2;
+                    remainingWidth -= 2;
                 }
-                if (num2 < 0) {
+                if (remainingWidth < 0) {
                     return i;
                 }
             }

@@ -215,14 +215,14 @@ namespace bririlin.unity.ui
 					{
 						return this.StringWidthF2(lf, text);
 					}
-					int num = -1;
+					int oldSize = -1;
 					if (!Language.Japanese())
 					{
 						if (null != lf)
 						{
 							if (-1 != lf.GetFont() && lf.GetFont() != this.GetSize())
 							{
-								num = this.GetSize();
+								oldSize = this.GetSize();
 								this.SetSize(lf.GetFont(), true);
 							}
 						}
@@ -230,7 +230,7 @@ namespace bririlin.unity.ui
 						{
 							if (this.IsNeedLocalizeScale())
 							{
-								num = this.GetSize();
+								oldSize = this.GetSize();
 								this.SetSize(this.GetLocalizeScale(), true);
 							}
 						}
@@ -244,13 +244,13 @@ namespace bririlin.unity.ui
 						Font.guiContents_ = new GUIContent();
 					}
 					Font.guiContents_.text = text.Replace(' ', '.');
-					float num2 = this.guiStyle_.CalcSize(Font.guiContents_).x * 100f / scaleRatio;
+					float width = this.guiStyle_.CalcSize(Font.guiContents_).x * 100f / scaleRatio;
 					this.guiStyle_.fontSize = fontSize;
-					if (-1 != num)
+					if (-1 != oldSize)
 					{
-						this.SetSize(num, true);
+						this.SetSize(oldSize, true);
 					}
-					return num2;
+					return width;
 				})
 			);
 		}

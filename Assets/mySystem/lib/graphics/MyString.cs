@@ -252,27 +252,27 @@ namespace mySystem.lib.graphics
             {
                 return true;
             }
-            int num = 0;
-            int num2 = this.pageFocus_;
-            if (this.strArray_.Length <= num2)
+            int offsetY = 0;
+            int page = this.pageFocus_;
+            if (this.strArray_.Length <= page)
             {
                 flag = true;
-                num2 = this.strArray_.Length - 1;
+                page = this.strArray_.Length - 1;
             }
 
             for (int i = this.nextMaxLine_; i < this.focus_; i++)
             {
                 if (0 <= i)
                 {
-                    GraphicsEx.DrawStringEx(g, strArray_[num2][i], x, y + num, anchor);
-                    num += this.updataHeight_;
+                    GraphicsEx.DrawStringEx(g, strArray_[page][i], x, y + offsetY, anchor);
+                    offsetY += this.updataHeight_;
                 }
             }
             if (this.drawStr_ != string.Empty)
             {
-                GraphicsEx.DrawStringEx(g, this.drawStr_, x, y + num, anchor);
+                GraphicsEx.DrawStringEx(g, this.drawStr_, x, y + offsetY, anchor);
             }
-            if (this.strArray_[num2].Length <= this.focus_)
+            if (this.strArray_[page].Length <= this.focus_)
             {
                 flag = true;
             }

@@ -70,11 +70,11 @@ namespace bririlin.unity.system.lineup.ui
 				data = Compressor.Expand(data);
 				Vector v = new Vector();
 				String[] str = StringUtil.Split(JString.New(data, "UTF-8"), "\n");
-				LineupData[][] array = new LineupData[str.Length][];
+				LineupData[][] gameLineups = new LineupData[str.Length][];
 				for (int i = 0; i < str.Length; i++) {
 					String[] values = StringUtil.Split(str[i], "\t");
 					int gameId = JInteger.ParseInt(values[0]);
-					LineupData[] array2 = new LineupData[values.Length - 1];
+					LineupData[] lineups = new LineupData[values.Length - 1];
 					for (int j = 1; j < values.Length; j++) {
 						LineupData lineupData = new LineupData();
 						lineupData.Load(gameId, values[j]);
@@ -82,15 +82,15 @@ namespace bririlin.unity.system.lineup.ui
 							lineupData.url_ = StringUtil.Replace(appliLinkUrl_, lineupData.url_);
 						}
 						if (lineupData.GetRatio() > 0) {
-							array2[ j - 1 ] = lineupData;
+							lineups[ j - 1 ] = lineupData;
 						}
 					}
-					array[i] = array2;
+					gameLineups[i] = lineups;
 				}
 				for (int j = Language.Get(); j >= 0; j--) {
-					for (int i = 0; i < array.Length; i++) {
-						if (array[i] != null && j < array[i].Length && array[i][ j ] != null) {
-							v.AddElement(array[i][ j ]);
+					for (int i = 0; i < gameLineups.Length; i++) {
+						if (gameLineups[i] != null && j < gameLineups[i].Length && gameLineups[i][ j ] != null) {
+							v.AddElement(gameLineups[i][ j ]);
 						}
 					}
 					if (v.Size() > 0) {
@@ -255,15 +255,15 @@ namespace bririlin.unity.system.lineup.ui
 						JSystem.Arraycopy(showCount_, 0, temp10, 0, showCount_.Length);
 					}
 					showCount_ = temp10;
-					int[] array2 = new int[lineupList_.Length];
+					int[] weights = new int[lineupList_.Length];
 					for (int i = 0; i < lineupList_.Length; i++) {
 						LineupData lineupData2 = lineupList_[i];
-						array2[ i ] = lineupData2.GetRatio();
+						weights[ i ] = lineupData2.GetRatio();
 						if (showCount_[lineupData2.gameId_] == 0 && lineupData2.GetPriority() > 0) {
-							array2[ i ] += 10000000;
+							weights[ i ] += 10000000;
 						}
 						if ( lineupData2.gameId_ == bririlin.common.cfg.Config.PID && !bririlin.common.cfg.Config.TRIAL_VERSION ) {
-							array2[i] = 0;
+							weights[i] = 0;
 						}
 					}
 					JRandom jRandom = new JRandom();
@@ -272,26 +272,26 @@ namespace bririlin.unity.system.lineup.ui
 					while (v.Size() < num) {
 						LineupData lineupData3 = null;
 						int k = 0;
-						for (int i = 0; i < array2.Length; i++) {
-							k += array2[i];
+						for (int i = 0; i < weights.Length; i++) {
+							k += weights[i];
 						}
 						if (k <= 0) {
 							break;
 						}
 						int n = jRandom.NextInt(k);
-						int num2 = -1;
+						int pickedIndex = -1;
 						k = 0;
-						for (int i = 0; i < array2.Length; i++) {
-							k += array2[i];
+						for (int i = 0; i < weights.Length; i++) {
+							k += weights[i];
 							if (n < k) {
-								num2 = i;
+								pickedIndex = i;
 								break;
 							}
 						}
-						if (num2 == -1) {
+						if (pickedIndex == -1) {
 							break;
 						}
-						lineupData3 = lineupList_[num2];
+						lineupData3 = lineupList_[pickedIndex];
 						try {
 							String filename = lineupData3.GetFileName();
 							if (inflater.Exist(filename)) {
@@ -301,10 +301,10 @@ namespace bririlin.unity.system.lineup.ui
 								Image image = Image.Load(GetPreferences(filename), Image.Format.Default, Image.Filter.Default);
 								lineupData3.image_ = image;
 							} else {
-								byte[][] array3 = bririlinBase.ConnectLineupImage(filename);
-								if (array3.Length != 0) {
-									PutPreferences(filename, array3[0]);
-									Image image = Image.Load(array3[0], Image.Format.Default, Image.Filter.Default);
+								byte[][] imageData = bririlinBase.ConnectLineupImage(filename);
+								if (imageData.Length != 0) {
+									PutPreferences(filename, imageData[0]);
+									Image image = Image.Load(imageData[0], Image.Format.Default, Image.Filter.Default);
 									lineupData3.image_ = image;
 								}
 							}
@@ -316,7 +316,7 @@ namespace bririlin.unity.system.lineup.ui
 						if (lineupData3.image_ != null) {
 							v.AddElement(lineupData3);
 						}
-						array2[num2] = 0;
+						weights[pickedIndex] = 0;
 					}
 					if (v.Size() < num) {
 						UnloadImage();
