@@ -277,7 +277,7 @@ namespace form
 			FormManager formMan = FormManager.GetInstance(); {
 				formMan = FormManager.GetInstance();
 			}
-			return (this == (FormBase) formMan.GetTopForm() && this.app_.Focus());
+			return (this == formMan.GetTopForm() && this.app_.Focus());
 		}
 
 		internal bool Check(int flag, int bit)
@@ -457,7 +457,7 @@ namespace form
 
 		public static String UNI(String text, long value, bool comma)
 		{
-			return ((String) JString.ValueOf((comma)?Comma(value):String.Empty + JString.ValueOf(value))) + text;
+			return JString.ValueOf((comma)?Comma(value):String.Empty + JString.ValueOf(value)) + text;
 		}
 
 		public static String LT(String text)
@@ -579,7 +579,7 @@ namespace form
 
 		public int Tv(int type, int value)
 		{
-			return (int)(type | ((short)value & 0xffff));
+			return type | ((short)value & 0xffff);
 		}
 
 		public void GetLayoutMethod(out int width, out int height, out bririlin.unity.ui.Image.Format format, out bririlin.unity.ui.Image.Filter filterMode)

@@ -1419,8 +1419,8 @@ namespace objects
 									ap_.player.stateList[ 13 ] += getInfoBase; 
 									Int32 addRead 
 										= (Int32)( ( getInfoBase / 2 + 1 ) 
-												* ( (Single)comic.setting_[ 3 ] 
-													/ (Single)ap_.player.stateList[ 20 ] ) );  
+												* ( comic.setting_[ 3 ] 
+													/ (Single)ap_.player.stateList[ 20 ] ) ); 
 									if ( 0 < addRead ) { 
 										Int32 plusTot = ( getInfoBase / 2 ) + addRead; 
 										ap_.subEvent.AddElement( 
@@ -3655,7 +3655,7 @@ namespace objects
 							matrix = new bririlin.unity.ui.Matrix(); 
 							posY += 10; 
 							matrix.SetScale( scale / 100f, scale / 100f, 
-								(Single)( sprites[ j ].w / 2 ), (Single)sprites[ j ].h ); 
+								 sprites[ j ].w / 2, sprites[ j ].h ); 
 							g.PushMatrix( matrix ); 
 						}
 						posY = GetExHumanHead( file, anim, frame, posY ); 
@@ -3669,12 +3669,12 @@ namespace objects
 							}
 							matrix = new bririlin.unity.ui.Matrix(); 
 							matrix.SetScale( scale / 100f, scale / 100f, 
-								(Single)( sprites[ j ].w / 2 ), 0f ); 
+								 sprites[ j ].w / 2, 0f ); 
 							g.PushMatrix( matrix ); 
 						}
 					}
 					mySystem.ui.GraphicsEx.DrawImageEx( g, manager.GetImg( file ), sprites[ j ], posX, posY ); 
-					if ( (object)matrix != null ) { 
+					if ( matrix != null ) { 
 						g.PopMatrix(); 
 						matrix = null; 
 					}

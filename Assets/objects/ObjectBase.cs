@@ -575,7 +575,7 @@ namespace objects
 		}
 
 		private int miniHumanBalloonFlag_ = 1;
-		public byte miniHumanGoHomeFlag_ = (byte)1;
+		public byte miniHumanGoHomeFlag_ = 1;
 
 		public static ObjectBase CreateMiniHuman (int charIndex, int initAngle, int mode)
 		{
@@ -586,12 +586,12 @@ namespace objects
 			int speed = 3;
 			if (initAngle == 2) {
 				obj.pos_.x = -40;
-				obj.speed_.x = (int)speed;
+				obj.speed_.x = speed;
 				obj.angle_ = ANGLE_RIGHT_OR_DOWN;
 			}
 			if (initAngle == 3) {
 				obj.pos_.x = 280;
-				obj.speed_.x = (int)-speed;
+				obj.speed_.x = -speed;
 				obj.angle_ = ANGLE_LEFT_OR_DOWN;
 			}
 			obj.pos_.Mul (4096);
@@ -622,9 +622,9 @@ namespace objects
 						}
 
 						int wait = paramWait_ > 0 ? 2 : 0;
-						pos_.y -= (int)(2 + wait);
+						pos_.y -= 2 + wait;
 						for (int i = 0; i < paramUpNum_.Length; i++) {
-							paramUpNum_ [i].pos_.y -= (int)(2 + wait);
+							paramUpNum_ [i].pos_.y -= 2 + wait;
 						}
 					}
 				} else {
@@ -704,8 +704,8 @@ namespace objects
 			if (objType_ == OBJ_TYPE_GROW_STAR) {
 				growStarLifeRatio_ -= 10;
 				if (0 < growStarLifeRatio_) {
-					speed_.x = (int)(growStarDefSpeed_.x * growStarLifeRatio_ / 100);
-					speed_.y = (int)(growStarDefSpeed_.y * growStarLifeRatio_ / 100);
+					speed_.x = growStarDefSpeed_.x * growStarLifeRatio_ / 100;
+					speed_.y = growStarDefSpeed_.y * growStarLifeRatio_ / 100;
 					pos_.Add (speed_);
 				} else {
 					growStarLoopNum_--;
@@ -746,10 +746,10 @@ namespace objects
 					miniHumanBalloonLife_ = -1;
 					int dist = CanvasEx.Sqrt (gc_, div_x * div_x + div_y * div_y);
 					if (1 < dist) {
-						int mx = (int)(4096);
-						int my = (int)(4096);
-						mx = mx * (int)(div_x * 100 / dist) / 100;
-						my = my * (int)(div_y * 100 / dist) / 100;
+						int mx = 4096;
+						int my = 4096;
+						mx = mx * (div_x * 100 / dist) / 100;
+						my = my * (div_y * 100 / dist) / 100;
 						pos_.Add (mx, my);
 					} else {
 						if (miniHumanActionMode_ == 1) {
@@ -779,15 +779,15 @@ namespace objects
 					miniHumanBalloonLife_--;
 					int dist = CanvasEx.Sqrt (gc_, div_x * div_x + div_y * div_y);
 					if (2 < dist) {
-						int mx = (int)(2 * 4096);
-						int my = (int)(2 * 4096);
-						mx = mx * (int)(div_x * 100 / dist) / 100;
-						my = my * (int)(div_y * 100 / dist) / 100;
+						int mx = 2 * 4096;
+						int my = 2 * 4096;
+						mx = mx * (div_x * 100 / dist) / 100;
+						my = my * (div_y * 100 / dist) / 100;
 						pos_.Add (mx, my);
 					}
 				} else if (miniHumanMode_ == 2) {
 					if (Math.Abs (div_x) <= 100) {
-						pos_.x += (int)(speed_.x);
+						pos_.x += speed_.x;
 						if (speed_.x < 0) {
 							if (pos_.x < -20 * 4096) {
 								return true;
@@ -798,16 +798,16 @@ namespace objects
 					} else {
 						int dist = CanvasEx.Sqrt (gc_, div_x * div_x + div_y * div_y);
 						if (2 < dist) {
-							int mx = (int)(2 * 4096);
-							int my = (int)(2 * 4096);
-							mx = mx * (int)(div_x * 100 / dist) / 100;
-							my = my * (int)(div_y * 100 / dist) / 100;
+							int mx = 2 * 4096;
+							int my = 2 * 4096;
+							mx = mx * (div_x * 100 / dist) / 100;
+							my = my * (div_y * 100 / dist) / 100;
 							pos_.Add (mx, my);
 						}
 					}
 				} else {
 					miniHumanBalloonLife_ = 15;
-					pos_.x += (int)(speed_.x);
+					pos_.x += speed_.x;
 					if (miniHumanMode_ == MINI_HUMAN_MODE_MOVIE) {
 						if (speed_.x < 0) {
 							if (pos_.x < -20 * 4096) {

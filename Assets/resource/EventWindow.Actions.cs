@@ -18,7 +18,7 @@ namespace resource
 			{
 				if (this.winFocus_[0] == 1)
 				{
-					if (((Vector)this.problemList_[this.winFocus_[0]]).Size() <= 0)
+					if (this.problemList_[this.winFocus_[0]].Size() <= 0)
 					{
 						this.gc_.SetSoftLabel(string.Empty, KairoText.LT("戻る"), null, null);
 					}
@@ -29,7 +29,7 @@ namespace resource
 					if (CanvasEx.GetKeyD(this.gc_, 2097152))
 					{
 						this.refreshBackImgFlag_ = true;
-						((java.util.Vector)this.ap_.subEvent).InsertElementAt((object)CreateProfileWindow(-1), 0);
+						this.ap_.subEvent.InsertElementAt(CreateProfileWindow(-1), 0);
 					}
 				}
 				if (CanvasEx.GetKeyD(this.gc_, 4194304))
@@ -52,7 +52,7 @@ namespace resource
 						this.winFocus_[0] = 1;
 					}
 				}
-				int size = ((Vector)this.problemList_[this.winFocus_[0]]).Size();
+				int size = this.problemList_[this.winFocus_[0]].Size();
 				if (size <= this.problemFocus_[this.winFocus_[0]])
 				{
 					this.problemFocus_[this.winFocus_[0]] = size > 0 ? size - 1 : 0;
@@ -90,7 +90,7 @@ namespace resource
 							this.problemWorkFocus_[this.winFocus_[0]] = 0;
 						}
 					}
-					ProblemData cpd = (ProblemData)((Vector)this.problemList_[this.winFocus_[0]]).ElementAt(this.problemFocus_[this.winFocus_[0]]);
+					ProblemData cpd = (ProblemData)this.problemList_[this.winFocus_[0]].ElementAt(this.problemFocus_[this.winFocus_[0]]);
 					for (int i = 0; i < this.problemNewWait_.Length; i++)
 					{
 						if (cpd.ID == i)
@@ -136,7 +136,7 @@ namespace resource
 						if (CanvasEx.GetKeyD(this.gc_, 2097152))
 						{
 							int[] obj_info = this.ap_.objData_[objType][objNo].param;
-							((java.util.Vector)this.ap_.subEvent).InsertElementAt((object)CreateParamUp(-1, obj_info, KairoText.LT("機材の詳細"), this.ap_.objData_[objType][objNo].name, false, this.ap_.objData_[objType][objNo].effectWord_, objType, objNo, false), 0);
+							this.ap_.subEvent.InsertElementAt(CreateParamUp(-1, obj_info, KairoText.LT("機材の詳細"), this.ap_.objData_[objType][objNo].name, false, this.ap_.objData_[objType][objNo].effectWord_, objType, objNo, false), 0);
 							return false;
 						}
 					}
@@ -149,35 +149,35 @@ namespace resource
 					}
 					if (CanvasEx.GetKeyD(this.gc_, 1048576))
 					{
-						ProblemData tpd = (ProblemData)((Vector)this.problemList_[this.winFocus_[0]]).ElementAt(this.problemFocus_[this.winFocus_[0]]);
+						ProblemData tpd = (ProblemData)this.problemList_[this.winFocus_[0]].ElementAt(this.problemFocus_[this.winFocus_[0]]);
 						this.ap_.problemFirstFlag_[tpd.ID] = 1;
 						int[][] move = tpd.GetMoveScript();
 						this.refreshBackImgFlag_ = false;
 						int[][] term = tpd.GetTermScript();
 						for (int i = 0; i < term.Length; i++)
 						{
-							if (term[i][0] == 1 && ((long)this.ap_.player.haveMoney - term[i][1]) < 0)
+							if (term[i][0] == 1 && (this.ap_.player.haveMoney - term[i][1]) < 0)
 							{
 								this.refreshBackImgFlag_ = true;
-								((java.util.Vector)this.ap_.subEvent).InsertElementAt((object)CreateDialogWindow(-1, KairoText.LT("お金がたりません"), 0), 0);
+								this.ap_.subEvent.InsertElementAt(CreateDialogWindow(-1, KairoText.LT("お金がたりません"), 0), 0);
 								break;
 							}
 							if (term[i][0] == 2 && (this.ap_.player.stateList[8] - term[i][1]) < 0)
 							{
 								this.refreshBackImgFlag_ = true;
-								((java.util.Vector)this.ap_.subEvent).InsertElementAt((object)CreateDialogWindow(-1, KairoText.LT("知識がたりません"), 0), 0);
+								this.ap_.subEvent.InsertElementAt(CreateDialogWindow(-1, KairoText.LT("知識がたりません"), 0), 0);
 								break;
 							}
 							if (term[i][0] == 3 && (this.ap_.player.physicalPoint_ - term[i][1] * 10) < 0)
 							{
 								this.refreshBackImgFlag_ = true;
-								((java.util.Vector)this.ap_.subEvent).InsertElementAt((object)CreateDialogWindow(-1, KairoText.LT("体力がたりません"), 0), 0);
+								this.ap_.subEvent.InsertElementAt(CreateDialogWindow(-1, KairoText.LT("体力がたりません"), 0), 0);
 								break;
 							}
 							if (term[i][0] == 4 && (this.ap_.player.stateList[13] - term[i][1]) < 0)
 							{
 								this.refreshBackImgFlag_ = true;
-								((java.util.Vector)this.ap_.subEvent).InsertElementAt((object)CreateDialogWindow(-1, KairoText.LT("経験値がたりません"), 0), 0);
+								this.ap_.subEvent.InsertElementAt(CreateDialogWindow(-1, KairoText.LT("経験値がたりません"), 0), 0);
 								break;
 							}
 						}
@@ -195,7 +195,7 @@ namespace resource
 									}
 									if (cmoveF[0] == 1)
 									{
-										((java.util.Vector)this.ap_.subEvent).InsertElementAt((object)CreateMove(-1), 0);
+										this.ap_.subEvent.InsertElementAt(CreateMove(-1), 0);
 										term = tpd.GetTermScript();
 										for (int i = 0; i < term.Length; i++)
 										{
@@ -220,7 +220,7 @@ namespace resource
 										if (tpd.infinity_ == 1)
 										{
 											this.ap_.player.problemList[tpd.ID][0] -= 1;
-											((java.util.Vector)this.problemList_[this.winFocus_[0]]).RemoveElement((object)tpd);
+											this.problemList_[this.winFocus_[0]].RemoveElement(tpd);
 											this.problemFocus_[this.winFocus_[0]] -= 1;
 											this.problemWorkFocus_[this.winFocus_[0]] -= 1;
 											if (this.problemFocus_[this.winFocus_[0]] < 0 || this.problemWorkFocus_[this.winFocus_[0]] < 0)
@@ -339,7 +339,7 @@ namespace resource
 							if (tpd.infinity_ == 1)
 							{
 								this.ap_.player.problemList[tpd.ID][0] -= 1;
-								((java.util.Vector)this.problemList_[this.winFocus_[0]]).RemoveElement((object)tpd);
+								this.problemList_[this.winFocus_[0]].RemoveElement(tpd);
 								this.problemFocus_[this.winFocus_[0]] -= 1;
 								this.problemWorkFocus_[this.winFocus_[0]] -= 1;
 								if (this.problemFocus_[this.winFocus_[0]] < 0 || this.problemWorkFocus_[this.winFocus_[0]] < 0)
@@ -352,9 +352,9 @@ namespace resource
 							{
 								this.winFocus_[0] = 0;
 							}
-							if (this.problemFocus_[this.winFocus_[0]] >= ((java.util.Vector)this.problemList_[this.winFocus_[0]]).Size())
+							if (this.problemFocus_[this.winFocus_[0]] >= this.problemList_[this.winFocus_[0]].Size())
 							{
-								this.problemFocus_[this.winFocus_[0]] = ((java.util.Vector)this.problemList_[this.winFocus_[0]]).Size() - 1;
+								this.problemFocus_[this.winFocus_[0]] = this.problemList_[this.winFocus_[0]].Size() - 1;
 							}
 						}
 						else
@@ -382,10 +382,10 @@ namespace resource
 						{
 							if (this.dialog_.addRoomFlag_ == 0)
 							{
-								ProblemData cpd = (ProblemData)((Vector)this.problemList_[this.winFocus_[0]]).ElementAt(this.problemFocus_[this.winFocus_[0]]);
+								ProblemData cpd = (ProblemData)this.problemList_[this.winFocus_[0]].ElementAt(this.problemFocus_[this.winFocus_[0]]);
 								this.ap_.player.problemList[cpd.ID][0]--;
 								this.ap_.player.problemList[cpd.ID][1]++;
-								((java.util.Vector)this.problemList_[this.winFocus_[0]]).RemoveElement((object)cpd);
+								this.problemList_[this.winFocus_[0]].RemoveElement(cpd);
 								this.problemFocus_[this.winFocus_[0]]--;
 								this.problemWorkFocus_[this.winFocus_[0]]--;
 								if (this.problemFocus_[this.winFocus_[0]] < 0 || this.problemWorkFocus_[this.winFocus_[0]] < 0)
@@ -409,7 +409,7 @@ namespace resource
 							{
 								if (this.dialog_.growUpAssiFlag_ == 0)
 								{
-									ProblemData cpd = (ProblemData)((Vector)this.problemList_[this.winFocus_[0]]).ElementAt(this.problemFocus_[this.winFocus_[0]]);
+									ProblemData cpd = (ProblemData)this.problemList_[this.winFocus_[0]].ElementAt(this.problemFocus_[this.winFocus_[0]]);
 									this.ap_.player.problemList[cpd.ID][1]++;
 									int[][] term = cpd.GetTermScript();
 									for (int i = 0; i < term.Length; i++)
@@ -443,19 +443,19 @@ namespace resource
 								if (this.dialog_.Process())
 								{
 									bool atFlag = false;
-									if (this.dialog_.getStateType_ == 0 && ((java.util.Vector)this.ap_.player.shopPlanList_).Size() <= 0)
+									if (this.dialog_.getStateType_ == 0 && this.ap_.player.shopPlanList_.Size() <= 0)
 									{
 										atFlag = true;
 									}
-									if (this.dialog_.getStateType_ == 1 && ((java.util.Vector)this.ap_.player.shopThemeList_).Size() <= 0)
+									if (this.dialog_.getStateType_ == 1 && this.ap_.player.shopThemeList_.Size() <= 0)
 									{
 										atFlag = true;
 									}
-									if (this.dialog_.getStateType_ == 2 && ((java.util.Vector)this.ap_.player.shopStageList_).Size() <= 0)
+									if (this.dialog_.getStateType_ == 2 && this.ap_.player.shopStageList_.Size() <= 0)
 									{
 										atFlag = true;
 									}
-									ProblemData cpd = (ProblemData)((Vector)this.problemList_[this.winFocus_[0]]).ElementAt(this.problemFocus_[this.winFocus_[0]]);
+									ProblemData cpd = (ProblemData)this.problemList_[this.winFocus_[0]].ElementAt(this.problemFocus_[this.winFocus_[0]]);
 									int[][] term = cpd.GetTermScript();
 									for (int i = 0; i < term.Length; i++)
 									{
@@ -480,7 +480,7 @@ namespace resource
 									{
 										this.ap_.player.problemList[cpd.ID][0] = 0;
 										this.ap_.player.problemList[cpd.ID][1]++;
-										((java.util.Vector)this.problemList_[this.winFocus_[0]]).RemoveElement((object)cpd);
+										this.problemList_[this.winFocus_[0]].RemoveElement(cpd);
 										this.problemFocus_[this.winFocus_[0]] -= 1;
 										this.problemWorkFocus_[this.winFocus_[0]] -= 1;
 										if (this.problemFocus_[this.winFocus_[0]] < 0 || this.problemWorkFocus_[this.winFocus_[0]] < 0)
@@ -506,7 +506,7 @@ namespace resource
 		}
 		private void DecideProblem()
 		{
-			ProblemData cpd = (ProblemData)((Vector)this.problemList_[this.winFocus_[0]]).ElementAt(this.problemFocus_[this.winFocus_[0]]);
+			ProblemData cpd = (ProblemData)this.problemList_[this.winFocus_[0]].ElementAt(this.problemFocus_[this.winFocus_[0]]);
 			int[][] move = cpd.GetMoveScript();
 			foreach (int[] cmove in move)
 			{
@@ -520,7 +520,7 @@ namespace resource
 						this.ap_.player.problemList[cpd.ID][2] = CanvasEx.GetRand(this.gc_, 6, 10);
 					}
 					this.refreshBackImgFlag_ = true;
-					((java.util.Vector)this.ap_.subEvent).InsertElementAt((object)CreateGrowUpWindow(-1, cpd, int.MinValue, superUp), 0);
+					this.ap_.subEvent.InsertElementAt(CreateGrowUpWindow(-1, cpd, int.MinValue, superUp), 0);
 					Vector ev = new Vector();
 					if (cpd.ID == 50 && this.ap_.CheckExeEvent(68))
 					{
@@ -546,12 +546,12 @@ namespace resource
 					{
 						this.ap_.ExeFixedEvent(ev, 73);
 					}
-					if (0 < ((java.util.Vector)ev).Size())
+					if (0 < ev.Size())
 					{
-						for (int i = 0; i < ((java.util.Vector)ev).Size(); i++)
+						for (int i = 0; i < ev.Size(); i++)
 						{
-							EventWindow ew = (EventWindow)((java.util.Vector)ev).ElementAt(i);
-							((java.util.Vector)this.ap_.subEvent).InsertElementAt((object)ew, i);
+							EventWindow ew = (EventWindow)ev.ElementAt(i);
+							this.ap_.subEvent.InsertElementAt(ew, i);
 						}
 					}
 					this.winExeNum_ = 0;

@@ -98,7 +98,7 @@ namespace resource
 							GraphicsEx.DrawImageEx(g, this.ap_.commonImg.GetImg(28), 41, 54 + visibleRow * 40, problemData2.u_ * 24, problemData2.v_ * 24, 24, 24);
 							if (this.ap_.problemFirstFlag_[problemData2.ID] == 0)
 							{
-								g.DrawImage(this.ap_.commonImg.GetImg(0x28), 23f, (float)(53 + visibleRow * 40));
+								g.DrawImage(this.ap_.commonImg.GetImg(0x28), 23f, 53 + visibleRow * 40);
 							}
 							AddTouchListEx(11, 30, 47 + visibleRow * 40, 180, 40, 1441792 | i, TouchOption.Create(16).Margin(0, 0, 0, 0));
 							if (focused == 1)
@@ -151,7 +151,7 @@ namespace resource
 								int[] termEntry = problemData2.GetTermScript()[l];
 								if (termEntry[0] == 1)
 								{
-									if ((long)termEntry[1] <= this.ap_.player.haveMoney)
+									if (termEntry[1] <= this.ap_.player.haveMoney)
 									{
 										g.SetColor(71, 109, 236);
 									}
@@ -468,7 +468,7 @@ namespace resource
 				}
 				else if (this.winFocus_[1] == 1 && CanvasEx.GetKeyD(this.gc_, 1048576))
 				{
-					if (0L <= this.ap_.player.haveMoney - (long)this.addRoomPrice_[this.winFocus_[0]])
+					if (0L <= this.ap_.player.haveMoney - this.addRoomPrice_[this.winFocus_[0]])
 					{
 						if (this.ap_.player.stateList[18] == 0 && !this.ap_.firstAddRoomFlag_ && (this.addRoomList_[this.winFocus_[0]] == 7 || this.addRoomList_[this.winFocus_[0]] == 8))
 						{
@@ -496,7 +496,7 @@ namespace resource
 				{
 					if (this.dialog_.dialogPushState == 0)
 					{
-						this.ap_.player.haveMoney -= (long)this.addRoomPrice_[this.winFocus_[0]];
+						this.ap_.player.haveMoney -= this.addRoomPrice_[this.winFocus_[0]];
 						this.winExeNum_ = 2;
 						string[] message2 = new string[]
 						{

@@ -56,14 +56,14 @@ public partial class EventWindow{
 			}
 			if (ID == 2){
 				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
-					((java.util.Vector<object>)ap_.subEvent).InsertElementAt(CreateDebugHumanAnime(), 0);
+					ap_.subEvent.InsertElementAt(CreateDebugHumanAnime(), 0);
 				}
 			}
 			// 創作イベント
 			if (ID == 3) {
 				winFocus_[1] = this.FocusPro(winFocus_[1], 2, 1);
 				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
-					((java.util.Vector<object>)ap_.subEvent).InsertElementAt(CreateBigEvent(-1, winFocus_[1], null, null), 0);
+					ap_.subEvent.InsertElementAt(CreateBigEvent(-1, winFocus_[1], null, null), 0);
 				}
 			}
 			if (ID == 4){
@@ -372,17 +372,17 @@ public partial class EventWindow{
 			}
 			if (ID == TYPE_DETAILS){
 				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
-					((java.util.Vector<object>)ap_.subEvent).InsertElementAt(CreateEventWindow(-1, 0, system.KairoText.LT("やったー"), "\n", 0, -1), 0);
+					ap_.subEvent.InsertElementAt(CreateEventWindow(-1, 0, system.KairoText.LT("やったー"), "\n", 0, -1), 0);
 				}
 			}
 			if (ID == TYPE_TITLE){
 				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
-					((java.util.Vector<object>)ap_.subEvent).InsertElementAt(CreateEventWindow(-1, 1, system.KairoText.LT("かなしい"), "\n", 2, -1), 0);
+					ap_.subEvent.InsertElementAt(CreateEventWindow(-1, 1, system.KairoText.LT("かなしい"), "\n", 2, -1), 0);
 				}
 			}
 			if (ID == TYPE_PLAN){
 				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
-					((java.util.Vector<object>)ap_.subEvent).InsertElementAt(CreateEventWindow(-1, 3, system.KairoText.LT("とてもうれしい"), "\n", 4,
+					ap_.subEvent.InsertElementAt(CreateEventWindow(-1, 3, system.KairoText.LT("とてもうれしい"), "\n", 4,
 						this.ap_.trophyList_[main.AppData.Random(24)].imgID_), 0);
 				}
 			}
@@ -440,7 +440,7 @@ public partial class EventWindow{
 				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					bool isGoldTrophy = main.AppData.debugFlag[TYPE_TROPHY]==1 ? true : false;
 					bool isJinGoldTrophy = main.AppData.debugFlag[TYPE_TROPHY]==2 ? true : false;
-					((java.util.Vector<object>)ap_.subEvent).InsertElementAt(CreateWinning(-1, isGoldTrophy, null, ap_.publishData_[ap_.player.myRoad_][0], isJinGoldTrophy), 0);
+					ap_.subEvent.InsertElementAt(CreateWinning(-1, isGoldTrophy, null, ap_.publishData_[ap_.player.myRoad_][0], isJinGoldTrophy), 0);
 				}
 			}
 			if (ID == TYPE_REQUEST){
@@ -448,8 +448,8 @@ public partial class EventWindow{
 					ap_.player.stateList[11] = (this.ap_.player.stateList[11] + 1) % main.AppData.roomSet.Length;
 					form.GameScene gs = (form.GameScene)mySystem.ui.CanvasEx.GetExeProcess(gc_);
 					gs.MoveInit(ap_.player.stateList[11]);
-					for (int i=0; i<((java.util.Vector<object>)ap_.human_).Size(); i++){
-						objects.Human hu = (objects.Human)((java.util.Vector<object>)ap_.human_).ElementAt(i);
+					for (int i=0; i<ap_.human_.Size(); i++){
+						objects.Human hu = (objects.Human)ap_.human_.ElementAt(i);
 						hu.MoveStateInit();
 						hu.moveWait_ = (i+1)*5;
 					}
@@ -584,8 +584,8 @@ public partial class EventWindow{
 					if (tad.charName.Equals("アシスタント") || tad.charName.Equals(system.KairoText.LT("Assistant"))){
 						if (tad.assiID_ == -99){
 							int tmp_count = 0;
-							for (int i=0; i<((java.util.Vector<object>)ap_.human_).Size(); i++){
-								objects.Human hu = (objects.Human)((java.util.Vector<object>)ap_.human_).ElementAt(i);
+							for (int i=0; i<ap_.human_.Size(); i++){
+								objects.Human hu = (objects.Human)ap_.human_.ElementAt(i);
 								if (hu.GetDefType() == 1){
 									tmp_count++;
 								}
@@ -593,8 +593,8 @@ public partial class EventWindow{
 							
 							if (0 < tmp_count){
 								while (true){
-									int ra = mySystem.ui.CanvasEx.GetRandInt(gc_, ((java.util.Vector<object>)ap_.human_).Size());
-									objects.Human hu = (objects.Human)((java.util.Vector<object>)ap_.human_).ElementAt(ra);
+									int ra = mySystem.ui.CanvasEx.GetRandInt(gc_, ap_.human_.Size());
+									objects.Human hu = (objects.Human)ap_.human_.ElementAt(ra);
 									if (hu.GetDefType() == 1){
 										tmp_count = hu.assistantID_;
 										break;
@@ -618,7 +618,7 @@ public partial class EventWindow{
 							bodyID = an.bodyID;
 						}
 					}
-					((java.util.Vector<object>)ap_.subEvent).InsertElementAt(CreateTalkWindow(-1, headID, bodyID, name, tad.talkList, famN), 0);
+					ap_.subEvent.InsertElementAt(CreateTalkWindow(-1, headID, bodyID, name, tad.talkList, famN), 0);
 				}
 			}
 			if (ID == TYPE_WINNING){
@@ -630,7 +630,7 @@ public partial class EventWindow{
 					this.winFocus_[8] = this.winFocus_[8] < ap_.newsHeadLine_.Length ? (this.winFocus_[8]+1) % ap_.newsHeadLine_.Length : winFocus_[8];
 				}
 				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
-					((java.util.Vector<object>)ap_.subEvent).InsertElementAt(CreateNewsWindow(-1, ap_.newsAttribute_[this.winFocus_[8]], ap_.newsHeadLine_[this.winFocus_[8]], ap_.newsTxt_[this.winFocus_[8]], famN), 0);
+					ap_.subEvent.InsertElementAt(CreateNewsWindow(-1, ap_.newsAttribute_[this.winFocus_[8]], ap_.newsHeadLine_[this.winFocus_[8]], ap_.newsTxt_[this.winFocus_[8]], famN), 0);
 				}
 			}
 			if (ID == TYPE_RANKING){
@@ -679,7 +679,7 @@ public partial class EventWindow{
 								if (j==0)str+="\n";
 							}
 							EventWindow eve = CreateNewsWindow(-1, 1, fan.name_, str, desc);
-							((java.util.Vector<object>)app.subEvent).InsertElementAt(eve, 0);
+							app.subEvent.InsertElementAt(eve, 0);
 						}catch (System.Exception){
 							mySystem.ui.CanvasEx.ShowDialog(string.Empty, system.KairoText.LT("ｴﾗｰが発生しました。連載等を創作状況を変えてお試しください"));
 						}
@@ -694,7 +694,7 @@ public partial class EventWindow{
 					this.winFocus_[10] = this.winFocus_[10] < ap_.goOutData_.Length-1 ? this.winFocus_[10]+1 : winFocus_[10];
 				}
 				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
-					((java.util.Vector<object>)ap_.subEvent).InsertElementAt(CreateDebugGoOutHome(-1, this.winFocus_[10]), 0);
+					ap_.subEvent.InsertElementAt(CreateDebugGoOutHome(-1, this.winFocus_[10]), 0);
 				}
 			}
 			if (ID == TYPE_GET_EXP){
@@ -711,7 +711,7 @@ public partial class EventWindow{
 					setC.knowEffectHistory_[5] = this.ap_.knowEffect_[this.winFocus_[11]].termScr_[1];
 					setC.knowEffectHistory_[6] = this.ap_.knowEffect_[this.winFocus_[11]].termScr_[2];
 					debugKnowEventMode_ = true;
-					((java.util.Vector<object>)ap_.subEvent).InsertElementAt(CreateKnowEvent(-1, setC), 0);
+					ap_.subEvent.InsertElementAt(CreateKnowEvent(-1, setC), 0);
 				}
 			}
 			if (ID == TYPE_KNOW_EVENT){
@@ -748,7 +748,7 @@ public partial class EventWindow{
 					string famName = ap_.player.GetFullName() + "\t" + ap_.player.GetFamilyName(true) + "\t";
 					famName += "ｻﾝﾌﾟﾙ本\t";
 					famName += "ｻﾝﾌﾟﾙ会社\t";
-					((java.util.Vector<object>)ap_.subEvent).InsertElementAt(CreateEventWindow(-1, this.winFocus_[14], famName, ap_.publishData_[0][0]), 0);
+					ap_.subEvent.InsertElementAt(CreateEventWindow(-1, this.winFocus_[14], famName, ap_.publishData_[0][0]), 0);
 				}
 			}
 			if (ID == TYPE_FIND_COMPANY){
@@ -770,7 +770,7 @@ public partial class EventWindow{
 					if (ap_.dialogType_[this.winFocus_[CALL_MENU_PRIZE]] == 2){
 						kind = 2;
 					}
-					((java.util.Vector<object>)ap_.subEvent).InsertElementAt(CreateDialogWindow(-1, ap_.dialogStr_[this.winFocus_[CALL_MENU_PRIZE]], famName, kind, 0, this.winFocus_[CALL_MENU_PRIZE]), 0);
+					ap_.subEvent.InsertElementAt(CreateDialogWindow(-1, ap_.dialogStr_[this.winFocus_[CALL_MENU_PRIZE]], famName, kind, 0, this.winFocus_[CALL_MENU_PRIZE]), 0);
 				}
 			}
 			if (ID == TYPE_FANLETTER_EVENT){
@@ -789,9 +789,9 @@ public partial class EventWindow{
 					}else{
 						script.SerialEvent serv = ap_.seEvent_[this.winFocus_[CALL_MENU_NETRANK]];
 						if (serv.exeRatio_[0] == 0){
-							((java.util.Vector<object>)ap_.subEvent).InsertElementAt(CreateSerialEvent(-1, serv, setCom, setPu), 0);
+							ap_.subEvent.InsertElementAt(CreateSerialEvent(-1, serv, setCom, setPu), 0);
 						}else if (serv.exeRatio_[0] == 1){
-							((java.util.Vector<object>)ap_.subEvent).InsertElementAt(CreateSerialEvent(-1, serv, setCom, setPu), 0);
+							ap_.subEvent.InsertElementAt(CreateSerialEvent(-1, serv, setCom, setPu), 0);
 						}
 					}
 				}

@@ -206,7 +206,7 @@ namespace resource {
                             mySystem.ui.GraphicsEx.SetClipEx(g,0,10 - offsetY,240, 139);
                             if(obj_list != null){
                                 for (int s = 0; s < obj_list.Length; s++) {
-                                    object[] data = (object[])obj_list[s];
+                                    object[] data = obj_list[s];
                                     int life = (int)data[0];
                                     int pivotX = (int)data[1];
                                     int pivotY = (int)data[2];

@@ -438,7 +438,7 @@ namespace resource
 							{
 								goOutExeDispOldPoint_ = ap_.comStage_[goOutExeTypeId_].createNum;
 								ap_.comStage_[goOutExeTypeId_].createNum += goOutExePoint_;
-								if (ap_.comStage_[goOutExeTypeId_].Lv < (int)(ComicData.LvUpTable.Length) && ComicData.LvUpTable[ap_.comStage_[goOutExeTypeId_].Lv] <= ap_.comStage_[goOutExeTypeId_].createNum)
+								if (ap_.comStage_[goOutExeTypeId_].Lv < ComicData.LvUpTable.Length && ComicData.LvUpTable[ap_.comStage_[goOutExeTypeId_].Lv] <= ap_.comStage_[goOutExeTypeId_].createNum)
 								{
 									ap_.comStage_[goOutExeTypeId_].Lv++;
 									ap_.comStage_[goOutExeTypeId_].createNum = 0;
@@ -448,7 +448,7 @@ namespace resource
 							{
 								goOutExeDispOldPoint_ = ap_.comTheme_[goOutExeTypeId_].createNum;
 								ap_.comTheme_[goOutExeTypeId_].createNum += goOutExePoint_;
-								if (ap_.comTheme_[goOutExeTypeId_].Lv < (int)(ComicData.LvUpTable.Length) && ComicData.LvUpTable[ap_.comTheme_[goOutExeTypeId_].Lv] <= ap_.comTheme_[goOutExeTypeId_].createNum)
+								if (ap_.comTheme_[goOutExeTypeId_].Lv < ComicData.LvUpTable.Length && ComicData.LvUpTable[ap_.comTheme_[goOutExeTypeId_].Lv] <= ap_.comTheme_[goOutExeTypeId_].createNum)
 								{
 									ap_.comTheme_[goOutExeTypeId_].Lv++;
 									ap_.comTheme_[goOutExeTypeId_].createNum = 0;

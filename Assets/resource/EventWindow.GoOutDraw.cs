@@ -86,7 +86,7 @@ namespace resource
 							g.SetColor (24, 97, 149);
 							GraphicsEx.DrawStringEx (g, KairoText.LT ("\u56de"), TYPE_MOVE, TYPE_GENERAL_REPORT + dispNumScroll * TYPE_MOVE, 1);
 						} else {
-							g.DrawImage (ap_.commonImg.GetImg (TYPE_MOVE), 19f, (float)(TYPE_KNOW_EVENT + dispNumScroll * TYPE_MOVE));
+							g.DrawImage (ap_.commonImg.GetImg (TYPE_MOVE), 19f, TYPE_KNOW_EVENT + dispNumScroll * TYPE_MOVE);
 						}
 
 						if (funMoney) {
@@ -358,7 +358,7 @@ namespace resource
 									float pareMax = 0;
 									int lv = com.Lv;
 									if (goOutAnimStep_ < 3) {
-										pareMax = (float)com.createNum / (float)(ComicData.LvUpTable [com.Lv]);
+										pareMax = com.createNum / (float)(ComicData.LvUpTable [com.Lv]);
 									} else if (goOutAnimStep_ == 3) {
 										// ゲージアニメ中
 										int pass = AppData.Clamp (goOutAnimCount_.GetPassCount (), 0, goOutExePoint_);
@@ -369,7 +369,7 @@ namespace resource
 											lv--;
 										}
 
-										pareMax = (float)createNum / (float)(ComicData.LvUpTable [lv]);
+										pareMax = createNum / (float)(ComicData.LvUpTable [lv]);
 
 										if (createNum >= ComicData.LvUpTable [lv]) {
 											lv++;

@@ -113,7 +113,7 @@ namespace resource
 					barWidth = 0;
 				}
 				g.SetColor(GraphicsEx.DEFAULT_COLOR_GRAY);
-				g.FillRect(106f, (float)(92 + i * 16 - 2 + 12), 101f, 12f);
+				g.FillRect(106f, 92 + i * 16 - 2 + 12, 101f, 12f);
 				GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(14), 104, 92 + i * 16, 91, 39, barWidth, 10);
 				g.SetColor(27, 99, 0);
 				GraphicsEx.DrawLineEx(g, 104 + barWidth, 92 + i * 16, 104 + barWidth, 92 + i * 16 + 10 - 1);

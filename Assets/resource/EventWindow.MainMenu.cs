@@ -44,19 +44,19 @@ namespace resource {
 				}
 			}
 			if (drawAlt) {
-				g.DrawImage(ap_.commonImg.GetImg(TYPE_MOVE), (float)(tx), (float)(ty + 1 * moveY));
+				g.DrawImage(ap_.commonImg.GetImg(TYPE_MOVE), tx, ty + 1 * moveY);
 			}
 			drawAlt = false;
 			for (int i = 0; i < this.problemList_.Length; i++) {
-				for (int j = 0; j < ((java.util.Vector<object>)this.problemList_[i]).Size(); j++) {
-					script.ProblemData problemData = (script.ProblemData)((java.util.Vector<object>)this.problemList_[i]).ElementAt(j);
+				for (int j = 0; j < this.problemList_[i].Size(); j++) {
+					script.ProblemData problemData = (script.ProblemData)this.problemList_[i].ElementAt(j);
 					if (ap_.problemFirstFlag_[problemData.ID] == 0) {
 						drawAlt = true;
 					}
 				}
 			}
 			if (drawAlt) {
-				g.DrawImage(ap_.commonImg.GetImg(TYPE_MOVE), (float)(tx), (float)(ty + 2 * moveY));
+				g.DrawImage(ap_.commonImg.GetImg(TYPE_MOVE), tx, ty + 2 * moveY);
 			}
 			if (nowFocus) {
 				KeyAnimeT_++;
@@ -83,12 +83,12 @@ namespace resource {
 			for (int i = 0; i < T_Menu.Length; i++) {
 				mySystem.ui.GraphicsEx.DrawAnchorString(g, T_Menu[i], tx, ty + CALL_MENU_PRIZE + i * moveY, 75, 0, mySystem.ui.GraphicsEx.ANCHOR_WIDTH_CENTER);
 			}
-			int[][] T_exeMenuData1 = (int[][])((java.util.Vector<object>)this.menuExeList).ElementAt(menuMainFocus_);
+			int[][] T_exeMenuData1 = (int[][])this.menuExeList.ElementAt(menuMainFocus_);
 			if (T_exeMenuData1[0][0] == 21) {
 				bool[] alt = new bool[2];
 				for (int i = 0; i < this.problemList_.Length; i++) {
-					for (int j = 0; j < ((java.util.Vector<object>)this.problemList_[i]).Size(); j++) {
-						script.ProblemData problemData = (script.ProblemData)((java.util.Vector<object>)this.problemList_[i]).ElementAt(j);
+					for (int j = 0; j < this.problemList_[i].Size(); j++) {
+						script.ProblemData problemData = (script.ProblemData)this.problemList_[i].ElementAt(j);
 						if (ap_.problemFirstFlag_[problemData.ID] == 0) {
 							alt[i] = true;
 						}
@@ -96,7 +96,7 @@ namespace resource {
 				}
 				for (int i = 0; i < alt.Length; i++) {
 					if (alt[i]) {
-						g.DrawImage(ap_.commonImg.GetImg(TYPE_MOVE), (float)(tx), (float)(ty + i * moveY));
+						g.DrawImage(ap_.commonImg.GetImg(TYPE_MOVE), tx, ty + i * moveY);
 					}
 				}
 			}
@@ -173,7 +173,7 @@ namespace resource {
 				eventWindow = EventWindow.CreateSystemMenuWindow(-1, 4);
 			}
 			if (eventWindow == null) {
-				bririlin.unity.util.Log.Info("create miss=" + type, (System.Exception)null);
+				bririlin.unity.util.Log.Info("create miss=" + type, null);
 			}
 			return eventWindow;
 		}

@@ -31,7 +31,7 @@ public partial class EventWindow
 			}
 			if(main.AppData.DEBUG_INFO){Log.Info("add count="+publisher.exeSerialNum_+"pay="+earn);}
 			ret.ap_.player.haveMoney += publisher.GetPayDefault()+earn;
-			(AppData.GetInstance().popUpMessasge as java.util.Vector<object>).AddElement(
+			AppData.GetInstance().popUpMessasge.AddElement(
 					CreatePopUpMessage(-1,
 					publisher.headID_,
 					publisher.bodyID_,
@@ -109,12 +109,12 @@ public partial class EventWindow
 		}
 //ラストチャンス判定
 		ret.nextRankDownFlag_ = false;
-		if(0 < (comic.rankHistory as java.util.Vector<object>).Size()){
-			int score = ((int[])(comic.rankHistory as java.util.Vector<object>).ElementAt(0))[0];
+		if(0 < comic.rankHistory.Size()){
+			int score = ((int[])comic.rankHistory.ElementAt(0))[0];
 			int check = 0;
-			for(int i=1;i<(comic.rankHistory as java.util.Vector<object>).Size();i++){
-				if(score < ((int[])(comic.rankHistory as java.util.Vector<object>).ElementAt(i))[0]){
-					score = ((int[])(comic.rankHistory as java.util.Vector<object>).ElementAt(i))[0];
+			for(int i=1;i<comic.rankHistory.Size();i++){
+				if(score < ((int[])comic.rankHistory.ElementAt(i))[0]){
+					score = ((int[])comic.rankHistory.ElementAt(i))[0];
 					check++;
 					if(3 <= check){
 						ret.nextRankDownFlag_ = true;
@@ -125,8 +125,8 @@ public partial class EventWindow
 				}
 			}
 		}
-		if(0 < (comic.rankHistory as java.util.Vector<object>).Size()){
-			int lastRank = ((int[])(comic.rankHistory as java.util.Vector<object>).LastElement())[0];
+		if(0 < comic.rankHistory.Size()){
+			int lastRank = ((int[])comic.rankHistory.LastElement())[0];
 			if(lastRank + 7 < RANK){
 				if(AppData.DEBUG_INFO){Log.Info("順位が下がったので再計算");}
 				colpoint = publisher.ColComicPoint(comic,true);
@@ -156,9 +156,9 @@ public partial class EventWindow
 			throwBad = true;
 			if(AppData.DEBUG_INFO){Log.Info("know bad check");}
 		}
-		if(comic.oldSettingKnow_ < comic.setting_[3] && !throwBad && 0 < (comic.rankHistory as java.util.Vector<object>).Size()){
+		if(comic.oldSettingKnow_ < comic.setting_[3] && !throwBad && 0 < comic.rankHistory.Size()){
 			int sub = comic.setting_[3] -comic.oldSettingKnow_;
-			int oldrank = ((int[])(comic.rankHistory as java.util.Vector<object>).LastElement())[0];
+			int oldrank = ((int[])comic.rankHistory.LastElement())[0];
 			if(oldrank <= RANK){
 				if(0 <= sub && sub <= 5){
 					if(CanvasEx.GetRandInt(ret.gc_,10) == 0){
@@ -195,7 +195,7 @@ public partial class EventWindow
 		}
 #endregion
 		comic.oldSettingKnow_ = comic.setting_[3];
-		(comic.rankHistory as java.util.Vector<object>).AddElement(new int[]{RANK});
+		comic.rankHistory.AddElement(new int[]{RANK});
 		for(int i=0;i<comic.param_.Length;i++){
 			comic.param_[i] = 0;
 		}
@@ -234,7 +234,7 @@ public partial class EventWindow
 				ret.grandFinal_ = true;
 				publisher.confidence_ = 5 ;
 				if(oldConfidence < publisher.confidence_){
-					(AppData.GetInstance().subEvent as java.util.Vector<object>).AddElement(CreateConfidenceChange(-1,publisher,1));
+					AppData.GetInstance().subEvent.AddElement(CreateConfidenceChange(-1,publisher,1));
 				}
 			}
 			ret.ap_.player.requestState_[ret.ap_.player.requestIndex_] = 0;
@@ -250,7 +250,7 @@ public partial class EventWindow
 				KairoText.LT( "次週で最大連載回数の<0>話になります。",
 											(publisher.maxSerialNum_)),
 				KairoText.LT("いい原稿を期待していますよ!") };  
-			(ret.ap_.subEvent as java.util.Vector<object>).InsertElementAt(
+			ret.ap_.subEvent.InsertElementAt(
 				CreateTalkWindow(-1,publisher.headID_,publisher.bodyID_,publisher.name,msgBuf,string.Empty),0);
 			comic.serialState_=1;
 		}
@@ -272,8 +272,8 @@ public partial class EventWindow
 							ap_.rankData_[i].GetList(rankList,3);
 						}
 					}
-					if(0 < (rankList as java.util.Vector).Size()){
-						(ap_.subEvent as java.util.Vector<object>).AddElement(CreateGetState(-1,1,rankList));
+					if(0 < rankList.Size()){
+						ap_.subEvent.AddElement(CreateGetState(-1,1,rankList));
 					}
 				}
 				dialog_ = null;
@@ -336,9 +336,9 @@ public partial class EventWindow
 					if(comic.serialNum_ == publisher.maxSerialNum_-3){
 						ap_.ExeFixedEvent(EventWindow.TYPE_DEAD_LINE);
 					}
-					int lastRank = ((int[])(comic.rankHistory as java.util.Vector<object>).LastElement())[0];				
-					if(lastRank == 1 && 1 < (comic.rankHistory as java.util.Vector<object>).Size() ){
-						int firstRank = ((int[])(comic.rankHistory as java.util.Vector<object>).FirstElement())[0];
+					int lastRank = ((int[])comic.rankHistory.LastElement())[0];				
+					if(lastRank == 1 && 1 < comic.rankHistory.Size() ){
+						int firstRank = ((int[])comic.rankHistory.FirstElement())[0];
 						if(firstRank != 1 && ap_.CheckExeEvent(EventWindow.TYPE_MOVE)){
 							ap_.ExeFixedEvent(ap_.subEvent,EventWindow.TYPE_MOVE,true,string.Empty,comic,publisher);
 						}
@@ -364,9 +364,9 @@ public partial class EventWindow
 						ap_.player.createType_ = 3;
 						comic.restCount_++;
 						publisher.deadLine_ = 7;
-						int lastRank = ((int[])(comic.rankHistory as java.util.Vector<object>).LastElement())[0];				
-						if(lastRank == 1 && 1 < (comic.rankHistory as java.util.Vector<object>).Size() ){
-							int firstRank = ((int[])(comic.rankHistory as java.util.Vector<object>).FirstElement())[0];
+						int lastRank = ((int[])comic.rankHistory.LastElement())[0];				
+						if(lastRank == 1 && 1 < comic.rankHistory.Size() ){
+							int firstRank = ((int[])comic.rankHistory.FirstElement())[0];
 							if(firstRank != 1 && ap_.CheckExeEvent(EventWindow.TYPE_MOVE)){
 								ap_.ExeFixedEvent(ap_.subEvent,EventWindow.TYPE_MOVE,true,string.Empty,comic,publisher);
 							}
@@ -395,7 +395,7 @@ public partial class EventWindow
 					publisher.visitWait_ = 2;
 					ap_.player.serialIndex_=int.MinValue;
 					if(oldConfidence > publisher.confidence_){
-						(ap_.subEvent as java.util.Vector<object>).AddElement(CreateConfidenceChange(-1,publisher,2));
+						ap_.subEvent.AddElement(CreateConfidenceChange(-1,publisher,2));
 					}
 					return true;
 				}
@@ -444,22 +444,22 @@ public partial class EventWindow
 #endregion
 			GraphicsEx.AddOffSet(6,-6);
 			GraphicsEx.DrawImageEx(g,ap_.commonImg.GetImg(14),23,76,60,51,178,41);
-			if(1 < (comic.rankHistory as java.util.Vector<object>).Size()){
+			if(1 < comic.rankHistory.Size()){
 				int start = 0;
-				if(22 < (comic.rankHistory as java.util.Vector<object>).Size()){
-					start = (comic.rankHistory as java.util.Vector<object>).Size()-22;
+				if(22 < comic.rankHistory.Size()){
+					start = comic.rankHistory.Size()-22;
 				}
 				int set = 0;
-				for(int i=start;i<(comic.rankHistory as java.util.Vector<object>).Size()-1;i++){
+				for(int i=start;i<comic.rankHistory.Size()-1;i++){
 					if(set < 22){
-						int[] pre = (int[])(comic.rankHistory as java.util.Vector<object>).ElementAt(i);
-						int[] next = (int[])(comic.rankHistory as java.util.Vector<object>).ElementAt(i+1);
-						int nowY = (int)pre[0]*2;
+						int[] pre = (int[])comic.rankHistory.ElementAt(i);
+						int[] next = (int[])comic.rankHistory.ElementAt(i+1);
+						int nowY = pre[0]*2;
 						int sX = 112+set*4;
 						int eX = 112+set*4+4;
 						g.SetColor(GraphicsEx.DEFAULT_COLOR_BLUE);
 						GraphicsEx.DrawLineEx(g,sX+1,77+pre[0]*2,eX+1,77+next[0]*2);
-						if(i+1 == (comic.rankHistory as java.util.Vector<object>).Size()-1){
+						if(i+1 == comic.rankHistory.Size()-1){
 							g.SetColor(255,240,135);
 							GraphicsEx.FillRectEx(g,112+set*4+4,76+next[0]*2,4,4);
 							g.SetColor(255,41,41);
@@ -480,11 +480,11 @@ public partial class EventWindow
 				GraphicsEx.DrawStringEx(g,KairoText.LT("(前回\u3000\u3000 )"),33,112,1);  							
 				g.SetColor(39,87,18);
 				int carryOut = Language.English()?4:0;
-				int[] last = (int[])(comic.rankHistory as java.util.Vector<object>).LastElement();
+				int[] last = (int[])comic.rankHistory.LastElement();
 				GraphicsEx.DrawAnchorString(g,string.Empty+last[0],69+carryOut,95,4);
 				GraphicsEx.DrawStringEx(g,KairoText.LT("/20位"),71+carryOut,95,1);
 				carryOut = Language.English()?13:0;
-				if(2 <= (comic.rankHistory as java.util.Vector<object>).Size()){
+				if(2 <= comic.rankHistory.Size()){
 					int[] pre = (int[])(comic.rankHistory as java.util.Vector<object>).ElementAt((comic.rankHistory as java.util.Vector<object>).Size()-2);
 					GraphicsEx.DrawAnchorString(g,KairoText.LT("<0>位",pre[0]),92+carryOut,112,4);
 				}else{
@@ -494,7 +494,7 @@ public partial class EventWindow
 					GraphicsEx.SetFontSize(g,GraphicsEx.DEFUALT_FONT_SIZE);
 				}
 #endregion
-			}else if((comic.rankHistory as java.util.Vector<object>).Size() == 1){
+			}else if(comic.rankHistory.Size() == 1){
 //人気データがない
 				g.SetColor(192,192,192);
 				GraphicsEx.FillRectEx(g,23,76,178,41);

@@ -476,14 +476,14 @@ private bool ProFunList()
 				expUp = AppData.Clamp(expUp, 0, 25);
 				if (0 < expUp)
 				{
-					((Vector<object>)ap_.subEvent).AddElement(EventWindow.CreateGetExp(-1, expUp, BririlinText.LT("固定ﾌｧﾝ増加により…")));
+					ap_.subEvent.AddElement(EventWindow.CreateGetExp(-1, expUp, BririlinText.LT("固定ﾌｧﾝ増加により…")));
 					AppData.GetInstance().player.stateList[13] += expUp; // 獲得経験統計
 				}
 			}
 			
 			if (circul < fanAddPub_.GetCirculation())
 			{
-				((Vector<object>)ap_.subEvent).AddElement(EventWindow.CreateCirculation(-1, fanAddPub_,
+				ap_.subEvent.AddElement(EventWindow.CreateCirculation(-1, fanAddPub_,
 					new int[]{circul, fanAddPub_.GetCirculation()} ));
 			}
 			
@@ -797,9 +797,9 @@ private bool ProRequest()
 				// 全連載作品数の確認
 				// これが0のとき作品アドバンテージのイベント追加
 				int serialCount = 0;
-				for (int axis=0; axis<((Vector<object>)ap_.comicList_).Size(); axis++)
+				for (int axis=0; axis<ap_.comicList_.Size(); axis++)
 				{
-					Comic com = (Comic)((Vector<object>)ap_.comicList_).ElementAt(axis);
+					Comic com = (Comic)ap_.comicList_.ElementAt(axis);
 					if (com.comicState_ == 4)
 					{	// 連載中
 						serialCount ++;
@@ -825,7 +825,7 @@ private bool ProRequest()
 				// 信頼度が下がったとき表示
 				if (beforeConfidecne > requestPub_.confidence_)
 				{
-					((Vector<object>)ap_.subEvent).AddElement(EventWindow.CreateConfidenceChange(-1, requestPub_, 2));
+					ap_.subEvent.AddElement(EventWindow.CreateConfidenceChange(-1, requestPub_, 2));
 				}
 			}
 			dialog_ = null;

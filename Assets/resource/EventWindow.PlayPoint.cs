@@ -38,55 +38,55 @@ namespace resource {
 
 			int w, h;
 			if ( winExeNum_ == 0 ) {
-				w = (int)DISP_DIALOG_WITDH;
-				h = (int)DISP_DIALOG_HEIGHT;
+				w = DISP_DIALOG_WITDH;
+				h = DISP_DIALOG_HEIGHT;
 
 				AppData.DrawWindow( g, 0, KairoText.LT( "ボーナス" ), w, h, 1, null, true, true );
 				g.SetColor( GraphicsEx.DEFAULT_COLOR_BLACK );
-				GraphicsEx.DrawAnchorString( g, KairoText.LT( "新しい漫画の<0>を発見!!", r[(int)getStateType_] ), (int)w / 2, (int)TYPE_AWARD_RACE, 2 );
-				DrawWindowBottom( g, (int)w, (int)( h - 14 ), KairoText.LT( "了解" ), true );
+				GraphicsEx.DrawAnchorString( g, KairoText.LT( "新しい漫画の<0>を発見!!", r[getStateType_] ), w / 2, TYPE_AWARD_RACE, 2 );
+				DrawWindowBottom( g, w, h - 14, KairoText.LT( "了解" ), true );
 			}
 
 			if ( winExeNum_ == 2 || winExeNum_ == 1 ) {
-				int w0 = (int)DISP_WINDOW_WITDH;
-				int h0 = (int)218;
+				int w0 = DISP_WINDOW_WITDH;
+				int h0 = 218;
 
-				r[(int)getStateType_] = bririlin.unity.util.Language.English() ? KairoText.LT( "の取得" ) + " " + r[(int)getStateType_] : r[(int)getStateType_] + KairoText.LT( "の取得" );
+				r[getStateType_] = bririlin.unity.util.Language.English() ? KairoText.LT( "の取得" ) + " " + r[getStateType_] : r[getStateType_] + KairoText.LT( "の取得" );
 
 				int pageNum = getStateList_.Size() / PAGE_NUM;
 				if ( ( getStateList_.Size() % PAGE_NUM ) != 0 ) { pageNum++; }
-				if ( 1 < pageNum ) { r[(int)getStateType_] = r[(int)getStateType_] + " " + ( getStateFocus_.x + 1 ) + "/" + pageNum; }
+				if ( 1 < pageNum ) { r[getStateType_] = r[getStateType_] + " " + ( getStateFocus_.x + 1 ) + "/" + pageNum; }
 
-				AppData.DrawWindow( g, 0, r[(int)getStateType_], (int)w0, (int)h0, 1, null, true, false );
+				AppData.DrawWindow( g, 0, r[getStateType_], w0, h0, 1, null, true, false );
 
 				if ( 1 < pageNum ) {
-					AppData.DrawMoveArrow( g, 1, 2, 20, 5, (int)DISP_PAGE_ARRORW_SPACE );
-					AddTouchListEx( 1, 0,0-6,120,(int)TYPE_GROW_ASSI, 65536 | 16 ,bririlin.unity.surface.TouchOption.Create( 4 ).Margin( 0,0,0,0 ) );
-					AddTouchListEx( 1, 120,0-6,120,(int)TYPE_GROW_ASSI, 65536 | 18 ,bririlin.unity.surface.TouchOption.Create( 4 ).Margin( 0,0,0,0 ) );
+					AppData.DrawMoveArrow( g, 1, 2, 20, 5, DISP_PAGE_ARRORW_SPACE );
+					AddTouchListEx( 1, 0,0-6,120,TYPE_GROW_ASSI, 65536 | 16 ,bririlin.unity.surface.TouchOption.Create( 4 ).Margin( 0,0,0,0 ) );
+					AddTouchListEx( 1, 120,0-6,120,TYPE_GROW_ASSI, 65536 | 18 ,bririlin.unity.surface.TouchOption.Create( 4 ).Margin( 0,0,0,0 ) );
 				}
-				GraphicsEx.DrawImageEx( g, ap_.commonImg.GetImg( 7 ), 21, 145, 1, (int)TYPE_DELIVERY, 182, (int)TYPE_SELIAL_BALLOON );
+				GraphicsEx.DrawImageEx( g, ap_.commonImg.GetImg( 7 ), 21, 145, 1, TYPE_DELIVERY, 182, TYPE_SELIAL_BALLOON );
 
 				if ( bririlin.unity.util.Language.English() ) {
 					if ( textLays_ != null ) {
-						textLays_[0].Draw( g, ( (int)( (int)TYPE_USE_ITEM + GraphicsEx.getDrawOffsetPosX() ) ), ( (int)( (int)149 + GraphicsEx.getDrawOffsetPosY() ) ) );
+						textLays_[0].Draw( g, TYPE_USE_ITEM + GraphicsEx.getDrawOffsetPosX(), 149 + GraphicsEx.getDrawOffsetPosY() );
 					}
 				}
 				else {
 					g.SetColor( GraphicsEx.DEFAULT_COLOR_BLACK );
-					getStateWord_.DrawString( g, (int)TYPE_USE_ITEM, 160, 1 );
+					getStateWord_.DrawString( g, TYPE_USE_ITEM, 160, 1 );
 				}
 				GraphicsEx.SetClipEx( g, 176, 179, 21, 24 );
-				Human.DrawHuman( g, 2, ap_.player.headID_, ap_.player.bodyID_, (int)173, 194 );
+				Human.DrawHuman( g, 2, ap_.player.headID_, ap_.player.bodyID_, 173, 194 );
 				GraphicsEx.ClearClipEx( g );
 
 				int cnt = 0;
 				for ( int i = getStateFocus_.x * PAGE_NUM; i < getStateFocus_.x * PAGE_NUM + PAGE_NUM; i++ ) {
 					if ( i < getStateList_.Size() ) {
 						int sx = 19 + cnt / 4 * 100;
-						int sy = (int)TYPE_TITLE + ( cnt % 4 ) * TYPE_BIG_EVENT;
+						int sy = TYPE_TITLE + ( cnt % 4 ) * TYPE_BIG_EVENT;
 
 						g.SetColor( 192, 212, 255 );
-						GraphicsEx.DrawRectEx( g, sx, sy, (int)98, TYPE_DEBUG_HUMAN_ANIME );
+						GraphicsEx.DrawRectEx( g, sx, sy, 98, TYPE_DEBUG_HUMAN_ANIME );
 
 						g.SetColor( DISP_DIALOG_WITDH, 240, 255 );
 						GraphicsEx.FillRectEx( g, sx + 1, sy + 1, 97, 25 );
@@ -104,18 +104,18 @@ namespace resource {
 
 						GraphicsEx.DrawImageEx( g, ap_.commonImg.GetImg( TYPE_DETAILS ), sx + 1, sy + 1, m, 0, 24, 24 );
 						g.SetColor( GraphicsEx.DEFAULT_COLOR_BLACK );
-						if ( getStateType_ == 0 ) { GraphicsEx.SetFontSize( g, (int)GraphicsEx.DEFUALT_FONT_SIZE - 2 ); }
-						if ( bririlin.unity.util.Language.English() ) { GraphicsEx.SetFontSize( g, (int)GraphicsEx.DEFUALT_FONT_SIZE - 2 ); }
+						if ( getStateType_ == 0 ) { GraphicsEx.SetFontSize( g, GraphicsEx.DEFUALT_FONT_SIZE - 2 ); }
+						if ( bririlin.unity.util.Language.English() ) { GraphicsEx.SetFontSize( g, GraphicsEx.DEFUALT_FONT_SIZE - 2 ); }
 						GraphicsEx.DrawStringEx( g, s, sx + TYPE_DETAILS, sy + 13 + 6, 1 );
-						if ( bririlin.unity.util.Language.English() ) { GraphicsEx.SetFontSize( g, (int)GraphicsEx.DEFUALT_FONT_SIZE ); }
-						if ( getStateType_ == 0 ) { GraphicsEx.SetFontSize( g, (int)GraphicsEx.DEFUALT_FONT_SIZE ); }
+						if ( bririlin.unity.util.Language.English() ) { GraphicsEx.SetFontSize( g, GraphicsEx.DEFUALT_FONT_SIZE ); }
+						if ( getStateType_ == 0 ) { GraphicsEx.SetFontSize( g, GraphicsEx.DEFUALT_FONT_SIZE ); }
 
 						if ( iHot != -1 ) {
 							iHot = AppData.Clamp( iHot, 0, 9 );
 							GraphicsEx.DrawImageEx( g, ap_.commonImg.GetImg( 23 ), sx + 82, sy + 8, iHot * 14, 0, 14, 14 );
 						}
 
-						AddTouchListEx( 3, sx, sy, (int)98, TYPE_DEBUG_HUMAN_ANIME, (int)(65536 * 20) | ( i % PAGE_NUM ) ,bririlin.unity.surface.TouchOption.Create( CALL_MENU_NETRANK ).Margin( 0,0,0,0 ) );
+						AddTouchListEx( 3, sx, sy, 98, TYPE_DEBUG_HUMAN_ANIME, 65536 * 20 | ( i % PAGE_NUM ) ,bririlin.unity.surface.TouchOption.Create( CALL_MENU_NETRANK ).Margin( 0,0,0,0 ) );
 
 						cnt++;
 					}
@@ -130,8 +130,8 @@ namespace resource {
 			}
 
 			if ( winExeNum_ == 3 ) {
-				w = (int)DISP_DIALOG_WITDH;
-				h = (int)DISP_DIALOG_HEIGHT;
+				w = DISP_DIALOG_WITDH;
+				h = DISP_DIALOG_HEIGHT;
 
 				AppData.DrawWindow( g, 0, KairoText.LT( "ボーナス" ), w, h, 1, null, true, false );
 
@@ -144,21 +144,21 @@ namespace resource {
 				if ( getStateType_ == 2 ) { s = ap_.comStage_[id].name; m = 6 * 24; }
 				int strinw = g.GetFont( null ).StringWidth( KairoText.LT( "｢ <0> ｣", s ) );
 
-				int[] i = GraphicsEx.GetAnchorPos( TYPE_EXE_PLAN + strinw, (int)24, 0, 0, w, h, 2 );
+				int[] i = GraphicsEx.GetAnchorPos( TYPE_EXE_PLAN + strinw, 24, 0, 0, w, h, 2 );
 				//--------------サムネイル
 				GraphicsEx.DrawImageEx( g, ap_.commonImg.GetImg( TYPE_DETAILS ), i[0], i[1] + 6, m, 0, 24, 24 );
 				g.SetColor( GraphicsEx.DEFAULT_COLOR_BLACK );
 				GraphicsEx.DrawStringEx( g, KairoText.LT( "｢ <0> ｣", s ), i[0] + 24 + 20, i[1] + 17 + 6, 1 );
 				//-------
 
-				GraphicsEx.SetClipEx( g, 12, (int)88, (int)24, TYPE_BIG_EVENT );
-				Human.DrawHuman( g, (int)0, ap_.player.headID_, ap_.player.bodyID_, CALL_MENU_NETRANK, (int)105 );
+				GraphicsEx.SetClipEx( g, 12, 88, 24, TYPE_BIG_EVENT );
+				Human.DrawHuman( g, 0, ap_.player.headID_, ap_.player.bodyID_, CALL_MENU_NETRANK, 105 );
 				GraphicsEx.ClearClipEx( g );
 
-				GraphicsEx.DrawAnchorString( g, KairoText.LT( "を手にいれました" ), (int)w / 2, 112, 2 );
+				GraphicsEx.DrawAnchorString( g, KairoText.LT( "を手にいれました" ), w / 2, 112, 2 );
 
 				if ( blinkCount_.BlinkCount() ) {
-					GraphicsEx.DrawImageEx( g, ap_.commonImg.GetImg( 1 ), (int)185, 110, 86, 21, 7, 5 );
+					GraphicsEx.DrawImageEx( g, ap_.commonImg.GetImg( 1 ), 185, 110, 86, 21, 7, 5 );
 				}
 
 				AddTouchListEx( 2, 0, 0, 0, 0, 0, null );
@@ -205,8 +205,8 @@ namespace resource {
 		}
 
 		void DrawGetExp( Graphics g ) {
-			int w = (int)DISP_DIALOG_WITDH;
-			int h = (int)DISP_DIALOG_HEIGHT;
+			int w = DISP_DIALOG_WITDH;
+			int h = DISP_DIALOG_HEIGHT;
 
 			AppData.DrawWindow( g, 0, KairoText.LT( "経験値を入手" ), w, h, 1, null, true, false );
 
@@ -214,10 +214,10 @@ namespace resource {
 			if ( 0 < getExpExplain_.Length ) {
 				baseCy += 11;
 				g.SetColor( GraphicsEx.DEFAULT_COLOR_BLACK );
-				GraphicsEx.DrawStringEx( g, getExpExplain_, (int)118, (int)( baseCy - 11 - 6 ), 2 );
+				GraphicsEx.DrawStringEx( g, getExpExplain_, 118, baseCy - 11 - 6, 2 );
 			}
 
-			GraphicsEx.DrawImageEx( g, ap_.commonImg.GetImg( TYPE_PROBLEM_TRANS ), (int)TYPE_REQUEST, baseCy - 2, 0, 0, 19, 20 );
+			GraphicsEx.DrawImageEx( g, ap_.commonImg.GetImg( TYPE_PROBLEM_TRANS ), TYPE_REQUEST, baseCy - 2, 0, 0, 19, 20 );
 
 			int viewPoint = 0;
 			if ( getExpPointCount_.GetPassCount() < getExpPoint_ ) {
@@ -226,17 +226,17 @@ namespace resource {
 			else {
 				viewPoint = getExpPoint_;
 				if ( blinkCount_.BlinkCount() ) {
-					GraphicsEx.DrawImageEx( g, ap_.commonImg.GetImg( 1 ), (int)185, 110, 86, 21, 7, 5 );
+					GraphicsEx.DrawImageEx( g, ap_.commonImg.GetImg( 1 ), 185, 110, 86, 21, 7, 5 );
 				}
 			}
 
-			AppData.DrawNumImage( g, ap_.commonImg.GetImg( 1 ), String.Empty + viewPoint, TYPE_AWARD_RACE, baseCy + 1, 1, (int)TYPE_COMIC_PARAM_INFO, 10, 12, 0, 2 );
+			AppData.DrawNumImage( g, ap_.commonImg.GetImg( 1 ), String.Empty + viewPoint, TYPE_AWARD_RACE, baseCy + 1, 1, TYPE_COMIC_PARAM_INFO, 10, 12, 0, 2 );
 
 			g.SetColor( GraphicsEx.DEFAULT_COLOR_BLACK );
-			GraphicsEx.DrawStringEx( g, KairoText.LT( "を手に入れました" ), (int)80 + 3, baseCy + 13, 1 );
+			GraphicsEx.DrawStringEx( g, KairoText.LT( "を手に入れました" ), 80 + 3, baseCy + 13, 1 );
 
-			GraphicsEx.SetClipEx( g, 12, (int)88, (int)24, TYPE_BIG_EVENT );
-			Human.DrawHuman( g, (int)0, ap_.player.headID_, ap_.player.bodyID_, CALL_MENU_NETRANK, (int)105 );
+			GraphicsEx.SetClipEx( g, 12, 88, 24, TYPE_BIG_EVENT );
+			Human.DrawHuman( g, 0, ap_.player.headID_, ap_.player.bodyID_, CALL_MENU_NETRANK, 105 );
 			GraphicsEx.ClearClipEx( g );
 
 			AddTouchListEx( 2, 0, 0, 0, 0, 0, null );
@@ -256,7 +256,7 @@ namespace resource {
 
 			knowEventAnim_ += 3;
 			if ( 89 < knowEventAnim_ ) {
-				knowEventAnim_ = (int)89;
+				knowEventAnim_ = 89;
 
 				if ( CanvasEx.GetKeyD( gc_, (int)CLR.A ) ) {
 					if ( winExeNum_ == 0 ) {
@@ -301,8 +301,8 @@ namespace resource {
 		}
 
 		void DrawKnowEvent( Graphics g ) {
-			int w = (int)DISP_DIALOG_WITDH;
-			int h = (int)DISP_DIALOG_HEIGHT;
+			int w = DISP_DIALOG_WITDH;
+			int h = DISP_DIALOG_HEIGHT;
 
 			AppData.DrawWindow( g, 0, KairoText.LT( "イベント" ), w, h, 1, null, true, false );
 
@@ -313,36 +313,36 @@ namespace resource {
 			if ( winExeNum_ == 0 ) {
 				int turn = winCom_.serialNum_ - 2;
 				int cnt = 0;
-				for ( int i = (int)4; i < winCom_.knowEffectHistory_.Length; i++ ) {
+				for ( int i = 4; i < winCom_.knowEffectHistory_.Length; i++ ) {
 					if ( winCom_.knowEffectHistory_[i] != int.MinValue ) {
 						g.SetColor( 22, 110, 255 );
-						GraphicsEx.DrawAnchorString( g, KairoText.LT( "<0>話", turn ), (int)TYPE_CIRCULATION, TYPE_WINNING + cnt * 18, 4 );
-						GraphicsEx.DrawStringEx( g, KairoText.LT( "｢" ), (int)77, TYPE_WINNING + cnt * 18, 1 );
-						GraphicsEx.DrawStringEx( g, KairoText.LT( "｣" ), (int)161, TYPE_WINNING + cnt * 18, 1 );
+						GraphicsEx.DrawAnchorString( g, KairoText.LT( "<0>話", turn ), TYPE_CIRCULATION, TYPE_WINNING + cnt * 18, 4 );
+						GraphicsEx.DrawStringEx( g, KairoText.LT( "｢" ), 77, TYPE_WINNING + cnt * 18, 1 );
+						GraphicsEx.DrawStringEx( g, KairoText.LT( "｣" ), 161, TYPE_WINNING + cnt * 18, 1 );
 
 						g.SetColor( GraphicsEx.DEFAULT_COLOR_BLACK );
 						KnowEffect ke = ap_.knowEffect_[winCom_.knowEffectHistory_[i]];
-						GraphicsEx.DrawAnchorString( g, ke.name_, (int)77, TYPE_WINNING + cnt * 18, 90, 0, GraphicsEx.ANCHOR_WIDTH_CENTER );
+						GraphicsEx.DrawAnchorString( g, ke.name_, 77, TYPE_WINNING + cnt * 18, 90, 0, GraphicsEx.ANCHOR_WIDTH_CENTER );
 						turn++;
 						cnt++;
 					}
 				}
 				g.SetColor( GraphicsEx.DEFAULT_COLOR_BLACK );
-				if ( bririlin.unity.util.Language.English() ) { GraphicsEx.DrawStringEx( g, KairoText.LT( "とつづいたことで…" ), (int)118, (int)112, 2 ); }
-				else { GraphicsEx.DrawStringEx( g, KairoText.LT( "とつづいたことで…" ), TYPE_EVALUATION, (int)112, 1 ); }
+				if ( bririlin.unity.util.Language.English() ) { GraphicsEx.DrawStringEx( g, KairoText.LT( "とつづいたことで…" ), 118, 112, 2 ); }
+				else { GraphicsEx.DrawStringEx( g, KairoText.LT( "とつづいたことで…" ), TYPE_EVALUATION, 112, 1 ); }
 
 				AddTouchListEx( 2, 0, 0, 0, 0, 0, null );
 			}
 
 			if ( winExeNum_ == 1 ) {
 				g.SetColor( GraphicsEx.DEFAULT_COLOR_BLACK );
-				if ( bririlin.unity.util.Language.English() ) { GraphicsEx.DrawStringEx( g, KairoText.LT( "次回は" ), (int)118, (int)TYPE_SELIAL_BALLOON, 2 ); }
-				else { GraphicsEx.DrawStringEx( g, KairoText.LT( "次回は" ), (int)76, (int)TYPE_SELIAL_BALLOON, 1 ); }
+				if ( bririlin.unity.util.Language.English() ) { GraphicsEx.DrawStringEx( g, KairoText.LT( "次回は" ), 118, TYPE_SELIAL_BALLOON, 2 ); }
+				else { GraphicsEx.DrawStringEx( g, KairoText.LT( "次回は" ), 76, TYPE_SELIAL_BALLOON, 1 ); }
 
 				g.SetColor( 22, 110, 255 );
-				GraphicsEx.DrawAnchorString( g, KairoText.LT( "<0>話", winCom_.serialNum_ + 1 ), (int)TYPE_CIRCULATION, TYPE_PROBLEM_TRANS, 4 );
-				GraphicsEx.DrawStringEx( g, KairoText.LT( "｢" ), (int)77, TYPE_PROBLEM_TRANS, 1 );
-				GraphicsEx.DrawStringEx( g, KairoText.LT( "｣" ), (int)161, TYPE_PROBLEM_TRANS, 1 );
+				GraphicsEx.DrawAnchorString( g, KairoText.LT( "<0>話", winCom_.serialNum_ + 1 ), TYPE_CIRCULATION, TYPE_PROBLEM_TRANS, 4 );
+				GraphicsEx.DrawStringEx( g, KairoText.LT( "｢" ), 77, TYPE_PROBLEM_TRANS, 1 );
+				GraphicsEx.DrawStringEx( g, KairoText.LT( "｣" ), 161, TYPE_PROBLEM_TRANS, 1 );
 
 				g.SetColor( GraphicsEx.DEFAULT_COLOR_BLACK );
 
@@ -356,38 +356,38 @@ namespace resource {
 				KnowEffect ke = ap_.knowEffect_[index];
 				type = ke.effectType_;
 
-				GraphicsEx.DrawAnchorString( g, ke.name_, (int)77, TYPE_PROBLEM_TRANS, 90, 0, GraphicsEx.ANCHOR_WIDTH_CENTER );
+				GraphicsEx.DrawAnchorString( g, ke.name_, 77, TYPE_PROBLEM_TRANS, 90, 0, GraphicsEx.ANCHOR_WIDTH_CENTER );
 
 				g.SetColor( GraphicsEx.DEFAULT_COLOR_BLACK );
 
-				if ( bririlin.unity.util.Language.English() ) { GraphicsEx.DrawStringEx( g, KairoText.LT( "になりそうです" ), (int)118, (int)112, 2 ); }
-				else { GraphicsEx.DrawStringEx( g, KairoText.LT( "になりそうです" ), TYPE_AUTO_DENIAL, (int)112, 1 ); }
+				if ( bririlin.unity.util.Language.English() ) { GraphicsEx.DrawStringEx( g, KairoText.LT( "になりそうです" ), 118, 112, 2 ); }
+				else { GraphicsEx.DrawStringEx( g, KairoText.LT( "になりそうです" ), TYPE_AUTO_DENIAL, 112, 1 ); }
 
 				AddTouchListEx( 2, 0, 0, 0, 0, 0, null );
 			}
 
 			if ( blinkCount_.BlinkCount() ) {
-				GraphicsEx.DrawImageEx( g, ap_.commonImg.GetImg( 1 ), (int)185, 110, 86, 21, 7, 5 );
+				GraphicsEx.DrawImageEx( g, ap_.commonImg.GetImg( 1 ), 185, 110, 86, 21, 7, 5 );
 			}
 
 			GraphicsEx.ClearClipEx( g );
 
-			GraphicsEx.SetClipEx( g, 12, (int)88, 24, TYPE_BIG_EVENT );
-			Human.DrawHuman( g, (int)0, ap_.player.headID_, ap_.player.bodyID_, CALL_MENU_NETRANK, (int)105 );
+			GraphicsEx.SetClipEx( g, 12, 88, 24, TYPE_BIG_EVENT );
+			Human.DrawHuman( g, 0, ap_.player.headID_, ap_.player.bodyID_, CALL_MENU_NETRANK, 105 );
 			GraphicsEx.ClearClipEx( g );
 
 			if ( winExeNum_ == 1 && 89 <= knowEventAnim_ ) {
-				GraphicsEx.DrawImageEx( g, ap_.commonImg.GetImg( TYPE_REQUEST ), (int)12, (int)76 );
+				GraphicsEx.DrawImageEx( g, ap_.commonImg.GetImg( TYPE_REQUEST ), 12, 76 );
 
 				int effectCharaMove = bririlin.unity.util.Language.English() ? 12 : 24;
 
 				if ( type == (int)KnowEffect.EFFECT_TYPE.BUFF ) {
 					MySprite s = ObjectBase.balloonList[73]; //Up
-					GraphicsEx.DrawImageEx( g, ap_.commonImg.GetImg( 8 ), s, effectCharaMove, (int)79 );
+					GraphicsEx.DrawImageEx( g, ap_.commonImg.GetImg( 8 ), s, effectCharaMove, 79 );
 				}
 				if ( type == (int)KnowEffect.EFFECT_TYPE.DEBUFF ) {
 					MySprite s = ObjectBase.balloonList[20]; //down
-					GraphicsEx.DrawImageEx( g, ap_.commonImg.GetImg( 8 ), s, effectCharaMove, (int)79 );
+					GraphicsEx.DrawImageEx( g, ap_.commonImg.GetImg( 8 ), s, effectCharaMove, 79 );
 				}
 			}
 		}
@@ -451,7 +451,7 @@ namespace resource {
 			g.SetColor( 200, 100, TYPE_AUTO_DENIAL );
 			Int64 point = rankPoint_.hightScore;
 			if ( point <= 0 ) { point = rankPoint_.ColHightScore(); }
-			GraphicsEx.DrawAnchorString( g, bririlin.unity.util.Language.LT( "<0>P", CanvasEx.CommaSeparate( point ) ), (int)148, TYPE_DEAD_LINE, TYPE_CIRCULATION, 0, 4 );
+			GraphicsEx.DrawAnchorString( g, bririlin.unity.util.Language.LT( "<0>P", CanvasEx.CommaSeparate( point ) ), 148, TYPE_DEAD_LINE, TYPE_CIRCULATION, 0, 4 );
 
 			String[] keyWord = new string[] {
 				KairoText.LT( "ｸﾘｱﾎﾞｰﾅｽ"),
@@ -475,7 +475,7 @@ namespace resource {
 				max = 1;
 			}
 			int[] oldOffs = GraphicsEx.GetOffSetPos();
-			DrawVerticalScroll( g, DISP_SCROLL_BAR_X, TYPE_SELIAL_BALLOON, 3, (int)165, (int)196608, num, max );
+			DrawVerticalScroll( g, DISP_SCROLL_BAR_X, TYPE_SELIAL_BALLOON, 3, 165, 196608, num, max );
 			//--
 
 			long moneyRank = rankPoint_.moneyRank_;
@@ -526,22 +526,22 @@ namespace resource {
 			int cnt = 0;
 			for ( int i = scrollFocus_; i < scrollFocus_ + 5; i++ ) {
 				if ( i < val.Length ) {
-					g.SetColor( (int)DISP_DIALOG_WITDH, (int)DISP_DIALOG_WITDH, (int)255 );
-					GraphicsEx.FillRectEx( g, 10, TYPE_BRINGING + cnt * ow - CALL_MENU_PRIZE, (int)216, (int)ow / 2 );
-					g.SetColor( (int)255, (int)255, (int)255 );
-					GraphicsEx.FillRectEx( g, 10, (int)TYPE_BRINGING + cnt * ow - CALL_MENU_PRIZE + ow / 2, (int)216, (int)ow / 2 );
+					g.SetColor( DISP_DIALOG_WITDH, DISP_DIALOG_WITDH, 255 );
+					GraphicsEx.FillRectEx( g, 10, TYPE_BRINGING + cnt * ow - CALL_MENU_PRIZE, 216, ow / 2 );
+					g.SetColor( 255, 255, 255 );
+					GraphicsEx.FillRectEx( g, 10, TYPE_BRINGING + cnt * ow - CALL_MENU_PRIZE + ow / 2, 216, ow / 2 );
 					g.SetColor( GraphicsEx.DEFAULT_COLOR_BLUE );
-					GraphicsEx.DrawStringEx( g, keyWord[i], (int)17, (int)TYPE_BRINGING + cnt * ow - 1, 1 );
-					GraphicsEx.DrawAnchorString( g, value[i], (int)110, (int)TYPE_BRINGING + cnt * ow - 1, 92, 0, 4 );
+					GraphicsEx.DrawStringEx( g, keyWord[i], 17, TYPE_BRINGING + cnt * ow - 1, 1 );
+					GraphicsEx.DrawAnchorString( g, value[i], 110, TYPE_BRINGING + cnt * ow - 1, 92, 0, 4 );
 					GraphicsEx.DrawStringEx( g, KairoText.LT( "→" ), TYPE_FIRST_STAGE_THEME, 73 + cnt * ow - 1, 1 );
 					g.SetColor( 200, 100, TYPE_AUTO_DENIAL );
-					GraphicsEx.DrawAnchorString( g, bririlin.unity.util.Language.LT( "<0>P", CanvasEx.CommaSeparate( val[i] ) ), (int)110, 74 + cnt * ow - 2 - 1, 92, 0, 4 );
-					AddTouchListEx( 11, 10, TYPE_BRINGING + cnt * ow - CALL_MENU_PRIZE, (int)215, (int)ow / 2 - 1, (int)196608 | cnt, bririlin.unity.surface.TouchOption.Create().Margin( 0,0,0,0 ) );
+					GraphicsEx.DrawAnchorString( g, bririlin.unity.util.Language.LT( "<0>P", CanvasEx.CommaSeparate( val[i] ) ), 110, 74 + cnt * ow - 2 - 1, 92, 0, 4 );
+					AddTouchListEx( 11, 10, TYPE_BRINGING + cnt * ow - CALL_MENU_PRIZE, 215, ow / 2 - 1, 196608 | cnt, bririlin.unity.surface.TouchOption.Create().Margin( 0,0,0,0 ) );
 					cnt++;
 				}
 			}
 			g.SetColor( GraphicsEx.DEFAULT_CURSOR_COLOR );
-			GraphicsEx.DrawRectEx( g, 10, TYPE_BRINGING + focus * ow - CALL_MENU_PRIZE, (int)215, (int)ow / 2 - 1 );
+			GraphicsEx.DrawRectEx( g, 10, TYPE_BRINGING + focus * ow - CALL_MENU_PRIZE, 215, ow / 2 - 1 );
 		}
 
 		//**************************************************
@@ -578,8 +578,8 @@ namespace resource {
 
 			g.SetColor( GraphicsEx.DEFAULT_COLOR_BLACK );
 			for ( int i = 0; i < s.Length; i++ ) {
-				GraphicsEx.DrawImageEx( g, ap_.commonImg.GetImg( (int)TYPE_READ_ONE_RESULT ), (int)25, TYPE_REQUEST + i * 18, 0, i * CALL_MENU_PRIZE, CALL_MENU_PRIZE, CALL_MENU_PRIZE );
-				GraphicsEx.DrawStringEx( g, s[i], TYPE_SERIAL_EVENT, (int)TYPE_RANKING + i * 18, 1 );
+				GraphicsEx.DrawImageEx( g, ap_.commonImg.GetImg( TYPE_READ_ONE_RESULT ), 25, TYPE_REQUEST + i * 18, 0, i * CALL_MENU_PRIZE, CALL_MENU_PRIZE, CALL_MENU_PRIZE );
+				GraphicsEx.DrawStringEx( g, s[i], TYPE_SERIAL_EVENT, TYPE_RANKING + i * 18, 1 );
 			}
 
 			AddTouchListEx( 2, 0, 0, 0, 0, 0, null );
@@ -600,14 +600,14 @@ namespace resource {
 
 			if ( newFindAnimCount_ == 0 ) { ap_.sndMana_.PlaySe( 7 ); }
 
-			newFindAnimCount_ += (int)4;
+			newFindAnimCount_ += 4;
 			if ( 87 <= newFindAnimCount_ ) {
-				newFindAnimCount_ = (int)87;
+				newFindAnimCount_ = 87;
 				gc_.SetSoftLabel( String.Empty, "戻る", null, null );
 				if ( CanvasEx.GetKeyD( gc_, (int)CLR.A ) || CanvasEx.GetKeyD( gc_, (int)CLR.TAP ) ) {
 					if ( 0 < findCompanyList_.Size() ) {
 						findCompanyList_.RemoveElementAt( 0 );
-						newFindAnimCount_ = (int)0;
+						newFindAnimCount_ = 0;
 						if ( findCompanyList_.Size() <= 0 ) {
 							return true;
 						}

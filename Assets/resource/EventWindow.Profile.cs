@@ -58,7 +58,7 @@ namespace resource {
         GraphicsEx.DrawStringEx(g, KairoText.LT("最高売上"), 79, 63, 1);
         GraphicsEx.DrawAnchorString(g, KairoText.LT("<0>冊", ap_.player.netRank_.maxSaleNum_), 214, 63, 4);
         GraphicsEx.DrawStringEx(g, KairoText.LT("固有ﾌｧﾝ層"), 79, 81, 1);
-        int up = (int)(((ap_.player.playerFan_ * 100) / 0x270F));
+        int up = ((ap_.player.playerFan_ * 100) / 0x270F);
         up = 101 * up / 100;
         GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(14), 136, 72, 91, 39, up, 10);
         g.SetColor(Graphics.GetColorOfRGB(27, 99, 0));

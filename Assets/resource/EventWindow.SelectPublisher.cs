@@ -21,7 +21,7 @@ namespace resource {
 			if (winExeNum_ == 1 || winExeNum_ == 2) {
 				int width = DISP_WINDOW_WITDH;
 				int height = 218;
-				AppData.DrawWindow(g, 0, KairoText.LT("原稿の完成"), width, height, 1, (string[]) null, true, true);
+				AppData.DrawWindow(g, 0, KairoText.LT("原稿の完成"), width, height, 1, null, true, true);
 				string titleStr = KairoText.LT("<co=3d64c8><0></co> × <co=3d64c8><1></co>  × <co=3d64c8><2></co>",
 					ap_.comSetting_[ap_.player.myRoad_].settingName[comic.setting_[0]] + "\t" + ap_.comTheme_[comic.setting_[1]].name + "\t" + ap_.comStage_[comic.setting_[2]].name);
 				g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
@@ -72,7 +72,7 @@ namespace resource {
 			if (winExeNum_ == 3) {	// ストックか持ち込みか応募か
 				int width = DISP_DIALOG_WITDH;
 				int height = DISP_DIALOG_HEIGHT;
-				AppData.DrawWindow(g, 0, comic.name_, width, height, 1, (string[])null, true, true);
+				AppData.DrawWindow(g, 0, comic.name_, width, height, 1, null, true, true);
 				string[] typeWord = { KairoText.LT("ストック"), KairoText.LT("持ち込み"), KairoText.LT("賞に応募") };
 				bool yousei = ap_.player.requestIndex_ != int.MinValue && (ap_.player.requestState_[ap_.player.requestIndex_] == 1 
 					|| ap_.player.requestState_[ap_.player.requestIndex_] == 2);
@@ -125,7 +125,7 @@ namespace resource {
 				if (writingCompFlyingPos_ < 280) {
 					int width = DISP_DIALOG_WITDH;
 					int height = DISP_DIALOG_HEIGHT;
-					AppData.DrawWindow(g, 0, KairoText.LT("原稿を投稿"), width, height, 1, (string[])null, true, false);
+					AppData.DrawWindow(g, 0, KairoText.LT("原稿を投稿"), width, height, 1, null, true, false);
 					GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(025), 18, TYPE_USE_ITEM, 0, 0, TYPE_BRINGING, TYPE_BRINGING);
 					GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(118), TYPE_MOVE, TYPE_KNOW_EVENT_DEBUG);
 					g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
@@ -215,7 +215,7 @@ namespace resource {
 			} else {
 				title = KairoText.LT("出版社");
 			}
-			AppData.DrawWindow(g, -1, title + "　" + (winFocus_[0] + 1) + "/" + openPublisherList_.Size(), width, height, 1, (string[])null, true, false);
+			AppData.DrawWindow(g, -1, title + "　" + (winFocus_[0] + 1) + "/" + openPublisherList_.Size(), width, height, 1, null, true, false);
 			AppData.DrawMoveArrow(g, 1, 2, 20, 5, DISP_PAGE_ARRORW_SPACE);
 			AddTouchListEx(1,0,0,120, TYPE_WINNING, 0x010010, TouchOption.Create(4).Margin(0,0,0,0));
 			AddTouchListEx(1,120,0, 120, TYPE_WINNING, 0x010012, TouchOption.Create(4).Margin(0,0,0,0));

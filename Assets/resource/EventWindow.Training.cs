@@ -413,11 +413,11 @@ namespace resource
 						}
 						GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(28), 34, 135, 120, 0, 24, 24);
 						GraphicsEx.DrawStringEx(g, data.name, 62, 151, 1);
-						float rate = (float)data.createNum / (float)ComicData.LvUpTable[data.Lv];
+						float rate = data.createNum / (float)ComicData.LvUpTable[data.Lv];
 						int level = data.Lv;
 						if (winExeNum_ == 9)
 						{
-							rate = (float)data.createNum / (float)ComicData.LvUpTable[data.Lv];
+							rate = data.createNum / (float)ComicData.LvUpTable[data.Lv];
 						}
 						else if (winExeNum_ == 10)
 						{
@@ -427,7 +427,7 @@ namespace resource
 							{
 								level--;
 							}
-							rate = (float)shown / (float)ComicData.LvUpTable[level];
+							rate = shown / (float)ComicData.LvUpTable[level];
 							if (shown >= ComicData.LvUpTable[level])
 							{
 								level++;

@@ -95,7 +95,7 @@ namespace surface
 			g.FillRect( GetX(), GetY(), GetWidth(), GetHeight() );
 			if( images_ != null && images_[0] != null )
 			{
-				g.DrawImage( images_[0], (float)( GetX() + ( GetWidth() - images_[0].GetWidth() ) / 2 ), (float)GetY() );
+				g.DrawImage( images_[0], GetX() + ( GetWidth() - images_[0].GetWidth() ) / 2, GetY() );
 			}
 		}
 

@@ -2110,13 +2110,13 @@ namespace surface
 		
 		internal void Set(int value, TouchComponent c) {
 			Set(GetTouchValueAccessor(), (int) (value & 0xffff0000L),
-					(int) BitUtil.Split(value)[1], c);
+					BitUtil.Split(value)[1], c);
 		}
 		
 		internal void Set(bririlin.unity.surface.TouchValueAccessor va,
 				int value, TouchComponent c) {
 			Set(va, (int) (value & 0xffff0000L),
-					(int) BitUtil.Split(value)[1], c);
+					BitUtil.Split(value)[1], c);
 		}
 		
 		internal void Set(int type, int value, TouchComponent c) {
@@ -2138,7 +2138,7 @@ namespace surface
 				for (int i = 0; i < argStack.Length; i++) {
 					// CALL
 					va.SetTouchValue((int) (argStack[i] & 0xffff0000L),
-							(int) BitUtil.Split(argStack[i])[1]);
+							BitUtil.Split(argStack[i])[1]);
 				}
 			}
 		}

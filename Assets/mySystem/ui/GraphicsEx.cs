@@ -410,8 +410,8 @@ namespace mySystem.ui
                 V -= rep[REP_IMG_OFSY];
                 if (U < 0) U = 0;
                 if (V < 0) V = 0;
-                float size_w = (float)(img2.GetWidth()) / (float)(rep[REP_IMG_WITDH]);
-                float size_h = (float)(img2.GetHeight()) / (float)(rep[REP_IMG_HEIGHT]);
+                float size_w = img2.GetWidth() / (float)(rep[REP_IMG_WITDH]);
+                float size_h = img2.GetHeight() / (float)(rep[REP_IMG_HEIGHT]);
                 if (Math.Abs(img2.GetWidth() - rep[REP_IMG_WITDH]) <= 2) size_w = 1.0f;
                 if (Math.Abs(img2.GetHeight() - rep[REP_IMG_HEIGHT]) <= 2) size_h = 1.0f;
                 if (size_w < 0.0f) size_w = 0.0f;
@@ -866,8 +866,8 @@ namespace mySystem.ui
         {
             bool isCenter_x = false;
             bool isCenter_y = false;
-            drawArea_w = (int)(drawArea_w / (float)((float)(global::main.AppData.GetInstance().scale_) / (float)100));
-            drawArea_h = (int)(drawArea_h / (float)((float)(global::main.AppData.GetInstance().scale_) / (float)100));
+            drawArea_w = (int)(drawArea_w / (float)(global::main.AppData.GetInstance().scale_ / (float)100));
+            drawArea_h = (int)(drawArea_h / (float)(global::main.AppData.GetInstance().scale_ / (float)100));
 
             // センター位置
             int centDrawArea_w = drawArea_w * 4096 / 2;

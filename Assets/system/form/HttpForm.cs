@@ -116,7 +116,7 @@ public class HttpForm : MyFormBase , JRunnable
             ResourceManager rm = IApplication.GetCurrentApp().GetResource();
             g.PushMatrix(Matrix.ScaleTemporary(0.5f, 0.5f, 0, 0));
             rm.DrawSeb(g, bx, by, 1);
-            g.PushMatrix(Matrix.RotateTemporary((float)(frames / 2 * 30), 0, 0));
+            g.PushMatrix(Matrix.RotateTemporary(frames / 2 * 30, 0, 0));
             rm.DrawSeb(g, bx, by, 2);
             g.PopMatrix();
             g.PopMatrix();

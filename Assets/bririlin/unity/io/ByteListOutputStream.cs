@@ -52,7 +52,7 @@ namespace bririlin.unity.io
 		public byte[] ToByteArray()
 		{
 			byte[] ret = new byte[count_];
-			for (int i = 0, ofst = 0; ((int) i) < list_.Length && ofst < ret.Length; ++i)
+			for (int i = 0, ofst = 0; i < list_.Length && ofst < ret.Length; ++i)
 			{
 				byte[] tar = list_[i];
 				int len = ret.Length - ofst;
@@ -93,7 +93,7 @@ namespace bririlin.unity.io
 		}
 		public override void  Write(byte[] b, int off, int len)
 		{
-			int p = (int) off;
+			int p = off;
 			while (len > 0)
 			{
 				if (cidx_ >= BUFFER_SIZE)

@@ -159,7 +159,7 @@ namespace bririlin.unity.io
 				HttpThread result = null;
 				for (int i = 0; i < httpThreads_.Count; ++i)
 				{
-					HttpThread http = (HttpThread) httpThreads_[i];
+					HttpThread http = httpThreads_[i];
 					if (http.thread_ == thread)
 					{
 						if (i != 0)
@@ -182,7 +182,7 @@ namespace bririlin.unity.io
 					{
 						for (int i = httpThreads_.Count - 1; i >= 0; --i)
 						{
-							HttpThread http = (HttpThread) httpThreads_[i];
+							HttpThread http = httpThreads_[i];
 							if (!http.connect_)
 							{
 								httpThreads_.RemoveAt(i);
@@ -208,7 +208,7 @@ namespace bririlin.unity.io
 			{
 				for (int i = 0; i < httpThreads_.Count; ++i)
 				{
-					HttpThread http = (HttpThread) httpThreads_[i];
+					HttpThread http = httpThreads_[i];
 					if (http.thread_ == thread)
 					{
 						return http;
@@ -216,13 +216,13 @@ namespace bririlin.unity.io
 				}
 				for (int i = 0; i < httpThreads_.Count; ++i)
 				{
-					HttpThread http = (HttpThread) httpThreads_[i];
+					HttpThread http = httpThreads_[i];
 					if (!http.connect_)
 					{
 						return http;
 					}
 				}
-				return (HttpThread) httpThreads_[0];
+				return httpThreads_[0];
 			}
 		}
 	}

@@ -253,15 +253,15 @@ namespace bririlin.unity.io
 					{
 						if (2 <= totalSize)
 						{
-							sbyte ch1 = (sbyte) bririlin.unity.util.StreamUtil.ReadByte(bais);
-							sbyte ch2 = (sbyte) bririlin.unity.util.StreamUtil.ReadByte(bais);
+							sbyte ch1 = bririlin.unity.util.StreamUtil.ReadByte(bais);
+							sbyte ch2 = bririlin.unity.util.StreamUtil.ReadByte(bais);
 							recvSize += 2;
 							if (3 <= totalSize)
 							{
 								bririlin.unity.util.StreamUtil.ReadByte(bais);
 								++recvSize;
 							}
-							if (((int) ch1) != 'O' || ((int) ch2) != 'K')
+							if (ch1 != 'O' || ch2 != 'K')
 							{
 								try
 								{
@@ -385,7 +385,7 @@ namespace bririlin.unity.io
 				http_ = null;
 			}
 			
-			return (byte[][])recv;
+			return recv;
 		}
 		
 		public void  Interrupt()

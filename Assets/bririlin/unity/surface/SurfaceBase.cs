@@ -1217,8 +1217,8 @@ namespace bririlin.unity.surface
 							{
 								if (opt.dragGridW > 0 || opt.dragGridH > 0)
 								{
-									float cx = (int)lastTouchX - s.dragBaseX;
-									float cy = (int)lastTouchY - s.dragBaseY;
+									float cx = lastTouchX - s.dragBaseX;
+									float cy = lastTouchY - s.dragBaseY;
 									if (opt.dragGridW > 0)
 									{
 										dragValX = (int)(cx / opt.dragGridW);
@@ -1243,16 +1243,16 @@ namespace bririlin.unity.surface
 								TouchEvent d = CreateTouchEvent(TouchEvent.DRAGCELL, c);
 								if (opt.dragCell[4] > 1)
 								{
-									d.dx = (int)(((float)(int)lastTouchX - opt.dragCell[0]) / ((float)opt.dragCell[2] / opt.dragCell[4]));
+									d.dx = (int)(((float)lastTouchX - opt.dragCell[0]) / ((float)opt.dragCell[2] / opt.dragCell[4]));
 								}
 								if (opt.dragCell[5] > 1)
 								{
-									d.dy = (int)(((float)(int)lastTouchY - opt.dragCell[1]) / ((float)opt.dragCell[3] / opt.dragCell[5]));
+									d.dy = (int)(((float)lastTouchY - opt.dragCell[1]) / ((float)opt.dragCell[3] / opt.dragCell[5]));
 								}
 								if (7 < opt.dragCell.Length)
 								{
-									int cellStartIndex = (int)opt.dragCell[6];
-									int cellLength = (int)opt.dragCell[7];
+									int cellStartIndex = opt.dragCell[6];
+									int cellLength = opt.dragCell[7];
 									/* ダブルセルに対応 */
 									if (cellStartIndex < d.dx && d.dx < cellStartIndex + cellLength)
 									{
@@ -1273,7 +1273,7 @@ namespace bririlin.unity.surface
 								}
 								if (d.dx >= opt.dragCell[4])
 								{
-									d.dx = (int)opt.dragCell[4] - 1;
+									d.dx = opt.dragCell[4] - 1;
 								}
 								if (d.dx < 0)
 								{
@@ -1281,7 +1281,7 @@ namespace bririlin.unity.surface
 								}
 								if (d.dy >= opt.dragCell[5])
 								{
-									d.dy = (int)opt.dragCell[5] - 1;
+									d.dy = opt.dragCell[5] - 1;
 								}
 								if (d.dy < 0)
 								{
@@ -1796,7 +1796,7 @@ namespace bririlin.unity.surface
 		/// <returns> イベントを返す </returns>
 		protected TouchEvent CreateTouchEvent(int type)
 		{
-			return CreateTouchEvent(type, (TouchComponent)null);
+			return CreateTouchEvent(type, null);
 		}
 
 		/// <returns> イベントを返す </returns>
@@ -1940,8 +1940,8 @@ namespace bririlin.unity.surface
 			int formWidth = GetGameWidth();
 			int formHeight = GetGameHeight();
 
-			int dx = (int)(formWidth * 100 / viewPort[0]);
-			int dy = (int)(formHeight * 100 / viewPort[1]);
+			int dx = formWidth * 100 / viewPort[0];
+			int dy = formHeight * 100 / viewPort[1];
 
 			if (dx > 100)
 			{

@@ -173,7 +173,7 @@ namespace bririlin.unity.ui
 		}
 		public float GetWidth()
 		{
-			return (float)this.usedSize_ / 2f;
+			return this.usedSize_ / 2f;
 		}
 		public int StringWidth(string text)
 		{
@@ -238,7 +238,7 @@ namespace bririlin.unity.ui
 					this.UpdateGUIFont();
 					int fontSize = this.guiStyle_.fontSize;
 					float scaleRatio = IApplication.GetCurrentApp().GetScaleRatio(false);
-					this.guiStyle_.fontSize = (int)((float)this.guiStyle_.fontSize * scaleRatio / 100f + 0.001f);
+					this.guiStyle_.fontSize = (int)(this.guiStyle_.fontSize * scaleRatio / 100f + 0.001f);
 					if (null == Font.guiContents_)
 					{
 						Font.guiContents_ = new GUIContent();
@@ -315,7 +315,7 @@ namespace bririlin.unity.ui
 			{
 				this.UpdateFontScale();
 				this.scale_ = scaleRatio / 100f;
-				float num = (float)this.usedSize_ * this.scale_;
+				float num = this.usedSize_ * this.scale_;
 				this.guiStyle_.fontSize =(int)(num / this.scale_ + 0.01f);
 				return;
 			}));
@@ -328,7 +328,7 @@ namespace bririlin.unity.ui
 		}
 		internal int GetLocalizeScale()
 		{
-			return (int)((float)this.usedSize_ * 0.83f + 0.1f);
+			return (int)(this.usedSize_ * 0.83f + 0.1f);
 		}
 		internal static void LockLocalizeSetting()
 		{
@@ -467,7 +467,7 @@ namespace bririlin.unity.ui
 		
 		public float GetOffset()
 		{
-			return (float)Font.requestFontOffset_ * (float)this.fontScale_ / 100f;
+			return requestFontOffset_ * this.fontScale_ / 100f;
 		}
 
 		private static object RunOnUiThread(IApplication.UIMethod start)

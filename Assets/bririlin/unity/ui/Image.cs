@@ -339,7 +339,7 @@ namespace bririlin.unity.ui
             Vector vopt = new Vector();
             Vector voptex = new Vector();
 
-            this.optimizeBlockWidth_ = (sbyte)StreamUtil.ReadByte(stream);
+            this.optimizeBlockWidth_ = StreamUtil.ReadByte(stream);
             if (this.optimizeBlockWidth_ == -1)
             {
                 this.optimizeBlockHeight_ = -1;
@@ -380,7 +380,7 @@ namespace bririlin.unity.ui
                     srcAccess[i] = new short[src_seg_count * OPT_END];
                     for (int j = 0; j < srcAccess[i].Length; j++)
                     {
-                        srcAccess[i][j] = (short)StreamUtil.ReadShort(stream);
+                        srcAccess[i][j] = StreamUtil.ReadShort(stream);
                     }
                     if (this.optimizePass_ < src_seg_count)
                     {
@@ -446,7 +446,7 @@ namespace bririlin.unity.ui
                 }
 
             } else {
-                this.optimizeBlockHeight_ = (sbyte)StreamUtil.ReadByte(stream);
+                this.optimizeBlockHeight_ = StreamUtil.ReadByte(stream);
                 this.optimizeWidthNum_ = StreamUtil.ReadByte(stream);
                 this.optimizeHeightNum_ = StreamUtil.ReadByte(stream);
                 this.optimizePass_ = 1;
@@ -464,7 +464,7 @@ namespace bririlin.unity.ui
                         short[] src = srcAccess[y][x];
                         for (int j = 0; j < src.Length; j++)
                         {
-                            src[j] = (short)StreamUtil.ReadShort(stream);
+                            src[j] = StreamUtil.ReadShort(stream);
                         }
                         if (this.optimizePass_ < src_seg_count)
                         {

@@ -132,7 +132,7 @@ namespace bririlin.unity.ui
 					if (mute) {
 						track_.volume = 0f;
 					} else {
-						track_.volume = (float)volume / 255f;
+						track_.volume = volume / 255f;
 					}
 				} catch (Exception e) {
 					if (bririlin.common.cfg.Config.PRINT) {

@@ -55,7 +55,7 @@ namespace bririlin.unity.util
         }
         public static SecureChar[][] Array(int n1, int n2)
         {
-            SecureChar[][] items = (SecureChar[][])java.util.JTool.MakeArray<SecureChar[][]>(new int[] { n1, n2 });
+            SecureChar[][] items = java.util.JTool.MakeArray<SecureChar[][]>(new int[] { n1, n2 });
             for (int i = 0; i < items.Length; ++i) {
                 for (int j = 0; j < items[i].Length; ++j) {
                     items[i][j] = new SecureChar();
@@ -81,7 +81,7 @@ namespace bririlin.unity.util
             if (obj is SecureChar) {
                 return (Get() == ((SecureChar)obj).Get());
             } 
-            return ((object)this == obj);
+            return (this == obj);
         }
         public override int GetHashCode()
         {

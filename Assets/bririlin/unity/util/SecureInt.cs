@@ -79,7 +79,7 @@ namespace bririlin.unity.util
         }
         public static SecureInt[][] Array(int n1, int n2)
         {
-            SecureInt[][] items = (SecureInt[][])java.util.JTool.MakeArray<SecureInt[][]>(new int[] { n1, n2 });
+            SecureInt[][] items = java.util.JTool.MakeArray<SecureInt[][]>(new int[] { n1, n2 });
             for (int i = 0; i < items.Length; ++i) {
                 for (int j = 0; j < items[i].Length; ++j) {
                     items[i][j] = new SecureInt();
@@ -105,7 +105,7 @@ namespace bririlin.unity.util
             if (obj is SecureInt) {
                 return (Get() == ((SecureInt)obj).Get());
             } 
-            return ((object)this == obj);
+            return (this == obj);
         }
         public override int GetHashCode()
         {

@@ -87,7 +87,7 @@ namespace bririlin.unity.util
         }
         public static SecureLong[][] Array(int n1, int n2)
         {
-            SecureLong[][] items = (SecureLong[][])java.util.JTool.MakeArray<SecureLong[][]>(new int[] { n1, n2 });
+            SecureLong[][] items = java.util.JTool.MakeArray<SecureLong[][]>(new int[] { n1, n2 });
             for (int i = 0; i < items.Length; ++i) {
                 for (int j = 0; j < items[i].Length; ++j) {
                     items[i][j] = new SecureLong();
@@ -113,7 +113,7 @@ namespace bririlin.unity.util
             if (obj is SecureLong) {
                 return (Get() == ((SecureLong)obj).Get());
             } 
-            return ((object)this == obj);
+            return (this == obj);
         }
         public override int GetHashCode()
         {

@@ -149,7 +149,7 @@ namespace bririlin.unity.util
 			java.io.ByteArrayOutputStream bos = null;
 			try {
 				bos = new java.io.ByteArrayOutputStream();
-				ToByteArray((java.io.OutputStream)bos);
+				ToByteArray(bos);
 				return bos.ToByteArray();
 			}
 			finally {

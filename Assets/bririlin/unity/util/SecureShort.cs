@@ -71,7 +71,7 @@ namespace bririlin.unity.util
         }
         public static SecureShort[][] Array(int n1, int n2)
         {
-            SecureShort[][] items = (SecureShort[][])java.util.JTool.MakeArray<SecureShort[][]>(new int[] { n1, n2 });
+            SecureShort[][] items = java.util.JTool.MakeArray<SecureShort[][]>(new int[] { n1, n2 });
             for (int i = 0; i < items.Length; ++i) {
                 for (int j = 0; j < items[i].Length; ++j) {
                     items[i][j] = new SecureShort();
@@ -102,7 +102,7 @@ namespace bririlin.unity.util
             if (obj is SecureShort) {
                 return (Get() == ((SecureShort)obj).Get());
             } 
-            return ((object)this == obj);
+            return (this == obj);
         }
         public override int GetHashCode()
         {

@@ -156,7 +156,7 @@ namespace bririlin.unity.util
         }
         public static SecureString[][] Array(int n1, int n2)
         {
-            SecureString[][] items = (SecureString[][])java.util.JTool.MakeArray<SecureString[][]>(new int[] { n1, n2 });
+            SecureString[][] items = java.util.JTool.MakeArray<SecureString[][]>(new int[] { n1, n2 });
             for (int i = 0; i < items.Length; ++i) {
                 for (int j = 0; j < items[i].Length; ++j) {
                     items[i][j] = new SecureString();
@@ -348,7 +348,7 @@ namespace bririlin.unity.util
             if (obj!=null && obj is SecureString) { 
                 return Get().Equals(((SecureString)obj).Get());
             } 
-            return ((object)this == obj);
+            return (this == obj);
         }
         public override int GetHashCode()
         {

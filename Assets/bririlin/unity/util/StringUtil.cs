@@ -351,13 +351,13 @@ namespace bririlin.unity.util {
 			bool flg_binary = false;
 
 			for(int i = 0; i < len; i++) {
-				n = ((int)bytes[i]) & 0xff;
+				n = bytes[i] & 0xff;
 				if(n <= 6 ||
 					n == 0x7f ||
 					n == 0xff) {
 					flg_binary = true;
 					if(n == 0x00 && i < len - 1 &&
-						(((int)bytes[i+1]) & 0xff) <= 0x7f) {
+						(bytes[i+1] & 0xff) <= 0x7f) {
 						return "UTF-16";
 					}
 				}
@@ -368,7 +368,7 @@ namespace bririlin.unity.util {
 
 			bool flg_ascii = true;
 			for(int i = 0; i < len; i++) {
-				n = ((int)bytes[i]) & 0xff;
+				n = bytes[i] & 0xff;
 				if(n == 0x1b ||
 					0x80 <= n) {
 					flg_ascii = false;
@@ -381,9 +381,9 @@ namespace bririlin.unity.util {
 			}
 
 			for(int i = 0; i < len-2; i++) {
-				n = (int)bytes[i]&0xff;
-				m = (int)bytes[i+1]&0xff;
-				x = (int)bytes[i+2]&0xff;
+				n = bytes[i]&0xff;
+				m = bytes[i+1]&0xff;
+				x = bytes[i+2]&0xff;
 				if(n == 0x1b) {
 					if(m == 0x24 && x == 0x40) {
 						return "JIS";
@@ -398,14 +398,14 @@ namespace bririlin.unity.util {
 						return "JIS";
 					}
 					if(i < len-3) {
-						check = (int)bytes[i+3]&0xff;
+						check = bytes[i+3]&0xff;
 						if(m == 0x24 && x == 0x28 && check == 0x44) {
 							return "JIS";
 						}
 						if(i < len-5 &&
 							m == 0x26 && x == 0x40 &&
-							check == 0x1b && ((int)bytes[i+4]&0xff) == 0x24 &&
-							((int)bytes[i+5]&0xff) == 0x42) {
+							check == 0x1b && (bytes[i+4]&0xff) == 0x24 &&
+							(bytes[i+5]&0xff) == 0x42) {
 							return "JIS";
 						}
 					}
@@ -417,8 +417,8 @@ namespace bririlin.unity.util {
 			int utf8         = 0;
 
 			for(int i = 0; i < len-1; i++) {
-				n = (int)bytes[i]&0xff;
-				m = (int)bytes[i+1]&0xff;
+				n = bytes[i]&0xff;
+				m = bytes[i+1]&0xff;
 				if(((0x81 <= n && n <= 0x9f) || (0xe0 <= n && n <= 0xfc)) &&
 					((0x40 <= m && m <= 0x7e) || (0x80 <= m && m <= 0xfc))) {
 					sjis += 2;
@@ -426,14 +426,14 @@ namespace bririlin.unity.util {
 				}
 			}
 			for(int i = 0; i < len-1; i++) {
-				n = (int)bytes[i]&0xff;
-				m = (int)bytes[i+1]&0xff;
+				n = bytes[i]&0xff;
+				m = bytes[i+1]&0xff;
 				if(((0xa1 <= n && n <= 0xfe) && (0xa1 <= m && m <= 0xfe)) ||
 					(n == 0x8e && (0xa1 <= m && m <= 0xdf))) {
 					euc += 2;
 					i++;
 				} else if(i < len-2) {
-					check = (int)bytes[i+2]&0xff;
+					check = bytes[i+2]&0xff;
 					if(n == 0x8f && (0xa1 <= m && m <= 0xfe) &&
 						(0xa1 <= check && check <= 0xfe)) {
 						euc += 3;
@@ -442,14 +442,14 @@ namespace bririlin.unity.util {
 				}
 			}
 			for(int i = 0; i < len-1; i++) {
-				n = (int)bytes[i]&0xff;
-				m = (int)bytes[i+1]&0xff;
+				n = bytes[i]&0xff;
+				m = bytes[i+1]&0xff;
 				if((0xc0 <= n && n <= 0xdf) &&
 					(0x80 <= m && m <= 0xbf)) {
 					utf8 += 2;
 					i++;
 				} else if(i < len-2) {
-					check = (int)bytes[i+2]&0xff;
+					check = bytes[i+2]&0xff;
 					if((0xe0 <= n && n <= 0xef) &&
 						(0x80 <= m && m <= 0xbf) &&
 						(0x80 <= check && check <= 0xbf)) {

@@ -11,7 +11,7 @@ namespace bririlin.unity.native.util {
 					// メインスレッド以外からアクセスするとエラーになる場合、Javaの呼び出しはメインスレッドに変更する
 					// ただし、メインスレッドからの停止待ちとならないよう、非同期切り分け用のクラスをインスタンス化して返す（非同期で処理が走る）
 					if( Config.APPLI_TYPE == 2 && !Config.UNITY_EDITOR ) {
-						AndroidJavaClass cls = (AndroidJavaClass)javaClass;
+						AndroidJavaClass cls = javaClass;
 						return cls.CallStatic<AndroidJavaObject>(methodName, args);
 					} else {
 						return null;
