@@ -157,7 +157,7 @@ namespace form
 							}
 							ap_.player.actionState[2] = 1;
 							gc_.SetSoftLabel(LT("ｾｰﾌﾞ"), LT("ﾒﾆｭｰ"), null, null);
-							if(CanvasEx.GetKeyD(gc_, 4194304)) {
+							if(CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_SOFT2)) {
 								Vector menuItems = new Vector();
 								menuItems.AddElement(EventWindow.menuCreate);
 								menuItems.AddElement(EventWindow.menuGoingOut);
@@ -178,7 +178,7 @@ namespace form
 								ap_.subEvent.AddElement(EventWindow.CreateMainMenu(-1, menuItems));
 								return GetMyNum();
 							} else {
-								if(CanvasEx.GetKeyD(gc_, 2097152)) {
+								if(CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_SOFT1)) {
 									ap_.subEvent.AddElement(EventWindow.CreateSystemMenuWindow(-1, 0));
 									return GetMyNum();
 								}
@@ -284,7 +284,7 @@ namespace form
 										return GetMyNum();
 									}
 								}
-								if(CanvasEx.GetKeyD(gc_, 1048576)) {
+								if(CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)) {
 									if(0 <= touchSelectValue_) {
 										Vector v3 = new Vector();
 										v3.AddElement(EventWindow.menuCreate);

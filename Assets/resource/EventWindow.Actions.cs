@@ -26,17 +26,17 @@ namespace resource
 				else
 				{
 					this.gc_.SetSoftLabel(KairoText.LT("情報"), KairoText.LT("戻る"), null, null);
-					if (CanvasEx.GetKeyD(this.gc_, 2097152))
+					if (CanvasEx.GetKeyD(this.gc_, Canvas.KEY_SOFT1))
 					{
 						this.refreshBackImgFlag_ = true;
 						this.ap_.subEvent.InsertElementAt(CreateProfileWindow(-1), 0);
 					}
 				}
-				if (CanvasEx.GetKeyD(this.gc_, 4194304))
+				if (CanvasEx.GetKeyD(this.gc_, Canvas.KEY_SOFT2))
 				{
 					return true;
 				}
-				if (CanvasEx.GetKeyDtoA(this.gc_, 65536))
+				if (CanvasEx.GetKeyDtoA(this.gc_, Canvas.KEY_LEFT))
 				{
 					this.winFocus_[0] = this.winFocus_[0] - 1;
 					if (this.winFocus_[0] < 0)
@@ -44,7 +44,7 @@ namespace resource
 						this.winFocus_[0] = 0;
 					}
 				}
-				if (CanvasEx.GetKeyDtoA(this.gc_, 262144))
+				if (CanvasEx.GetKeyDtoA(this.gc_, Canvas.KEY_RIGHT))
 				{
 					this.winFocus_[0] = this.winFocus_[0] + 1;
 					if (this.winFocus_[0] > 0)
@@ -59,7 +59,7 @@ namespace resource
 				}
 				if (size != 0)
 				{
-					if (CanvasEx.GetKeyDtoA(this.gc_, 131072))
+					if (CanvasEx.GetKeyDtoA(this.gc_, Canvas.KEY_UP))
 					{
 						this.problemFocus_[this.winFocus_[0]] = (this.problemFocus_[this.winFocus_[0]] - 1 + size) % size;
 						if (2 < size)
@@ -78,7 +78,7 @@ namespace resource
 							this.problemWorkFocus_[this.winFocus_[0]] = 0;
 						}
 					}
-					if (CanvasEx.GetKeyDtoA(this.gc_, 524288))
+					if (CanvasEx.GetKeyDtoA(this.gc_, Canvas.KEY_DOWN))
 					{
 						this.problemFocus_[this.winFocus_[0]] = (this.problemFocus_[this.winFocus_[0]] + 1) % size;
 						if (2 < size && this.problemWorkFocus_[this.winFocus_[0]] + 3 - 1 < this.problemFocus_[this.winFocus_[0]])
@@ -133,7 +133,7 @@ namespace resource
 					if (roomGetFlag && this.winFocus_[0] == 1)
 					{
 						this.gc_.SetSoftLabel(KairoText.LT("詳細"), KairoText.LT("戻る"), null, null);
-						if (CanvasEx.GetKeyD(this.gc_, 2097152))
+						if (CanvasEx.GetKeyD(this.gc_, Canvas.KEY_SOFT1))
 						{
 							int[] obj_info = this.ap_.objData_[objType][objNo].param;
 							this.ap_.subEvent.InsertElementAt(CreateParamUp(-1, obj_info, KairoText.LT("機材の詳細"), this.ap_.objData_[objType][objNo].name, false, this.ap_.objData_[objType][objNo].effectWord_, objType, objNo, false), 0);
@@ -147,7 +147,7 @@ namespace resource
 							this.gc_.SetSoftLabel(string.Empty, KairoText.LT("戻る"), null, null);
 						}
 					}
-					if (CanvasEx.GetKeyD(this.gc_, 1048576))
+					if (CanvasEx.GetKeyD(this.gc_, Canvas.KEY_ENTER))
 					{
 						ProblemData tpd = (ProblemData)this.problemList_[this.winFocus_[0]].ElementAt(this.problemFocus_[this.winFocus_[0]]);
 						this.ap_.problemFirstFlag_[tpd.ID] = 1;

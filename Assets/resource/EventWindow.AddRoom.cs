@@ -448,7 +448,7 @@ namespace resource
 			if (this.winExeNum_ == 0)
 			{
 				this.gc_.SetSoftLabel(string.Empty, KairoText.LT("戻る"), null, null);
-				if (CanvasEx.GetKeyD(this.gc_, 4194304))
+				if (CanvasEx.GetKeyD(this.gc_, Canvas.KEY_SOFT2))
 				{
 					this.addRoomFlag_ = 1;
 					return true;
@@ -462,11 +462,11 @@ namespace resource
 					{
 						this.addTmpRoom_ = new Room(this.addRoomList_[this.winFocus_[0]], 0, 0);
 					}
-					if (CanvasEx.GetKeyD(this.gc_, 1048576))
+					if (CanvasEx.GetKeyD(this.gc_, Canvas.KEY_ENTER))
 					{
 					}
 				}
-				else if (this.winFocus_[1] == 1 && CanvasEx.GetKeyD(this.gc_, 1048576))
+				else if (this.winFocus_[1] == 1 && CanvasEx.GetKeyD(this.gc_, Canvas.KEY_ENTER))
 				{
 					if (0L <= this.ap_.player.haveMoney - this.addRoomPrice_[this.winFocus_[0]])
 					{

@@ -50,32 +50,32 @@ namespace resource
                 {
                     return true;
                 }
-                if (CanvasEx.GetKeyDtoA(gc_, 131072) )
+                if (CanvasEx.GetKeyDtoA(gc_, Canvas.KEY_UP) )
                 {
                     debugHumanAnimeFocus_ = (debugHumanAnimeFocus_ - 1 + 2) % 2;
                 }
-                if (CanvasEx.GetKeyDtoA(gc_, 524288) )
+                if (CanvasEx.GetKeyDtoA(gc_, Canvas.KEY_DOWN) )
                 {
                     debugHumanAnimeFocus_ = (debugHumanAnimeFocus_ + 1) % 2;
                 }
                 if (debugHumanAnimeFocus_ == 0 )
                 {
-                    if (CanvasEx.GetKeyDtoA(gc_, 65536) )
+                    if (CanvasEx.GetKeyDtoA(gc_, Canvas.KEY_LEFT) )
                     {
                         debugHumanAnimeHeadID_ = (debugHumanAnimeHeadID_ - 1 + ap_.headImg_.GetImg().Length) % ap_.headImg_.GetImg().Length;
                     }
-                    if (CanvasEx.GetKeyDtoA(gc_, 262144) )
+                    if (CanvasEx.GetKeyDtoA(gc_, Canvas.KEY_RIGHT) )
                     {
                         debugHumanAnimeHeadID_ = (debugHumanAnimeHeadID_ + 1) % ap_.headImg_.GetImg().Length;
                     }
                 }
                 if (debugHumanAnimeFocus_ == 1)
                 {
-                    if (CanvasEx.GetKeyDtoA(gc_, 65536))
+                    if (CanvasEx.GetKeyDtoA(gc_, Canvas.KEY_LEFT))
                     {
                         debugHumanAnimeBodyID_ = (debugHumanAnimeBodyID_ - 1 + ap_.bodyImg_.GetImg().Length) % ap_.bodyImg_.GetImg().Length;
                     }
-                    if (CanvasEx.GetKeyDtoA(gc_, 262144))
+                    if (CanvasEx.GetKeyDtoA(gc_, Canvas.KEY_RIGHT))
                     {
                         debugHumanAnimeBodyID_ = (debugHumanAnimeBodyID_ + 1) % ap_.bodyImg_.GetImg().Length;
                     }
@@ -89,11 +89,11 @@ namespace resource
                 {
                     debugHumanAnimeScroll_.y += 4;
                 }
-                if (CanvasEx.GetKeyA(gc_, 2097152))
+                if (CanvasEx.GetKeyA(gc_, Canvas.KEY_SOFT1))
                 {
                     debugHumanAnimeScroll_.x += 4;
                 }
-                if (CanvasEx.GetKeyA(gc_, 4194304))
+                if (CanvasEx.GetKeyA(gc_, Canvas.KEY_SOFT2))
                 {
                     debugHumanAnimeScroll_.x -= 4;
                 }
@@ -280,7 +280,7 @@ namespace resource
                             }
                         }
                     }
-                    else if (bigEventHumans_.Size() <= 0 && CanvasEx.GetKeyD(gc_, 1048576))
+                    else if (bigEventHumans_.Size() <= 0 && CanvasEx.GetKeyD(gc_, Canvas.KEY_ENTER))
                     {
                         ap_.ExeFixedEvent(ap_.subEvent, TYPE_TROPHY, true, KairoText.TN, winCom_, winPub_);
                         return true;
@@ -361,7 +361,7 @@ namespace resource
                         bigEventHumans_.RemoveElement(human);
                     }
                 }
-                if (bigEventHumans_.Size() <= 0 && bigEventMovieCount_ <= 0 && CanvasEx.GetKeyD(gc_, 1048576))
+                if (bigEventHumans_.Size() <= 0 && bigEventMovieCount_ <= 0 && CanvasEx.GetKeyD(gc_, Canvas.KEY_ENTER))
                 {
                     winCom_.movieGuestNum_ = bigEventMovieHumanNum_;
                     if (ap_.player.netRank_.movieGuest_ < bigEventMovieHumanNum_)
@@ -511,7 +511,7 @@ namespace resource
                 if (winFocus_[1] == 0)
                 {
                     gc_.SetSoftLabel(KairoText.TN, KairoText.LT("戻る"), null, null);
-                    if (CanvasEx.GetKeyD(gc_, 4194304))
+                    if (CanvasEx.GetKeyD(gc_, Canvas.KEY_SOFT2))
                     {
                         return true;
                     }
@@ -519,11 +519,11 @@ namespace resource
                 else
                 {
                     gc_.SetSoftLabel(KairoText.LT("詳細"), KairoText.LT("戻る"), null, null);
-                    if (CanvasEx.GetKeyD(gc_, 4194304))
+                    if (CanvasEx.GetKeyD(gc_, Canvas.KEY_SOFT2))
                     {
                         return true;
                     }
-                    if (CanvasEx.GetKeyD(gc_, 2097152))
+                    if (CanvasEx.GetKeyD(gc_, Canvas.KEY_SOFT1))
                     {
                         ObjectData od = ap_.objData_[selectObjDefType_][selectObjList_[winFocus_[1]]];
                         ap_.subEvent.InsertElementAt(CreateParamUp(-1, od.param, KairoText.LT("機材の詳細"), od.name, false, od.effectWord_, selectObjDefType_, selectObjList_[winFocus_[1]], false), 0);
@@ -540,7 +540,7 @@ namespace resource
                 }
                 if (0 < listNum)
                 {
-                    if (CanvasEx.GetKeyDtoA(gc_, 131072))
+                    if (CanvasEx.GetKeyDtoA(gc_, Canvas.KEY_UP))
                     {
                         winFocus_[1] = (winFocus_[1] - 1 + listNum) % listNum;
                         if (4 < listNum)
@@ -559,7 +559,7 @@ namespace resource
                             selectObjWorkFocus_ = 0;
                         }
                     }
-                    if (CanvasEx.GetKeyDtoA(gc_, 524288))
+                    if (CanvasEx.GetKeyDtoA(gc_, Canvas.KEY_DOWN))
                     {
                         winFocus_[1] = (winFocus_[1] + 1) % listNum;
                         if (4 < listNum && selectObjWorkFocus_ + 5 - 1 < winFocus_[1])
@@ -572,7 +572,7 @@ namespace resource
                         }
                     }
                 }
-                if (CanvasEx.GetKeyD(gc_, 1048576) && winFocus_[0] != selectObjList_[winFocus_[1]])
+                if (CanvasEx.GetKeyD(gc_, Canvas.KEY_ENTER) && winFocus_[0] != selectObjList_[winFocus_[1]])
                 {
                     if (0 < ap_.player.itemList[selectObjDefType_][selectObjList_[winFocus_[1]]][0] || selectObjList_[winFocus_[1]] == 0)
                     {
@@ -652,7 +652,7 @@ namespace resource
                     }
                 }
                 gc_.SetSoftLabel(KairoText.TN, KairoText.TN, null, null);
-                if (flag && CanvasEx.GetKeyD(gc_, 1048576))
+                if (flag && CanvasEx.GetKeyD(gc_, Canvas.KEY_ENTER))
                 {
                     return true;
                 }

@@ -88,7 +88,7 @@ namespace resource
             }
             gc_.SetSoftLabel("", BririlinText.LT("\u623B\u308B"));
 
-            if (CanvasEx.GetKeyD(gc_, 4194304))
+            if (CanvasEx.GetKeyD(gc_, Canvas.KEY_SOFT2))
             {
                 if (ap_.player.stateList[9] == 0 && ap_.CheckExeEvent(TYPE_PARAM_UP))
                 {
@@ -278,11 +278,11 @@ namespace resource
                 }
             }
             gc_.SetSoftLabel("", BririlinText.LT("\uFF7D\uFF77\uFF6F\uFF8C\uFF9F"));
-            if(CanvasEx.GetKeyD(gc_, 1048576) && bringingCount_ > 10 && bringingStep_ >= time.Length-1)
+            if(CanvasEx.GetKeyD(gc_, Canvas.KEY_ENTER) && bringingCount_ > 10 && bringingStep_ >= time.Length-1)
             {
                 return true;
             }
-            if(CanvasEx.GetKeyD(gc_, 4194304))
+            if(CanvasEx.GetKeyD(gc_, Canvas.KEY_SOFT2))
             {
                 return true;
             }
@@ -482,7 +482,7 @@ namespace resource
 
         private bool ProEvaluation()
         {
-            if (CanvasEx.GetKeyD(gc_, 1048576))
+            if (CanvasEx.GetKeyD(gc_, Canvas.KEY_ENTER))
             {
                 return true;
             }
@@ -591,13 +591,13 @@ namespace resource
         private bool ProAutoDenial()
         {
             gc_.SetSoftLabel("", BririlinText.LT("\u623B\u308B"));
-            if (CanvasEx.GetKeyD(gc_, 4194304))
+            if (CanvasEx.GetKeyD(gc_, Canvas.KEY_SOFT2))
             {
                 return true;
             }
             winFocus_[0] = FocusPro(winFocus_[0], 2, 1);
 
-            if (CanvasEx.GetKeyD(gc_, 1048576))
+            if (CanvasEx.GetKeyD(gc_, Canvas.KEY_ENTER))
             {
                 if (denialType == 0)
                 {
@@ -699,7 +699,7 @@ namespace resource
             if (confidenceChangeCount_ > 20)
             {
                 gc_.SetSoftLabel("", BririlinText.LT("\u623B\u308B"));
-                if (CanvasEx.GetKeyD(gc_, 1048576) || CanvasEx.GetKeyD(gc_, 4194304))
+                if (CanvasEx.GetKeyD(gc_, Canvas.KEY_ENTER) || CanvasEx.GetKeyD(gc_, Canvas.KEY_SOFT2))
                 {
                     return true;
                 }

@@ -71,7 +71,7 @@ public partial class EventWindow {
 		} else if (winExeNum_ == 1) {
 			gc_.SetSoftLabel(string.Empty, string.Empty, null, null);
 			winFocus_[0] = FocusPro(winFocus_[0], 3, 0);
-			if (CanvasEx.GetKeyD(gc_, 1048576)) {
+			if (CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)) {
 				refreshBackImgFlag_ = true;
 				if (winFocus_[0] == 0) {
 					deadLineStock_.RemoveAllElements();
@@ -134,12 +134,12 @@ public partial class EventWindow {
 				gc_.SetSoftLabel(string.Empty, system.KairoText.LT("戻る"), null,
 						null);
 			}
-			if (CanvasEx.GetKeyD(gc_, 4194304)) {
+			if (CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_SOFT2)) {
 				refreshBackImgFlag_ = true;
 				winExeNum_ = 1;
 			}
 			winFocus_[1] = FocusPro(winFocus_[1], deadLineStock_.Size(), 1);
-			if (CanvasEx.GetKeyD(gc_, 1048576)) {
+			if (CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)) {
 				Comic winCom = (Comic) deadLineStock_.ElementAt(winFocus_[1]);
 				winCom.publisherIndex_ = deadLinePub_.ID;
 				deadLinePub_.deadLinePlus_ = 0;

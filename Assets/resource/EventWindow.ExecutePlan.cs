@@ -415,7 +415,7 @@ namespace resource
 				if(Language.English())
 				{
 					textLays_[exePlanTalkFocus_].Frame();
-					if(CanvasEx.GetKeyD(gc_, 1048576) && textLays_[exePlanTalkFocus_].IsEnd())
+					if(CanvasEx.GetKeyD(gc_, Canvas.KEY_ENTER) && textLays_[exePlanTalkFocus_].IsEnd())
 					{
 						decision_flag = 2;
 					}
@@ -423,7 +423,7 @@ namespace resource
 				{
 					if(exePlanTalkFocus_ < exePlanWord_.Length)
 					{
-						decision_flag = exePlanWord_[exePlanTalkFocus_].Process(false,false,CanvasEx.GetKeyD(gc_,1048576));
+						decision_flag = exePlanWord_[exePlanTalkFocus_].Process(false,false,CanvasEx.GetKeyD(gc_,Canvas.KEY_ENTER));
 					}
 				}
 
@@ -542,7 +542,7 @@ namespace resource
 				{
 					newFindAnimCount_ = 87;
 					gc_.SetSoftLabel(string.Empty,"戻る",null,null);
-					if(CanvasEx.GetKeyD(gc_, 1048576) || CanvasEx.GetKeyD(gc_, 4194304))
+					if(CanvasEx.GetKeyD(gc_, Canvas.KEY_ENTER) || CanvasEx.GetKeyD(gc_, Canvas.KEY_SOFT2))
 					{
 						//一番下のものから消滅
 						for(int i=0;i<4;i++)

@@ -45,7 +45,7 @@ namespace resource
 				gc_.SetSoftLabel("", BririlinText.LT("戻る"));
 
 				// 戻る
-				if (CanvasEx.GetKeyD(gc_, 4194304))
+				if (CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_SOFT2))
 				{
 					winExeNum_ = 4;
 					return false;
@@ -53,8 +53,8 @@ namespace resource
 
 				// ﾌｫｰｶｽの進捗
 				int maxNum = 4;
-				bool leftPush = CanvasEx.GetKeyDtoA(gc_, 131072);
-				bool rightPush = CanvasEx.GetKeyDtoA(gc_, 524288);
+				bool leftPush = CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_UP);
+				bool rightPush = CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_DOWN);
 				winFocus_[0] = FocusPro(winFocus_[0], goOutList_.Size(), 0);
 				ScrollPro(winFocus_[0], goOutList_.Size(), maxNum, leftPush, rightPush);
 
@@ -82,7 +82,7 @@ namespace resource
 
 
 				// 待ち合わせ
-				if (CanvasEx.GetKeyD(gc_, 1048576) || dialogFlag)
+				if (CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER) || dialogFlag)
 				{
 					// 知識が最大の時は問いかけをするが、前の処理で問答無用に進む　ないときは終了する
 					if (knowMaxFlag && dialog_ == null && !dialogFlag)
@@ -344,7 +344,7 @@ namespace resource
 				else
 				{
 					// 終了問いかけ
-					if (CanvasEx.GetKeyD(gc_, 1048576))
+					if (CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER))
 					{
 						dialog_ = CreateDialogWindow(-1, BririlinText.LT("途中ですが帰宅しますか?"), 1);
 						ap_.player.forwardClockFlag = false;
@@ -505,11 +505,11 @@ namespace resource
 				if (goOutTime_ <= 0)
 				{
 					gc_.SetSoftLabel("", BririlinText.LT("帰宅"));
-					if (CanvasEx.GetKeyD(gc_, 4194304))
+					if (CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_SOFT2))
 					{
 						winExeNum_ = 0;
 					}
-					if (CanvasEx.GetKeyD(gc_, 1048576))
+					if (CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER))
 					{
 						winExeNum_ = 0;
 					}

@@ -221,10 +221,10 @@ namespace resource
 					// 終了チェック
 					gc_.SetSoftLabel( string.Empty, KairoText.LT("帰宅"), null, null );
 
-					if (CanvasEx.GetKeyD(gc_, 4194304)) {
+					if (CanvasEx.GetKeyD(gc_, Canvas.KEY_SOFT2)) {
 						return true;
 					}
-					if (CanvasEx.GetKeyD(gc_, 1048576)) {
+					if (CanvasEx.GetKeyD(gc_, Canvas.KEY_ENTER)) {
 						return true;
 					}
 				}

@@ -251,13 +251,13 @@ namespace resource
 			bool prev = false;
 			if (type == 0)
 			{
-				next = CanvasEx.GetKeyDtoA(gc_, 524288);
-				prev = CanvasEx.GetKeyDtoA(gc_, 131072);
+				next = CanvasEx.GetKeyDtoA(gc_, Canvas.KEY_DOWN);
+				prev = CanvasEx.GetKeyDtoA(gc_, Canvas.KEY_UP);
 			}
 			if (type == 1)
 			{
-				next = CanvasEx.GetKeyDtoA(gc_, 262144);
-				prev = CanvasEx.GetKeyDtoA(gc_, 65536);
+				next = CanvasEx.GetKeyDtoA(gc_, Canvas.KEY_RIGHT);
+				prev = CanvasEx.GetKeyDtoA(gc_, Canvas.KEY_LEFT);
 			}
 			if (next)
 			{
@@ -612,7 +612,7 @@ namespace resource
 			{
 				return true;
 			}
-			if (CanvasEx.GetKeyD(gc_, 1048576))
+			if (CanvasEx.GetKeyD(gc_, Canvas.KEY_ENTER))
 			{
 				if (!textLays_[winFocus_[0]].IsEnd())
 				{

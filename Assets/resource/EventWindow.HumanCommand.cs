@@ -274,7 +274,7 @@ namespace resource
 
 			{//入力処理	//共通
 				//終了
-				if(CanvasEx.GetKeyD(gc_,4194304) )
+				if(CanvasEx.GetKeyD(gc_,Canvas.KEY_SOFT2) )
 				{
 					return true;
 				}
@@ -286,7 +286,7 @@ namespace resource
 		        winFocus_[0] = FocusPro(winFocus_[0],selectCommandList_.Length,0);
 				}
 
-				if( CanvasEx.GetKeyD(gc_,1048576))
+				if( CanvasEx.GetKeyD(gc_,Canvas.KEY_ENTER))
 				{
 					int c2 = selectCommandList_[winFocus_[0]];
 					if(c2 == 7)
@@ -599,7 +599,7 @@ namespace resource
 				bool k = false;
 				if(popupMode_ == 1)//システム用
 				{
-					k = CanvasEx.GetKeyD(gc_,1048576);
+					k = CanvasEx.GetKeyD(gc_,Canvas.KEY_ENTER);
 				}
 				if(bririlin.unity.util.Language.English())
 				{

@@ -283,7 +283,7 @@ public partial class EventWindow
 			gc_.SetSoftLabel(string.Empty,string.Empty,null,null);
 			winFocus_[0] = FocusPro(winFocus_[0],3,0);
 			winFocus_[0] = FocusPro(winFocus_[0],3,1);
-			if(CanvasEx.GetKeyD(gc_,1048576)){
+			if(CanvasEx.GetKeyD(gc_,Canvas.KEY_ENTER)){
 				if(winFocus_[0] == 0){
 					dialog_ = CreateCreateStart(-1, comic,-1);
 					dialog_.oldSerialParam_ = oldSerialParam_;
@@ -563,7 +563,7 @@ public partial class EventWindow
 			refreshBackImgFlag_ = true;
 		}else{
 			gc_.SetSoftLabel(string.Empty,KairoText.LT("戻る"),null,null);
-			if(CanvasEx.GetKeyD(gc_,1048576) || CanvasEx.GetKeyD(gc_,4194304) ){
+			if(CanvasEx.GetKeyD(gc_,Canvas.KEY_ENTER) || CanvasEx.GetKeyD(gc_,Canvas.KEY_SOFT2) ){
 				return true;
 			}
 		}

@@ -99,7 +99,7 @@ private bool ProParamUp()
 		gc_.SetSoftLabel("", BririlinText.LT("戻る"), null, null);
 		if (animFlag)
 		{
-			if (CanvasEx.GetKeyD(gc_, 1048576) || CanvasEx.GetKeyD(gc_, 4194304))
+			if (CanvasEx.GetKeyD(gc_, Canvas.KEY_ENTER) || CanvasEx.GetKeyD(gc_, Canvas.KEY_SOFT2))
 			{
 				return true; // 1ステップ終了
 			}
@@ -437,7 +437,7 @@ private bool ProFunList()
 		}
 		
 		gc_.SetSoftLabel("", "", null, null);
-		if (animFlag && CanvasEx.GetKeyD(gc_, 1048576))
+		if (animFlag && CanvasEx.GetKeyD(gc_, Canvas.KEY_ENTER))
 		{
 			// 雑誌の循環を調べておく
 			int circul = fanAddPub_.GetCirculation();
@@ -520,7 +520,7 @@ public static EventWindow CreateTrophy(int after, int index)
 private bool ProTrophy()
 {
 	gc_.SetSoftLabel("", BririlinText.LT("戻る"), null, null);
-	if (CanvasEx.GetKeyD(gc_, 4194304))
+	if (CanvasEx.GetKeyD(gc_, Canvas.KEY_SOFT2))
 	{
 		return true;
 	}
@@ -530,7 +530,7 @@ private bool ProTrophy()
 	trophyFocus_.y = FocusPro(trophyFocus_.y, 2, 0);	// yは固定して上下がループ
 
 	// 左右ボタンでもフォーカス移動
-	if (CanvasEx.GetKeyDtoA(gc_, 65536))
+	if (CanvasEx.GetKeyDtoA(gc_, Canvas.KEY_LEFT))
 	{
 		trophyFocus_.x--;
 		if (trophyFocus_.x < 0)
@@ -539,7 +539,7 @@ private bool ProTrophy()
 			trophyPageFocus_ = (trophyPageFocus_ - 1 + maxPageNum) % maxPageNum;
 		}
 	}
-	if (CanvasEx.GetKeyDtoA(gc_, 262144))
+	if (CanvasEx.GetKeyDtoA(gc_, Canvas.KEY_RIGHT))
 	{
 		trophyFocus_.x++;
 		if (2 < trophyFocus_.x)
@@ -732,7 +732,7 @@ private bool ProRequest()
 	else if (winExeNum_ == 1)
 	{
 		winFocus_[0] = FocusPro(winFocus_[0], 2, 1);
-		if (CanvasEx.GetKeyD(gc_, 1048576))
+		if (CanvasEx.GetKeyD(gc_, Canvas.KEY_ENTER))
 		{
 			string[] word = null;
 			if (winFocus_[0] == 0)

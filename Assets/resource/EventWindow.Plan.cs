@@ -21,7 +21,7 @@ namespace resource
                     bool removeFlag = false;
                     if (plan.attribute_ != 2 && this.planComic_.planHistory_[this.winFocus_[0]] != 0) {
                         this.gc_.SetSoftLabel(/*LT*/KairoText.LT("外す"), string.Empty, null, null);
-                        removeFlag = CanvasEx.GetKeyD(this.gc_, 2097152);
+                        removeFlag = CanvasEx.GetKeyD(this.gc_, Canvas.KEY_SOFT1);
                     }
                     else {
                         this.gc_.SetSoftLabel(string.Empty, string.Empty, null, null);
@@ -62,7 +62,7 @@ namespace resource
                     }
                     slot++;
                 }
-                if (CanvasEx.GetKeyD(this.gc_, 1048576)) {
+                if (CanvasEx.GetKeyD(this.gc_, Canvas.KEY_ENTER)) {
                     if (this.winFocus_[0] == (this.planSetSize_ - 1)) {
                         return true;
                     }
@@ -100,27 +100,27 @@ namespace resource
                 PlanData current = this.ap_.planData_[this.planComic_.planHistory_[this.winFocus_[0]]];
                 if (current.attribute_ != 2) {
                     this.gc_.SetSoftLabel(/*LT*/KairoText.LT("外す"), /*LT*/KairoText.LT("戻る"), null, null);
-                    bool removeFlag = CanvasEx.GetKeyD(this.gc_, 2097152);
-                    if (CanvasEx.GetKeyD(this.gc_, 4194304)) {
+                    bool removeFlag = CanvasEx.GetKeyD(this.gc_, Canvas.KEY_SOFT1);
+                    if (CanvasEx.GetKeyD(this.gc_, Canvas.KEY_SOFT2)) {
                         this.refreshBackImgFlag_ = true;
                         this.winExeNum_ = 0;
                         return false;
                     }
                     if (this.winFocus_[2] == 0) {
-                        if (CanvasEx.GetKeyDtoA(this.gc_, 65536)) {
+                        if (CanvasEx.GetKeyDtoA(this.gc_, Canvas.KEY_LEFT)) {
                             this.winFocus_[3]--;
                             if (this.winFocus_[3] < 1) {
                                 this.winFocus_[3] = this.openPlanList_.Size() - 1;
                             }
                         }
-                        if (CanvasEx.GetKeyDtoA(this.gc_, 262144)) {
+                        if (CanvasEx.GetKeyDtoA(this.gc_, Canvas.KEY_RIGHT)) {
                             this.winFocus_[3]++;
                             if ((this.openPlanList_.Size() - 1) < this.winFocus_[3]) {
                                 this.winFocus_[3] = 1;
                             }
                         }
                     }
-                    if (this.winFocus_[2] == 0 && (CanvasEx.GetKeyD(this.gc_, 1048576) || removeFlag)) {
+                    if (this.winFocus_[2] == 0 && (CanvasEx.GetKeyD(this.gc_, Canvas.KEY_ENTER) || removeFlag)) {
                         if (removeFlag) {
                             this.winFocus_[3] = 0;
                         }
@@ -160,7 +160,7 @@ namespace resource
                 }
                 else {
                     this.gc_.SetSoftLabel(string.Empty, /*LT*/KairoText.LT("戻る"), null, null);
-                    if ((CanvasEx.GetKeyD(this.gc_, 1048576) || CanvasEx.GetKeyD(this.gc_, 4194304))) {
+                    if ((CanvasEx.GetKeyD(this.gc_, Canvas.KEY_ENTER) || CanvasEx.GetKeyD(this.gc_, Canvas.KEY_SOFT2))) {
                         this.refreshBackImgFlag_ = true;
                         this.winExeNum_ = 0;
                     }

@@ -23,7 +23,7 @@ namespace resource {
     }
     private bool ProProfile() {
       gc_.SetSoftLabel("", KairoText.LT("戻る"), null, null);
-      if (CanvasEx.GetKeyD(gc_, 4194304)) return true;
+      if (CanvasEx.GetKeyD(gc_, Canvas.KEY_SOFT2)) return true;
       int x = (profilePlanList_.Size() / 14);
       if (profilePlanList_.Size() % 14 != 0) {
         x++;
@@ -174,7 +174,7 @@ namespace resource {
       }
       if (winExeNum_ == 1) {
         gc_.SetSoftLabel(KairoText.LT("詳細"), KairoText.LT("戻る"), null, null);
-        if (CanvasEx.GetKeyDtoA(gc_, 4194304)) {
+        if (CanvasEx.GetKeyDtoA(gc_, Canvas.KEY_SOFT2)) {
           refreshBackImgFlag_ = true;
           if (1 < ap_.subEvent.Size()) {
             EventWindow ew = (EventWindow)ap_.subEvent.ElementAt(1);
@@ -182,7 +182,7 @@ namespace resource {
           }
           return true;
         }
-        if (CanvasEx.GetKeyD(gc_, 2097152)) {
+        if (CanvasEx.GetKeyD(gc_, Canvas.KEY_SOFT1)) {
           refreshBackImgFlag_ = true;
           ap_.subEvent.InsertElementAt(CreateComicParamInfo(-1), 0);
           return false;
@@ -202,16 +202,16 @@ namespace resource {
         int yMax = 2;
         if (c.comicState_ == 12 || c.comicState_ == 13) yMax = 4;
         if (c.comicState_ == 4) yMax = 1;
-        if (CanvasEx.GetKeyDtoA(gc_, 131072)) {
+        if (CanvasEx.GetKeyDtoA(gc_, Canvas.KEY_UP)) {
           detailsFocus_.y--;
           if (detailsFocus_.y < 0) detailsFocus_.y = 0;
         }
-        if (CanvasEx.GetKeyDtoA(gc_, 524288)) {
+        if (CanvasEx.GetKeyDtoA(gc_, Canvas.KEY_DOWN)) {
           detailsFocus_.y++;
           if (yMax - 1 < detailsFocus_.y) detailsFocus_.y = yMax - 1;
         }
         if (yMax - 1 < detailsFocus_.y) detailsFocus_.y = yMax - 1;
-        if (CanvasEx.GetKeyD(gc_, 1048576) && detailsFocus_.y == 0 && c.comicState_ == 4) {
+        if (CanvasEx.GetKeyD(gc_, Canvas.KEY_ENTER) && detailsFocus_.y == 0 && c.comicState_ == 4) {
           refreshBackImgFlag_ = true;
           ap_.subEvent.AddElement(CreateWritingCompleteWindow(-1, c));
           return true;

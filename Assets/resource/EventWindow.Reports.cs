@@ -135,7 +135,7 @@ public partial class EventWindow
 	private bool ProRecieveSerial()
 	{
 		winBlinkCount_.BlinkCount();
-		if (CanvasEx.GetKeyD(gc_, 1048576))
+		if (CanvasEx.GetKeyD(gc_, Canvas.KEY_ENTER))
 		{
 			for (int i = 0; i < oldSerialParam_.Length; i++)
 			{
@@ -255,7 +255,7 @@ public partial class EventWindow
 		if (stageThemeCount_ > 30)
 		{
 			gc_.SetSoftLabel(string.Empty, KairoText.LT("戻る"));
-			if (CanvasEx.GetKeyD(gc_, 1048576) || CanvasEx.GetKeyD(gc_, 4194304))
+			if (CanvasEx.GetKeyD(gc_, Canvas.KEY_ENTER) || CanvasEx.GetKeyD(gc_, Canvas.KEY_SOFT2))
 			{
 				//指示経験値追加
 				AppData.GetInstance().player.stateList[13] += stageThemePoint;
@@ -321,7 +321,7 @@ public partial class EventWindow
 		{
 			ap_.sndMana_.PlaySe(7);
 		}
-		if (CanvasEx.GetKeyD(gc_, 1048576))
+		if (CanvasEx.GetKeyD(gc_, Canvas.KEY_ENTER))
 		{
 			if (generalReportCount_ > 30)
 			{
@@ -416,7 +416,7 @@ public partial class EventWindow
 				growUpStar_.RemoveElementAt(i);
 			}
 		}
-		if (CanvasEx.GetKeyD(gc_, 1048576))
+		if (CanvasEx.GetKeyD(gc_, Canvas.KEY_ENTER))
 		{
 			if (circulationCount_ > 40)
 			{
@@ -559,11 +559,11 @@ public partial class EventWindow
 	private bool ProAwardRace()
 	{
 		gc_.SetSoftLabel(string.Empty, KairoText.LT("戻る"));
-		if (CanvasEx.GetKeyD(gc_, 4194304))
+		if (CanvasEx.GetKeyD(gc_, Canvas.KEY_SOFT2))
 		{
 			return true;
 		}
-		if (CanvasEx.GetKeyD(gc_, 1048576))
+		if (CanvasEx.GetKeyD(gc_, Canvas.KEY_ENTER))
 		{
 			return true;
 		}

@@ -28,30 +28,30 @@ namespace resource
                 if (this.winFocus_[0] == 4) {
                     if (this.createMode_ == 2) {
                         int max = System.Math.Min(state[8], state[20] - this.createComic.setting_[3]);
-                        if (CanvasEx.GetKeyDtoA(this.gc_, 65536)) {
+                        if (CanvasEx.GetKeyDtoA(this.gc_, bririlin.unity.ui.Canvas.KEY_LEFT)) {
                             this.addKnowPoint_--;
                         }
-                        if (CanvasEx.GetKeyDtoA(this.gc_, 262144)) {
+                        if (CanvasEx.GetKeyDtoA(this.gc_, bririlin.unity.ui.Canvas.KEY_RIGHT)) {
                             this.addKnowPoint_++;
                         }
                         this.addKnowPoint_ = AppData.Clamp(this.addKnowPoint_, 0, System.Math.Max(max, 0));
                     }
                     else {
                         int max = System.Math.Min(state[8], state[20]);
-                        if (CanvasEx.GetKeyDtoA(this.gc_, 65536)) {
+                        if (CanvasEx.GetKeyDtoA(this.gc_, bririlin.unity.ui.Canvas.KEY_LEFT)) {
                             this.createComic.setting_[3]--;
                         }
-                        if (CanvasEx.GetKeyDtoA(this.gc_, 262144)) {
+                        if (CanvasEx.GetKeyDtoA(this.gc_, bririlin.unity.ui.Canvas.KEY_RIGHT)) {
                             this.createComic.setting_[3]++;
                         }
                         this.createComic.setting_[3] = AppData.Clamp(this.createComic.setting_[3], 0, System.Math.Max(max, 0));
                     }
                 }
-                if (CanvasEx.GetKeyD(this.gc_, 4194304) || CanvasEx.GetKeyD(this.gc_, 67108864)) {
+                if (CanvasEx.GetKeyD(this.gc_, bririlin.unity.ui.Canvas.KEY_SOFT2) || CanvasEx.GetKeyD(this.gc_, 67108864)) {
                     this.createReturnState_ = 0;
                     return true;
                 }
-                bool decide = CanvasEx.GetKeyD(this.gc_, 1048576);
+                bool decide = CanvasEx.GetKeyD(this.gc_, bririlin.unity.ui.Canvas.KEY_ENTER);
                 if (CanvasEx.GetKeyD(this.gc_, 33554432)) {
                     decide = true;
                     this.winFocus_[0] = 5;
@@ -111,18 +111,18 @@ namespace resource
                     count++;
                 }
                 this.winFocus_[1] = this.FocusPro(this.winFocus_[1], count, 1);
-                if (CanvasEx.GetKeyDtoA(this.gc_, 524288) && this.winFocus_[1] + 3 < count) {
+                if (CanvasEx.GetKeyDtoA(this.gc_, bririlin.unity.ui.Canvas.KEY_DOWN) && this.winFocus_[1] + 3 < count) {
                     this.winFocus_[1] += 3;
                 }
-                if (CanvasEx.GetKeyDtoA(this.gc_, 131072) && 3 <= this.winFocus_[1]) {
+                if (CanvasEx.GetKeyDtoA(this.gc_, bririlin.unity.ui.Canvas.KEY_UP) && 3 <= this.winFocus_[1]) {
                     this.winFocus_[1] -= 3;
                 }
-                if (CanvasEx.GetKeyD(this.gc_, 1048576) && this.winFocus_[1] < count) {
+                if (CanvasEx.GetKeyD(this.gc_, bririlin.unity.ui.Canvas.KEY_ENTER) && this.winFocus_[1] < count) {
                     this.createComic.setting_[0] = this.createSettingList_[this.winFocus_[1]];
                     this.refreshBackImgFlag_ = true;
                     this.winExeNum_ = 0;
                 }
-                if (CanvasEx.GetKeyD(this.gc_, 4194304)) {
+                if (CanvasEx.GetKeyD(this.gc_, bririlin.unity.ui.Canvas.KEY_SOFT2)) {
                     this.refreshBackImgFlag_ = true;
                     this.winExeNum_ = 0;
                 }
@@ -141,7 +141,7 @@ namespace resource
                     int rows = System.Math.Min(LINE, list.Size() - this.createStartTmpFocus_.x * LINE);
                     this.createStartTmpFocus_.y = this.FocusPro(AppData.Clamp(this.createStartTmpFocus_.y, 0, rows - 1), rows, 0);
                 }
-                if (CanvasEx.GetKeyD(this.gc_, 1048576)) {
+                if (CanvasEx.GetKeyD(this.gc_, bririlin.unity.ui.Canvas.KEY_ENTER)) {
                     int index = this.createStartTmpFocus_.x * LINE + this.createStartTmpFocus_.y;
                     if (index < list.Size()) {
                         ComicData cd = (ComicData)list.ElementAt(index);
@@ -157,7 +157,7 @@ namespace resource
                         this.winExeNum_ = 0;
                     }
                 }
-                if (CanvasEx.GetKeyD(this.gc_, 4194304)) {
+                if (CanvasEx.GetKeyD(this.gc_, bririlin.unity.ui.Canvas.KEY_SOFT2)) {
                     this.refreshBackImgFlag_ = true;
                     this.winExeNum_ = 0;
                 }

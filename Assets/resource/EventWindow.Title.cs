@@ -22,7 +22,7 @@ namespace resource
         {
             if (winExeNum_ == 0) {
                 gc_.SetSoftLabel(string.Empty, KairoText.LT("戻る"), null, null);
-                if (mySystem.ui.CanvasEx.GetKeyD(gc_, 4194304)) {
+                if (mySystem.ui.CanvasEx.GetKeyD(gc_, Canvas.KEY_SOFT2)) {
                     return true;
                 }
                 bool existsGameMode = false;
@@ -34,7 +34,7 @@ namespace resource
                 if (existsGameMode) {
                     nextGameSelect_ = FocusPro(nextGameSelect_, 2, 0);
                 }
-                if (mySystem.ui.CanvasEx.GetKeyD(gc_, 1048576)) {
+                if (mySystem.ui.CanvasEx.GetKeyD(gc_, Canvas.KEY_ENTER)) {
                     if (nextGameSelect_ == 0) {
                         nextGameFlag_ = false;
                         winExeNum_ = 1;
@@ -46,7 +46,7 @@ namespace resource
             } else if (winExeNum_ == 1) {
                 if (titleMode_ == 0) {
                     gc_.SetSoftLabel(string.Empty, KairoText.LT("戻る"), null, null);
-                    if (mySystem.ui.CanvasEx.GetKeyD(gc_, 4194304)) {
+                    if (mySystem.ui.CanvasEx.GetKeyD(gc_, Canvas.KEY_SOFT2)) {
                         winExeNum_ = 0;
                     }
                     winFocus_[0] = FocusPro(winFocus_[0], 7, 0);
@@ -94,7 +94,7 @@ namespace resource
                         newGameImgType_ = FocusPro(newGameImgType_, Human.exBodyImgID[newGameGender_].Length, 1);
                     }
                 }
-                if (mySystem.ui.CanvasEx.GetKeyD(gc_, 1048576)) {
+                if (mySystem.ui.CanvasEx.GetKeyD(gc_, Canvas.KEY_ENTER)) {
                     if (titleMode_ != 1 && winFocus_[0] == 1) {
                         MainPanel rename_panel = new MainPanel(KairoText.LT("名字"), newGameFamilyName_, 6);
                         rename_panel.Show(Canvas.GetInstance(), delegate(string ret) {
@@ -138,7 +138,7 @@ namespace resource
                 if (newGameDataSelect_ == 1) {
                     plusValue = 10;
                 }
-                if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, 262144)) {
+                if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, Canvas.KEY_RIGHT)) {
                     if (winExeNum_ == 2) {
                         TimeValue += plusValue;
                         if (12 < TimeValue) {
@@ -152,7 +152,7 @@ namespace resource
                         }
                     }
                 }
-                if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, 65536)) {
+                if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, Canvas.KEY_LEFT)) {
                     if (winExeNum_ == 2) {
                         TimeValue -= plusValue;
                         if (TimeValue < 1) {
@@ -175,22 +175,22 @@ namespace resource
                 if (AppData.MonthMaxDay(newGameBirthMonth_) < newGameBirthDay_) {
                     newGameBirthDay_ = AppData.MonthMaxDay(newGameBirthMonth_);
                 }
-                if (mySystem.ui.CanvasEx.GetKeyD(gc_, 1048576) || mySystem.ui.CanvasEx.GetKeyD(gc_,
+                if (mySystem.ui.CanvasEx.GetKeyD(gc_, Canvas.KEY_ENTER) || mySystem.ui.CanvasEx.GetKeyD(gc_,
                     4194304)) {
                     winExeNum_ = 1;
                 }
             } else if (winExeNum_ == 4) {
                 newGameGender_ = FocusPro(newGameGender_, 2, 1);
-                if (mySystem.ui.CanvasEx.GetKeyD(gc_, 1048576) || mySystem.ui.CanvasEx.GetKeyD(gc_, 4194304)) {
+                if (mySystem.ui.CanvasEx.GetKeyD(gc_, Canvas.KEY_ENTER) || mySystem.ui.CanvasEx.GetKeyD(gc_, Canvas.KEY_SOFT2)) {
                     winExeNum_ = 1;
                 }
             } else if (winExeNum_ == 5) {
-                if (mySystem.ui.CanvasEx.GetKeyD(gc_, 1048576) || mySystem.ui.CanvasEx.GetKeyD(gc_,
+                if (mySystem.ui.CanvasEx.GetKeyD(gc_, Canvas.KEY_ENTER) || mySystem.ui.CanvasEx.GetKeyD(gc_,
                     4194304)) {
                     winExeNum_ = 1;
                 }
             } else if (winExeNum_ == 6) {
-                if (mySystem.ui.CanvasEx.GetKeyD(gc_, 4194304)) {
+                if (mySystem.ui.CanvasEx.GetKeyD(gc_, Canvas.KEY_SOFT2)) {
                     if (!nextGameFlag_) {
                         winExeNum_ = 1;
                     } else {
@@ -213,7 +213,7 @@ namespace resource
                     newGameRoadSelectFocus_ = FocusPro(newGameRoadSelectFocus_, 2, 0);
                 }
 
-                if (mySystem.ui.CanvasEx.GetKeyD(gc_, 1048576)) {
+                if (mySystem.ui.CanvasEx.GetKeyD(gc_, Canvas.KEY_ENTER)) {
                     if (ap_.systemSettingInfo_[7] == 0) {
                         dialog_ = CreateDialogWindow(-1, KairoText.LT("データが上書きされますが<br>よろしいですか"), 1);
                         winExeNum_ = 7;

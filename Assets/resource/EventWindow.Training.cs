@@ -158,7 +158,7 @@ namespace resource
 			{
 				growUpBlinkCount_.BlinkCount();
 				gc_.SetSoftLabel(string.Empty, KairoText.LT("戻る"), null, null);
-				if (CanvasEx.GetKeyD(gc_, 1048576) || CanvasEx.GetKeyD(gc_, 4194304))
+				if (CanvasEx.GetKeyD(gc_, Canvas.KEY_ENTER) || CanvasEx.GetKeyD(gc_, Canvas.KEY_SOFT2))
 				{
 					if (growUpData_ != null)
 					{

@@ -34,7 +34,7 @@ namespace resource
 			{
 				this.winFocus_[0] = this.FocusPro(this.winFocus_[0], this.findAssiList_.Size(), 1);
 				this.gc_.SetSoftLabel(string.Empty, BririlinText.LT("戻る"), null, null);
-				if (CanvasEx.GetKeyD(this.gc_, 1048576) || CanvasEx.GetKeyD(this.gc_, 4194304))
+				if (CanvasEx.GetKeyD(this.gc_, Canvas.KEY_ENTER) || CanvasEx.GetKeyD(this.gc_, Canvas.KEY_SOFT2))
 				{
 					bool flag = false;
 					for (int i = 0; i < this.ap_.room_.Length; i++)
@@ -149,7 +149,7 @@ namespace resource
 			}
 			else if (this.winExeNum_ == 1)
 			{
-				if (this.winningWord_.Process(false, false, false) == 1 && CanvasEx.GetKeyD(this.gc_, 1048576))
+				if (this.winningWord_.Process(false, false, false) == 1 && CanvasEx.GetKeyD(this.gc_, Canvas.KEY_ENTER))
 				{
 					this.winningRoolFlag_ = true;
 					this.winExeNum_ = 2;
@@ -177,7 +177,7 @@ namespace resource
 					if (this.slowFlag_)
 					{
 						flag = false;
-						if (CanvasEx.GetKeyD(this.gc_, 1048576))
+						if (CanvasEx.GetKeyD(this.gc_, Canvas.KEY_ENTER))
 						{
 							flag = true;
 						}
@@ -207,7 +207,7 @@ namespace resource
 					this.winningWord_ = new MyString(CanvasEx.ToStrCustomArray(CanvasEx.Split(message[0], "\n"), 4, 14 + (Language.English() ? 5 : 0)), 16, 4, 0, 1);
 				}
 			}
-			else if (this.winExeNum_ == 4 && this.winningWord_.Process(false, false, CanvasEx.GetKeyD(this.gc_, 1048576)) == 2)
+			else if (this.winExeNum_ == 4 && this.winningWord_.Process(false, false, CanvasEx.GetKeyD(this.gc_, Canvas.KEY_ENTER)) == 2)
 			{
 				this.winExeNum_ = 5;
 				this.aboutFrame_ = 0;
@@ -215,7 +215,7 @@ namespace resource
 			if (this.winExeNum_ == 5)
 			{
 				this.gc_.SetSoftLabel(string.Empty, BririlinText.LT("戻る"), null, null);
-				if (CanvasEx.GetKeyD(this.gc_, 1048576) || CanvasEx.GetKeyD(this.gc_, 4194304))
+				if (CanvasEx.GetKeyD(this.gc_, Canvas.KEY_ENTER) || CanvasEx.GetKeyD(this.gc_, Canvas.KEY_SOFT2))
 				{
 					return true;
 				}
@@ -366,12 +366,12 @@ namespace resource
 		private bool ProRanking()
 		{
 			this.gc_.SetSoftLabel(string.Empty, BririlinText.LT("戻る"), null, null);
-			if (CanvasEx.GetKeyD(this.gc_, 4194304))
+			if (CanvasEx.GetKeyD(this.gc_, Canvas.KEY_SOFT2))
 			{
 				return true;
 			}
-			bool keyDtoA = CanvasEx.GetKeyDtoA(this.gc_, 131072);
-			bool keyDtoA2 = CanvasEx.GetKeyDtoA(this.gc_, 524288);
+			bool keyDtoA = CanvasEx.GetKeyDtoA(this.gc_, Canvas.KEY_UP);
+			bool keyDtoA2 = CanvasEx.GetKeyDtoA(this.gc_, Canvas.KEY_DOWN);
 			int length = this.rankingList_.Size() - 7;
 			if (keyDtoA)
 			{
@@ -523,7 +523,7 @@ namespace resource
 			if (this.winExeNum_ == 0)
 			{
 				this.gc_.SetSoftLabel(string.Empty, "次へ", null, null);
-				if (CanvasEx.GetKeyD(this.gc_, 1048576) || CanvasEx.GetKeyD(this.gc_, 4194304))
+				if (CanvasEx.GetKeyD(this.gc_, Canvas.KEY_ENTER) || CanvasEx.GetKeyD(this.gc_, Canvas.KEY_SOFT2))
 				{
 					this.winExeNum_ = 2;
 				}
@@ -561,12 +561,12 @@ namespace resource
 				{
 					this.getStateFocus_.y = 0;
 				}
-				if (CanvasEx.GetKeyD(this.gc_, 1048576))
+				if (CanvasEx.GetKeyD(this.gc_, Canvas.KEY_ENTER))
 				{
 					this.refreshBackImgFlag_ = true;
 					this.winExeNum_ = 3;
 				}
-				if (CanvasEx.GetKeyD(this.gc_, 4194304))
+				if (CanvasEx.GetKeyD(this.gc_, Canvas.KEY_SOFT2))
 				{
 					this.dialog_ = EventWindow.CreateDialogWindow(-1, BririlinText.LT("入手したい項目を選んでください。"), 0);
 				}
@@ -574,7 +574,7 @@ namespace resource
 			else if (this.winExeNum_ == 3)
 			{
 				this.gc_.SetSoftLabel(string.Empty, BririlinText.LT("戻る"), null, null);
-				if (CanvasEx.GetKeyD(this.gc_, 1048576) || CanvasEx.GetKeyD(this.gc_, 4194304))
+				if (CanvasEx.GetKeyD(this.gc_, Canvas.KEY_ENTER) || CanvasEx.GetKeyD(this.gc_, Canvas.KEY_SOFT2))
 				{
 					int id = ((int[])this.getStateList_.ElementAt(this.getStateFocus_.x * pageSize + this.getStateFocus_.y))[0];
 					if (this.getStateType_ == 0)

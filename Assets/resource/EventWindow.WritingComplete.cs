@@ -30,12 +30,12 @@ namespace resource
 			{
 				gc_.SetSoftLabel("",KairoText.LT("戻る"),null,null);
 
-				if(CanvasEx.GetKeyD(gc_,4194304))
+				if(CanvasEx.GetKeyD(gc_,Canvas.KEY_SOFT2))
 				{
 					return true;
 				}
 				winFocus_[0]=FocusPro(winFocus_[0],addAssiList_.Size(),1);
-				if(CanvasEx.GetKeyD(gc_,1048576))
+				if(CanvasEx.GetKeyD(gc_,Canvas.KEY_ENTER))
 				{
 					int[] lb=(int[])addAssiList_.ElementAt(winFocus_[0]);
 					script.AssistantData sa=ap_.assiData_[lb[0]];
@@ -238,14 +238,14 @@ namespace resource
 			{
 				gc_.SetSoftLabel("",KairoText.LT("戻る"),null,null);
 
-				if(CanvasEx.GetKeyD(gc_,4194304))
+				if(CanvasEx.GetKeyD(gc_,Canvas.KEY_SOFT2))
 				{
 					return true;
 				}
 				//カーソル入力
 				winFocus_[0]=FocusPro(winFocus_[0],dismissAssi_.Size(),1);
 				
-				if(CanvasEx.GetKeyD(gc_,1048576))
+				if(CanvasEx.GetKeyD(gc_,Canvas.KEY_ENTER))
 				{
 					objects.Human h=(objects.Human)dismissAssi_.ElementAt(winFocus_[0]);
 					script.AssistantData sa=ap_.assiData_[h.assistantID_];
@@ -497,7 +497,7 @@ namespace resource
 			{
 				//ソフトキー更新
 				gc_.SetSoftLabel("",KairoText.LT("次へ"),null,null);
-				if(CanvasEx.GetKeyD(gc_,1048576) || CanvasEx.GetKeyD(gc_,4194304))
+				if(CanvasEx.GetKeyD(gc_,Canvas.KEY_ENTER) || CanvasEx.GetKeyD(gc_,Canvas.KEY_SOFT2))
 				{
 					winExeNum_=1;
 				}
@@ -515,8 +515,8 @@ namespace resource
 				//タイトル カーソル切り替え
 				writingCompParamCheckFocus_=FocusPro(writingCompParamCheckFocus_,2,0);
 
-				bool enterKey=CanvasEx.GetKeyD(gc_,1048576);
-				bool backKey=CanvasEx.GetKeyD(gc_,4194304);
+				bool enterKey=CanvasEx.GetKeyD(gc_,Canvas.KEY_ENTER);
+				bool backKey=CanvasEx.GetKeyD(gc_,Canvas.KEY_SOFT2);
 				if(enterKey && writingCompParamCheckFocus_==0)
 				{
 					//名前入力
@@ -554,7 +554,7 @@ namespace resource
 			{
 				//ソフトキー更新
 				gc_.SetSoftLabel("",KairoText.LT("戻る"),null,null);
-				if(CanvasEx.GetKeyD(gc_,4194304))
+				if(CanvasEx.GetKeyD(gc_,Canvas.KEY_SOFT2))
 				{
 					if(writingCompStockComic_==null)
 					{
@@ -570,7 +570,7 @@ namespace resource
 				
 				requestIcon_.Count();
 
-				if(CanvasEx.GetKeyD(gc_,1048576))
+				if(CanvasEx.GetKeyD(gc_,Canvas.KEY_ENTER))
 				{
 					if(winFocus_[0]==0)
 					{
@@ -797,7 +797,7 @@ namespace resource
 				{
 					//ソフトキー更新
 					gc_.SetSoftLabel("",KairoText.LT("戻る"),null,null);
-					if(CanvasEx.GetKeyD(gc_,1048576) || CanvasEx.GetKeyD(gc_,4194304))
+					if(CanvasEx.GetKeyD(gc_,Canvas.KEY_ENTER) || CanvasEx.GetKeyD(gc_,Canvas.KEY_SOFT2))
 					{
 						Comic _com=null;
 						if(writingCompStockComic_==null)
