@@ -16,10 +16,10 @@ namespace resource
     {
         private void DrawFindCompany(Graphics g)
         {
-            int WIN_TYPE = DISP_DIALOG_WITDH;
+            int WIN_WIDTH = DISP_DIALOG_WITDH;
             int WIN_HEIGHT = DISP_DIALOG_HEIGHT;
 
-            AppData.DrawWindow(g, 0, BririlinText.LT("\u65b0\u767a\u898B"), WIN_TYPE, WIN_HEIGHT, 1, null, true, false);
+            AppData.DrawWindow(g, 0, BririlinText.LT("\u65b0\u767a\u898B"), WIN_WIDTH, WIN_HEIGHT, 1, null, true, false);
 
             blinkCount_.BlinkCount();
             GraphicsEx.SetClipEx(g, 0, TYPE_TITLE, 206, newFindAnimCount_);
@@ -159,10 +159,10 @@ namespace resource
 
         private void DrawChangeRhythm(Graphics g)
         {
-            int WIN_TYPE = DISP_DIALOG_WITDH;
+            int WIN_WIDTH = DISP_DIALOG_WITDH;
             int WIN_HEIGHT = DISP_DIALOG_HEIGHT;
 
-            AppData.DrawWindow(g, 0, BririlinText.LT("\u30EA\u30BA\u30E0\u5909\u66F4"), WIN_TYPE, WIN_HEIGHT, 1, null, true, false);
+            AppData.DrawWindow(g, 0, BririlinText.LT("\u30EA\u30BA\u30E0\u5909\u66F4"), WIN_WIDTH, WIN_HEIGHT, 1, null, true, false);
 
             string[] period = new string[] {
 														BririlinText.LT("9：00～4：00"),
@@ -291,10 +291,10 @@ namespace resource
 
         private void DrawBringing(Graphics g)
         {
-            int WIN_TYPE = DISP_DIALOG_WITDH;
+            int WIN_WIDTH = DISP_DIALOG_WITDH;
             int WIN_HEIGHT = DISP_DIALOG_HEIGHT;
 
-            AppData.DrawWindow(g, 0, BririlinText.LT("\u6301\u3061\u8FBC\u307F"), WIN_TYPE, WIN_HEIGHT, 1, null, true, false);
+            AppData.DrawWindow(g, 0, BririlinText.LT("\u6301\u3061\u8FBC\u307F"), WIN_WIDTH, WIN_HEIGHT, 1, null, true, false);
 
             int baseX = TYPE_PLAN;
             int baseY = TYPE_DETAILS;
@@ -490,10 +490,10 @@ namespace resource
         }
         private void DrawEvaluation(Graphics g)
         {
-            int WIN_TYPE = DISP_DIALOG_WITDH;
+            int WIN_WIDTH = DISP_DIALOG_WITDH;
             int WIN_HEIGHT = DISP_DIALOG_HEIGHT;
 
-            AppData.DrawWindow(g, 0, BririlinText.LT("<0>\u306E\u8A55\u4FA1", winCom_.name_), WIN_TYPE, WIN_HEIGHT, 1, null, true, false);
+            AppData.DrawWindow(g, 0, BririlinText.LT("<0>\u306E\u8A55\u4FA1", winCom_.name_), WIN_WIDTH, WIN_HEIGHT, 1, null, true, false);
 
             GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(165), 14, 24);
 
@@ -627,10 +627,10 @@ namespace resource
         }
         private void DrawAutoDenial(Graphics g)
         {
-            int WIN_TYPE = DISP_DIALOG_WITDH;
+            int WIN_WIDTH = DISP_DIALOG_WITDH;
             int WIN_HEIGHT = DISP_DIALOG_HEIGHT;
             string type = denialType == 0 ? BririlinText.LT("\u8AAD\u5207") : BririlinText.LT("\u9023\u8F09");
-            AppData.DrawWindow(g, 0, BririlinText.LT("", type), WIN_TYPE, WIN_HEIGHT, 1, null, true, true);
+            AppData.DrawWindow(g, 0, BririlinText.LT("", type), WIN_WIDTH, WIN_HEIGHT, 1, null, true, true);
             g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
             GraphicsEx.DrawAnchorString(g, BririlinText.LT("<0>\u306e", winPub_.name), 120, TYPE_FIND_ASSI, 2);
             GraphicsEx.DrawAnchorString(g, BririlinText.LT("", type), 120, TYPE_FIRST_STAGE_THEME, 2);
