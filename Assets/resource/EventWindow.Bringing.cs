@@ -22,38 +22,38 @@ namespace resource
             AppData.DrawWindow(g, 0, BririlinText.LT("\u65b0\u767a\u898B"), WIN_WIDTH, WIN_HEIGHT, 1, null, true, false);
 
             blinkCount_.BlinkCount();
-            GraphicsEx.SetClipEx(g, 0, TYPE_TITLE, 206, newFindAnimCount_);
+            GraphicsEx.SetClipEx(g, 0, 29, 206, newFindAnimCount_);
 
             int i = 0;
             int findIndex = ((int[])findCompanyList_.ElementAt(i))[0];
             string name = ap_.publishData_[ap_.player.myRoad_][findIndex].name;
 
-            ap_.publishData_[ap_.player.myRoad_][findIndex].Draw(g, 25, TYPE_PARAM_UP);
+            ap_.publishData_[ap_.player.myRoad_][findIndex].Draw(g, 25, 34);
 
-            g.SetColor(TYPE_DEBUG_HUMAN_ANIME, 121, DISP_WINDOW_WITDH);
-            GraphicsEx.DrawAnchorString(g, BririlinText.LT("\u51fA\u7248\u793E"), 83, TYPE_RANKING, 113, 0, GraphicsEx.ANCHOR_WIDTH_CENTER);
+            g.SetColor(26, 121, 236);
+            GraphicsEx.DrawAnchorString(g, BririlinText.LT("\u51fA\u7248\u793E"), 83, 49, 113, 0, GraphicsEx.ANCHOR_WIDTH_CENTER);
             int w = g.GetFont(null).StringWidth(BririlinText.LT("", name));
-            int[] pos = GraphicsEx.GetAnchorPos(w, 0, 83, TYPE_GO_OUT_HOME_DEBUG, 113, 0, GraphicsEx.ANCHOR_WIDTH_CENTER);
-            g.SetColor(TYPE_DEBUG_HUMAN_ANIME, 121, DISP_WINDOW_WITDH);
-            GraphicsEx.DrawStringEx(g, BririlinText.LT("\uff62"), pos[0] - 3, TYPE_GO_OUT_HOME_DEBUG, 1);
+            int[] pos = GraphicsEx.GetAnchorPos(w, 0, 83, 69, 113, 0, GraphicsEx.ANCHOR_WIDTH_CENTER);
+            g.SetColor(26, 121, 236);
+            GraphicsEx.DrawStringEx(g, BririlinText.LT("\uff62"), pos[0] - 3, 69, 1);
             int str2Width = g.GetFont(null).StringWidth(BririlinText.LT("\uff62"));
             g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
-            GraphicsEx.DrawStringEx(g, name, pos[0] + str2Width + 5 - 3, TYPE_GO_OUT_HOME_DEBUG, 1);
+            GraphicsEx.DrawStringEx(g, name, pos[0] + str2Width + 5 - 3, 69, 1);
             int str3Width = g.GetFont(null).StringWidth(name);
-            g.SetColor(TYPE_DEBUG_HUMAN_ANIME, 121, DISP_WINDOW_WITDH);
-            GraphicsEx.DrawStringEx(g, BririlinText.LT("\uff63"), pos[0] + str2Width + str3Width + 5 + 5 - 3, TYPE_GO_OUT_HOME_DEBUG, 1);
+            g.SetColor(26, 121, 236);
+            GraphicsEx.DrawStringEx(g, BririlinText.LT("\uff63"), pos[0] + str2Width + str3Width + 5 + 5 - 3, 69, 1);
 
             g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
-            GraphicsEx.DrawStringEx(g, BririlinText.LT("\u3092\u65b0\u3057\u304f\u767a\u898B\u3057\u307e\u3057\u305f"), TYPE_FIND_COMPANY, 110, 1);
+            GraphicsEx.DrawStringEx(g, BririlinText.LT("\u3092\u65b0\u3057\u304f\u767a\u898B\u3057\u307e\u3057\u305f"), 55, 110, 1);
 
             if (blinkCount_.GetFlag())
             {
-                GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(1), DISP_PAGE_ARRORW_SPACE, 109, 86, 21, 7, 5);
+                GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(1), 186, 109, 86, 21, 7, 5);
             }
 
             GraphicsEx.ClearClipEx(g);
 
-            GraphicsEx.SetClipEx(g, 12, 86, TYPE_DEBUG_HUMAN_ANIME, TYPE_TITLE);
+            GraphicsEx.SetClipEx(g, 12, 86, 26, 29);
             Human.DrawHuman(g, 0, ap_.player.headID_, ap_.player.bodyID_, 12, 104);
             GraphicsEx.ClearClipEx(g);
 
@@ -90,17 +90,17 @@ namespace resource
 
             if (CanvasEx.GetKeyD(gc_, Canvas.KEY_SOFT2))
             {
-                if (ap_.player.stateList[9] == 0 && ap_.CheckExeEvent(TYPE_PARAM_UP))
+                if (ap_.player.stateList[9] == 0 && ap_.CheckExeEvent(34))
                 {
-                    ap_.ExeFixedEvent(TYPE_PARAM_UP);
+                    ap_.ExeFixedEvent(34);
                 }
-                if (ap_.player.stateList[9] == 1 && ap_.CheckExeEvent(TYPE_USE_ITEM))
+                if (ap_.player.stateList[9] == 1 && ap_.CheckExeEvent(33))
                 {
-                    ap_.ExeFixedEvent(TYPE_USE_ITEM);
+                    ap_.ExeFixedEvent(33);
                 }
-                if (ap_.player.stateList[9] == 2 && ap_.CheckExeEvent(TYPE_FAN_LIST))
+                if (ap_.player.stateList[9] == 2 && ap_.CheckExeEvent(35))
                 {
-                    ap_.ExeFixedEvent(TYPE_FAN_LIST);
+                    ap_.ExeFixedEvent(35);
                 }
                 if (changeRhythmOldState_ != ap_.player.stateList[9] && ap_.player.actionState[1] == 0)
                 {
@@ -115,14 +115,14 @@ namespace resource
                     }
 
                     string[] str = new string[] { BririlinText.LT("\u904E\u9177"), BririlinText.LT("\u3075\u3064\u3046"), BririlinText.LT("\u3086\u3063\u304F\u308A") };
-                    int periodNum = CALL_MENU_PRIZE;
+                    int periodNum = 15;
                     if (ap_.player.stateList[9] == 0)
                     {
                         periodNum = 19;
                     }
                     if (ap_.player.stateList[9] == 1)
                     {
-                        periodNum = CALL_MENU_PRIZE;
+                        periodNum = 15;
                     }
                     if (ap_.player.stateList[9] == 2)
                     {
@@ -177,24 +177,24 @@ namespace resource
             for(int i = 0; i < 2; i++)
             {
                 g.SetColor(96, 128, 160);
-                GraphicsEx.FillRectEx(g, 12, TYPE_DEBUG_HUMAN_ANIME + TYPE_FIND_ASSI * i, 205, TYPE_EXE_PLAN);
+                GraphicsEx.FillRectEx(g, 12, 26 + 47 * i, 205, 44);
                 g.SetColor(160, 160, 160);
                 if (winFocus_[0] == i)
                 {
                     g.SetColor(223, 160, 160);
                 }
-                GraphicsEx.DrawRectEx(g, 12, TYPE_DEBUG_HUMAN_ANIME + TYPE_FIND_ASSI * i, 205, TYPE_EXE_PLAN);
-                AddTouchListEx(3, 12, TYPE_DETAILS + TYPE_FIND_ASSI * i, 206, TYPE_SELIAL_BALLOON, 196608 | i, TouchOption.Create(5).Margin(0, 0, 0, 0));
+                GraphicsEx.DrawRectEx(g, 12, 26 + 47 * i, 205, 44);
+                AddTouchListEx(3, 12, 28 + 47 * i, 206, 42, 196608 | i, TouchOption.Create(5).Margin(0, 0, 0, 0));
 
                 g.SetColor(mySystem.ui.GraphicsEx.DEFAULT_COLOR_WHITE);
                 if(i == 0)
                 {
-					GraphicsEx.DrawStringEx(g, BririlinText.LT("\u4F5C\u696D\u4E2D"), TYPE_PARAM_UP, TYPE_NEXT_SERIAL, 1);
-                    GraphicsEx.DrawStringBoldEx(g, period[ap_.player.stateList[9]], 100, TYPE_NEXT_SERIAL, GraphicsEx.DEFAULT_COLOR_WHITE, GraphicsEx.DEFAULT_COLOR_BLACK, 1);
+					GraphicsEx.DrawStringEx(g, BririlinText.LT("\u4F5C\u696D\u4E2D"), 34, 41, 1);
+                    GraphicsEx.DrawStringBoldEx(g, period[ap_.player.stateList[9]], 100, 41, GraphicsEx.DEFAULT_COLOR_WHITE, GraphicsEx.DEFAULT_COLOR_BLACK, 1);
                 }
                 else if (i == 1)
                 {
-					GraphicsEx.DrawStringEx(g, BririlinText.LT("\u5275\u4F5C\u306A\u3057"), TYPE_PARAM_UP, 88, 1);
+					GraphicsEx.DrawStringEx(g, BririlinText.LT("\u5275\u4F5C\u306A\u3057"), 34, 88, 1);
                     GraphicsEx.DrawStringBoldEx(g, period[ap_.lifeRyhthm_], 100, 88, GraphicsEx.DEFAULT_COLOR_WHITE, GraphicsEx.DEFAULT_COLOR_BLACK, 1);
                 }
             
@@ -212,24 +212,24 @@ namespace resource
                     int add = 0;
                     if(j == 1)
                     {
-                        add = TYPE_FANLETTER_EVENT;
+                        add = 56;
                     }
                     if(j == 2)
                     {
                         add = 112;
                     }
                     int focusNum = focus ? 1 : 0;
-                    GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(140), TYPE_PARAM_UP + add, TYPE_CONFIDENCE_CHANGE + i * TYPE_FIND_ASSI - CALL_MENU_NETRANK, TYPE_FIND_COMPANY * focusNum, 0, TYPE_FIND_COMPANY, 24);
+                    GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(140), 34 + add, 61 + i * 47 - 16, 55 * focusNum, 0, 55, 24);
           	        g.SetColor(mySystem.ui.GraphicsEx.DEFAULT_COLOR_BLACK);
-                    GraphicsEx.DrawStringBoldEx(g, str[j], TYPE_MOVE + add + 22 - g.GetFont(null).StringWidth(str[j]) / 2, TYPE_CONFIDENCE_CHANGE + i * TYPE_FIND_ASSI, GraphicsEx.DEFAULT_COLOR_WHITE, GraphicsEx.DEFAULT_COLOR_BLACK, 1);
+                    GraphicsEx.DrawStringBoldEx(g, str[j], 40 + add + 22 - g.GetFont(null).StringWidth(str[j]) / 2, 61 + i * 47, GraphicsEx.DEFAULT_COLOR_WHITE, GraphicsEx.DEFAULT_COLOR_BLACK, 1);
 
                     if (i == 0)
                     {
-                        AddTouchListEx(3, TYPE_PARAM_UP + add, TYPE_CONFIDENCE_CHANGE + i * TYPE_FIND_ASSI - CALL_MENU_NETRANK, TYPE_FIND_COMPANY, 24, 1638400 | j, TouchOption.Create().Margin(0, 0, 0, 0));
+                        AddTouchListEx(3, 34 + add, 61 + i * 47 - 16, 55, 24, 1638400 | j, TouchOption.Create().Margin(0, 0, 0, 0));
                     }
                     if (i == 1)
                     {
-                        AddTouchListEx(3, TYPE_PARAM_UP + add, TYPE_CONFIDENCE_CHANGE + i * TYPE_FIND_ASSI - CALL_MENU_NETRANK, TYPE_FIND_COMPANY, 24, 1703936 | j, TouchOption.Create().Margin(0, 0, 0, 0));
+                        AddTouchListEx(3, 34 + add, 61 + i * 47 - 16, 55, 24, 1703936 | j, TouchOption.Create().Margin(0, 0, 0, 0));
                     }
                 }
             }
@@ -268,7 +268,7 @@ namespace resource
         {
             bringingCount_++;
 
-            int[] time = new int[]{TYPE_AUTO_DENIAL, TYPE_MOVE, 10, 20, TYPE_PLAN};
+            int[] time = new int[]{60, 40, 10, 20, 30};
 			if(bringingCount_ >= time[bringingStep_])
             {
 				if(bringingStep_ < time.Length-1)
@@ -296,29 +296,29 @@ namespace resource
 
             AppData.DrawWindow(g, 0, BririlinText.LT("\u6301\u3061\u8FBC\u307F"), WIN_WIDTH, WIN_HEIGHT, 1, null, true, false);
 
-            int baseX = TYPE_PLAN;
-            int baseY = TYPE_DETAILS;
+            int baseX = 30;
+            int baseY = 28;
             if (bringingStep_ == 0)
             {
                 int humanX = bringingCount_ * 2 + baseX;
                 GraphicsEx.DrawImageEx(g, AppData.GetInstance().commonImg.GetImg(162), baseX, baseY);
-                GraphicsEx.SetClipEx(g, baseX + 1, baseY + 1, 166, TYPE_PROBLEM_TRANS);
-                if (bringingCount_ < TYPE_PLAN)
+                GraphicsEx.SetClipEx(g, baseX + 1, baseY + 1, 166, 68);
+                if (bringingCount_ < 30)
                 {
-                    DrawFukidashi(g, humanX, baseY + TYPE_COMIC_PARAM_INFO, bringingComment_[0]);
+                    DrawFukidashi(g, humanX, baseY + 54, bringingComment_[0]);
                 }
 
-                Human.DrawHuman(g, 1, ap_.player.headID_, ap_.player.bodyID_, humanX, baseY + TYPE_GET_STATE);
+                Human.DrawHuman(g, 1, ap_.player.headID_, ap_.player.bodyID_, humanX, baseY + 50);
 
-                int[] ePos = GetEnvelopePos(1, Human.counter_.GetPassCount(), humanX, baseY + TYPE_GET_STATE);
+                int[] ePos = GetEnvelopePos(1, Human.counter_.GetPassCount(), humanX, baseY + 50);
                 if (ePos != null)
                 {
                     GraphicsEx.DrawImageEx(g, AppData.GetInstance().commonImg.GetImg(163), ePos[0], ePos[1]);
                 }
 
-                if (bringingCount_ > TYPE_MOVE)
+                if (bringingCount_ > 40)
                 {
-                    int status = (bringingCount_ - TYPE_MOVE) * 12;
+                    int status = (bringingCount_ - 40) * 12;
                     status = AppData.Clamp(status, 0, 255);
                     ap_.FillScreen2(g, GraphicsEx.DEFAULT_COLOR_BLACK, status);
                 }
@@ -328,15 +328,15 @@ namespace resource
 
             if (bringingStep_ >= 1)
             {
-                GraphicsEx.DrawImageEx(g, AppData.GetInstance().commonImg.GetImg(161), TYPE_PLAN, baseY);
-                GraphicsEx.SetClipEx(g, baseX + 1, baseY + 1, 166, TYPE_PROBLEM_TRANS);
+                GraphicsEx.DrawImageEx(g, AppData.GetInstance().commonImg.GetImg(161), 30, baseY);
+                GraphicsEx.SetClipEx(g, baseX + 1, baseY + 1, 166, 68);
 
                 int humanX = bringingCount_ * 2 + baseX;
                 if (bringingStep_ == 1)
                 {
-                    Human.DrawHuman(g, 1, ap_.player.headID_, ap_.player.bodyID_, humanX, baseY + TYPE_GET_STATE);
+                    Human.DrawHuman(g, 1, ap_.player.headID_, ap_.player.bodyID_, humanX, baseY + 50);
 
-                    int[] ePos = GetEnvelopePos(1, Human.counter_.GetPassCount(), humanX, baseY + TYPE_GET_STATE);
+                    int[] ePos = GetEnvelopePos(1, Human.counter_.GetPassCount(), humanX, baseY + 50);
                     if (ePos != null)
                     {
                         GraphicsEx.DrawImageEx(g, AppData.GetInstance().commonImg.GetImg(163), ePos[0], ePos[1]);
@@ -345,10 +345,10 @@ namespace resource
 
                 if (bringingStep_ == 2)
                 {
-                    humanX = GROW_UP_COUNT_MAX + baseX;
-                    Human.DrawHuman(g, 0, ap_.player.headID_, ap_.player.bodyID_, humanX, baseY + TYPE_GET_STATE);
+                    humanX = 80 + baseX;
+                    Human.DrawHuman(g, 0, ap_.player.headID_, ap_.player.bodyID_, humanX, baseY + 50);
 
-                    int[] ePos = GetEnvelopePos(0, Human.counter_.GetPassCount(), humanX, baseY + TYPE_GET_STATE);
+                    int[] ePos = GetEnvelopePos(0, Human.counter_.GetPassCount(), humanX, baseY + 50);
                     if (ePos != null)
                     {
                         GraphicsEx.DrawImageEx(g, AppData.GetInstance().commonImg.GetImg(163), ePos[0], ePos[1]);
@@ -357,15 +357,15 @@ namespace resource
 
                 if (bringingStep_ == 3)
                 {
-                    humanX = GROW_UP_COUNT_MAX + baseX + 2;
-                    if (bringingCount_ < TYPE_PLAN)
+                    humanX = 80 + baseX + 2;
+                    if (bringingCount_ < 30)
                     {
-                        DrawFukidashi(g, humanX, baseY + TYPE_GET_STATE, bringingComment_[1]);
+                        DrawFukidashi(g, humanX, baseY + 50, bringingComment_[1]);
                     }
 
-                    Human.DrawHuman(g, CALL_MENU_PRIZE, ap_.player.headID_, ap_.player.bodyID_, humanX, baseY + TYPE_GET_STATE + 8);
+                    Human.DrawHuman(g, 15, ap_.player.headID_, ap_.player.bodyID_, humanX, baseY + 50 + 8);
 
-                    int[] ePos = GetEnvelopePos(CALL_MENU_PRIZE, Human.counter_.GetPassCount(), humanX, baseY + TYPE_GET_STATE);
+                    int[] ePos = GetEnvelopePos(15, Human.counter_.GetPassCount(), humanX, baseY + 50);
                     if (ePos != null)
                     {
                         GraphicsEx.DrawImageEx(g, AppData.GetInstance().commonImg.GetImg(163), ePos[0], ePos[1]);
@@ -374,21 +374,21 @@ namespace resource
 
                 if (bringingStep_ == 4)
                 {
-                    humanX = GROW_UP_COUNT_MAX + baseX;
-                    Human.DrawHuman(g, 0, ap_.player.headID_, ap_.player.bodyID_, humanX, baseY + TYPE_GET_STATE);
+                    humanX = 80 + baseX;
+                    Human.DrawHuman(g, 0, ap_.player.headID_, ap_.player.bodyID_, humanX, baseY + 50);
                 }
 
                 if (bringingStep_ == 4)
                 {
                     humanX = bringingCount_ * 2 + baseX;
-                    if (bringingCount_ < TYPE_PLAN)
+                    if (bringingCount_ < 30)
                     {
-                        DrawFukidashi(g, 148, baseY + TYPE_GET_STATE, bringingComment_[2]);
+                        DrawFukidashi(g, 148, baseY + 50, bringingComment_[2]);
                     }
                 }
 				
                 int id = (bringingCount_ / 6) % Human.animList[2].Length;
-                Human.DrawHuman(g, 2, id, winPub_.headID_, winPub_.bodyID_, 146, baseY + TYPE_GET_STATE);
+                Human.DrawHuman(g, 2, id, winPub_.headID_, winPub_.bodyID_, 146, baseY + 50);
 
                 if (bringingStep_ == 1 && bringingCount_ < 20)
                 {
@@ -451,7 +451,7 @@ namespace resource
                                        new int[]{-3, 10} //右
                     };
                 }
-                else if (state == CALL_MENU_PRIZE)
+                else if (state == 15)
                 {   //発見
                     ePos = new int[][]{new int[]{21, 0},//左
                                        new int[]{21, 0} //右
@@ -515,52 +515,52 @@ namespace resource
                 eComment = BririlinText.LT("\u7D20\u6674\u3089\u3057\u3044\u5185\u5BB9\u3067\u3057\u305F!!");
             }
             g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
-            GraphicsEx.DrawStringEx(g, eComment, 20, TYPE_READ_ONE_RESULT, 1);
+            GraphicsEx.DrawStringEx(g, eComment, 20, 39, 1);
 
             int adjust = 0;
             if (winPub_.headID_ == winPub_.bodyID_)
             {//顔が大人
-                if(winPub_.headID_ == TYPE_REQUEST || winPub_.headID_ == TYPE_DEAD_LINE || winPub_.headID_ == TYPE_READ_ONE_RESULT)
+                if(winPub_.headID_ == 37 || winPub_.headID_ == 38 || winPub_.headID_ == 39)
                 {//老人、しわ
                     adjust = -15;
                 }
             }
 
-            GraphicsEx.SetClipEx(g, 196, 24, TYPE_PLAN, TYPE_PARAM_UP);
-            Human.DrawHuman(g, 2, winPub_.headID_, winPub_.bodyID_, 196, TYPE_SERIAL_EVENT + adjust);
+            GraphicsEx.SetClipEx(g, 196, 24, 30, 34);
+            Human.DrawHuman(g, 2, winPub_.headID_, winPub_.bodyID_, 196, 46 + adjust);
             GraphicsEx.ClearClipEx(g);
 
-            int set_x = TYPE_TITLE;
-            int set_y = TYPE_CONFIDENCE_CHANGE;
+            int set_x = 29;
+            int set_y = 61;
             //英語の時の調整
             int adjustLa = Language.English() ? -5 : 0;
-            GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(148), set_x - CALL_MENU_PRIZE, set_y);
+            GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(148), set_x - 15, set_y);
             g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
-            GraphicsEx.DrawStringEx(g, BririlinText.LT("\u7DCF\u5408\u8A55\u4FA1"), set_x + 5 + 2, set_y + CALL_MENU_PRIZE, 1);
-            GraphicsEx.DrawStringEx(g, BririlinText.LT("\u753B\u529B"), set_x + 5 + CALL_MENU_NETRANK + adjustLa, set_y + CALL_MENU_PRIZE + CALL_MENU_NETRANK + 1, 1);
-            GraphicsEx.DrawStringEx(g, BririlinText.LT("\uFF7D\uFF84\uFF70\uFF98\uFF70"), set_x + 5 + CALL_MENU_NETRANK + adjustLa, set_y + CALL_MENU_PRIZE + CALL_MENU_NETRANK + CALL_MENU_NETRANK + 2 + 1, 1);
-            GraphicsEx.DrawStringEx(g, BririlinText.LT("\uFF77\uFF6C\uFF97\uFF78\uFF80\uFF70"), set_x + 104 + CALL_MENU_NETRANK - 4 - 4 + adjustLa, set_y + CALL_MENU_PRIZE + CALL_MENU_NETRANK + 1, 1);
-            GraphicsEx.DrawStringEx(g, BririlinText.LT("\u500B\u6027"), set_x + 92 + CALL_MENU_NETRANK - 4 - 1 + 10 + adjustLa, set_y + CALL_MENU_PRIZE + CALL_MENU_NETRANK + CALL_MENU_NETRANK + 2 + 1, 1);
+            GraphicsEx.DrawStringEx(g, BririlinText.LT("\u7DCF\u5408\u8A55\u4FA1"), set_x + 5 + 2, set_y + 15, 1);
+            GraphicsEx.DrawStringEx(g, BririlinText.LT("\u753B\u529B"), set_x + 5 + 16 + adjustLa, set_y + 15 + 16 + 1, 1);
+            GraphicsEx.DrawStringEx(g, BririlinText.LT("\uFF7D\uFF84\uFF70\uFF98\uFF70"), set_x + 5 + 16 + adjustLa, set_y + 15 + 16 + 16 + 2 + 1, 1);
+            GraphicsEx.DrawStringEx(g, BririlinText.LT("\uFF77\uFF6C\uFF97\uFF78\uFF80\uFF70"), set_x + 104 + 16 - 4 - 4 + adjustLa, set_y + 15 + 16 + 1, 1);
+            GraphicsEx.DrawStringEx(g, BririlinText.LT("\u500B\u6027"), set_x + 92 + 16 - 4 - 1 + 10 + adjustLa, set_y + 15 + 16 + 16 + 2 + 1, 1);
 
             int[][] pos = new int[][]{new int[] {set_x + 118, set_y + 4 - 1},
-              new int[] {set_x + TYPE_CHANGE_RHYTHM + 8, set_y + 20},
-              new int[] {set_x + TYPE_CHANGE_RHYTHM + 8, set_y + TYPE_REQUEST + 1},
+              new int[] {set_x + 57 + 8, set_y + 20},
+              new int[] {set_x + 57 + 8, set_y + 37 + 1},
               new int[] {set_x + 165, set_y + 20},
-              new int[] {set_x + 165, set_y + TYPE_REQUEST + 1},
+              new int[] {set_x + 165, set_y + 37 + 1},
             };
 
             int[][] sPos = new int[][]{new int[2],
-             new int[]{0, CALL_MENU_PRIZE},
-             new int[]{0, TYPE_PLAN},
-             new int[]{0, TYPE_NEW_FIND},
+             new int[]{0, 15},
+             new int[]{0, 30},
+             new int[]{0, 45},
             };
 
             for (int j = 0; j < 2; j++)
             {
                 for (int i = 0; i < 2; i++)
                 {
-                    GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(TYPE_READ_ONE_RESULT), set_x - 3 + i * 94 + 2 + adjustLa, set_y + 19 + j * 18,
-                      0, CALL_MENU_PRIZE * ((j*2)+i), CALL_MENU_PRIZE, CALL_MENU_PRIZE);
+                    GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(39), set_x - 3 + i * 94 + 2 + adjustLa, set_y + 19 + j * 18,
+                      0, 15 * ((j*2)+i), 15, 15);
                 }
             }
 
@@ -569,12 +569,12 @@ namespace resource
                 if (winCom_.gradePoint_[i] < 0)
                 {
                     GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(23), pos[i][0] + 1, pos[i][1]-1+1,
-                        0, TYPE_DETAILS, 14, 14);
+                        0, 28, 14, 14);
                 }
                 else
                 {
                     GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(23), pos[i][0] + 1, pos[i][1]-1+1,
-                      (winCom_.gradePoint_[i]+1) * 14, TYPE_DETAILS, 14, 14);
+                      (winCom_.gradePoint_[i]+1) * 14, 28, 14, 14);
                 }
             }
             AddTouchListEx(2, 0, 0, 0, 0, 0, null);
@@ -632,14 +632,14 @@ namespace resource
             string type = denialType == 0 ? BririlinText.LT("\u8AAD\u5207") : BririlinText.LT("\u9023\u8F09");
             AppData.DrawWindow(g, 0, BririlinText.LT("", type), WIN_WIDTH, WIN_HEIGHT, 1, null, true, true);
             g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
-            GraphicsEx.DrawAnchorString(g, BririlinText.LT("<0>\u306e", winPub_.name), 120, TYPE_FIND_ASSI, 2);
-            GraphicsEx.DrawAnchorString(g, BririlinText.LT("", type), 120, TYPE_FIRST_STAGE_THEME, 2);
+            GraphicsEx.DrawAnchorString(g, BririlinText.LT("<0>\u306e", winPub_.name), 120, 47, 2);
+            GraphicsEx.DrawAnchorString(g, BririlinText.LT("", type), 120, 63, 2);
 
-            DrawGeneralBottom(g, DISP_DIALOG_HEIGHT, WIN_HEIGHT - 17, BririlinText.LT("\u624B\u52D5\u3067\u5224\u65AD"), winFocus_[0] == 0);
-            AddTouchListEx(3, DISP_DIALOG_HEIGHT, 90, GROW_UP_COUNT_MAX, 24, 196608, null);
+            DrawGeneralBottom(g, 132, WIN_HEIGHT - 17, BririlinText.LT("\u624B\u52D5\u3067\u5224\u65AD"), winFocus_[0] == 0);
+            AddTouchListEx(3, 132, 90, 80, 24, 196608, null);
 
             DrawGeneralBottom(g, 24, WIN_HEIGHT - 17, BririlinText.LT("\u5E38\u306B\u65AD\u308B"), winFocus_[0] == 1);
-            AddTouchListEx(3, 24, 90, GROW_UP_COUNT_MAX, 24, 196609, null);
+            AddTouchListEx(3, 24, 90, 80, 24, 196609, null);
         }
 
         public static EventWindow CreateConfidenceChange(int after, script.Publisher pub, int type)
@@ -651,12 +651,12 @@ namespace resource
 
             ObjectBase[] stars = new ObjectBase[6];
             int dy = 1;
-            stars[0] = ObjectBase.CreateGrowStar(TYPE_DETAILS, TYPE_SALE_COMIC, -dy, -dy, 3);
-            stars[1] = ObjectBase.CreateGrowStar(TYPE_KNOW_EVENT, TYPE_EXE_PLAN, dy, -dy, 3);
-            stars[2] = ObjectBase.CreateGrowStar(TYPE_BRINGING, TYPE_COMIC_PARAM_INFO, dy, 0, 3);
-            stars[3] = ObjectBase.CreateGrowStar(TYPE_PLAY_POINT, 71, dy, dy, 3);
-            stars[4] = ObjectBase.CreateGrowStar(TYPE_USE_ITEM, 76, -dy, dy, 3);
-            stars[5] = ObjectBase.CreateGrowStar(25, TYPE_CHANGE_RHYTHM, -dy, 0, 3);
+            stars[0] = ObjectBase.CreateGrowStar(28, 43, -dy, -dy, 3);
+            stars[1] = ObjectBase.CreateGrowStar(52, 44, dy, -dy, 3);
+            stars[2] = ObjectBase.CreateGrowStar(58, 54, dy, 0, 3);
+            stars[3] = ObjectBase.CreateGrowStar(53, 71, dy, dy, 3);
+            stars[4] = ObjectBase.CreateGrowStar(33, 76, -dy, dy, 3);
+            stars[5] = ObjectBase.CreateGrowStar(25, 57, -dy, 0, 3);
 
             confidenceChange.growUpStar_ = new java.util.Vector();
             for (int i = 0; i < stars.Length; i++)

@@ -27,25 +27,25 @@ namespace resource
 				AppData.DrawWindow (g, -1, KairoText.LT ("\u51fa\u304b\u3051\u308b"), dispW, dispH, 1, null, true);
 
 				// 時間
-				AppData.DrawBox (g, 8, TYPE_SELIAL_BALLOON, 218, 136);
+				AppData.DrawBox (g, 8, 42, 218, 136);
 
 				// 体力
 				g.SetColor (GraphicsEx.DEFAULT_COLOR_GRAY);
-				GraphicsEx.DrawRectEx (g, 9, 23, 107, CALL_MENU_NETRANK);
+				GraphicsEx.DrawRectEx (g, 9, 23, 107, 16);
 				g.SetColor (Graphics.GetColorOfRGB (182, 255, 182));
-				GraphicsEx.FillRectEx (g, 10, 24, TYPE_EVALUATION, CALL_MENU_PRIZE);
-				ap_.Draw_MenuList1_20_LIFE (g, 21, TYPE_USE_ITEM);
+				GraphicsEx.FillRectEx (g, 10, 24, 59, 15);
+				ap_.Draw_MenuList1_20_LIFE (g, 21, 33);
 
-				AppData.DrawNumImage (g, ap_.commonImg.GetImg(1), "" + (ap_.player.physicalPoint_ / 10), 100, TYPE_DEBUG_HUMAN_ANIME, 1, GROW_UP_COUNT_MAX, 8, 12, 0, 4);
+				AppData.DrawNumImage (g, ap_.commonImg.GetImg(1), "" + (ap_.player.physicalPoint_ / 10), 100, 26, 1, 80, 8, 12, 0, 4);
 
 				// 知識
 				g.SetColor (GraphicsEx.DEFAULT_COLOR_GRAY);
-				GraphicsEx.DrawRectEx (g, 117, 23, 107, CALL_MENU_NETRANK);
+				GraphicsEx.DrawRectEx (g, 117, 23, 107, 16);
 				g.SetColor (Graphics.GetColorOfRGB (182, 255, 182));
-				GraphicsEx.FillRectEx (g, 118, 24, TYPE_EVALUATION, CALL_MENU_PRIZE);
-				ap_.Draw_MenuList1_20_KNOW (g, 129, TYPE_USE_ITEM);
+				GraphicsEx.FillRectEx (g, 118, 24, 59, 15);
+				ap_.Draw_MenuList1_20_KNOW (g, 129, 33);
 
-				AppData.DrawNumImage (g, ap_.commonImg.GetImg(1), "" + (ap_.player.stateList [8]), 215, TYPE_DEBUG_HUMAN_ANIME, 1, GROW_UP_COUNT_MAX, 8, 12, 0, 4);
+				AppData.DrawNumImage (g, ap_.commonImg.GetImg(1), "" + (ap_.player.stateList [8]), 215, 26, 1, 80, 8, 12, 0, 4);
 
 				bool isMaxKnow = ap_.player.stateList [8] >= ap_.player.stateList [19];
 
@@ -54,7 +54,7 @@ namespace resource
 				}
 
 				// スクロールバー
-				DrawVerticalScroll (g, DISP_SCROLL_BAR_X, TYPE_SELIAL_BALLOON, 3, 137, 196608, goOutList_.Size (), 3);
+				DrawVerticalScroll (g, DISP_SCROLL_BAR_X, 42, 3, 137, 196608, goOutList_.Size (), 3);
 
 				int[] oldOffSet = GraphicsEx.GetOffSetPos ();
 
@@ -77,16 +77,16 @@ namespace resource
 						int fs1 = scrollFocus_ + dispNumScroll == winFocus_ [0] ? 1 : 0;	// 背景
 
 						// 背景
-						GraphicsEx.DrawImageEx (g, ap_.commonImg.GetImg (131), 18, TYPE_FIND_ASSI + dispNumScroll * TYPE_MOVE, 0, fs1 * TYPE_MOVE, 180, TYPE_MOVE);
+						GraphicsEx.DrawImageEx (g, ap_.commonImg.GetImg (131), 18, 47 + dispNumScroll * 40, 0, fs1 * 40, 180, 40);
 
 						if (ap_.goOutFirstFlag_ [goOutObj.ID] == 1) {
 							g.SetColor (GraphicsEx.DEFAULT_COLOR_BLACK);
-							GraphicsEx.DrawAnchorString (g, "" + goOutObj.playNum, TYPE_DEAD_LINE, TYPE_GENERAL_REPORT + dispNumScroll * TYPE_MOVE, 4);
+							GraphicsEx.DrawAnchorString (g, "" + goOutObj.playNum, 38, 64 + dispNumScroll * 40, 4);
 
 							g.SetColor (24, 97, 149);
-							GraphicsEx.DrawStringEx (g, KairoText.LT ("\u56de"), TYPE_MOVE, TYPE_GENERAL_REPORT + dispNumScroll * TYPE_MOVE, 1);
+							GraphicsEx.DrawStringEx (g, KairoText.LT ("\u56de"), 40, 64 + dispNumScroll * 40, 1);
 						} else {
-							g.DrawImage (ap_.commonImg.GetImg (TYPE_MOVE), 19f, TYPE_KNOW_EVENT + dispNumScroll * TYPE_MOVE);
+							g.DrawImage (ap_.commonImg.GetImg (40), 19f, 52 + dispNumScroll * 40);
 						}
 
 						if (funMoney) {
@@ -95,20 +95,20 @@ namespace resource
 							g.SetColor (GraphicsEx.DEFAULT_COLOR_RED);
 						}
 
-						int goOutMoneyX = Language.English () ? TYPE_PROBLEM_TRANS : TYPE_BRINGING;
+						int goOutMoneyX = Language.English () ? 68 : 58;
 
-						GraphicsEx.DrawStringEx (g, goOutObj.name_, goOutMoneyX, TYPE_GENERAL_REPORT + dispNumScroll * TYPE_MOVE, 1); // 名前
+						GraphicsEx.DrawStringEx (g, goOutObj.name_, goOutMoneyX, 64 + dispNumScroll * 40, 1); // 名前
 
 						if (goOutObj.cost_ <= 0) {
 							g.SetColor (GraphicsEx.DEFAULT_COLOR_BLUE);
-							GraphicsEx.DrawStringEx (g, KairoText.LT ("\u7121\u6599"), 168, GROW_UP_COUNT_MAX + dispNumScroll * TYPE_MOVE, 1);
+							GraphicsEx.DrawStringEx (g, KairoText.LT ("\u7121\u6599"), 168, 80 + dispNumScroll * 40, 1);
 						} else {
 							if (funMoney) {
 								g.SetColor (GraphicsEx.DEFAULT_COLOR_BLACK);
 							} else {
 								g.SetColor (GraphicsEx.DEFAULT_COLOR_RED);
 							}
-							GraphicsEx.DrawAnchorString (g, CanvasEx.CommaSeparate (goOutObj.cost_), 166, GROW_UP_COUNT_MAX + dispNumScroll * TYPE_MOVE, 4);
+							GraphicsEx.DrawAnchorString (g, CanvasEx.CommaSeparate (goOutObj.cost_), 166, 80 + dispNumScroll * 40, 4);
 
 							if (funMoney) {
 								g.SetColor (24, 97, 149);
@@ -116,14 +116,14 @@ namespace resource
 								g.SetColor (GraphicsEx.DEFAULT_COLOR_RED);
 							}
 
-							GraphicsEx.DrawStringEx (g, KairoText.LT ("\u4e07\u5186"), 168, GROW_UP_COUNT_MAX + dispNumScroll * TYPE_MOVE, 1);
+							GraphicsEx.DrawStringEx (g, KairoText.LT ("\u4e07\u5186"), 168, 80 + dispNumScroll * 40, 1);
 						}
 
 						// 時間
 						g.SetColor (GraphicsEx.DEFAULT_COLOR_BLACK);
-						GraphicsEx.DrawAnchorString (g, KairoText.LT ("<0>\u6642\u9593", goOutObj.costTime_), 190, TYPE_GENERAL_REPORT + dispNumScroll * TYPE_MOVE, 4);
+						GraphicsEx.DrawAnchorString (g, KairoText.LT ("<0>\u6642\u9593", goOutObj.costTime_), 190, 64 + dispNumScroll * 40, 4);
 
-						AddTouchListEx (11, 18, TYPE_FIND_ASSI + dispNumScroll * TYPE_MOVE, 180, TYPE_MOVE, 196608 | focusPos, TouchOption.Create (CALL_MENU_NETRANK).Margin (0, 0, 0, 0));
+						AddTouchListEx (11, 18, 47 + dispNumScroll * 40, 180, 40, 196608 | focusPos, TouchOption.Create (16).Margin (0, 0, 0, 0));
 
 						GraphicsEx.AddOffSet (-10, -1);
 
@@ -186,11 +186,11 @@ namespace resource
 
 					goOutTimeStr = KairoText.LT ("<0>:00\u306b\u5e30\u5bb6\u3057\u3066\uff64\u4f53\u529b\u304c<1>\u6e1b\u308a\u307e\u3059\u3002", hour + "" + "\t"	+ backTime);
 
-					GraphicsEx.DrawStringEx (g, goOutTimeStr, CALL_MENU_NETRANK, 201, 1);
+					GraphicsEx.DrawStringEx (g, goOutTimeStr, 16, 201, 1);
 				}
 				// キャラクター
-				GraphicsEx.SetClipEx (g, DISP_DLG_BOX_SIZE, 180, TYPE_GROW_ASSI, TYPE_PLAN);
-				Human.DrawHuman (g, 3, 0, ap_.player.headID_, ap_.player.bodyID_, DISP_DLG_BOX_SIZE, 204);
+				GraphicsEx.SetClipEx (g, 210, 180, 32, 30);
+				Human.DrawHuman (g, 3, 0, ap_.player.headID_, ap_.player.bodyID_, 210, 204);
 
 				g.ClearClip ();
 
@@ -210,51 +210,51 @@ namespace resource
 
 					//---
 
-					AppData.DrawBox (g, 8, TYPE_SELIAL_BALLOON, 218, 138);
+					AppData.DrawBox (g, 8, 42, 218, 138);
 
 					g.SetColor (GraphicsEx.DEFAULT_COLOR_BLACK);
-					GraphicsEx.DrawAnchorString (g, KairoText.LT ("<0>:00\u6642\u307e\u3067\u304a\u3067\u304b\u3051", (goOutTime_ + ap_.player.stateList [5]) % 24), 119, TYPE_REQUEST, 2);
+					GraphicsEx.DrawAnchorString (g, KairoText.LT ("<0>:00\u6642\u307e\u3067\u304a\u3067\u304b\u3051", (goOutTime_ + ap_.player.stateList [5]) % 24), 119, 37, 2);
 
-					GraphicsEx.AddOffSet (7, CALL_MENU_PRIZE);
+					GraphicsEx.AddOffSet (7, 15);
 					g.SetColor (96, 169, 148);
-					GraphicsEx.DrawRectEx (g, 24, TYPE_TROPHY, TYPE_CONFIDENCE_CHANGE, TYPE_AUTO_DENIAL);
+					GraphicsEx.DrawRectEx (g, 24, 36, 61, 60);
 
 					GoOutData debugGoOutObj = (GoOutData)goOutList_.ElementAt (winFocus_ [0]);
 
 					int bg = 19;
 
 					if (debugGoOutObj.background_ == 1) {
-						bg = TYPE_DEAD_LINE;
+						bg = 38;
 					}
 
-					GraphicsEx.DrawImageEx (g, ap_.commonImg.GetImg (bg), 25, TYPE_REQUEST);
+					GraphicsEx.DrawImageEx (g, ap_.commonImg.GetImg (bg), 25, 37);
 
-					ap_.Draw_MenuList1_20_LIFE (g, TYPE_TITLE, TYPE_FIND_COMPANY);
+					ap_.Draw_MenuList1_20_LIFE (g, 29, 55);
 
-					AppData.DrawNumImage (g, ap_.commonImg.GetImg (1), "" + (ap_.player.physicalPoint_ / 10), 89, TYPE_GO_OUT_HOME, 1, GROW_UP_COUNT_MAX, 8, 12, 0, 4);
+					AppData.DrawNumImage (g, ap_.commonImg.GetImg (1), "" + (ap_.player.physicalPoint_ / 10), 89, 31, 1, 80, 8, 12, 0, 4);
 
-					GraphicsEx.SetClipEx (g, 24, TYPE_TROPHY, TYPE_CONFIDENCE_CHANGE, TYPE_AUTO_DENIAL);
+					GraphicsEx.SetClipEx (g, 24, 36, 61, 60);
 					if (winExeNum_ == 1) {
-						Human.DrawHuman (g, 1, ap_.player.headID_, ap_.player.bodyID_, TYPE_BIG_EVENT, 78);
+						Human.DrawHuman (g, 1, ap_.player.headID_, ap_.player.bodyID_, 27, 78);
 					} else {
-						Human.DrawHuman (g, 1, 0, ap_.player.headID_, ap_.player.bodyID_, TYPE_BIG_EVENT, 78);
+						Human.DrawHuman (g, 1, 0, ap_.player.headID_, ap_.player.bodyID_, 27, 78);
 					}
 
 					if (winExeNum_ == 2 && goOutAnimStep_ == 0 && goOutAnimCount_.GetFlag ()) {	
 						// 成功マーク
-						DrawMark (g, TYPE_USE_ITEM, TYPE_KNOW_EVENT, 3);
+						DrawMark (g, 33, 52, 3);
 					}
 
 					GraphicsEx.ClearClipEx (g);
 
 					g.SetColor (GraphicsEx.DEFAULT_COLOR_BLACK);
-					GraphicsEx.DrawAnchorString (g, debugGoOutObj.name_, 94, TYPE_FANLETTER_EVENT, 102, 0, GraphicsEx.ANCHOR_WIDTH_CENTER);
+					GraphicsEx.DrawAnchorString (g, debugGoOutObj.name_, 94, 56, 102, 0, GraphicsEx.ANCHOR_WIDTH_CENTER);
 
-					GraphicsEx.DrawImageEx (g, ap_.commonImg.GetImg (7), 113, TYPE_CONFIDENCE_CHANGE, 120, 166, TYPE_PROBLEM_TRANS, 10);
+					GraphicsEx.DrawImageEx (g, ap_.commonImg.GetImg (7), 113, 61, 120, 166, 68, 10);
 
 					int gageDispWidth = ((goOutNowMinute_ * 100) / goOutAllMinute_);
 
-					gageDispWidth = (TYPE_GENERAL_REPORT * gageDispWidth) / 100;
+					gageDispWidth = (64 * gageDispWidth) / 100;
 
 					if (gageDispWidth < 0) {
 						gageDispWidth = 0;
@@ -264,7 +264,7 @@ namespace resource
 						gageDispWidth = 0;
 					}
 
-					GraphicsEx.DrawImageEx (g, ap_.commonImg.GetImg (7), 115, TYPE_FIRST_STAGE_THEME, 122, 176, gageDispWidth, 6);
+					GraphicsEx.DrawImageEx (g, ap_.commonImg.GetImg (7), 115, 63, 122, 176, gageDispWidth, 6);
 					if (goOutTime_ != 0) {
 						g.SetColor (GraphicsEx.DEFAULT_COLOR_BLACK);
 						GraphicsEx.DrawAnchorString (g, KairoText.LT ("", goOutTime_), 158, 88, 4);
@@ -272,7 +272,7 @@ namespace resource
 
 					//---
 
-					GraphicsEx.DrawImageEx (g, ap_.commonImg.GetImg (7), 21, 98, 1, TYPE_DELIVERY, 182, TYPE_SELIAL_BALLOON);
+					GraphicsEx.DrawImageEx (g, ap_.commonImg.GetImg (7), 21, 98, 1, 66, 182, 42);
 
 					if (winExeNum_ == 2 || winExeNum_ == 3) {
 						string info = string.Empty;
@@ -324,7 +324,7 @@ namespace resource
 					}
 
 					// 主人公
-					GraphicsEx.SetClipEx (g, 173, 130, TYPE_BIG_EVENT, 25);
+					GraphicsEx.SetClipEx (g, 173, 130, 27, 25);
 					Human.DrawHuman (g, 2, 0, ap_.player.headID_, ap_.player.bodyID_, 177, 147);
 					GraphicsEx.ClearClipEx (g);
 
@@ -334,11 +334,11 @@ namespace resource
 							int money = 0;
 							if (goOutExeType_ == 1) {
 								money = ap_.player.physicalPoint_ / 10;
-								ap_.Draw_MenuList1_20_LIFE (g, GROW_UP_COUNT_MAX, 164);
+								ap_.Draw_MenuList1_20_LIFE (g, 80, 164);
 							}
 							if (goOutExeType_ == 2) {
 								money = ap_.player.stateList [8];
-								ap_.Draw_MenuList1_20_KNOW (g, GROW_UP_COUNT_MAX, 164);
+								ap_.Draw_MenuList1_20_KNOW (g, 80, 164);
 							}
 							// 漫画作成・工夫
 							if (goOutExeType_ == 3 || goOutExeType_ == 4) {
@@ -350,8 +350,8 @@ namespace resource
 								}
 								money = 100;
 
-								GraphicsEx.DrawImageEx (g, ap_.commonImg.GetImg (TYPE_DETAILS), 24, 138, 120, 0, 24, 24);
-								GraphicsEx.DrawStringEx (g, com.name, TYPE_KNOW_EVENT, 154, 1);
+								GraphicsEx.DrawImageEx (g, ap_.commonImg.GetImg (28), 24, 138, 120, 0, 24, 24);
+								GraphicsEx.DrawStringEx (g, com.name, 52, 154, 1);
 
 								{
 									// ゲージ
@@ -379,40 +379,40 @@ namespace resource
 
 									DrawMark (g, 144, 141, 0);	// ゲージのマーク
 
-									AppData.DrawNumImage (g, ap_.commonImg.GetImg (1), "" + lv, 167, 139, 1, TYPE_COMIC_PARAM_INFO, 10, 12, 0, 4);
+									AppData.DrawNumImage (g, ap_.commonImg.GetImg (1), "" + lv, 167, 139, 1, 54, 10, 12, 0, 4);
 
 									g.SetColor (Graphics.GetColorOfRGB (89, 89, 89));
-									GraphicsEx.DrawRectEx (g, 102, 153, TYPE_GENERAL_REPORT, 6);
+									GraphicsEx.DrawRectEx (g, 102, 153, 64, 6);
 
-									g.SetColor (255, 214, TYPE_GENERAL_REPORT);
+									g.SetColor (255, 214, 64);
 
 									GraphicsEx.FillRectEx (g, 103, 154, gageMax, 5);
 								}
 							}
 
-							GraphicsEx.SetClipEx (g, 108, 138, TYPE_TROPHY, CALL_MENU_PRIZE);
+							GraphicsEx.SetClipEx (g, 108, 138, 36, 15);
 
 							if (winExeNum_ == 2 && goOutAnimStep_ == 2) {
 								// お金増加中のアニメ
 								if (goOutAnimCount_.GetFlag ()) {
 									if (0 < goOutExePoint_) {
-										int numW = AppData.DrawNumImage (g, ap_.commonImg.GetImg (1), "" + goOutExePoint_, 139, 140, 1, GROW_UP_COUNT_MAX, 8, 12, 0, 4);
+										int numW = AppData.DrawNumImage (g, ap_.commonImg.GetImg (1), "" + goOutExePoint_, 139, 140, 1, 80, 8, 12, 0, 4);
 										GraphicsEx.DrawImageEx (g, ap_.commonImg.GetImg (1), 139 - numW - 8 - 3, 142, 82, 82, 8, 8);
 									} else {
-										int numW = AppData.DrawNumImage (g, ap_.commonImg.GetImg (1), "" + goOutExePoint_, 139, 140, 1, TYPE_AWARD_RACE, 8, 12, 0, 4);
-										GraphicsEx.DrawImageEx (g, ap_.commonImg.GetImg (1), 139 - numW - 8 + 3 + 1 + 1 + 2, 142, 82, TYPE_GO_OUT_HOME_DEBUG, 8, 8);
+										int numW = AppData.DrawNumImage (g, ap_.commonImg.GetImg (1), "" + goOutExePoint_, 139, 140, 1, 67, 8, 12, 0, 4);
+										GraphicsEx.DrawImageEx (g, ap_.commonImg.GetImg (1), 139 - numW - 8 + 3 + 1 + 1 + 2, 142, 82, 69, 8, 8);
 									}
 								}
 							} else if (goOutExeType_ == 3 || goOutExeType_ == 4) {
 							} else {
-								AppData.DrawNumImage (g, ap_.commonImg.GetImg (1), "" + money, 139, 139 + goOutAnimPos_ [2] + 1, 1, GROW_UP_COUNT_MAX, 8, 12, 0, 4);
+								AppData.DrawNumImage (g, ap_.commonImg.GetImg (1), "" + money, 139, 139 + goOutAnimPos_ [2] + 1, 1, 80, 8, 12, 0, 4);
 							}
 						
 							GraphicsEx.ClearClipEx (g);
 						} else {
 							g.SetColor (GraphicsEx.DEFAULT_COLOR_BLACK);
 
-							GraphicsEx.SetClipEx (g, 22, 138, 160, CALL_MENU_PRIZE);
+							GraphicsEx.SetClipEx (g, 22, 138, 160, 15);
 
 							if (winExeNum_ == 2 && goOutAnimStep_ == 2) {
 								// お金増加中のアニメ
@@ -601,8 +601,8 @@ namespace resource
 						if (useItemMode_ == 1) {
 							ap_.player.actionState [3] = 0;
 							ap_.subEvent.AddElement (CreateDialogWindow (-1, KairoText.LT ("\u4f53\u529b\u304c\u306a\u304f\u306a\u308a\n\u5165\u9662\u3057\u307e\u3057\u305f"), 0));
-							if (ap_.CheckExeEvent (TYPE_RANKING)) {
-								ap_.ExeFixedEvent (TYPE_RANKING);
+							if (ap_.CheckExeEvent (49)) {
+								ap_.ExeFixedEvent (49);
 							}
 						}
 						return true;
@@ -667,24 +667,24 @@ namespace resource
 			}
 
 			if (winExeNum_ == 0) {
-				int[] tb = GraphicsEx.DrawAnchorString (g, useItemObj_.item_.name_, 0, TYPE_SELIAL_BALLOON, dispW, 0, GraphicsEx.ANCHOR_WIDTH_CENTER);
-				GraphicsEx.DrawImageEx (g, ap_.commonImg.GetImg (20), tb [0] - CALL_MENU_NETRANK, tb [1] - 12 - 2, useItemObj_.item_.u_, useItemObj_.item_.v_, CALL_MENU_NETRANK, CALL_MENU_NETRANK);
+				int[] tb = GraphicsEx.DrawAnchorString (g, useItemObj_.item_.name_, 0, 42, dispW, 0, GraphicsEx.ANCHOR_WIDTH_CENTER);
+				GraphicsEx.DrawImageEx (g, ap_.commonImg.GetImg (20), tb [0] - 16, tb [1] - 12 - 2, useItemObj_.item_.u_, useItemObj_.item_.v_, 16, 16);
 
 				g.SetColor (192, 192, 192);
-				GraphicsEx.DrawRectEx (g, 13, TYPE_KNOW_EVENT, 204, TYPE_MOVE);
+				GraphicsEx.DrawRectEx (g, 13, 52, 204, 40);
 
 				int[][] debugItemList = ap_.dataList_ [useItemObj_.item_.effectNum_];
 				g.SetColor (GraphicsEx.DEFAULT_COLOR_BLUE);
 				for (int i = 0; i < debugItemList.Length; i++) {
 					int[] exeItemList = debugItemList [i];
-					GraphicsEx.DrawAnchorString (g, GetItemExplainText (exeItemList [0]), 118, 72 + i * CALL_MENU_NETRANK, 2);
+					GraphicsEx.DrawAnchorString (g, GetItemExplainText (exeItemList [0]), 118, 72 + i * 16, 2);
 				}
 
 			} else if (winExeNum_ == 1) {
 				for (int n = 0; n < drawMessage.Length; n++) {
-					int[] tb = GraphicsEx.DrawAnchorString (g, drawMessage [n], 0, TYPE_BRINGING + n * 19, dispW, 0, GraphicsEx.ANCHOR_WIDTH_CENTER);
+					int[] tb = GraphicsEx.DrawAnchorString (g, drawMessage [n], 0, 58 + n * 19, dispW, 0, GraphicsEx.ANCHOR_WIDTH_CENTER);
 					if (n == 0) {
-						GraphicsEx.DrawImageEx (g, ap_.commonImg.GetImg (20), tb [0] - CALL_MENU_NETRANK, tb [1] - 12 - 2, useItemObj_.item_.u_, useItemObj_.item_.v_, CALL_MENU_NETRANK, CALL_MENU_NETRANK);
+						GraphicsEx.DrawImageEx (g, ap_.commonImg.GetImg (20), tb [0] - 16, tb [1] - 12 - 2, useItemObj_.item_.u_, useItemObj_.item_.v_, 16, 16);
 					}
 				}
 			}
@@ -704,9 +704,9 @@ namespace resource
 				DrawGeneralBottom (g, 25 + n * 100, dispH - 17, itemButtonName [n], yesNoColor == n);
 
 				if(winExeNum_ == 1){
-					AddTouchListEx(3, TYPE_GET_STATE + n * 100 - 25, 96, GROW_UP_COUNT_MAX, 24, 1048576 | n , null);
+					AddTouchListEx(3, 50 + n * 100 - 25, 96, 80, 24, 1048576 | n , null);
 				}else{
-					AddTouchListEx(3, TYPE_GET_STATE + n * 100 - 25, 96, GROW_UP_COUNT_MAX, 24, 196608 | n , null);
+					AddTouchListEx(3, 50 + n * 100 - 25, 96, 80, 24, 196608 | n , null);
 				}
 			}
 		}

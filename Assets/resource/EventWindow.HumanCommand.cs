@@ -39,15 +39,15 @@ namespace resource
 
 				main.AppData.DrawMoveArrow(g, 1, 2, 20, 5, EventWindow.DISP_PAGE_ARRORW_SPACE);
 				//touch登録
-				AddTouchListEx(1,  0,-10,120,EventWindow.TYPE_GROW_ASSI, 65552, TouchOption.Create(4).Margin(0,0,0,0));
-				AddTouchListEx(1,120,-10,120,EventWindow.TYPE_GROW_ASSI, 65554, TouchOption.Create(4).Margin(0,0,0,0));
+				AddTouchListEx(1,  0,-10,120,32, 65552, TouchOption.Create(4).Margin(0,0,0,0));
+				AddTouchListEx(1,120,-10,120,32, 65554, TouchOption.Create(4).Margin(0,0,0,0));
 
 				{//　枠の描画
-					main.AppData.DrawBox(g, 8, EventWindow.TYPE_DETAILS, 218, 176);
+					main.AppData.DrawBox(g, 8, 28, 218, 176);
 
 				}
 
-				main.AppData.DrawCurSor(g,EventWindow.TYPE_GET_STATE,EventWindow.TYPE_TROPHY+helpFocus_.y*24,141,14,true,2);
+				main.AppData.DrawCurSor(g,50,36+helpFocus_.y*24,141,14,true,2);
 				{	//項目の描画
 					int cnt = 0;
 					for(int i = helpFocus_.x*7;i<helpFocus_.x*7+7;i++)
@@ -55,12 +55,12 @@ namespace resource
 						if(i < ap_.helpData_.Length)
 						{
 							if(ap_.helpData_[i].look == 0)g.SetColor(97,0,172);
-							else                                g.SetColor(9,EventWindow.TYPE_EXE_PLAN,254);
+							else                                g.SetColor(9,44,254);
 
-							int[] pos = GraphicsEx.DrawAnchorString(g,ap_.helpData_[i].tag,0,EventWindow.TYPE_WINNING+cnt*24,w,h,GraphicsEx.ANCHOR_WIDTH_CENTER);
+							int[] pos = GraphicsEx.DrawAnchorString(g,ap_.helpData_[i].tag,0,48+cnt*24,w,h,GraphicsEx.ANCHOR_WIDTH_CENTER);
 							int tx = g.GetFont(null).StringWidth(ap_.helpData_[i].tag);
 							GraphicsEx.DrawLineEx(g,pos[0],pos[1],pos[0]+tx,pos[1]);
-							AddTouchListEx(3,EventWindow.TYPE_MOVE,pos[1]-14,140,EventWindow.CALL_MENU_NETRANK,983040|(i%7),TouchOption.Create().Margin(0,0,0,0));
+							AddTouchListEx(3,40,pos[1]-14,140,16,983040|(i%7),TouchOption.Create().Margin(0,0,0,0));
 
 							cnt++;
 						}
@@ -76,40 +76,40 @@ namespace resource
 
 				main.AppData.DrawMoveArrow(g, 1, 2, 20, 5, EventWindow.DISP_PAGE_ARRORW_SPACE);
 				//touch登録
-				AddTouchListEx(1,    0,-10, EventWindow.TYPE_AUTO_DENIAL,EventWindow.TYPE_GROW_ASSI, 65552, TouchOption.Create(4).Margin(0,0,0,0));
-				AddTouchListEx(1,  180,-10, EventWindow.TYPE_AUTO_DENIAL,EventWindow.TYPE_GROW_ASSI, 65554, TouchOption.Create(4).Margin(0,0,0,0));
+				AddTouchListEx(1,    0,-10, 60,32, 65552, TouchOption.Create(4).Margin(0,0,0,0));
+				AddTouchListEx(1,  180,-10, 60,32, 65554, TouchOption.Create(4).Margin(0,0,0,0));
 
 				if(pos+1 == ap_.helpData_.Length)
 				{
-						main.AppData.DrawBox(g, 8, EventWindow.TYPE_DEBUG_HUMAN_ANIME, 218,179);
+						main.AppData.DrawBox(g, 8, 26, 218,179);
 
 						g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
 						
 						aboutFrame_ = (aboutFrame_+1)%int.MaxValue;
-						GraphicsEx.DrawStringEx(g,KairoText.LT("このゲームについて"),EventWindow.TYPE_DELIVERY,EventWindow.TYPE_FANLETTER_EVENT,1);
+						GraphicsEx.DrawStringEx(g,KairoText.LT("このゲームについて"),66,56,1);
 						
 						//絵文字を描く
-						int xx=EventWindow.GROW_UP_COUNT_MAX; int yy=100;
+						int xx=80; int yy=100;
 						int X2=100; int Y2=110; 
 		
 						MySprite obj = null;
-						int x2 = X2 + EventWindow.TYPE_GET_STATE - EventWindow.TYPE_PARAM_UP;
-						int y2 = Y2 + EventWindow.TYPE_GET_STATE - EventWindow.TYPE_MOVE;
+						int x2 = X2 + 50 - 34;
+						int y2 = Y2 + 50 - 40;
 		
 						obj=objects.RoomObject.objList[5][2][0];//机
-						GraphicsEx.DrawImageEx(g,ap_.getFloorSetImg().GetImg(obj.imageID),obj,xx-13,yy+EventWindow.CALL_MENU_PRIZE);
+						GraphicsEx.DrawImageEx(g,ap_.getFloorSetImg().GetImg(obj.imageID),obj,xx-13,yy+15);
 						
 						obj=objects.RoomObject.objList[3][1][0];//階段
-						GraphicsEx.DrawImageEx(g,ap_.getFloorSetImg().GetImg(obj.imageID),obj,x2-EventWindow.TYPE_GET_STATE+EventWindow.TYPE_PARAM_UP,y2-EventWindow.TYPE_GET_STATE+EventWindow.TYPE_MOVE);
+						GraphicsEx.DrawImageEx(g,ap_.getFloorSetImg().GetImg(obj.imageID),obj,x2-50+34,y2-50+40);
 		
 						obj=objects.RoomObject.objList[0][1][0];//ドア付き壁
 						GraphicsEx.DrawImageEx(g,ap_.getFloorSetImg().GetImg(obj.imageID),obj,x2,y2);
-						GraphicsEx.DrawImageEx(g,ap_.getFloorSetImg().GetImg(14),x2+obj.x+EventWindow.CALL_MENU_PRIZE,y2+obj.y+ 6,0,11,19,10);
-						GraphicsEx.DrawImageEx(g,ap_.getFloorSetImg().GetImg(14),x2+obj.x+EventWindow.TYPE_DEBUG_HUMAN_ANIME,y2+obj.y-2,19,1,21,12);
+						GraphicsEx.DrawImageEx(g,ap_.getFloorSetImg().GetImg(14),x2+obj.x+15,y2+obj.y+ 6,0,11,19,10);
+						GraphicsEx.DrawImageEx(g,ap_.getFloorSetImg().GetImg(14),x2+obj.x+26,y2+obj.y-2,19,1,21,12);
 		
 						Human.DrawHumanScaled(g, xx,      yy     ,2,6,0,aboutFrame_/10%Human.animList[0].Length,100);
 		
-						Human.DrawHumanScaled(g, X2,Y2,EventWindow.TYPE_REQUEST,EventWindow.TYPE_REQUEST,9,
+						Human.DrawHumanScaled(g, X2,Y2,37,37,9,
 						                                                  2+(aboutFrame_/3)%(Human.animList[9].Length-2),100);
 						
 						GraphicsEx.DrawStringEx(g,KairoText.LT("まんが一本道〆"),78,166,1);
@@ -117,18 +117,18 @@ namespace resource
 				}
 				else
 				{
-					main.AppData.DrawBox(g, 8, EventWindow.TYPE_DEBUG_HUMAN_ANIME, 218,179);
+					main.AppData.DrawBox(g, 8, 26, 218,179);
 
 					{	//項目の描画
 						if(bririlin.unity.util.Language.English())
 						{
 							TextLayout.Draw(null,g,ap_.helpData_[pos].text,
-							                8+GraphicsEx.getDrawOffsetPosX()+4,EventWindow.TYPE_DEBUG_HUMAN_ANIME+GraphicsEx.getDrawOffsetPosY()+4,
+							                8+GraphicsEx.getDrawOffsetPosX()+4,26+GraphicsEx.getDrawOffsetPosY()+4,
 							                210,171, GraphicsEx.DEFAULT_COLOR_BLACK,4, 0);
 						}
 						else
 						{
-							DrawVerticalScroll(g,EventWindow.DISP_SCROLL_BAR_X,EventWindow.TYPE_DEBUG_HUMAN_ANIME,3,180,3*65536,helpTxt_.Length,10);
+							DrawVerticalScroll(g,EventWindow.DISP_SCROLL_BAR_X,26,3,180,3*65536,helpTxt_.Length,10);
 
 							g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
 							
@@ -137,9 +137,9 @@ namespace resource
 							{
 								if(i<helpTxt_.Length)
 								{
-									GraphicsEx.DrawStringEx(g,helpTxt_[i][0],23,EventWindow.TYPE_COMIC_PARAM_INFO+cnt*EventWindow.CALL_MENU_NETRANK,1);
-									AddTouchListEx(11,23,EventWindow.TYPE_COMIC_PARAM_INFO+cnt*EventWindow.CALL_MENU_NETRANK-13,205,
-                                          EventWindow.CALL_MENU_NETRANK,196608|i,TouchOption.Create().Margin(0,0,0,0));
+									GraphicsEx.DrawStringEx(g,helpTxt_[i][0],23,54+cnt*16,1);
+									AddTouchListEx(11,23,54+cnt*16-13,205,
+                                          16,196608|i,TouchOption.Create().Margin(0,0,0,0));
 									cnt++;
 								}
 							}
@@ -165,7 +165,7 @@ namespace resource
 					e.selectCommandList_[i] = selectCommandList[mode][i];
 				}
 				e.winFocus_[0] = e.ap_.player.stateList[9];
-				e.selectCommandPos_ = new Vector2D(h.pos_.x/4096+EventWindow.TYPE_PLAN,h.pos_.y/4096);
+				e.selectCommandPos_ = new Vector2D(h.pos_.x/4096+30,h.pos_.y/4096);
 			}
 			if(mode == 1){
 				selectCommandStrList[4]=KairoText.LT("機材");
@@ -209,7 +209,7 @@ namespace resource
 				e.winFocus_[0] = 0;
 				if(4 <= e.selectCommandList_.Length)
 				{
-					int d = (e.selectCommandList_.Length-3)*EventWindow.CALL_MENU_PRIZE;
+					int d = (e.selectCommandList_.Length-3)*15;
 					e.selectCommandPos_ = new Vector2D(obj.pos_.x,obj.pos_.y-d);
 				}
 				else
@@ -297,27 +297,27 @@ namespace resource
 					string cmdStr = "";
 					if(c2 == 0)
 					{//入稿
-						if(ap_.CheckExeEvent(EventWindow.TYPE_PARAM_UP))
+						if(ap_.CheckExeEvent(34))
 						{
-							ap_.ExeFixedEvent(EventWindow.TYPE_PARAM_UP);
+							ap_.ExeFixedEvent(34);
 						}
 						ap_.player.stateList[9] = 0;
 						cmdStr = selectCommandStrList[0];
 					}
 					if(c2 == 1)
 					{//作業
-						if(ap_.CheckExeEvent(EventWindow.TYPE_USE_ITEM))
+						if(ap_.CheckExeEvent(33))
 						{
-							ap_.ExeFixedEvent(EventWindow.TYPE_USE_ITEM);
+							ap_.ExeFixedEvent(33);
 						}
 						ap_.player.stateList[9] = 1;
 						cmdStr = selectCommandStrList[1];
 					}
 					if(c2 == 2)
 					{//発見
-						if(ap_.CheckExeEvent(EventWindow.TYPE_FAN_LIST))
+						if(ap_.CheckExeEvent(35))
 						{
-							ap_.ExeFixedEvent(EventWindow.TYPE_FAN_LIST);
+							ap_.ExeFixedEvent(35);
 						}
 						ap_.player.stateList[9] = 2;
 						cmdStr = selectCommandStrList[2];
@@ -341,7 +341,7 @@ namespace resource
 								comic = ((Comic)ap_.comicList_.LastElement());
 							}
 							
-							int createSpeedImp = EventWindow.CALL_MENU_PRIZE;
+							int createSpeedImp = 15;
 							if(ap_.player.stateList[9] == 0)
 							{
 								createSpeedImp = 19;
@@ -349,7 +349,7 @@ namespace resource
 							}
 							if(ap_.player.stateList[9]== 1)
 							{
-								createSpeedImp = EventWindow.CALL_MENU_PRIZE;
+								createSpeedImp = 15;
 								cmdStr = selectCommandStrList[1];
 							}
 							if(ap_.player.stateList[9] == 2)
@@ -414,9 +414,9 @@ namespace resource
 						}
 						if(c2 == 5)
 						{
-							if(ap_.CheckExeEvent(EventWindow.TYPE_NEW_FIND))
+							if(ap_.CheckExeEvent(45))
 							{
-								ap_.ExeFixedEvent(EventWindow.TYPE_NEW_FIND);
+								ap_.ExeFixedEvent(45);
 							}
 							selectObj_.watchPlayerFlag_ = 0;
 						}
@@ -464,9 +464,9 @@ namespace resource
 								ap_.subEvent.AddElement(CreateParamUp(-1,paramUp,KairoText.LT("機材のレベルアップ"),KairoText.LT("<0>の能力が上がりました",data.name),true,data.effectWord_, selectObj_.defType,selectObj_.objType_,true));
 
 							}
-							if(ap_.CheckExeEvent(EventWindow.TYPE_SERIAL_EVENT))
+							if(ap_.CheckExeEvent(46))
 							{
-								ap_.ExeFixedEvent(EventWindow.TYPE_SERIAL_EVENT);
+								ap_.ExeFixedEvent(46);
 							}
 						}
 						else
@@ -501,23 +501,23 @@ namespace resource
 
 			if(selectObj_ == null)
 			{
-				GraphicsEx.DrawImageEx(g,ap_.commonImg.GetImg(7),px-EventWindow.CALL_MENU_PRIZE,py,128,108,EventWindow.CALL_MENU_PRIZE,13);
+				GraphicsEx.DrawImageEx(g,ap_.commonImg.GetImg(7),px-15,py,128,108,15,13);
 			}
 			for(int i = 0;i<selectCommandList_.Length;i++)
 			{
-				GraphicsEx.DrawImageEx(g,ap_.commonImg.GetImg(73),px,py+i*EventWindow.TYPE_PLAN,0,EventWindow.TYPE_PLAN,EventWindow.GROW_UP_COUNT_MAX*selectWindowOpenCount_/3,EventWindow.TYPE_PLAN*selectWindowOpenCount_/3);
-				AddTouchListEx(3,px,py+i*EventWindow.TYPE_PLAN+4,EventWindow.GROW_UP_COUNT_MAX,19, 196608|i, null);
+				GraphicsEx.DrawImageEx(g,ap_.commonImg.GetImg(73),px,py+i*30,0,30,80*selectWindowOpenCount_/3,30*selectWindowOpenCount_/3);
+				AddTouchListEx(3,px,py+i*30+4,80,19, 196608|i, null);
 				
 			}
-			GraphicsEx.DrawImageEx(g,ap_.commonImg.GetImg(73),px,py+winFocus_[0]*EventWindow.TYPE_PLAN,0,0,EventWindow.GROW_UP_COUNT_MAX,EventWindow.TYPE_PLAN);
+			GraphicsEx.DrawImageEx(g,ap_.commonImg.GetImg(73),px,py+winFocus_[0]*30,0,0,80,30);
 
 			//文字描画
 			for(int i1=0;i1<selectCommandList_.Length;i1++)
 			{
 				string s = selectCommandStrList[selectCommandList_[i1]];
-				int[] p = GraphicsEx.GetAnchorPos(g.GetFont(null).StringWidth(s),0,px,py+i1*EventWindow.TYPE_PLAN+EventWindow.CALL_MENU_NETRANK+2,EventWindow.GROW_UP_COUNT_MAX,19,GraphicsEx.ANCHOR_WIDTH_CENTER);
+				int[] p = GraphicsEx.GetAnchorPos(g.GetFont(null).StringWidth(s),0,px,py+i1*30+16+2,80,19,GraphicsEx.ANCHOR_WIDTH_CENTER);
 
-				GraphicsEx.DrawStringBoldEx(g,s, p[0],p[1], Graphics.GetColorOfRGB(EventWindow.TYPE_FIRST_STAGE_THEME,131,84),Graphics.GetColorOfRGB(235,240,235),1);//枠ありで
+				GraphicsEx.DrawStringBoldEx(g,s, p[0],p[1], Graphics.GetColorOfRGB(63,131,84),Graphics.GetColorOfRGB(235,240,235),1);//枠ありで
 			}
 			//経験値UP許容判定
 			if(selectObj_ != null)
@@ -530,7 +530,7 @@ namespace resource
 					{
 						{//数値の取り出し
 							int exp = (data.LvUpScr_[data.Lv][0]/4+5);
-							GraphicsEx.DrawImageEx(g,ap_.commonImg.GetImg(176),px+6,py-EventWindow.TYPE_WINNING);
+							GraphicsEx.DrawImageEx(g,ap_.commonImg.GetImg(176),px+6,py-48);
 
 							int imgNo = 0;
 							if(exp <= ap_.player.stateList[13])
@@ -542,7 +542,7 @@ namespace resource
 								imgNo = 119;
 							}
 							AppData.DrawNumImage(g,ap_.commonImg.GetImg(1),""+exp,
-							                     px+6+EventWindow.TYPE_SERIAL_EVENT,py-EventWindow.TYPE_WINNING+20, 1,imgNo,7,9,0,4);
+							                     px+6+46,py-48+20, 1,imgNo,7,9,0,4);
 	
 						}
 
@@ -557,7 +557,7 @@ namespace resource
         public static EventWindow CreatePopUpMessage(int after, int headID, int bodyID, string str, int mode, int type)
         {
             EventWindow msg = new EventWindow(14, after, 0);
-            msg.messageStr_ = new MyString(CanvasEx.ToStrCustomArray(CanvasEx.Split(str, "\n"), 2, 14),EventWindow.CALL_MENU_NETRANK,2, 0);
+            msg.messageStr_ = new MyString(CanvasEx.ToStrCustomArray(CanvasEx.Split(str, "\n"), 2, 14),16,2, 0);
 
             msg.popupHeadID_ = headID;
             msg.popupBodyID_ = bodyID;
@@ -569,7 +569,7 @@ namespace resource
             msg.textLays_[0].SetSpeed(2000);
             msg.textLays_[0].SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
             msg.textLays_[0].SetLineSpace(6);//line
-            msg.textLays_[0].SetAnchor(EventWindow.TYPE_USE_ITEM);
+            msg.textLays_[0].SetAnchor(33);
             msg.textLays_[0].SetText(GraphicsEx.convEngStr(str));
 
             msg.popupPos_ = new Vector2D(240 * 4096, 132 * 4096);
@@ -662,7 +662,7 @@ namespace resource
 			int offset = 0;
 			if(popupHeadID_ == popupBodyID_)//2014.4.16
 			{
-				if(popupHeadID_ == EventWindow.TYPE_REQUEST || popupHeadID_ == EventWindow.TYPE_DEAD_LINE || popupHeadID_ == EventWindow.TYPE_READ_ONE_RESULT)
+				if(popupHeadID_ == 37 || popupHeadID_ == 38 || popupHeadID_ == 39)
 				{
 					offset = -15;
 				}
@@ -674,15 +674,15 @@ namespace resource
 			//吹き出し
 			if(winExeNum_ == 1)
 			{
-				GraphicsEx.DrawImageEx(g,ap_.commonImg.GetImg(7),popupPos_.x/4096-152,popupPos_.y/4096-EventWindow.TYPE_FAN_LIST,1,EventWindow.TYPE_DELIVERY,182,EventWindow.TYPE_SELIAL_BALLOON);
+				GraphicsEx.DrawImageEx(g,ap_.commonImg.GetImg(7),popupPos_.x/4096-152,popupPos_.y/4096-35,1,66,182,42);
 				g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
 				if(bririlin.unity.util.Language.English())
 				{
-					textLays_[0].Draw(g,popupPos_.x/4096-152+10,popupPos_.y/4096-EventWindow.TYPE_FAN_LIST+4);
+					textLays_[0].Draw(g,popupPos_.x/4096-152+10,popupPos_.y/4096-35+4);
 				}
 				else
 				{
-					messageStr_.DrawString(g,popupPos_.x/4096-152+10,popupPos_.y/4096-EventWindow.TYPE_FAN_LIST+EventWindow.CALL_MENU_PRIZE, 1);
+					messageStr_.DrawString(g,popupPos_.x/4096-152+10,popupPos_.y/4096-35+15, 1);
 				}
 			}
 		}

@@ -118,7 +118,7 @@ private void DrawParamUp(Graphics g)
 		int moveHeight = 0;
 		if (paramUpExpWord_ != null && 0 < StringEx.Length(paramUpExpWord_))
 		{
-			moveHeight = TYPE_MOVE;
+			moveHeight = 40;
 		}
 		
 		// 本体のウィンドウ
@@ -126,7 +126,7 @@ private void DrawParamUp(Graphics g)
 		int disp_height = DISP_DIALOG_HEIGHT;
 		AppData.DrawWindow(g, 0, paramUpTitle_, disp_width, disp_height, 0, null, true);
 
-		g.SetColor(TYPE_EVALUATION, 112, 112);
+		g.SetColor(59, 112, 112);
 		
 		int[] total = ap_.player.GetTotalParam();
 		if (!paramUpMoveFlag_)
@@ -143,9 +143,9 @@ private void DrawParamUp(Graphics g)
 		{
 			g.SetColor(Graphics.GetColorOfRGB(172,218,255));
 			
-			GraphicsEx.FillRectEx(g, 12, 23, TYPE_AUTO_DENIAL, TYPE_KNOW_EVENT_DEBUG);
+			GraphicsEx.FillRectEx(g, 12, 23, 60, 70);
 
-			GraphicsEx.SetClipEx( g, 13, TYPE_DEBUG_HUMAN_ANIME, TYPE_EVALUATION, TYPE_KNOW_EVENT);
+			GraphicsEx.SetClipEx( g, 13, 26, 59, 52);
 			
 			// アイテム画像の描画
 			if (paramUpDef_ != 2)
@@ -159,7 +159,7 @@ private void DrawParamUp(Graphics g)
 				imgM = ap_.objImg;
 				int imgID = ap_.objData_[2][paramUpType_].imgID_;
 				rsp = objects.RoomObject.itemDrawInfo[imgID][1];
-				GraphicsEx.DrawImageEx(g, imgM.GetImg(rsp.imageID), rsp, CALL_MENU_PRIZE, TYPE_AUTO_DENIAL);
+				GraphicsEx.DrawImageEx(g, imgM.GetImg(rsp.imageID), rsp, 15, 60);
 			}
 			
 			GraphicsEx.ClearClipEx(g);
@@ -175,7 +175,7 @@ private void DrawParamUp(Graphics g)
 			}
 
 			GraphicsEx.DrawAnchorString(g, ap_.objData_[paramUpDef_][paramUpType_].name,
-				TYPE_SELIAL_BALLOON, disp_height-TYPE_SELIAL_BALLOON, 2);
+				42, disp_height-42, 2);
 
 			GraphicsEx.SetFontSize(g, GraphicsEx.DEFUALT_FONT_SIZE);
 
@@ -193,7 +193,7 @@ private void DrawParamUp(Graphics g)
 					int backUp = 0;
 					if (tb != 0)
 					{
-						backUp += CALL_MENU_PRIZE;
+						backUp += 15;
 					}
 					
 					// 数字の表示
@@ -203,7 +203,7 @@ private void DrawParamUp(Graphics g)
 					}
 
 					GraphicsEx.DrawStringEx(g, Player.skillStrList[axis], 
-						paramX[tb]-74+backUp, TYPE_SERIAL_EVENT+lr*17, 1);
+						paramX[tb]-74+backUp, 46+lr*17, 1);
 					
 					if (Language.English())
 					{
@@ -212,7 +212,7 @@ private void DrawParamUp(Graphics g)
 
 					// 変化したパラメータ
 					GraphicsEx.SetClipEx(g, paramX[tb]-74+backUp, 
-						TYPE_USE_ITEM+lr*17, 85, CALL_MENU_PRIZE);
+						33+lr*17, 85, 15);
 					
 					int typeW = (Language.English())? 1 : -2;
 					if (winExeNum_ == 0 && winBlinkCount_.GetFlag() && paramUpList_[axis] != 0)
@@ -221,20 +221,20 @@ private void DrawParamUp(Graphics g)
 						{
 							int numWidth = AppData.DrawNumImage(g, ap_.commonImg.GetImg(1),
 								""+(-paramUpList_[axis]), paramX[tb]+typeW,
-								TYPE_FAN_LIST+lr*17, 1, TYPE_AWARD_RACE, 8, 12, 0, 4);
+								35+lr*17, 1, 67, 8, 12, 0, 4);
 
 							GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(1),
-								paramX[tb]-numWidth-8-3, TYPE_READ_ONE_RESULT+lr*17,
+								paramX[tb]-numWidth-8-3, 39+lr*17,
 								81, 71, 8, 4);
 						}
 						else
 						{
 							int numWidth = AppData.DrawNumImage(g, ap_.commonImg.GetImg(1),
 								""+paramUpList_[axis], paramX[tb]+typeW, 
-								TYPE_FAN_LIST+lr*17, 1, GROW_UP_COUNT_MAX, 8, 12, 0, 4);
+								35+lr*17, 1, 80, 8, 12, 0, 4);
 
 							GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(1),
-								paramX[tb]-numWidth-8-3, TYPE_REQUEST+lr*17,
+								paramX[tb]-numWidth-8-3, 37+lr*17,
 								82, 82, 8, 8);
 						}
 					}
@@ -244,8 +244,8 @@ private void DrawParamUp(Graphics g)
 					{
 						AppData.DrawNumImage(g, ap_.commonImg.GetImg(1), 
 							""+total[axis], paramX[tb]+typeW,
-							TYPE_FAN_LIST+lr*17 + paramUpPos_[axis]/4096,
-							 1, GROW_UP_COUNT_MAX, 8, 12, 0, 4);
+							35+lr*17 + paramUpPos_[axis]/4096,
+							 1, 80, 8, 12, 0, 4);
 					}
 					
 					GraphicsEx.ClearClipEx(g);
@@ -265,7 +265,7 @@ private void DrawParamUp(Graphics g)
 					int colWidth = 82;
 					if (col == 2)
 					{
-						colWidth = TYPE_GO_OUT_HOME_DEBUG;
+						colWidth = 69;
 					}
 					int nameWidth = colWidth;
 					int nameOffset = 0;
@@ -289,7 +289,7 @@ private void DrawParamUp(Graphics g)
 					}
 
 					GraphicsEx.DrawStringEx(g, Player.skillStrList[axis],
-						8+col*nameWidth+nameOffset, TYPE_GET_EXP+row*TYPE_BIG_EVENT, 1);
+						8+col*nameWidth+nameOffset, 51+row*27, 1);
 					
 					if (Language.English())
 					{
@@ -297,8 +297,8 @@ private void DrawParamUp(Graphics g)
 					}
 
 					// 変化したパラメータ
-					GraphicsEx.SetClipEx(g, TYPE_EXE_PLAN+col*colWidth-6,
-						TYPE_DEAD_LINE+row*TYPE_BIG_EVENT, TYPE_GET_STATE, CALL_MENU_PRIZE);
+					GraphicsEx.SetClipEx(g, 44+col*colWidth-6,
+						38+row*27, 50, 15);
 					
 					if (winExeNum_ == 0 && winBlinkCount_.GetFlag() && paramUpList_[axis] != 0)
 					{
@@ -306,20 +306,20 @@ private void DrawParamUp(Graphics g)
 						{
 							int numWidth = AppData.DrawNumImage(g, ap_.commonImg.GetImg(1),
 								""+(-paramUpList_[axis]), numX[col]-2,
-								TYPE_MOVE+row*TYPE_BIG_EVENT, 1, TYPE_AWARD_RACE, 8, 12, 0, 4);
+								40+row*27, 1, 67, 8, 12, 0, 4);
 
 							GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(1),
-								numX[col]-numWidth-8-3, TYPE_EXE_PLAN+row*TYPE_BIG_EVENT,
+								numX[col]-numWidth-8-3, 44+row*27,
 								81, 71, 8, 4);
 						}
 						else
 						{
 							int numWidth = AppData.DrawNumImage(g, ap_.commonImg.GetImg(1),
 								""+paramUpList_[axis], numX[col]-2,
-								TYPE_MOVE+row*TYPE_BIG_EVENT, 1, GROW_UP_COUNT_MAX, 8, 12, 0, 4);
+								40+row*27, 1, 80, 8, 12, 0, 4);
 
 							GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(1),
-								numX[col]-numWidth-8-3, TYPE_SELIAL_BALLOON+row*TYPE_BIG_EVENT,
+								numX[col]-numWidth-8-3, 42+row*27,
 								82, 82, 8, 8);
 						}
 					}
@@ -329,8 +329,8 @@ private void DrawParamUp(Graphics g)
 					{
 						AppData.DrawNumImage(g, ap_.commonImg.GetImg(1),
 							""+total[axis], numX[col]-2,
-							TYPE_MOVE+row*TYPE_BIG_EVENT + paramUpPos_[axis]/4096,
-							1, GROW_UP_COUNT_MAX, 8, 12, 0, 4);
+							40+row*27 + paramUpPos_[axis]/4096,
+							1, 80, 8, 12, 0, 4);
 					}
 					
 					GraphicsEx.ClearClipEx(g);
@@ -353,7 +353,7 @@ private void DrawParamUp(Graphics g)
 					for (int axis=0; axis<expString.Length; axis++)
 					{
 						GraphicsEx.DrawStringEx(g, expString[axis], 
-							pos[0], 112+axis*CALL_MENU_NETRANK, 1);
+							pos[0], 112+axis*16, 1);
 					}
 				}
 				AddTouchListEx(2, 0, 0, 0, 0, 0, null);
@@ -563,7 +563,7 @@ private void DrawTrophy(Graphics g)
 	                                                    (trophyPageFocus_+1)+"\t"+maxPageNum), windowWidth, windowHeight, 0, null, true, false);
 
 	// タイトル
-	GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(150), 10, TYPE_EXE_PLAN);
+	GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(150), 10, 44);
 
 	// トロフィールーム
 	// 以下トロフィーの画像
@@ -573,8 +573,8 @@ private void DrawTrophy(Graphics g)
 		{
 			int page = trophyPageFocus_ * 6 + (y*3);
 			int backPlayer = page + x;
-			int posX = TYPE_TITLE + x*TYPE_FIRST_STAGE_THEME + 1;	// トロフィーの表示位置
-			int posY = TYPE_EVALUATION + y*TYPE_CIRCULATION + 1;
+			int posX = 29 + x*63 + 1;	// トロフィーの表示位置
+			int posY = 59 + y*65 + 1;
 
 			if (backPlayer < ap_.player.openTrophy_.Length)
 			{
@@ -586,13 +586,13 @@ private void DrawTrophy(Graphics g)
 				// フォーカス
 				if (focus == backPlayer)
 				{
-					GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(149), posX, posY, 104, 0, TYPE_KNOW_EVENT, TYPE_KNOW_EVENT);
+					GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(149), posX, posY, 104, 0, 52, 52);
 				}
 				else
 				{
-					GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(149), posX, posY, TYPE_KNOW_EVENT, 0, TYPE_KNOW_EVENT, TYPE_KNOW_EVENT);
+					GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(149), posX, posY, 52, 0, 52, 52);
 				}
-					AddTouchListEx(3, posX, posY, TYPE_KNOW_EVENT, TYPE_KNOW_EVENT,
+					AddTouchListEx(3, posX, posY, 52, 52,
 						1507328 | x*10+y, TouchOption.Create().Margin(0,0,0,0));
 					
 				// 獲得済み
@@ -600,8 +600,8 @@ private void DrawTrophy(Graphics g)
 					objects.ObjectBase thropy = ap_.trophyList_[backPlayer];
 					Image thropyImg = ap_.trophyImg_.GetImg(thropy.imgID_);
 					// 画像
-					int[] imagePos = GraphicsEx.GetAnchorPos(thropyImg.GetWidth(), 0, posX, posY, TYPE_KNOW_EVENT, TYPE_KNOW_EVENT, GraphicsEx.ANCHOR_WIDTH_CENTER);
-					GraphicsEx.DrawImageEx(g, thropyImg, imagePos[0], posY-thropyImg.GetHeight()+TYPE_GET_EXP);
+					int[] imagePos = GraphicsEx.GetAnchorPos(thropyImg.GetWidth(), 0, posX, posY, 52, 52, GraphicsEx.ANCHOR_WIDTH_CENTER);
+					GraphicsEx.DrawImageEx(g, thropyImg, imagePos[0], posY-thropyImg.GetHeight()+51);
 					if (focus == backPlayer)
 					{	// フォーカスしてるとき
 						if (0 <= thropy.mode_) {
@@ -609,10 +609,10 @@ private void DrawTrophy(Graphics g)
 							g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
 							if (Language.English()){
 								GraphicsEx.DrawAnchorString(g, pub.magazineName + " " + pub.name + " " + thropy.name_,
-								                            windowWidth / 2, TYPE_DEAD_LINE, 2);
+								                            windowWidth / 2, 38, 2);
 							} else {
 								GraphicsEx.DrawAnchorString(g, pub.magazineName + " " + pub.name + thropy.name_,
-								                            windowWidth / 2, TYPE_DEAD_LINE, 2);
+								                            windowWidth / 2, 38, 2);
 							}
 
 							GraphicsEx.DrawAnchorString(g,
@@ -621,7 +621,7 @@ private void DrawTrophy(Graphics g)
 							                            windowWidth / 2, windowHeight-13+3, 2);
 						} else {
 							g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
-							GraphicsEx.DrawAnchorString(g, thropy.name_, 0, TYPE_DEAD_LINE, windowWidth, 0,
+							GraphicsEx.DrawAnchorString(g, thropy.name_, 0, 38, windowWidth, 0,
 							                            GraphicsEx.ANCHOR_WIDTH_CENTER);
 							GraphicsEx.DrawAnchorString(g,
 							                            BririlinText.LT("<0>年目<1>月<2>日受賞 ",
@@ -633,7 +633,7 @@ private void DrawTrophy(Graphics g)
 				// ロック
 				else if (ap_.player.openTrophy_[backPlayer] == 1)
 				{
-					GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(149), posX, posY, 0, 0, TYPE_KNOW_EVENT, TYPE_KNOW_EVENT);
+					GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(149), posX, posY, 0, 0, 52, 52);
 				}
 			}
 		}
@@ -644,15 +644,15 @@ private void DrawTrophy(Graphics g)
 
 	// 選択枠
 	AppData.DrawFingerSelectArrow(g, 2, true, 
-		 TYPE_GENERAL_REPORT + trophyFocus_.x*TYPE_FIRST_STAGE_THEME, TYPE_KNOW_EVENT_DEBUG + trophyFocus_.y*TYPE_CIRCULATION);
+		 64 + trophyFocus_.x*63, 70 + trophyFocus_.y*65);
 
 	// タッチ反応
-	AddTouchListEx(4, 0, TYPE_FANLETTER_EVENT,
-		TYPE_GROW_ASSI, 120, 1572864|(trophyPageFocus_-1+maxPageNum)%maxPageNum,
-		TouchOption.Create(4).Margin(CALL_MENU_PRIZE,0,0,0));
-	AddTouchListEx(4, windowWidth-CALL_MENU_NETRANK-10, TYPE_FANLETTER_EVENT,
-		TYPE_GROW_ASSI, 120, 1572864|(trophyPageFocus_+1)%maxPageNum,
-		TouchOption.Create(4).Margin(0,CALL_MENU_PRIZE,0,0));
+	AddTouchListEx(4, 0, 56,
+		32, 120, 1572864|(trophyPageFocus_-1+maxPageNum)%maxPageNum,
+		TouchOption.Create(4).Margin(15,0,0,0));
+	AddTouchListEx(4, windowWidth-16-10, 56,
+		32, 120, 1572864|(trophyPageFocus_+1)%maxPageNum,
+		TouchOption.Create(4).Margin(0,15,0,0));
 	
 }
 
@@ -708,7 +708,7 @@ public static EventWindow CreateRequest(int after, script.Publisher pub)
 			BririlinText.LT("ぜひ、一緒に<0>を盛り上げて上げていきましょう!", pub.magazineName),
 			BririlinText.LT("もちろん、引き受けていただけますよね。"),
 		};
-		data.deadLineDay_ = CALL_MENU_PRIZE;
+		data.deadLineDay_ = 15;
 		
 		data.dialog_ = EventWindow.CreateTalkWindow(-1, pub.headID_, pub.bodyID_, pub.GetName(), word, "");
 	}
@@ -850,21 +850,21 @@ private void DrawRequest(Graphics g)
 		int disp_height = DISP_DIALOG_HEIGHT;
 		AppData.DrawWindow(g, 0, requestPub_.magazineName, disp_width, disp_height, 1, null,true);
 		
-		int moveY = TYPE_EXE_PLAN;
+		int moveY = 44;
 		// 依頼内容
 		g.SetColor(131, 131, 131);
 		GraphicsEx.DrawStringEx(g, BririlinText.LT("内容"), 
-			TYPE_FIND_ASSI, moveY+0, 1);
+			47, moveY+0, 1);
 		GraphicsEx.DrawStringEx(g, BririlinText.LT("〆切"), 
-			TYPE_FIND_ASSI, moveY+18, 1);
+			47, moveY+18, 1);
 		GraphicsEx.DrawStringEx(g, BririlinText.LT("原稿料"), 
-			TYPE_FIND_ASSI, moveY+18+18, 1);
+			47, moveY+18+18, 1);
 
 		if (requestPub_.confidence_ < 4)
 		{
 			g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
-			GraphicsEx.DrawStringEx(g, BririlinText.LT("読切漫画"), DISP_DIALOG_HEIGHT, moveY+0, 1);
-			GraphicsEx.DrawStringEx(g, BririlinText.LT("", deadLineDay_), DISP_DIALOG_HEIGHT, moveY+18, 1);
+			GraphicsEx.DrawStringEx(g, BririlinText.LT("読切漫画"), 132, moveY+0, 1);
+			GraphicsEx.DrawStringEx(g, BririlinText.LT("", deadLineDay_), 132, moveY+18, 1);
 
 			int trophyMul = 1;
 			if (requestPub_.getTrophyFlag_[2] == 0)
@@ -873,26 +873,26 @@ private void DrawRequest(Graphics g)
 			}
 			
 			GraphicsEx.DrawAnchorString(g, BririlinText.LT("<0>万円", CanvasEx.CommaSeparate(requestPub_.payDef_*trophyMul)),
-				DISP_DIALOG_HEIGHT, moveY+18+18, 1);
+				132, moveY+18+18, 1);
 		}
 		else
 		{
 			g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
-			GraphicsEx.DrawStringEx(g, BririlinText.LT("連載漫画"), DISP_DIALOG_HEIGHT, moveY+0, 1);
-			GraphicsEx.DrawStringEx(g, BririlinText.LT("7日ごと"), DISP_DIALOG_HEIGHT, moveY+18, 1);
+			GraphicsEx.DrawStringEx(g, BririlinText.LT("連載漫画"), 132, moveY+0, 1);
+			GraphicsEx.DrawStringEx(g, BririlinText.LT("7日ごと"), 132, moveY+18, 1);
 
-			int limit = requestPub_.exeSerialNum_ * TYPE_GET_STATE;
+			int limit = requestPub_.exeSerialNum_ * 50;
 			if (limit < 0) limit = 0;
 			GraphicsEx.DrawAnchorString(g,BririlinText.LT("<0>万円",
              	CanvasEx.CommaSeparate(requestPub_.GetPayDefault()+limit)),
-             	DISP_DIALOG_HEIGHT, moveY+18+18, 1);
+             	132, moveY+18+18, 1);
 		}
 		
 		// ボタン
 		DrawGeneralBottom(g, 25, disp_height-17, BririlinText.LT("引受ける"), winFocus_[0]==0);
-		AddTouchListEx(3, 25, 96, GROW_UP_COUNT_MAX, 24, 196608, null);
+		AddTouchListEx(3, 25, 96, 80, 24, 196608, null);
 		DrawGeneralBottom(g, 127, disp_height-17, BririlinText.LT("断る"), winFocus_[0]==1);
-		AddTouchListEx(3, 127, 96, GROW_UP_COUNT_MAX, 24, 196609, null);
+		AddTouchListEx(3, 127, 96, 80, 24, 196609, null);
 		
 	} else if (winExeNum_ == 2) {
 		// 会話ウィンドウ

@@ -43,7 +43,7 @@ namespace resource {
 
 				AppData.DrawWindow( g, 0, KairoText.LT( "ボーナス" ), w, h, 1, null, true, true );
 				g.SetColor( GraphicsEx.DEFAULT_COLOR_BLACK );
-				GraphicsEx.DrawAnchorString( g, KairoText.LT( "新しい漫画の<0>を発見!!", r[getStateType_] ), w / 2, TYPE_AWARD_RACE, 2 );
+				GraphicsEx.DrawAnchorString( g, KairoText.LT( "新しい漫画の<0>を発見!!", r[getStateType_] ), w / 2, 67, 2 );
 				DrawWindowBottom( g, w, h - 14, KairoText.LT( "了解" ), true );
 			}
 
@@ -61,19 +61,19 @@ namespace resource {
 
 				if ( 1 < pageNum ) {
 					AppData.DrawMoveArrow( g, 1, 2, 20, 5, DISP_PAGE_ARRORW_SPACE );
-					AddTouchListEx( 1, 0,0-6,120,TYPE_GROW_ASSI, 65536 | 16 ,bririlin.unity.surface.TouchOption.Create( 4 ).Margin( 0,0,0,0 ) );
-					AddTouchListEx( 1, 120,0-6,120,TYPE_GROW_ASSI, 65536 | 18 ,bririlin.unity.surface.TouchOption.Create( 4 ).Margin( 0,0,0,0 ) );
+					AddTouchListEx( 1, 0,0-6,120,32, 65536 | 16 ,bririlin.unity.surface.TouchOption.Create( 4 ).Margin( 0,0,0,0 ) );
+					AddTouchListEx( 1, 120,0-6,120,32, 65536 | 18 ,bririlin.unity.surface.TouchOption.Create( 4 ).Margin( 0,0,0,0 ) );
 				}
-				GraphicsEx.DrawImageEx( g, ap_.commonImg.GetImg( 7 ), 21, 145, 1, TYPE_DELIVERY, 182, TYPE_SELIAL_BALLOON );
+				GraphicsEx.DrawImageEx( g, ap_.commonImg.GetImg( 7 ), 21, 145, 1, 66, 182, 42 );
 
 				if ( bririlin.unity.util.Language.English() ) {
 					if ( textLays_ != null ) {
-						textLays_[0].Draw( g, TYPE_USE_ITEM + GraphicsEx.getDrawOffsetPosX(), 149 + GraphicsEx.getDrawOffsetPosY() );
+						textLays_[0].Draw( g, 33 + GraphicsEx.getDrawOffsetPosX(), 149 + GraphicsEx.getDrawOffsetPosY() );
 					}
 				}
 				else {
 					g.SetColor( GraphicsEx.DEFAULT_COLOR_BLACK );
-					getStateWord_.DrawString( g, TYPE_USE_ITEM, 160, 1 );
+					getStateWord_.DrawString( g, 33, 160, 1 );
 				}
 				GraphicsEx.SetClipEx( g, 176, 179, 21, 24 );
 				Human.DrawHuman( g, 2, ap_.player.headID_, ap_.player.bodyID_, 173, 194 );
@@ -83,12 +83,12 @@ namespace resource {
 				for ( int i = getStateFocus_.x * PAGE_NUM; i < getStateFocus_.x * PAGE_NUM + PAGE_NUM; i++ ) {
 					if ( i < getStateList_.Size() ) {
 						int sx = 19 + cnt / 4 * 100;
-						int sy = TYPE_TITLE + ( cnt % 4 ) * TYPE_BIG_EVENT;
+						int sy = 29 + ( cnt % 4 ) * 27;
 
 						g.SetColor( 192, 212, 255 );
-						GraphicsEx.DrawRectEx( g, sx, sy, 98, TYPE_DEBUG_HUMAN_ANIME );
+						GraphicsEx.DrawRectEx( g, sx, sy, 98, 26 );
 
-						g.SetColor( DISP_DIALOG_WITDH, 240, 255 );
+						g.SetColor( 230, 240, 255 );
 						GraphicsEx.FillRectEx( g, sx + 1, sy + 1, 97, 25 );
 
 						int id = ( (int[])getStateList_.ElementAt( i ) )[0];
@@ -102,11 +102,11 @@ namespace resource {
 						if ( getStateType_ == 1 ) { s = ap_.comTheme_[id].name; iHot = ap_.comTheme_[id].GetPopular( 0 ) / 12; m = 5 * 24; }
 						if ( getStateType_ == 2 ) { s = ap_.comStage_[id].name; iHot = ap_.comStage_[id].GetPopular( 0 ) / 12; m = 6 * 24; }
 
-						GraphicsEx.DrawImageEx( g, ap_.commonImg.GetImg( TYPE_DETAILS ), sx + 1, sy + 1, m, 0, 24, 24 );
+						GraphicsEx.DrawImageEx( g, ap_.commonImg.GetImg( 28 ), sx + 1, sy + 1, m, 0, 24, 24 );
 						g.SetColor( GraphicsEx.DEFAULT_COLOR_BLACK );
 						if ( getStateType_ == 0 ) { GraphicsEx.SetFontSize( g, GraphicsEx.DEFUALT_FONT_SIZE - 2 ); }
 						if ( bririlin.unity.util.Language.English() ) { GraphicsEx.SetFontSize( g, GraphicsEx.DEFUALT_FONT_SIZE - 2 ); }
-						GraphicsEx.DrawStringEx( g, s, sx + TYPE_DETAILS, sy + 13 + 6, 1 );
+						GraphicsEx.DrawStringEx( g, s, sx + 28, sy + 13 + 6, 1 );
 						if ( bririlin.unity.util.Language.English() ) { GraphicsEx.SetFontSize( g, GraphicsEx.DEFUALT_FONT_SIZE ); }
 						if ( getStateType_ == 0 ) { GraphicsEx.SetFontSize( g, GraphicsEx.DEFUALT_FONT_SIZE ); }
 
@@ -115,7 +115,7 @@ namespace resource {
 							GraphicsEx.DrawImageEx( g, ap_.commonImg.GetImg( 23 ), sx + 82, sy + 8, iHot * 14, 0, 14, 14 );
 						}
 
-						AddTouchListEx( 3, sx, sy, 98, TYPE_DEBUG_HUMAN_ANIME, 65536 * 20 | ( i % PAGE_NUM ) ,bririlin.unity.surface.TouchOption.Create( CALL_MENU_NETRANK ).Margin( 0,0,0,0 ) );
+						AddTouchListEx( 3, sx, sy, 98, 26, 65536 * 20 | ( i % PAGE_NUM ) ,bririlin.unity.surface.TouchOption.Create( 16 ).Margin( 0,0,0,0 ) );
 
 						cnt++;
 					}
@@ -144,15 +144,15 @@ namespace resource {
 				if ( getStateType_ == 2 ) { s = ap_.comStage_[id].name; m = 6 * 24; }
 				int strinw = g.GetFont( null ).StringWidth( KairoText.LT( "｢ <0> ｣", s ) );
 
-				int[] i = GraphicsEx.GetAnchorPos( TYPE_EXE_PLAN + strinw, 24, 0, 0, w, h, 2 );
+				int[] i = GraphicsEx.GetAnchorPos( 44 + strinw, 24, 0, 0, w, h, 2 );
 				//--------------サムネイル
-				GraphicsEx.DrawImageEx( g, ap_.commonImg.GetImg( TYPE_DETAILS ), i[0], i[1] + 6, m, 0, 24, 24 );
+				GraphicsEx.DrawImageEx( g, ap_.commonImg.GetImg( 28 ), i[0], i[1] + 6, m, 0, 24, 24 );
 				g.SetColor( GraphicsEx.DEFAULT_COLOR_BLACK );
 				GraphicsEx.DrawStringEx( g, KairoText.LT( "｢ <0> ｣", s ), i[0] + 24 + 20, i[1] + 17 + 6, 1 );
 				//-------
 
-				GraphicsEx.SetClipEx( g, 12, 88, 24, TYPE_BIG_EVENT );
-				Human.DrawHuman( g, 0, ap_.player.headID_, ap_.player.bodyID_, CALL_MENU_NETRANK, 105 );
+				GraphicsEx.SetClipEx( g, 12, 88, 24, 27 );
+				Human.DrawHuman( g, 0, ap_.player.headID_, ap_.player.bodyID_, 16, 105 );
 				GraphicsEx.ClearClipEx( g );
 
 				GraphicsEx.DrawAnchorString( g, KairoText.LT( "を手にいれました" ), w / 2, 112, 2 );
@@ -175,7 +175,7 @@ namespace resource {
 			ew.getExpPointCount_ = new Counter( 4 );
 			if ( point <= 10 ) { ew.getExpPointCount_.SetInterval( 4 ); }
 			if ( 25 <= point ) { ew.getExpPointCount_.SetInterval( 2 ); }
-			if ( TYPE_GET_STATE <= point ) { ew.getExpPointCount_.SetInterval( 0 ); }
+			if ( 50 <= point ) { ew.getExpPointCount_.SetInterval( 0 ); }
 			ew.getExpSeFlag_ = false;
 			ew.getExpExplain_ = explain;
 			return ew;
@@ -194,8 +194,8 @@ namespace resource {
 			else {
 				gc_.SetSoftLabel( String.Empty, KairoText.LT( "戻る" ), null, null );
 				if ( CanvasEx.GetKeyD( gc_, (int)CLR.A ) || CanvasEx.GetKeyD( gc_, (int)CLR.TAP ) ) {
-					if ( ap_.CheckExeEvent( TYPE_AWARD_RACE ) ) {
-						ap_.ExeFixedEvent( TYPE_AWARD_RACE );
+					if ( ap_.CheckExeEvent( 67 ) ) {
+						ap_.ExeFixedEvent( 67 );
 					}
 					return true;
 				}
@@ -210,14 +210,14 @@ namespace resource {
 
 			AppData.DrawWindow( g, 0, KairoText.LT( "経験値を入手" ), w, h, 1, null, true, false );
 
-			int baseCy = TYPE_BRINGING;
+			int baseCy = 58;
 			if ( 0 < getExpExplain_.Length ) {
 				baseCy += 11;
 				g.SetColor( GraphicsEx.DEFAULT_COLOR_BLACK );
 				GraphicsEx.DrawStringEx( g, getExpExplain_, 118, baseCy - 11 - 6, 2 );
 			}
 
-			GraphicsEx.DrawImageEx( g, ap_.commonImg.GetImg( TYPE_PROBLEM_TRANS ), TYPE_REQUEST, baseCy - 2, 0, 0, 19, 20 );
+			GraphicsEx.DrawImageEx( g, ap_.commonImg.GetImg( 68 ), 37, baseCy - 2, 0, 0, 19, 20 );
 
 			int viewPoint = 0;
 			if ( getExpPointCount_.GetPassCount() < getExpPoint_ ) {
@@ -230,13 +230,13 @@ namespace resource {
 				}
 			}
 
-			AppData.DrawNumImage( g, ap_.commonImg.GetImg( 1 ), String.Empty + viewPoint, TYPE_AWARD_RACE, baseCy + 1, 1, TYPE_COMIC_PARAM_INFO, 10, 12, 0, 2 );
+			AppData.DrawNumImage( g, ap_.commonImg.GetImg( 1 ), String.Empty + viewPoint, 67, baseCy + 1, 1, 54, 10, 12, 0, 2 );
 
 			g.SetColor( GraphicsEx.DEFAULT_COLOR_BLACK );
 			GraphicsEx.DrawStringEx( g, KairoText.LT( "を手に入れました" ), 80 + 3, baseCy + 13, 1 );
 
-			GraphicsEx.SetClipEx( g, 12, 88, 24, TYPE_BIG_EVENT );
-			Human.DrawHuman( g, 0, ap_.player.headID_, ap_.player.bodyID_, CALL_MENU_NETRANK, 105 );
+			GraphicsEx.SetClipEx( g, 12, 88, 24, 27 );
+			Human.DrawHuman( g, 0, ap_.player.headID_, ap_.player.bodyID_, 16, 105 );
 			GraphicsEx.ClearClipEx( g );
 
 			AddTouchListEx( 2, 0, 0, 0, 0, 0, null );
@@ -306,7 +306,7 @@ namespace resource {
 
 			AppData.DrawWindow( g, 0, KairoText.LT( "イベント" ), w, h, 1, null, true, false );
 
-			GraphicsEx.SetClipEx( g, TYPE_BIG_EVENT, TYPE_DETAILS, 169, knowEventAnim_ );
+			GraphicsEx.SetClipEx( g, 27, 28, 169, knowEventAnim_ );
 
 			int type = -1;
 
@@ -316,33 +316,33 @@ namespace resource {
 				for ( int i = 4; i < winCom_.knowEffectHistory_.Length; i++ ) {
 					if ( winCom_.knowEffectHistory_[i] != int.MinValue ) {
 						g.SetColor( 22, 110, 255 );
-						GraphicsEx.DrawAnchorString( g, KairoText.LT( "<0>話", turn ), TYPE_CIRCULATION, TYPE_WINNING + cnt * 18, 4 );
-						GraphicsEx.DrawStringEx( g, KairoText.LT( "｢" ), 77, TYPE_WINNING + cnt * 18, 1 );
-						GraphicsEx.DrawStringEx( g, KairoText.LT( "｣" ), 161, TYPE_WINNING + cnt * 18, 1 );
+						GraphicsEx.DrawAnchorString( g, KairoText.LT( "<0>話", turn ), 65, 48 + cnt * 18, 4 );
+						GraphicsEx.DrawStringEx( g, KairoText.LT( "｢" ), 77, 48 + cnt * 18, 1 );
+						GraphicsEx.DrawStringEx( g, KairoText.LT( "｣" ), 161, 48 + cnt * 18, 1 );
 
 						g.SetColor( GraphicsEx.DEFAULT_COLOR_BLACK );
 						KnowEffect ke = ap_.knowEffect_[winCom_.knowEffectHistory_[i]];
-						GraphicsEx.DrawAnchorString( g, ke.name_, 77, TYPE_WINNING + cnt * 18, 90, 0, GraphicsEx.ANCHOR_WIDTH_CENTER );
+						GraphicsEx.DrawAnchorString( g, ke.name_, 77, 48 + cnt * 18, 90, 0, GraphicsEx.ANCHOR_WIDTH_CENTER );
 						turn++;
 						cnt++;
 					}
 				}
 				g.SetColor( GraphicsEx.DEFAULT_COLOR_BLACK );
 				if ( bririlin.unity.util.Language.English() ) { GraphicsEx.DrawStringEx( g, KairoText.LT( "とつづいたことで…" ), 118, 112, 2 ); }
-				else { GraphicsEx.DrawStringEx( g, KairoText.LT( "とつづいたことで…" ), TYPE_EVALUATION, 112, 1 ); }
+				else { GraphicsEx.DrawStringEx( g, KairoText.LT( "とつづいたことで…" ), 59, 112, 1 ); }
 
 				AddTouchListEx( 2, 0, 0, 0, 0, 0, null );
 			}
 
 			if ( winExeNum_ == 1 ) {
 				g.SetColor( GraphicsEx.DEFAULT_COLOR_BLACK );
-				if ( bririlin.unity.util.Language.English() ) { GraphicsEx.DrawStringEx( g, KairoText.LT( "次回は" ), 118, TYPE_SELIAL_BALLOON, 2 ); }
-				else { GraphicsEx.DrawStringEx( g, KairoText.LT( "次回は" ), 76, TYPE_SELIAL_BALLOON, 1 ); }
+				if ( bririlin.unity.util.Language.English() ) { GraphicsEx.DrawStringEx( g, KairoText.LT( "次回は" ), 118, 42, 2 ); }
+				else { GraphicsEx.DrawStringEx( g, KairoText.LT( "次回は" ), 76, 42, 1 ); }
 
 				g.SetColor( 22, 110, 255 );
-				GraphicsEx.DrawAnchorString( g, KairoText.LT( "<0>話", winCom_.serialNum_ + 1 ), TYPE_CIRCULATION, TYPE_PROBLEM_TRANS, 4 );
-				GraphicsEx.DrawStringEx( g, KairoText.LT( "｢" ), 77, TYPE_PROBLEM_TRANS, 1 );
-				GraphicsEx.DrawStringEx( g, KairoText.LT( "｣" ), 161, TYPE_PROBLEM_TRANS, 1 );
+				GraphicsEx.DrawAnchorString( g, KairoText.LT( "<0>話", winCom_.serialNum_ + 1 ), 65, 68, 4 );
+				GraphicsEx.DrawStringEx( g, KairoText.LT( "｢" ), 77, 68, 1 );
+				GraphicsEx.DrawStringEx( g, KairoText.LT( "｣" ), 161, 68, 1 );
 
 				g.SetColor( GraphicsEx.DEFAULT_COLOR_BLACK );
 
@@ -356,12 +356,12 @@ namespace resource {
 				KnowEffect ke = ap_.knowEffect_[index];
 				type = ke.effectType_;
 
-				GraphicsEx.DrawAnchorString( g, ke.name_, 77, TYPE_PROBLEM_TRANS, 90, 0, GraphicsEx.ANCHOR_WIDTH_CENTER );
+				GraphicsEx.DrawAnchorString( g, ke.name_, 77, 68, 90, 0, GraphicsEx.ANCHOR_WIDTH_CENTER );
 
 				g.SetColor( GraphicsEx.DEFAULT_COLOR_BLACK );
 
 				if ( bririlin.unity.util.Language.English() ) { GraphicsEx.DrawStringEx( g, KairoText.LT( "になりそうです" ), 118, 112, 2 ); }
-				else { GraphicsEx.DrawStringEx( g, KairoText.LT( "になりそうです" ), TYPE_AUTO_DENIAL, 112, 1 ); }
+				else { GraphicsEx.DrawStringEx( g, KairoText.LT( "になりそうです" ), 60, 112, 1 ); }
 
 				AddTouchListEx( 2, 0, 0, 0, 0, 0, null );
 			}
@@ -372,12 +372,12 @@ namespace resource {
 
 			GraphicsEx.ClearClipEx( g );
 
-			GraphicsEx.SetClipEx( g, 12, 88, 24, TYPE_BIG_EVENT );
-			Human.DrawHuman( g, 0, ap_.player.headID_, ap_.player.bodyID_, CALL_MENU_NETRANK, 105 );
+			GraphicsEx.SetClipEx( g, 12, 88, 24, 27 );
+			Human.DrawHuman( g, 0, ap_.player.headID_, ap_.player.bodyID_, 16, 105 );
 			GraphicsEx.ClearClipEx( g );
 
 			if ( winExeNum_ == 1 && 89 <= knowEventAnim_ ) {
-				GraphicsEx.DrawImageEx( g, ap_.commonImg.GetImg( TYPE_REQUEST ), 12, 76 );
+				GraphicsEx.DrawImageEx( g, ap_.commonImg.GetImg( 37 ), 12, 76 );
 
 				int effectCharaMove = bririlin.unity.util.Language.English() ? 12 : 24;
 
@@ -444,14 +444,14 @@ namespace resource {
 
 			AppData.DrawWindow( g, -1, rankTitle_, w, h, 1, null, true, false );
 
-			AppData.DrawBox( g, 8, TYPE_SELIAL_BALLOON, 218, 164 );
+			AppData.DrawBox( g, 8, 42, 218, 164 );
 
 			g.SetColor( GraphicsEx.DEFAULT_COLOR_BLUE );
-			GraphicsEx.DrawStringEx( g, rankPoint_.name_, 17, TYPE_DEAD_LINE, 1 );
-			g.SetColor( 200, 100, TYPE_AUTO_DENIAL );
+			GraphicsEx.DrawStringEx( g, rankPoint_.name_, 17, 38, 1 );
+			g.SetColor( 200, 100, 60 );
 			Int64 point = rankPoint_.hightScore;
 			if ( point <= 0 ) { point = rankPoint_.ColHightScore(); }
-			GraphicsEx.DrawAnchorString( g, bririlin.unity.util.Language.LT( "<0>P", CanvasEx.CommaSeparate( point ) ), 148, TYPE_DEAD_LINE, TYPE_CIRCULATION, 0, 4 );
+			GraphicsEx.DrawAnchorString( g, bririlin.unity.util.Language.LT( "<0>P", CanvasEx.CommaSeparate( point ) ), 148, 38, 65, 0, 4 );
 
 			String[] keyWord = new string[] {
 				KairoText.LT( "ｸﾘｱﾎﾞｰﾅｽ"),
@@ -475,7 +475,7 @@ namespace resource {
 				max = 1;
 			}
 			int[] oldOffs = GraphicsEx.GetOffSetPos();
-			DrawVerticalScroll( g, DISP_SCROLL_BAR_X, TYPE_SELIAL_BALLOON, 3, 165, 196608, num, max );
+			DrawVerticalScroll( g, DISP_SCROLL_BAR_X, 42, 3, 165, 196608, num, max );
 			//--
 
 			long moneyRank = rankPoint_.moneyRank_;
@@ -519,29 +519,29 @@ namespace resource {
 			if ( scrollFocus_ + 3 == winFocus_[0] ) { focus = 3; }
 			if ( scrollFocus_ + 4 == winFocus_[0] ) { focus = 4; }
 			//--
-			int ow = TYPE_GROW_ASSI;
+			int ow = 32;
 
 			g.SetColor( 182, 233, 255 );
 
 			int cnt = 0;
 			for ( int i = scrollFocus_; i < scrollFocus_ + 5; i++ ) {
 				if ( i < val.Length ) {
-					g.SetColor( DISP_DIALOG_WITDH, DISP_DIALOG_WITDH, 255 );
-					GraphicsEx.FillRectEx( g, 10, TYPE_BRINGING + cnt * ow - CALL_MENU_PRIZE, 216, ow / 2 );
+					g.SetColor( 230, 230, 255 );
+					GraphicsEx.FillRectEx( g, 10, 58 + cnt * ow - 15, 216, ow / 2 );
 					g.SetColor( 255, 255, 255 );
-					GraphicsEx.FillRectEx( g, 10, TYPE_BRINGING + cnt * ow - CALL_MENU_PRIZE + ow / 2, 216, ow / 2 );
+					GraphicsEx.FillRectEx( g, 10, 58 + cnt * ow - 15 + ow / 2, 216, ow / 2 );
 					g.SetColor( GraphicsEx.DEFAULT_COLOR_BLUE );
-					GraphicsEx.DrawStringEx( g, keyWord[i], 17, TYPE_BRINGING + cnt * ow - 1, 1 );
-					GraphicsEx.DrawAnchorString( g, value[i], 110, TYPE_BRINGING + cnt * ow - 1, 92, 0, 4 );
-					GraphicsEx.DrawStringEx( g, KairoText.LT( "→" ), TYPE_FIRST_STAGE_THEME, 73 + cnt * ow - 1, 1 );
-					g.SetColor( 200, 100, TYPE_AUTO_DENIAL );
+					GraphicsEx.DrawStringEx( g, keyWord[i], 17, 58 + cnt * ow - 1, 1 );
+					GraphicsEx.DrawAnchorString( g, value[i], 110, 58 + cnt * ow - 1, 92, 0, 4 );
+					GraphicsEx.DrawStringEx( g, KairoText.LT( "→" ), 63, 73 + cnt * ow - 1, 1 );
+					g.SetColor( 200, 100, 60 );
 					GraphicsEx.DrawAnchorString( g, bririlin.unity.util.Language.LT( "<0>P", CanvasEx.CommaSeparate( val[i] ) ), 110, 74 + cnt * ow - 2 - 1, 92, 0, 4 );
-					AddTouchListEx( 11, 10, TYPE_BRINGING + cnt * ow - CALL_MENU_PRIZE, 215, ow / 2 - 1, 196608 | cnt, bririlin.unity.surface.TouchOption.Create().Margin( 0,0,0,0 ) );
+					AddTouchListEx( 11, 10, 58 + cnt * ow - 15, 215, ow / 2 - 1, 196608 | cnt, bririlin.unity.surface.TouchOption.Create().Margin( 0,0,0,0 ) );
 					cnt++;
 				}
 			}
 			g.SetColor( GraphicsEx.DEFAULT_CURSOR_COLOR );
-			GraphicsEx.DrawRectEx( g, 10, TYPE_BRINGING + focus * ow - CALL_MENU_PRIZE, 215, ow / 2 - 1 );
+			GraphicsEx.DrawRectEx( g, 10, 58 + focus * ow - 15, 215, ow / 2 - 1 );
 		}
 
 		//**************************************************
@@ -578,8 +578,8 @@ namespace resource {
 
 			g.SetColor( GraphicsEx.DEFAULT_COLOR_BLACK );
 			for ( int i = 0; i < s.Length; i++ ) {
-				GraphicsEx.DrawImageEx( g, ap_.commonImg.GetImg( TYPE_READ_ONE_RESULT ), 25, TYPE_REQUEST + i * 18, 0, i * CALL_MENU_PRIZE, CALL_MENU_PRIZE, CALL_MENU_PRIZE );
-				GraphicsEx.DrawStringEx( g, s[i], TYPE_SERIAL_EVENT, TYPE_RANKING + i * 18, 1 );
+				GraphicsEx.DrawImageEx( g, ap_.commonImg.GetImg( 39 ), 25, 37 + i * 18, 0, i * 15, 15, 15 );
+				GraphicsEx.DrawStringEx( g, s[i], 46, 49 + i * 18, 1 );
 			}
 
 			AddTouchListEx( 2, 0, 0, 0, 0, 0, null );

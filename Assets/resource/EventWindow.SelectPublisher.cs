@@ -26,13 +26,13 @@ namespace resource {
 					ap_.comSetting_[ap_.player.myRoad_].settingName[comic.setting_[0]] + "\t" + ap_.comTheme_[comic.setting_[1]].name + "\t" + ap_.comStage_[comic.setting_[2]].name);
 				g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
 				GraphicsEx.SetFontSize(g, GraphicsEx.DEFUALT_FONT_SIZE - 1);
-				g.DrawString2(titleStr, 120, TYPE_MOVE + GraphicsEx.GetOffSetPosY() + GraphicsEx.GetFontOffset(g), 2);
+				g.DrawString2(titleStr, 120, 40 + GraphicsEx.GetOffSetPosY() + GraphicsEx.GetFontOffset(g), 2);
 				GraphicsEx.SetFontSize(g, GraphicsEx.DEFUALT_FONT_SIZE);
-				GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(145), CALL_MENU_PRIZE, TYPE_SERIAL_EVENT);
+				GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(145), 15, 46);
 				g.SetColor(GraphicsEx.DEFAULT_COLOR_WHITE);
-				GraphicsEx.DrawStringEx(g, KairoText.LT("作品名"), 22, TYPE_RECIEVE_SERIAL, 1);
+				GraphicsEx.DrawStringEx(g, KairoText.LT("作品名"), 22, 62, 1);
 				g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
-				GraphicsEx.DrawAnchorString(g, comic.name_,TYPE_KNOW_EVENT_DEBUG, TYPE_RECIEVE_SERIAL, 150, 0, GraphicsEx.ANCHOR_WIDTH_CENTER);
+				GraphicsEx.DrawAnchorString(g, comic.name_,70, 62, 150, 0, GraphicsEx.ANCHOR_WIDTH_CENTER);
 
 				GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(146), 19, 71);
 				string[] paramName = Comic.paramNameStr;
@@ -40,21 +40,21 @@ namespace resource {
 				winBlinkCount_.BlinkCount();
 				for (int i = 0; i < comic.param_.Length - 1; i++) {
 					int posX = 113+ 001 + (i % 2) * (97 + 001 + 001);
-					int posY = 77 + (i / 2) * TYPE_TITLE;
-					AppData.DrawNumImage(g, ap_.commonImg.GetImg(01), "" + (comic.param_[i]/100), posX, posY + 10, 1, TYPE_COMIC_PARAM_INFO, 10, 12, 0, 4);
+					int posY = 77 + (i / 2) * 29;
+					AppData.DrawNumImage(g, ap_.commonImg.GetImg(01), "" + (comic.param_[i]/100), posX, posY + 10, 1, 54, 10, 12, 0, 4);
 					if (comic.createID_ != 1) {
 						if (ap_.player.comicMaxParam_[i] < comic.param_[i]) {
-							if(winBlinkCount_.GetFlag()) GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(014), posX-TYPE_DEAD_LINE, posY-5, 111, 147, TYPE_DEAD_LINE, 14);
+							if(winBlinkCount_.GetFlag()) GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(014), posX-38, posY-5, 111, 147, 38, 14);
 						}
 					}
 				}
-				GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(DISP_DIALOG_HEIGHT), 14, 138);
-				GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(7), TYPE_DEBUG_HUMAN_ANIME, DISP_DIALOG_HEIGHT, 1, TYPE_DELIVERY, 182, TYPE_SELIAL_BALLOON);
+				GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(132), 14, 138);
+				GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(7), 26, 132, 1, 66, 182, 42);
 
 				if (Language.English()) {
-					textLays_[0].Draw(g, TYPE_PARAM_UP + GraphicsEx.getDrawOffsetPosX(), 136 + GraphicsEx.getDrawOffsetPosY());
+					textLays_[0].Draw(g, 34 + GraphicsEx.getDrawOffsetPosX(), 136 + GraphicsEx.getDrawOffsetPosY());
 				} else {
-					writingCompWord_.DrawString(g, TYPE_NEXT_SERIAL, 147, 1);
+					writingCompWord_.DrawString(g, 41, 147, 1);
 				}
 
 				objects.Human player = ap_.GetPlayerHuman();
@@ -63,10 +63,10 @@ namespace resource {
 				GraphicsEx.ClearClipEx(g);
 				string[] softLabelWord = { KairoText.LT("作品名変更"), KairoText.LT("次へ")};
 				for(int i=0; i<softLabelWord.Length ; i++) {
-					DrawGeneralBottom(g, TYPE_PLAN + 95 * i, height - 17, softLabelWord[i],false);
-					int paddingX = (GROW_UP_COUNT_MAX - g.GetFont().StringWidth(softLabelWord[i]))/2;
+					DrawGeneralBottom(g, 30 + 95 * i, height - 17, softLabelWord[i],false);
+					int paddingX = (80 - g.GetFont().StringWidth(softLabelWord[i]))/2;
 					int paddingY = (24 - GraphicsEx.GetFontOffset(g)) / 2;
-					AddTouchListEx(3,TYPE_PLAN + 130 * i - paddingX, height-17 - paddingY + 3 , GROW_UP_COUNT_MAX, CALL_MENU_NETRANK, 0x130000 | i, null);
+					AddTouchListEx(3,30 + 130 * i - paddingX, height-17 - paddingY + 3 , 80, 16, 0x130000 | i, null);
 				}
 			}
 			if (winExeNum_ == 3) {	// ストックか持ち込みか応募か
@@ -80,13 +80,13 @@ namespace resource {
 				for (int i = 0; i < typeWord.Length; i++) {
 					int n = (i == winFocus_[0]) ? 0 : 1;
 					if (yousei) {	// 依頼を受けてたら！
-						GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(188), 20, CALL_MENU_NETRANK + requestIcon_.GetPassCount() % 2);
+						GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(188), 20, 16 + requestIcon_.GetPassCount() % 2);
 					}
-					GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(129), CALL_MENU_PRIZE + TYPE_GO_OUT_HOME_DEBUG * i, TYPE_TITLE, TYPE_GENERAL_REPORT * n +0, 0, TYPE_GENERAL_REPORT, TYPE_GENERAL_REPORT);
-					GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(128), CALL_MENU_PRIZE + TYPE_GO_OUT_HOME_DEBUG * i + 14, TYPE_FAN_LIST, TYPE_GROW_ASSI * i + 0, 0, TYPE_GROW_ASSI, TYPE_GROW_ASSI);
+					GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(129), 15 + 69 * i, 29, 64 * n +0, 0, 64, 64);
+					GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(128), 15 + 69 * i + 14, 35, 32 * i + 0, 0, 32, 32);
 					g.SetColor(mySystem.ui.GraphicsEx.DEFAULT_COLOR_BLACK);
-					GraphicsEx.DrawAnchorString(g, typeWord[i], CALL_MENU_PRIZE + TYPE_GO_OUT_HOME_DEBUG * i, 87, TYPE_GENERAL_REPORT, 0, GraphicsEx.ANCHOR_WIDTH_CENTER);
-					AddTouchListEx(10,CALL_MENU_PRIZE + TYPE_GO_OUT_HOME_DEBUG * i, TYPE_TITLE, TYPE_GENERAL_REPORT, TYPE_GENERAL_REPORT, 0x030000 |i ,TouchOption.Create().Margin(0,0,0,0));
+					GraphicsEx.DrawAnchorString(g, typeWord[i], 15 + 69 * i, 87, 64, 0, GraphicsEx.ANCHOR_WIDTH_CENTER);
+					AddTouchListEx(10,15 + 69 * i, 29, 64, 64, 0x030000 |i ,TouchOption.Create().Margin(0,0,0,0));
 				}
 				if(Language.English()) GraphicsEx.SetFontSize(g, GraphicsEx.DEFUALT_FONT_SIZE);
 				// ストック数確認
@@ -101,16 +101,16 @@ namespace resource {
 					if(ap_.player.requestState_[ap_.player.requestIndex_] == 1 || ap_.player.requestState_[ap_.player.requestIndex_] == 2) {
 						script.Publisher pub = (ap_.publishData_[ap_.player.myRoad_])[ap_.player.requestIndex_];
 						g.SetColor(255, 0, 0);
-						GraphicsEx.DrawAnchorString(g,  KairoText.LT("<0>依頼のｽﾄｯｸ作品がありません", pub.name), width / 2, height - CALL_MENU_NETRANK, 2);
+						GraphicsEx.DrawAnchorString(g,  KairoText.LT("<0>依頼のｽﾄｯｸ作品がありません", pub.name), width / 2, height - 16, 2);
 					} else {
 						g.SetColor(22, 110, 255);
-						GraphicsEx.DrawStringEx(g, KairoText.LT("ｽﾄｯｸ原稿数"), TYPE_AUTO_DENIAL, 116, 1);
+						GraphicsEx.DrawStringEx(g, KairoText.LT("ｽﾄｯｸ原稿数"), 60, 116, 1);
 						g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
 						GraphicsEx.DrawAnchorString(g, KairoText.LT("", stockCount), 161, 116,4);
 					}
 				} else {
 					g.SetColor(22, 110, 255);
-					GraphicsEx.DrawStringEx(g, KairoText.LT("ｽﾄｯｸ原稿数"), TYPE_AUTO_DENIAL, 116, 1);
+					GraphicsEx.DrawStringEx(g, KairoText.LT("ｽﾄｯｸ原稿数"), 60, 116, 1);
 					g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
 					GraphicsEx.DrawAnchorString(g, KairoText.LT("",stockCount), 161, 116,4);
 				}
@@ -126,15 +126,15 @@ namespace resource {
 					int width = DISP_DIALOG_WITDH;
 					int height = DISP_DIALOG_HEIGHT;
 					AppData.DrawWindow(g, 0, KairoText.LT("原稿を投稿"), width, height, 1, null, true, false);
-					GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(025), 18, TYPE_USE_ITEM, 0, 0, TYPE_BRINGING, TYPE_BRINGING);
-					GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(118), TYPE_MOVE, TYPE_KNOW_EVENT_DEBUG);
+					GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(025), 18, 33, 0, 0, 58, 58);
+					GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(118), 40, 70);
 					g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
-					GraphicsEx.DrawStringEx(g, "" + ap_.player.name_, TYPE_FIND_ASSI, 105, 2);
-					ap_.publishData_[ap_.player.myRoad_][writingCompPublishIndex_].Draw(g, 148, TYPE_USE_ITEM);
+					GraphicsEx.DrawStringEx(g, "" + ap_.player.name_, 47, 105, 2);
+					ap_.publishData_[ap_.player.myRoad_][writingCompPublishIndex_].Draw(g, 148, 33);
 					g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
 					GraphicsEx.DrawStringEx(g, "" + ap_.publishData_[ap_.player.myRoad_][writingCompPublishIndex_].name, 177, 105, 2);
-					GraphicsEx.SetClipEx(g, TYPE_DEBUG_HUMAN_ANIME, TYPE_GROW_ASSI, 151, TYPE_RECIEVE_SERIAL);
-					GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(13), writingCompFlyingPos_, TYPE_EVALUATION);
+					GraphicsEx.SetClipEx(g, 26, 32, 151, 62);
+					GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(13), writingCompFlyingPos_, 59);
 					GraphicsEx.ClearClipEx(g);
 					if (writingCompFlyingPos_ - 200 < 4 && writingCompFlyingPos_ - 200 >= 0) {
 						// まんが飛ぶ音
@@ -143,7 +143,7 @@ namespace resource {
 					if (writingCompFlyingPos_ > 200) {
 						int cnt = (writingCompFlyingPos_ - 200) / 10;
 						if (cnt < 4) {
-							GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(119), 154, TYPE_RANKING, TYPE_WINNING * cnt, 0, TYPE_WINNING, TYPE_WINNING);
+							GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(119), 154, 49, 48 * cnt, 0, 48, 48);
 						}
 					}
 				} else {
@@ -217,15 +217,15 @@ namespace resource {
 			}
 			AppData.DrawWindow(g, -1, title + "　" + (winFocus_[0] + 1) + "/" + openPublisherList_.Size(), width, height, 1, null, true, false);
 			AppData.DrawMoveArrow(g, 1, 2, 20, 5, DISP_PAGE_ARRORW_SPACE);
-			AddTouchListEx(1,0,0,120, TYPE_WINNING, 0x010010, TouchOption.Create(4).Margin(0,0,0,0));
-			AddTouchListEx(1,120,0, 120, TYPE_WINNING, 0x010012, TouchOption.Create(4).Margin(0,0,0,0));
-			AppData.DrawBox(g, 8, TYPE_SALE_COMIC, 218, 139);
-			DrawVerticalScroll(g, DISP_SCROLL_BAR_X, TYPE_SALE_COMIC, 3, 140, 0x100000, 2, 1);
+			AddTouchListEx(1,0,0,120, 48, 0x010010, TouchOption.Create(4).Margin(0,0,0,0));
+			AddTouchListEx(1,120,0, 120, 48, 0x010012, TouchOption.Create(4).Margin(0,0,0,0));
+			AppData.DrawBox(g, 8, 43, 218, 139);
+			DrawVerticalScroll(g, DISP_SCROLL_BAR_X, 43, 3, 140, 0x100000, 2, 1);
 			if (winFocus_[1] == 0) {
-				GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(135), 8, TYPE_EXE_PLAN);
+				GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(135), 8, 44);
 				script.Publisher pub = (script.Publisher)openPublisherList_.ElementAt(winFocus_[0]);
 				g.SetColor(mySystem.ui.GraphicsEx.DEFAULT_COLOR_BLACK);
-				GraphicsEx.DrawAnchorString(g, pub.name, 0, TYPE_DEAD_LINE, width, 0, GraphicsEx.ANCHOR_WIDTH_CENTER);
+				GraphicsEx.DrawAnchorString(g, pub.name, 0, 38, width, 0, GraphicsEx.ANCHOR_WIDTH_CENTER);
 				bool flag = true;
 				for (int i = 0; i < pub.getTrophyFlag_.Length; i++) {
 					if (pub.getTrophyFlag_[i] == 1) {
@@ -233,26 +233,26 @@ namespace resource {
 					}
 				}
 				g.SetColor(GraphicsEx.DEFAULT_COLOR_BLUE);
-				GraphicsEx.DrawStringEx(g, KairoText.LT("親密度"), TYPE_AUTO_DENIAL, TYPE_FIRST_STAGE_THEME, 1);
+				GraphicsEx.DrawStringEx(g, KairoText.LT("親密度"), 60, 63, 1);
 				g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
 				if (pub.confidence_ != 0) {
 					for (int i = 0; i < 5; i++) {
-						GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(7), 103 + i * 14, TYPE_RANKING, 18, 150, 13, 13);
+						GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(7), 103 + i * 14, 49, 18, 150, 13, 13);
 					}
 					if (pub.noRequestModeFlag_ == 1) {
 						for (int i = 0; i < pub.confidence_; i++) {
-							GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(7), 103 + i * 14, TYPE_RANKING, 4, 150, 13, 13);
+							GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(7), 103 + i * 14, 49, 4, 150, 13, 13);
 						}
 					}
 				} else {
 					g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
-					GraphicsEx.DrawStringEx(g, KairoText.LT("なし"), 113, TYPE_FIRST_STAGE_THEME, 1);
+					GraphicsEx.DrawStringEx(g, KairoText.LT("なし"), 113, 63, 1);
 				}
 				if (flag) {
 					if (Language.English()) {
-						GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(7), 83, 73, TYPE_USE_ITEM, 151, 13, 11);
+						GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(7), 83, 73, 33, 151, 13, 11);
 					} else {
-						GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(7), 112, 86, TYPE_USE_ITEM, 151, 13, 11);
+						GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(7), 112, 86, 33, 151, 13, 11);
 					}
 				}
 				pub.Draw(g, 14, 71);
@@ -270,34 +270,34 @@ namespace resource {
 				if (strArr.Length > 0) {
 					int dposx = 120 - g.GetFont().StringWidth(strArr[0]) / 2 -2;
 					for (int i = 0; i < strArr.Length; i++) {
-						GraphicsEx.DrawStringEx(g, strArr[i], dposx, 152 + i * CALL_MENU_NETRANK, 1);
+						GraphicsEx.DrawStringEx(g, strArr[i], dposx, 152 + i * 16, 1);
 					}
 				}
 				if(selectPubMode_ == 0) {
 					DrawWindowBottom(g, width, height - 14, KairoText.LT("決定"), true, -1, -1, -1);
 				} else { 
 					int offsetX = 0;
-					g.SetColor(Graphics.GetColorOfRGB(72, 128, DISP_PAGE_ARRORW_SPACE));
-					GraphicsEx.DrawRectEx(g, offsetX + 8, height - TYPE_GROW_ASSI, 104, 24);
+					g.SetColor(Graphics.GetColorOfRGB(72, 128, 186));
+					GraphicsEx.DrawRectEx(g, offsetX + 8, height - 32, 104, 24);
 					g.SetColor(Graphics.GetColorOfRGB(160, 192, 255));
-					GraphicsEx.FillRectEx(g, offsetX + 8+1, height - TYPE_GROW_ASSI+1, 103, 23);
+					GraphicsEx.FillRectEx(g, offsetX + 8+1, height - 32+1, 103, 23);
 					g.SetColor(Graphics.GetColorOfRGB(192, 212, 255));
-					GraphicsEx.FillRectEx(g, offsetX + 8+1+TYPE_GET_STATE, height - TYPE_GROW_ASSI+2, TYPE_GET_EXP, 21);
-					GraphicsEx.DrawStringBoldEx(g, KairoText.LT("読切"), offsetX + 8+10, height - TYPE_GROW_ASSI+2+CALL_MENU_NETRANK, GraphicsEx.DEFAULT_COLOR_WHITE,GraphicsEx.DEFAULT_COLOR_BLACK, 1);
-					GraphicsEx.DrawStringBoldEx(g, pub.readOneAutoDenial_ == 0 ? KairoText.LT("拒否") : KairoText.LT("手動"), offsetX + 8+10 + TYPE_AWARD_RACE, height - TYPE_GROW_ASSI+2+CALL_MENU_NETRANK,
+					GraphicsEx.FillRectEx(g, offsetX + 8+1+50, height - 32+2, 51, 21);
+					GraphicsEx.DrawStringBoldEx(g, KairoText.LT("読切"), offsetX + 8+10, height - 32+2+16, GraphicsEx.DEFAULT_COLOR_WHITE,GraphicsEx.DEFAULT_COLOR_BLACK, 1);
+					GraphicsEx.DrawStringBoldEx(g, pub.readOneAutoDenial_ == 0 ? KairoText.LT("拒否") : KairoText.LT("手動"), offsetX + 8+10 + 67, height - 32+2+16,
 						pub.readOneAutoDenial_ == 0 ? GraphicsEx.DEFAULT_COLOR_RED : GraphicsEx.DEFAULT_COLOR_BLACK, GraphicsEx.DEFAULT_COLOR_WHITE, 2);
-					AddTouchListEx(4,offsetX + 8, height - TYPE_GROW_ASSI, 104, 24 ,25, TouchOption.Create().Margin(5,5,5,5));
+					AddTouchListEx(4,offsetX + 8, height - 32, 104, 24 ,25, TouchOption.Create().Margin(5,5,5,5));
 					offsetX += 115;
-					g.SetColor(Graphics.GetColorOfRGB(72, 128, DISP_PAGE_ARRORW_SPACE));
-					GraphicsEx.DrawRectEx(g, offsetX + 8, height - TYPE_GROW_ASSI, 104, 24);
+					g.SetColor(Graphics.GetColorOfRGB(72, 128, 186));
+					GraphicsEx.DrawRectEx(g, offsetX + 8, height - 32, 104, 24);
 					g.SetColor(Graphics.GetColorOfRGB(160, 192, 255));
-					GraphicsEx.FillRectEx(g, offsetX + 8 + 1, height - TYPE_GROW_ASSI + 1, 103, 23);
+					GraphicsEx.FillRectEx(g, offsetX + 8 + 1, height - 32 + 1, 103, 23);
 					g.SetColor(Graphics.GetColorOfRGB(192, 212, 255));
-					GraphicsEx.FillRectEx(g, offsetX + 8 + 1 + TYPE_GET_STATE, height - TYPE_GROW_ASSI + 2, TYPE_GET_EXP, 21);
-					GraphicsEx.DrawStringBoldEx(g, KairoText.LT("連載"), offsetX + 8 + 10, height - TYPE_GROW_ASSI + 2 + CALL_MENU_NETRANK, GraphicsEx.DEFAULT_COLOR_WHITE, GraphicsEx.DEFAULT_COLOR_BLACK, 1);
-					GraphicsEx.DrawStringBoldEx(g, pub.serialAutoDenial_ == 0 ? KairoText.LT("拒否") : KairoText.LT("手動"), offsetX + 8 + 10 + TYPE_AWARD_RACE, height - TYPE_GROW_ASSI + 2 + CALL_MENU_NETRANK,
+					GraphicsEx.FillRectEx(g, offsetX + 8 + 1 + 50, height - 32 + 2, 51, 21);
+					GraphicsEx.DrawStringBoldEx(g, KairoText.LT("連載"), offsetX + 8 + 10, height - 32 + 2 + 16, GraphicsEx.DEFAULT_COLOR_WHITE, GraphicsEx.DEFAULT_COLOR_BLACK, 1);
+					GraphicsEx.DrawStringBoldEx(g, pub.serialAutoDenial_ == 0 ? KairoText.LT("拒否") : KairoText.LT("手動"), offsetX + 8 + 10 + 67, height - 32 + 2 + 16,
 						pub.serialAutoDenial_ == 0 ? GraphicsEx.DEFAULT_COLOR_RED : GraphicsEx.DEFAULT_COLOR_BLACK, GraphicsEx.DEFAULT_COLOR_WHITE, 2);
-					AddTouchListEx(4, offsetX + 8, height - TYPE_GROW_ASSI, 104, 24,TYPE_DEBUG_HUMAN_ANIME, TouchOption.Create().Margin(5,5,5,5));
+					AddTouchListEx(4, offsetX + 8, height - 32, 104, 24,26, TouchOption.Create().Margin(5,5,5,5));
 				}
 			}
 			if (winFocus_[1] == 1) {
@@ -313,7 +313,7 @@ namespace resource {
 			if (eventWin.ap_.player.stateList[11] < 2) {
 				eventWin.growUpRoom_ = new objects.Room(19, 0, 0);
 			} else {
-				eventWin.growUpRoom_ = new objects.Room(CALL_MENU_PRIZE, 0, 0);
+				eventWin.growUpRoom_ = new objects.Room(15, 0, 0);
 			}
 			eventWin.growSuperUp_ = superUp;
 			eventWin.growUpBalloonType_ = objects.ObjectBase.BALLOON.GANBARUZO;
@@ -415,12 +415,12 @@ namespace resource {
 			}
 			objects.ObjectBase[] objArr = new objects.ObjectBase[6];
 			int bowSpeed = 1;
-			objArr[0] = objects.ObjectBase.CreateGrowStar(TYPE_DEAD_LINE, TYPE_PLAY_POINT, -bowSpeed, -bowSpeed, 3);
-			objArr[1] = objects.ObjectBase.CreateGrowStar(TYPE_RECIEVE_SERIAL, TYPE_COMIC_PARAM_INFO, bowSpeed, -bowSpeed, 3);
-			objArr[2] = objects.ObjectBase.CreateGrowStar(TYPE_PROBLEM_TRANS, TYPE_GENERAL_REPORT, bowSpeed, 0, 3);
-			objArr[3] = objects.ObjectBase.CreateGrowStar(TYPE_FIRST_STAGE_THEME, 81, bowSpeed, bowSpeed, 3);
-			objArr[4] = objects.ObjectBase.CreateGrowStar(TYPE_SALE_COMIC, 86, -bowSpeed, bowSpeed, 3);
-			objArr[5] = objects.ObjectBase.CreateGrowStar(TYPE_FAN_LIST, TYPE_AWARD_RACE, -bowSpeed, 0, 3);
+			objArr[0] = objects.ObjectBase.CreateGrowStar(38, 53, -bowSpeed, -bowSpeed, 3);
+			objArr[1] = objects.ObjectBase.CreateGrowStar(62, 54, bowSpeed, -bowSpeed, 3);
+			objArr[2] = objects.ObjectBase.CreateGrowStar(68, 64, bowSpeed, 0, 3);
+			objArr[3] = objects.ObjectBase.CreateGrowStar(63, 81, bowSpeed, bowSpeed, 3);
+			objArr[4] = objects.ObjectBase.CreateGrowStar(43, 86, -bowSpeed, bowSpeed, 3);
+			objArr[5] = objects.ObjectBase.CreateGrowStar(35, 67, -bowSpeed, 0, 3);
 			eventWin.growUpStar_ = new java.util.Vector();
 			for (int i = 0; i < objArr.Length; i++) {
 				eventWin.growUpStar_.AddElement(objArr[i]);

@@ -246,17 +246,17 @@ namespace resource
                     witdh = 0;
                 }
                 int statuse = witdh;
-                GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(131), windowWitdh / 2 - 90, TYPE_FANLETTER_EVENT, 0, TYPE_MOVE * statuse, 180, TYPE_MOVE);
+                GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(131), windowWitdh / 2 - 90, 56, 0, 40 * statuse, 180, 40);
                 g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
-                GraphicsEx.DrawAnchorString(g, KairoText.LT("新しい漫画家を作成"), windowWitdh / 2, GROW_UP_COUNT_MAX, 2);
+                GraphicsEx.DrawAnchorString(g, KairoText.LT("新しい漫画家を作成"), windowWitdh / 2, 80, 2);
                 if (nextGameSelect_ == 0) {
-                    AppData.DrawFingerSelectArrow(g, 2, true, 184, TYPE_KNOW_EVENT_DEBUG);
+                    AppData.DrawFingerSelectArrow(g, 2, true, 184, 70);
                 }
-                AddTouchListEx(3, windowWitdh / 2 - 90, TYPE_FANLETTER_EVENT, 180, TYPE_MOVE, 786432, null);
+                AddTouchListEx(3, windowWitdh / 2 - 90, 56, 180, 40, 786432, null);
                 g.SetColor(156, 224, 169);
-                GraphicsEx.DrawRectEx(g, TYPE_TITLE, 125, 182, 77);
+                GraphicsEx.DrawRectEx(g, 29, 125, 182, 77);
                 g.SetColor(255, 255, 255);
-                GraphicsEx.FillRectEx(g, TYPE_PLAN, 126, 180, 75);
+                GraphicsEx.FillRectEx(g, 30, 126, 180, 75);
                 bool existsGameMode = false;
                 for (int gm = 0; gm < ap_.systemGameModeClearFlag_.Length; gm++) {
                     if (ap_.systemGameModeClearFlag_[gm] == 0) {
@@ -268,18 +268,18 @@ namespace resource
                     GraphicsEx.DrawAnchorString(g, KairoText.LT("既存の漫画家を使用"), windowWitdh / 2, 142, 2);
                 } else {
                     if (nextGameSelect_ == 1) {
-                        AppData.DrawCurSor(g, TYPE_PARAM_UP, 128, 177, 71, true, 2);
+                        AppData.DrawCurSor(g, 34, 128, 177, 71, true, 2);
                     }
-                    AddTouchListEx(3, TYPE_TITLE, 126, 180, 75, 786433, null);
+                    AddTouchListEx(3, 29, 126, 180, 75, 786433, null);
                     g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
-                    GraphicsEx.DrawStringEx(g, KairoText.LT("既存の漫画家を使用"), TYPE_BRINGING, 142, 1);
+                    GraphicsEx.DrawStringEx(g, KairoText.LT("既存の漫画家を使用"), 58, 142, 1);
                     g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
                     if (Language.English()) {
-                        GraphicsEx.DrawAnchorString(g, ap_.nextGamePlayerName_ + " " + ap_.nextGamePlayerFamilyName_, TYPE_TROPHY, 170, 120, 12, GraphicsEx.ANCHOR_WIDTH_CENTER);
+                        GraphicsEx.DrawAnchorString(g, ap_.nextGamePlayerName_ + " " + ap_.nextGamePlayerFamilyName_, 36, 170, 120, 12, GraphicsEx.ANCHOR_WIDTH_CENTER);
                     } else {
-                        GraphicsEx.DrawAnchorString(g, ap_.nextGamePlayerFamilyName_ + ap_.nextGamePlayerName_, TYPE_TROPHY, 170, 120, 12, GraphicsEx.ANCHOR_WIDTH_CENTER);
+                        GraphicsEx.DrawAnchorString(g, ap_.nextGamePlayerFamilyName_ + ap_.nextGamePlayerName_, 36, 170, 120, 12, GraphicsEx.ANCHOR_WIDTH_CENTER);
                     }
-                    GraphicsEx.DrawStringEx(g, KairoText.LT("<0>性  20歳", Player.genderStr[ap_.nextGamePlayerGender_]), TYPE_CIRCULATION, DISP_PAGE_ARRORW_SPACE, 1);
+                    GraphicsEx.DrawStringEx(g, KairoText.LT("<0>性  20歳", Player.genderStr[ap_.nextGamePlayerGender_]), 65, 186, 1);
                     Human.DrawHuman(g, 2, Human.exHeadImgID[ap_.nextGamePlayerGender_][ap_.nextGamePlayerHeadID_],
                         Human.exBodyImgID[ap_.nextGamePlayerGender_][ap_.nextGamePlayerBodyID_], 153, 166);
                 }
@@ -309,60 +309,60 @@ namespace resource
                 }
                 for (int i = 0; i < itemshead.Length; i++) {
                     g.SetColor(Graphics.GetColorOfRGB(134, 164, 255));
-                    GraphicsEx.FillRectEx(g, 6, 76 + i * TYPE_DEBUG_HUMAN_ANIME, TYPE_FANLETTER_EVENT, TYPE_DEBUG_HUMAN_ANIME);
+                    GraphicsEx.FillRectEx(g, 6, 76 + i * 26, 56, 26);
                     g.SetColor(Graphics.GetColorOfRGB(128, 128, 128));
-                    GraphicsEx.DrawRectEx(g, 6, 76 + i * TYPE_DEBUG_HUMAN_ANIME, 205, TYPE_DEBUG_HUMAN_ANIME);
+                    GraphicsEx.DrawRectEx(g, 6, 76 + i * 26, 205, 26);
                     g.SetColor(GraphicsEx.DEFAULT_COLOR_BLUE);
-                    GraphicsEx.DrawAnchorString(g, itemshead[i], TYPE_PARAM_UP, 94 + i * TYPE_DEBUG_HUMAN_ANIME, 2);
+                    GraphicsEx.DrawAnchorString(g, itemshead[i], 34, 94 + i * 26, 2);
                 }
                 int posx = 144;
-                int posx2 = TYPE_GENERAL_REPORT;
+                int posx2 = 64;
                 if (Language.English()) {
-                    posx = TYPE_GENERAL_REPORT;
+                    posx = 64;
                     posx2 = 144;
                 }
                 if (winFocus_[0] != 0) {
-                    AddTouchListEx(3, TYPE_GENERAL_REPORT, 76, 160, TYPE_DEBUG_HUMAN_ANIME, 196608, TouchOption.Create(5).Margin(0, 0, 1, 1));
+                    AddTouchListEx(3, 64, 76, 160, 26, 196608, TouchOption.Create(5).Margin(0, 0, 1, 1));
                 }
                 if (winFocus_[0] != 1) {
-                    AddTouchListEx(3, posx2, 102, GROW_UP_COUNT_MAX, TYPE_DEBUG_HUMAN_ANIME, 196609, TouchOption.Create(5).Margin(0, 0, 1, 1));
+                    AddTouchListEx(3, posx2, 102, 80, 26, 196609, TouchOption.Create(5).Margin(0, 0, 1, 1));
                 }
                 if (winFocus_[0] != 2) {
-                    AddTouchListEx(3, posx, 102, GROW_UP_COUNT_MAX, TYPE_DEBUG_HUMAN_ANIME, 196610, TouchOption.Create(5).Margin(0, 0, 1, 1));
+                    AddTouchListEx(3, posx, 102, 80, 26, 196610, TouchOption.Create(5).Margin(0, 0, 1, 1));
                 }
                 if (winFocus_[0] != 3) {
-                    AddTouchListEx(3, TYPE_GENERAL_REPORT, 128, GROW_UP_COUNT_MAX, TYPE_DEBUG_HUMAN_ANIME, 196611, TouchOption.Create(5).Margin(0, 0, 1, 1));
+                    AddTouchListEx(3, 64, 128, 80, 26, 196611, TouchOption.Create(5).Margin(0, 0, 1, 1));
                 }
                 if (winFocus_[0] != 4) {
-                    AddTouchListEx(3, 144, 128, GROW_UP_COUNT_MAX, TYPE_DEBUG_HUMAN_ANIME, 196612, TouchOption.Create(5).Margin(0, 0, 1, 1));
+                    AddTouchListEx(3, 144, 128, 80, 26, 196612, TouchOption.Create(5).Margin(0, 0, 1, 1));
                 }
                 if (winFocus_[0] != 5) {
-                    AddTouchListEx(3, TYPE_GENERAL_REPORT, 154, 160, TYPE_DEBUG_HUMAN_ANIME, 196613, TouchOption.Create(5).Margin(0, 0, 1, 1));
+                    AddTouchListEx(3, 64, 154, 160, 26, 196613, TouchOption.Create(5).Margin(0, 0, 1, 1));
                 }
                 g.SetColor(GraphicsEx.DEFAULT_CURSOR_COLOR);
                 AppData.DrawMoveArrow(g, 1, 2, 84, 86, 86);
-                AddTouchListEx(18, TYPE_GENERAL_REPORT, 76, GROW_UP_COUNT_MAX, TYPE_DEBUG_HUMAN_ANIME, CALL_MENU_NETRANK, null);
-                AddTouchListEx(18, 144, 76, GROW_UP_COUNT_MAX, TYPE_DEBUG_HUMAN_ANIME, 18, null);
+                AddTouchListEx(18, 64, 76, 80, 26, 16, null);
+                AddTouchListEx(18, 144, 76, 80, 26, 18, null);
                 if (titleMode_ != 1) {
-                    AddTouchListEx(4, posx2, 102, GROW_UP_COUNT_MAX, TYPE_DEBUG_HUMAN_ANIME, 65556, null);
+                    AddTouchListEx(4, posx2, 102, 80, 26, 65556, null);
                 }
-                AddTouchListEx(4, posx, 102, GROW_UP_COUNT_MAX, TYPE_DEBUG_HUMAN_ANIME, 65556, null);
+                AddTouchListEx(4, posx, 102, 80, 26, 65556, null);
                 if (titleMode_ != 1) {
-                    AppData.DrawMoveArrow(g, 1, 2, TYPE_GO_OUT_HOME_DEBUG, 138, TYPE_GET_STATE);
-                    AddTouchListEx(18, TYPE_GENERAL_REPORT, 128, TYPE_MOVE, TYPE_DEBUG_HUMAN_ANIME, CALL_MENU_NETRANK, null);
-                    AddTouchListEx(18, 104, 128, TYPE_MOVE, TYPE_DEBUG_HUMAN_ANIME, 18, null);
+                    AppData.DrawMoveArrow(g, 1, 2, 69, 138, 50);
+                    AddTouchListEx(18, 64, 128, 40, 26, 16, null);
+                    AddTouchListEx(18, 104, 128, 40, 26, 18, null);
                 }
                 if (titleMode_ != 1) {
-                    AppData.DrawMoveArrow(g, 1, 2, 140, 138, TYPE_GET_STATE);
-                    AddTouchListEx(18, 144, 128, TYPE_MOVE, TYPE_DEBUG_HUMAN_ANIME, CALL_MENU_NETRANK, null);
-                    AddTouchListEx(18, 184, 128, TYPE_MOVE, TYPE_DEBUG_HUMAN_ANIME, 18, null);
+                    AppData.DrawMoveArrow(g, 1, 2, 140, 138, 50);
+                    AddTouchListEx(18, 144, 128, 40, 26, 16, null);
+                    AddTouchListEx(18, 184, 128, 40, 26, 18, null);
                 }
                 AppData.DrawMoveArrow(g, 1, 2, 84, 164, 86);
-                AddTouchListEx(18, TYPE_GENERAL_REPORT, 154, GROW_UP_COUNT_MAX, TYPE_DEBUG_HUMAN_ANIME, CALL_MENU_NETRANK, null);
-                AddTouchListEx(18, 144, 154, GROW_UP_COUNT_MAX, TYPE_DEBUG_HUMAN_ANIME, 18, null);
+                AddTouchListEx(18, 64, 154, 80, 26, 16, null);
+                AddTouchListEx(18, 144, 154, 80, 26, 18, null);
                 g.SetColor(GraphicsEx.DEFAULT_CURSOR_COLOR);
                 if (winFocus_[0] == 0) {
-                    GraphicsEx.FillRectEx(g, 99, 82, TYPE_AUTO_DENIAL, 14);
+                    GraphicsEx.FillRectEx(g, 99, 82, 60, 14);
                 }
                 g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
                 if (titleMode_ == 0) {
@@ -372,22 +372,22 @@ namespace resource
                 }
                 g.SetColor(GraphicsEx.DEFAULT_CURSOR_COLOR);
                 if (winFocus_[0] == 1) {
-                    GraphicsEx.FillRectEx(g, posx2 + TYPE_FAN_LIST - TYPE_PLAN, 108, TYPE_AUTO_DENIAL, 14);
+                    GraphicsEx.FillRectEx(g, posx2 + 35 - 30, 108, 60, 14);
                 }
                 g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
                 if (titleMode_ != 0) {
                     g.SetColor(GraphicsEx.DEFAULT_COLOR_GRAY);
                 }
-                GraphicsEx.DrawAnchorString(g, newGameFamilyName_, posx2 + TYPE_FAN_LIST, 120, 2);
+                GraphicsEx.DrawAnchorString(g, newGameFamilyName_, posx2 + 35, 120, 2);
                 g.SetColor(GraphicsEx.DEFAULT_CURSOR_COLOR);
                 if (winFocus_[0] == 2) {
-                    GraphicsEx.FillRectEx(g, posx + TYPE_FAN_LIST - TYPE_PLAN, 108, TYPE_AUTO_DENIAL, 14);
+                    GraphicsEx.FillRectEx(g, posx + 35 - 30, 108, 60, 14);
                 }
                 g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
-                GraphicsEx.DrawAnchorString(g, newGameName_, posx + TYPE_FAN_LIST, 120, 2);
+                GraphicsEx.DrawAnchorString(g, newGameName_, posx + 35, 120, 2);
                 g.SetColor(GraphicsEx.DEFAULT_CURSOR_COLOR);
                 if (winFocus_[0] == 3) {
-                    GraphicsEx.FillRectEx(g, 79, 134, TYPE_MOVE, 14);
+                    GraphicsEx.FillRectEx(g, 79, 134, 40, 14);
                 }
                 g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
                 if (titleMode_ != 0) {
@@ -396,7 +396,7 @@ namespace resource
                 GraphicsEx.DrawAnchorString(g, KairoText.LT("", newGameBirthMonth_), 99, 146, 2);
                 g.SetColor(GraphicsEx.DEFAULT_CURSOR_COLOR);
                 if (winFocus_[0] == 4) {
-                    GraphicsEx.FillRectEx(g, 150, 134, TYPE_MOVE, 14);
+                    GraphicsEx.FillRectEx(g, 150, 134, 40, 14);
                 }
                 g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
                 if (titleMode_ != 0) {
@@ -405,7 +405,7 @@ namespace resource
                 GraphicsEx.DrawAnchorString(g, KairoText.LT("", newGameBirthDay_), 172, 146, 2);
                 g.SetColor(GraphicsEx.DEFAULT_CURSOR_COLOR);
                 if (winFocus_[0] == 5) {
-                    GraphicsEx.FillRectEx(g, 99, 160, TYPE_AUTO_DENIAL, 14);
+                    GraphicsEx.FillRectEx(g, 99, 160, 60, 14);
                 }
                 g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
                 GraphicsEx.DrawAnchorString(g, "" + (newGameImgType_ + 1), 129, 172, 2);
@@ -425,8 +425,8 @@ namespace resource
                     int[] itemsarray = Human.exBodyImgID[newGameGender_];
                     bnos2 = itemsarray[newGameImgType_];
                 }
-                GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(DISP_DIALOG_HEIGHT), 6, TYPE_DEBUG_HUMAN_ANIME);
-                Human.DrawHuman(g, 2, bnos1, bnos2, 97, TYPE_SELIAL_BALLOON);
+                GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(132), 6, 26);
+                Human.DrawHuman(g, 2, bnos1, bnos2, 97, 42);
                 GraphicsEx.SetOffsetPos(calltempxy[0], calltempxy[1]);
                 if (Language.English()) {
                     GraphicsEx.SetFontSize(g, GraphicsEx.DEFUALT_FONT_SIZE);
@@ -437,14 +437,14 @@ namespace resource
                 int windowWitdh = DISP_WINDOW_WITDH;
                 int windowHeight = 218;
                 AppData.DrawWindow(g, -1, KairoText.LT("はじめから"), windowWitdh, windowHeight, 1, null, true, false);
-                AppData.DrawBox(g, 8, TYPE_SELIAL_BALLOON, 218, 164);
+                AppData.DrawBox(g, 8, 42, 218, 164);
                 string[] gameName = {
                     KairoText.LT("ｽﾄｰﾘｰﾏﾝｶﾞ家の道"),
                     KairoText.LT("少女ﾏﾝｶﾞ家の道"),
                     KairoText.LT("ｷﾞｬｸﾞﾏﾝｶﾞ家の道")
                 };
                 g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
-                GraphicsEx.DrawAnchorString(g, KairoText.LT("目指す道の選択"), 119, TYPE_DEAD_LINE, 2);
+                GraphicsEx.DrawAnchorString(g, KairoText.LT("目指す道の選択"), 119, 38, 2);
                 int RoadClear = 0;
                 for (int gm = 0; gm < ap_.systemGameModeClearFlag_.Length; gm++) {
                     if (ap_.systemGameModeClearFlag_[gm] == 0) {
@@ -461,24 +461,24 @@ namespace resource
                     } else {
                         select = 0;
                     }
-                    GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(131), TYPE_DETAILS, TYPE_FIND_COMPANY + i * TYPE_MOVE, 0, TYPE_MOVE * select, 180, TYPE_MOVE);
+                    GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(131), 28, 55 + i * 40, 0, 40 * select, 180, 40);
                     if (RoadClear == 0 && i == 2) {
                         g.SetColor(GraphicsEx.DEFAULT_COLOR_GRAY);
-                        GraphicsEx.DrawStringEx(g, "?   ?   ?   ?   ? ", 72, TYPE_RECIEVE_SERIAL + i * TYPE_MOVE + 18, 1);
+                        GraphicsEx.DrawStringEx(g, "?   ?   ?   ?   ? ", 72, 62 + i * 40 + 18, 1);
                     } else {
-                        GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(133), TYPE_USE_ITEM, TYPE_FIND_COMPANY + i * TYPE_MOVE + 5, TYPE_PLAN * i, 0, TYPE_PLAN, TYPE_PLAN);
+                        GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(133), 33, 55 + i * 40 + 5, 30 * i, 0, 30, 30);
                         g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
-                        GraphicsEx.DrawStringEx(g, gameName[i], 72, TYPE_FIND_COMPANY + i * TYPE_MOVE + 18, 1);
+                        GraphicsEx.DrawStringEx(g, gameName[i], 72, 55 + i * 40 + 18, 1);
                         if (ap_.systemGameModeClearFlag_[i] == 1) {
                             g.SetColor(GraphicsEx.DEFAULT_COLOR_RED);
-                            GraphicsEx.DrawStringEx(g, KairoText.LT("未ｸﾘｱ"), 169, TYPE_FIND_COMPANY + i * TYPE_MOVE + TYPE_PARAM_UP, 1);
+                            GraphicsEx.DrawStringEx(g, KairoText.LT("未ｸﾘｱ"), 169, 55 + i * 40 + 34, 1);
                         } else {
                             g.SetColor(GraphicsEx.DEFAULT_COLOR_BLUE);
-                            GraphicsEx.DrawStringEx(g, KairoText.LT("ｸﾘｱ済"), 169, TYPE_FIND_COMPANY + i * TYPE_MOVE + TYPE_PARAM_UP, 1);
+                            GraphicsEx.DrawStringEx(g, KairoText.LT("ｸﾘｱ済"), 169, 55 + i * 40 + 34, 1);
                         }
                     }
                     if (i != 2 || i == 2 && RoadClear > 0) {
-                        AddTouchListEx(10, TYPE_DETAILS, TYPE_FIND_COMPANY + (i * TYPE_MOVE), 180, TYPE_MOVE, 851968 | i, TouchOption.Create(CALL_MENU_NETRANK).Margin(0, 0, 0, 0));
+                        AddTouchListEx(10, 28, 55 + (i * 40), 180, 40, 851968 | i, TouchOption.Create(16).Margin(0, 0, 0, 0));
                     }
                 }
                 g.SetColor(GraphicsEx.DEFAULT_COLOR_BLUE);
@@ -506,7 +506,7 @@ namespace resource
                 ew.planSetSize_ = 4;
             } else if (90 <= themestage) {
                 ew.planSetSize_ = 3;
-            } else if (TYPE_GET_STATE <= themestage) {
+            } else if (50 <= themestage) {
                 ew.planSetSize_ = 2;
             } else {
                 ew.planSetSize_ = 1;
