@@ -797,7 +797,7 @@ namespace objects
 						return; 
 					}
 				} else { 
-					moveWait_ = Human.ANIM_LEFT_SIT; 
+					moveWait_ = 10; 
 					if (ap_.player.GetForwardHour () != 0) {
 						Int32 healPoint = 6; 
 						Vector objRoomList = ap_.GetRoomAllObj (); 
@@ -806,16 +806,16 @@ namespace objects
 							if ( obj.defType == 4 ) { 
 								if ( ap_.objData_[obj.defType][obj.objType_].name.Equals( "温泉" ) 
 										|| ap_.objData_[obj.defType][obj.objType_].name.Equals(system.KairoText.LT("温泉")) ) { 
-									healPoint = ANIM_SLEEP;
+									healPoint = 12;
 								}
 							}
 						}
 						ap_.player.physicalPoint_ += healPoint; 
 						Int32[] param = ap_.player.GetTotalParam (); 
-						if ((param [0] * Human.ANIM_LEFT_SIT) < ap_.player.physicalPoint_) {
+						if ((param [0] * 10) < ap_.player.physicalPoint_) {
 							moveWait_ = 0; 
 							ap_.player.actionState [3] = 1; 
-							ap_.player.physicalPoint_ = (param [0] * Human.ANIM_LEFT_SIT); 
+							ap_.player.physicalPoint_ = (param [0] * 10); 
 							ap_.subEvent.AddElement( resource.EventWindow.CreateDialogWindow(-1, system.KairoText.LT( "体力が全快し\n退院しました" ), 0)); 
 						}
 					}
@@ -1214,7 +1214,7 @@ namespace objects
 
 										ObjectBase.BALLOON tmp = lotPointComment( tmpObjType, tmpVal ); 
 										if ( tmp != ObjectBase.BALLOON.MAX ) { 
-											this.SetBalloon( tmp, Human.ANIM_SLEEP, 0 ); 
+											this.SetBalloon( tmp, 12, 0 ); 
 										} 
 										break; 
 									} 
@@ -1459,7 +1459,7 @@ namespace objects
 					}
 					Vector v = ap_.GetRoomAllObj(); 
 					RoomObject minObj = null; 
-					Int32 x = pos_.x / 4096 + Human.ANIM_SLEEP; 
+					Int32 x = pos_.x / 4096 + 12; 
 					Int32 y = pos_.y / 4096 + Human.BODY_H; 
 					Int32 min = Int32.MaxValue; 
 					for ( Int32 i = 0; i < v.Size (); i++ ) { 
@@ -1694,7 +1694,7 @@ namespace objects
 				}
 			}
 			if ( tmpState == 1 && 
-					Human.BODY_W - ap_.player.stateList[5] - 2 < 0 ) { 
+					24 - ap_.player.stateList[5] - 2 < 0 ) { 
 				retFlag = false; 
 			}
 			if ( tmpState == 0 ) { 
@@ -1704,20 +1704,20 @@ namespace objects
 				}
 			}
 			if ( retFlag && ap_.player.GetForwardMinute () != 0 ) { 
-				restModeDeskWaitTime_ -= Human.ANIM_LEFT_SIT; 
+				restModeDeskWaitTime_ -= 10; 
 
 				// 吹き出し 
 				if ( 100 <= restModeDeskWaitTime_ 
 						&& restModeDeskWaitTime_ < 200 ) {
 					Boolean flag = false; 
 					if ( 	defType_ == DEF_TYPE_PLAYER && 
-							ap_.player.requestIndex_ != Human.ANIM_WALK_STOP && 
+							ap_.player.requestIndex_ != Int32.MinValue && 
 						 	ap_.player.requestState_[ ap_.player.requestIndex_ ] != 0 ) { 
 						if ( ap_.player.requestState_[ ap_.player.requestIndex_ ] == 1 ) { 
 							flag = true; 
 						}
 						if ( 	ap_.player.requestState_[ ap_.player.requestIndex_ ] == 2 && 
-						 		ap_.player.serialIndex_ == Human.ANIM_WALK_STOP ) {
+						 		ap_.player.serialIndex_ == Int32.MinValue ) {
 							flag = true; 
 						}
 						if ( flag ) { 
@@ -1886,13 +1886,13 @@ namespace objects
 				Boolean tmpFlag = false; 
 				if ( defType_ == Human.DEF_TYPE_PLAYER && 
 						defType_ == Human.DEF_TYPE_PLAYER && 
-						ap_.player.requestIndex_ != Human.ANIM_WALK_STOP && 
+						ap_.player.requestIndex_ != Int32.MinValue && 
 						ap_.player.requestState_[ ap_.player.requestIndex_ ] != 0 ) { 
 					if ( ap_.player.requestState_[ ap_.player.requestIndex_ ] == 1 ) { 
 						tmpFlag = true; 
 					}
 					if ( ap_.player.requestState_[ ap_.player.requestIndex_ ] == 2 && 
-							ap_.player.serialIndex_ == Human.ANIM_WALK_STOP ) {
+							ap_.player.serialIndex_ == Int32.MinValue ) {
 						tmpFlag = true; 
 					}
 					if ( tmpFlag ) { 
@@ -1955,9 +1955,9 @@ namespace objects
 
 			if ( ap_.player.GetForwardMinute () != 0 
 					&& this.balloonLife_ <= -20 ) { 
-				Int32 addVal = Human.ANIM_EVENT_RIGHT_DRAW; 
+				Int32 addVal = 20; 
 				if ( restModeBalloon_ == ( ObjectBase.BALLOON )( -99 ) ) { 
-					addVal = Human.ANIM_EVENT_RIGHT_DRAW; 
+					addVal = 20; 
 				}
 				watchItemTime_[ obj.defType ][ obj.objType_ ] += addVal;  
 				errLine_ = 3; 
@@ -1981,18 +1981,18 @@ namespace objects
 						if ( obj2.defType == 4 ) { 
 							if ( ap_.objData_[obj2.defType][obj2.objType_].name.Equals( "ﾌﾟﾗｲﾍﾞｰﾄｼｱﾀｰ" ) 
 									|| ap_.objData_[obj2.defType][obj2.objType_].name.Equals( system.KairoText.LT( "ﾌﾟﾗｲﾍﾞｰﾄｼｱﾀｰ" ) ) ) { 
-								theaterBonus = ANIM_EVENT_RIGHT_DRAW;
+								theaterBonus = 20;
 							}
 						}
 					}
 					for ( Int32 i = 0; i < o.eventScript.Length; i++ ) { 
-						errLine_ = ANIM_LEFT_DRAW; 
+						errLine_ = 11; 
 						o.meterMaxCount_[ i ]++; 
 						Int32[] tmp = o.eventScript[ i ]; 
-						errLine_ = ANIM_SLEEP; 
+						errLine_ = 12; 
 						if ( 1 < tmp.Length ) { 
 
-	                        errLine_ = ANIM_GRIP_DOWN; 
+	                        errLine_ = 13; 
 	                        if ( tmp[ 0 ] <= o.meterMaxCount_[ i ] ) { 
 
 								errLine_ = 14; 
@@ -2019,7 +2019,7 @@ namespace objects
 									} 
 	                            }
 
-	                            errLine_ = Human.ANIM_GRIP_TOP; 
+	                            errLine_ = 15; 
 	                        }
 						}
 					} 
@@ -2032,7 +2032,7 @@ namespace objects
 								gc_, tmp [ 1 ], tmp [ 2 ] ); 
 							Int32 tmpX = 0, tmpY = 0; 
 							if ( obj.defType != 0 ) {
-								tmpX = obj.pos_.x + Human.ANIM_LEFT_SIT; 
+								tmpX = obj.pos_.x + 10; 
 								tmpY = obj.pos_.y - 64; 
 							} else {
 								if ( obj.angle_ == 2 ) { 
@@ -2047,7 +2047,7 @@ namespace objects
 									!= ObjectBase.BALLOON.ITEM_HAKKEN ) { 
 								this.SetBalloon( 
 									ObjectBase.BALLOON.TISHIKI_GET, 
-									Human.ANIM_EVENT_RIGHT_DRAW, 7 ); 
+									20, 7 ); 
 							}
 							ap_.moveIcon_.AddElement( 
 								ObjectBase.CreateParamUpObj( 
@@ -2063,7 +2063,7 @@ namespace objects
 					return true; 
 				} else { 
 					if ( obj.watchPlayerFlag_ == 1 ) { 
-						this.restModeSomeMoveTime_ -= Human.ANIM_LEFT_SIT; 
+						this.restModeSomeMoveTime_ -= 10; 
 					} else { 
 						this.restModeSomeMoveTime_ = 1; 
 					}
@@ -2185,11 +2185,11 @@ namespace objects
 						diffX = walkGoalPos_.x - footPos.x; 
 						diffY = walkGoalPos_.y - footPos.y; 
 						Int32 spring2 = mySystem.ui.CanvasEx.Sqrt( gc_, diffX * diffX + diffY * diffY ); 
-						Int32 dis = Human.ANIM_LEFT_SIT; 
+						Int32 dis = 10; 
 						if ( walkTargetType_ == WALK_TARGET_TYPE_HUMAN ) { 
-							dis = Human.ANIM_GRIP_DOWN; 
+							dis = 13; 
 						}
-						if ( spring2 <= viewArea_ * dis / Human.ANIM_LEFT_SIT ) { 
+						if ( spring2 <= viewArea_ * dis / 10 ) { 
 							mySystem.lib.geom.Vector2D neV = 
 								new mySystem.lib.geom.Vector2D( 
 									rootNextPos_.x - footPos.x, rootNextPos_.y - footPos.y ); 
@@ -2524,13 +2524,13 @@ namespace objects
 					Int32 diffY = walkGoalPos_.y - footPos.y; 
 					Int32 spring = mySystem.ui.CanvasEx.Sqrt( gc_, diffX * diffX + diffY * diffY ); 
 
-					Int32 ansType = Human.ANIM_LEFT_SIT; 
+					Int32 ansType = 10; 
 					if ( walkTargetType_ == Human.WALK_TARGET_TYPE_HUMAN ) { 
-						ansType = Human.ANIM_GRIP_DOWN; 
+						ansType = 13; 
 					}
 
 					step = 1; 
-					if ( spring <= viewArea_ * ansType / Human.ANIM_LEFT_SIT ) { 
+					if ( spring <= viewArea_ * ansType / 10 ) { 
 						step = 2; 
 						if ( Move( walkGoalPos_, true, MOVE_DEF_SPEED / 2, 
 									walkTargetType_ == Human.WALK_TARGET_TYPE_HUMAN, true ) ) { 
@@ -2651,7 +2651,7 @@ namespace objects
 		public void MoveStateInit () {
 			StateInit (); 
 			moveScrNum_ = 0; 
-			moveWait_ = ANIM_LEFT_SIT; 
+			moveWait_ = 10; 
 			actionState = 4; 
 			animState_ = Human.ANIM_RIGHT_DOWM_STOP; 
 			for ( Int32 i = 0; i < ap_.room_.Length; i++ ) { 
@@ -2664,7 +2664,7 @@ namespace objects
 							mySystem.lib.geom.Vector2D posList = main.AppData.roomWalkPos[1][0]; 
 							Int32 neX = posList.x + tmpRoom.pos_.x + 3; 
 							Int32 neY = posList.y + tmpRoom.pos_.y + 3; 
-							pos_.x = neX - Human.ANIM_SLEEP; 
+							pos_.x = neX - 12; 
 							pos_.y = neY - Human.BODY_H; 
 							pos_.Mul( 4096 ); 
 							moveWait_ = 5; 
@@ -2684,7 +2684,7 @@ namespace objects
 		/// <returns>歩き終わった</returns>
 		private Boolean Move ( mySystem.lib.geom.Vector2D next, 
 					Boolean mode, Int32 speed, Boolean nearHuman, Boolean addSpeed ) {
-			Int32 x = pos_.x / 4096 + Human.ANIM_SLEEP; 
+			Int32 x = pos_.x / 4096 + 12; 
 			Int32 y = pos_.y / 4096 + Human.BODY_H; 
 			Int32 diffX = next.x - x; 
 			Int32 diffY = next.y - y; 
@@ -2695,12 +2695,12 @@ namespace objects
 			if ( moveStartWait_ < 0 ) { 
 				moveStartWait_ = 0; 
 			} else { 
-				speedP = speedP * 6 / Human.ANIM_LEFT_SIT; 
+				speedP = speedP * 6 / 10; 
 			}
 
 			Int32 rmn = 0; 
 			if ( nearHuman ) { 
-				rmn = Human.ANIM_GRIP_TOP; 
+				rmn = 15; 
 			}
 
 			if ( speedP + rmn <= spring ) { 
@@ -2713,9 +2713,9 @@ namespace objects
 					Int32 neY = next.y - y; 
 					spring = mySystem.ui.CanvasEx.Sqrt(gc_, neX * neX + neY * neY ); 
 					
-					speedP *= Human.ANIM_LEFT_DRAW; 
+					speedP *= 11; 
 					if (speedType_ == SPEED_S) { 
-						speedP = speedP * Human.ANIM_LEFT_SIT / Human.ANIM_LEFT_SIT; 
+						speedP = speedP * 10 / 10; 
 					}
 					if (speedType_ == SPEED_M) { 
 						speedP = speedP * 120 / 100; 
@@ -2724,8 +2724,8 @@ namespace objects
 						speedP = speedP * 125 / 100; 
 					}
 
-					addX = neX * speedP / spring * 4096 / Human.ANIM_LEFT_SIT; 
-					addY = neY * speedP / spring * 4096 / Human.ANIM_LEFT_SIT; 
+					addX = neX * speedP / spring * 4096 / 10; 
+					addY = neY * speedP / spring * 4096 / 10; 
 				} else {
 					addX = speedP * 4096; 
 					addY = speedP / 2 * 4096; 
@@ -2762,7 +2762,7 @@ namespace objects
 			} else { 
 				if ( addSpeed ) { 
 					if ( ! nearHuman ) { 
-						pos_.x = ( next.x - Human.ANIM_SLEEP ) * 4096; 
+						pos_.x = ( next.x - 12 ) * 4096; 
 						pos_.y = ( next.y - Human.BODY_H ) * 4096; 
 					}
 					return true; 
@@ -2808,7 +2808,7 @@ namespace objects
 		private static mySystem.lib.geom.Vector2D footPos_ 
 			= new mySystem.lib.geom.Vector2D(); 
 		public mySystem.lib.geom.Vector2D GetFootPos () {
-			footPos_.x = pos_.x / 4096 + Human.ANIM_SLEEP; 
+			footPos_.x = pos_.x / 4096 + 12; 
 			footPos_.y = pos_.y / 4096 + Human.BODY_H; 
 			return footPos_; 
 		}
@@ -2977,7 +2977,7 @@ namespace objects
 		/// </summary>
 		/// <param name="type">吹き出しの種類</param>
 		public void SetBalloon ( ObjectBase.BALLOON type ) {
-			SetBalloon( type, Human.ANIM_EVENT_RIGHT_DRAW, 0 ); 
+			SetBalloon( type, 20, 0 ); 
 		}
 
 		/// <summary>吹き出しを設定する
@@ -3029,8 +3029,8 @@ namespace objects
 					+ RoomObject.humanDef[ playerDesk.defType ][ 0 ].y  
 					- p.y; 
 				Int32 spring = mySystem.ui.CanvasEx.Sqrt( gc_, diffX * diffX + diffY * diffY ); 
-				Int32 dis = Human.ANIM_GRIP_TOP; 
-				if ( spring <= viewArea_ * dis / Human.ANIM_LEFT_SIT ) { 
+				Int32 dis = 15; 
+				if ( spring <= viewArea_ * dis / 10 ) { 
 
 					MySprite p2 = Human.animList[ Human.ANIM_GRIP_DOWN ][ 0 ][ 0 ]; 
 					drawPos_.x = pos_.x / 4096 - p2.x; 
@@ -3041,7 +3041,7 @@ namespace objects
 					if ( assiCatchWait_ < 0 ) { 
 						ap_.GetPlayerHuman ().SetBalloon( ObjectBase.BALLOON.YOROSHIKU ); 
 						playerDesk.writingOnDeskFlag_ = 1; 
-						assiCatchWait_ = Human.ANIM_LEFT_SIT; 
+						assiCatchWait_ = 10; 
 						assiMode_ = Human.ASSI_MODE_RETURN_DESK; 
 						commonStep_ = 0; 
 						return false; 
@@ -3079,7 +3079,7 @@ namespace objects
 		public void GoNearDoor () {
 			Vector v = ap_.GetRoomAllObj(); 
 			RoomObject minObj = null; 
-			Int32 x = pos_.x / 4096 + Human.ANIM_SLEEP; 
+			Int32 x = pos_.x / 4096 + 12; 
 			Int32 y = pos_.y / 4096 + Human.BODY_H; 
 			Int32 min = Int32.MaxValue; 
 			for ( Int32 i = 0; i < v.Size (); i++ ) { 
@@ -3417,7 +3417,7 @@ namespace objects
 						tmpX = 26; 
 					}
 					mySystem.ui.GraphicsEx.DrawImageEx( g, ap_.commonImg.GetImg( 32 ), 
-						x + Human.ANIM_EVENT_RIGHT_DRAW - 2 - 2- 1, 
+						x + 20 - 2 - 2- 1, 
 						y - 40 + 5 - 4 + 3, 
 						tmpX, 0, 26, 46 ); 
 				}
@@ -3475,7 +3475,7 @@ namespace objects
 
 			if ( main.AppData.DEBUG_INFO && main.AppData.GetDebugFlag( 1 ) ) { 
 				if ( walkGoalPos_ != null ) { 
-					Int32 x2 = pos_.x / 4096 + Human.ANIM_SLEEP; 
+					Int32 x2 = pos_.x / 4096 + 12; 
 					Int32 y2 = pos_.y / 4096 + Human.BODY_H; 
 					g.SetColor( 0, 0, 255 ); 
 					mySystem.ui.GraphicsEx.DrawLineEx( g, x2, y2, walkGoalPos_.x, walkGoalPos_.y ); 
@@ -3705,8 +3705,8 @@ namespace objects
 					}
 				} 
 				ap_.player.physicalPoint_ += 3 * healVal; 
-				if ((param [0] * Human.ANIM_LEFT_SIT) <= ap_.player.physicalPoint_) {
-					ap_.player.physicalPoint_ = (param [0] * Human.ANIM_LEFT_SIT); 
+				if ((param [0] * 10) <= ap_.player.physicalPoint_) {
+					ap_.player.physicalPoint_ = (param [0] * 10); 
 				}
 			}
 		}
@@ -3836,7 +3836,7 @@ namespace objects
 				for (Int32 i = 0; i < boolList.Length; i++) { 
 				   	boolList[i] = new ObjectBase.BALLOON[2]; 
 				    boolList[i][0] = comList.ElementAt (i); 
-				    Int32 value = (i + 1) * ANIM_LEFT_SIT * 8; 
+				    Int32 value = (i + 1) * 10 * 8; 
 				    boolList[i][1] = (ObjectBase.BALLOON)value; 
 				    total += value; 
 				}

@@ -14,8 +14,8 @@ public partial class EventWindow{
 			}
 			// debugの切り替え
 			if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_SOFT1)){
-				int pageMaxNum = (debugStr_.Length / CALL_MENU_PRIZE);
-				if ((debugStr_.Length % CALL_MENU_PRIZE) != 0) {
+				int pageMaxNum = (debugStr_.Length / 15);
+				if ((debugStr_.Length % 15) != 0) {
 					pageMaxNum++;
 				}
 				
@@ -25,15 +25,15 @@ public partial class EventWindow{
 			// ------------------------
 			// 移動処理
 			if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_UP)){
-				this.debugFocus_ = (this.debugFocus_-1+CALL_MENU_PRIZE) % CALL_MENU_PRIZE;
+				this.debugFocus_ = (this.debugFocus_-1+15) % 15;
 			}
 			if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_DOWN)){
-				this.debugFocus_ = (this.debugFocus_+1) % CALL_MENU_PRIZE;
+				this.debugFocus_ = (this.debugFocus_+1) % 15;
 			}
 			// ------------------------
 			
 			// 選択項目のID
-			int ID = this.debugPageFocus_ * CALL_MENU_PRIZE + debugFocus_;
+			int ID = this.debugPageFocus_ * 15 + debugFocus_;
 			
 			// debug用
 			if (ID == 0){
@@ -83,7 +83,7 @@ public partial class EventWindow{
 						ap_.player.stateList[4]--;
 					}
 				}else if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_RIGHT)){
-					if (ap_.player.stateList[4] < TYPE_PLAN){
+					if (ap_.player.stateList[4] < 30){
 						ap_.player.stateList[4]++;
 					}
 				}
@@ -91,7 +91,7 @@ public partial class EventWindow{
 			if (ID == 6){
 				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					int tmp_wait = mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, bririlin.unity.ui.Canvas.KEY_ENTER);
-					if (tmp_wait < TYPE_GET_STATE){
+					if (tmp_wait < 50){
 						ap_.player.haveMoney += 1000;
 					}else if (tmp_wait < 100){
 						ap_.player.haveMoney += 5000;
@@ -100,7 +100,7 @@ public partial class EventWindow{
 					}
 				}else if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_LEFT)){
 					int tmp_wait = mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, bririlin.unity.ui.Canvas.KEY_LEFT);
-					if (tmp_wait < TYPE_GET_STATE){
+					if (tmp_wait < 50){
 						ap_.player.haveMoney += 1000;
 					}else if (tmp_wait < 100){
 						ap_.player.haveMoney += 5000;
@@ -109,7 +109,7 @@ public partial class EventWindow{
 					}
 				}else if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_RIGHT)){
 					int tmp_wait = mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, bririlin.unity.ui.Canvas.KEY_RIGHT);
-					if (tmp_wait < TYPE_GET_STATE){
+					if (tmp_wait < 50){
 						ap_.player.haveMoney -= 1000;
 					}else if (tmp_wait < 100){
 						ap_.player.haveMoney -= 5000;
@@ -122,21 +122,21 @@ public partial class EventWindow{
 				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_ENTER) ||
 				 	mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_LEFT)){
 
-					if (mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, bririlin.unity.ui.Canvas.KEY_ENTER) < TYPE_GET_STATE ||
-			 			mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, bririlin.unity.ui.Canvas.KEY_LEFT) < TYPE_GET_STATE){
+					if (mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, bririlin.unity.ui.Canvas.KEY_ENTER) < 50 ||
+			 			mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, bririlin.unity.ui.Canvas.KEY_LEFT) < 50){
 						ap_.player.stateList[8] += 10;
 					}else {
-						ap_.player.stateList[8] += TYPE_GET_STATE;
+						ap_.player.stateList[8] += 50;
 					}
 					if (999 < ap_.player.stateList[8]){
 						ap_.player.stateList[8] = 999;
 					}
 				}
 				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_RIGHT)){
-					if (mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, bririlin.unity.ui.Canvas.KEY_RIGHT) < TYPE_GET_STATE){
+					if (mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, bririlin.unity.ui.Canvas.KEY_RIGHT) < 50){
 						ap_.player.stateList[8] -= 10;
 					}else {
-						ap_.player.stateList[8] -= TYPE_GET_STATE;
+						ap_.player.stateList[8] -= 50;
 					}
 					if (ap_.player.stateList[8] < 0){
 						ap_.player.stateList[8] = 0;
@@ -145,10 +145,10 @@ public partial class EventWindow{
 			}
 			if (ID == 10){
 				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
-					if (mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, bririlin.unity.ui.Canvas.KEY_ENTER) < TYPE_GET_STATE){
+					if (mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, bririlin.unity.ui.Canvas.KEY_ENTER) < 50){
 						ap_.player.stateList[13] += 10;
 					}else {
-						ap_.player.stateList[13] += TYPE_GET_STATE;
+						ap_.player.stateList[13] += 50;
 					}
 					if (999 < ap_.player.stateList[13]){
 						ap_.player.stateList[13] = 999;
@@ -159,8 +159,8 @@ public partial class EventWindow{
 				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_ENTER) ||
 				 	mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_LEFT)){
 
-					if (mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, bririlin.unity.ui.Canvas.KEY_ENTER) < TYPE_GET_STATE ||
-				 		mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, bririlin.unity.ui.Canvas.KEY_LEFT) < TYPE_GET_STATE){
+					if (mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, bririlin.unity.ui.Canvas.KEY_ENTER) < 50 ||
+				 		mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, bririlin.unity.ui.Canvas.KEY_LEFT) < 50){
 						ap_.player.stateList[19]++;
 					}else {
 						ap_.player.stateList[19] += 5;
@@ -170,7 +170,7 @@ public partial class EventWindow{
 					}
 				}
 				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_RIGHT)){
-					if (mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, bririlin.unity.ui.Canvas.KEY_RIGHT) < TYPE_GET_STATE){
+					if (mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, bririlin.unity.ui.Canvas.KEY_RIGHT) < 50){
 						ap_.player.stateList[19]--;
 					}else {
 						ap_.player.stateList[19] -= 5;
@@ -184,8 +184,8 @@ public partial class EventWindow{
 				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_ENTER) ||
 				 	mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_LEFT)){
 
-					if (mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, bririlin.unity.ui.Canvas.KEY_ENTER) < TYPE_GET_STATE ||
-				 		mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, bririlin.unity.ui.Canvas.KEY_LEFT) < TYPE_GET_STATE){
+					if (mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, bririlin.unity.ui.Canvas.KEY_ENTER) < 50 ||
+				 		mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, bririlin.unity.ui.Canvas.KEY_LEFT) < 50){
 						ap_.player.stateList[20]++;
 					}else {
 						ap_.player.stateList[20] += 5;
@@ -195,7 +195,7 @@ public partial class EventWindow{
 					}
 				}
 				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_RIGHT)){
-					if (mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, bririlin.unity.ui.Canvas.KEY_RIGHT) < TYPE_GET_STATE){
+					if (mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, bririlin.unity.ui.Canvas.KEY_RIGHT) < 50){
 						ap_.player.stateList[20]--;
 					}else {
 						ap_.player.stateList[20] -= 5;
@@ -231,7 +231,7 @@ public partial class EventWindow{
 					mySystem.ui.CanvasEx.ShowDialog(string.Empty, system.KairoText.LT("テーマが全て解放されました"));
 				}
 			}
-			if (ID == CALL_MENU_PRIZE){
+			if (ID == 15){
 				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					for (int i=0; i<ap_.player.comicStage_.Length; i++){
 						ap_.player.comicStage_[i] = 0;
@@ -239,7 +239,7 @@ public partial class EventWindow{
 					mySystem.ui.CanvasEx.ShowDialog(string.Empty, system.KairoText.LT("舞台が全て解放されました"));
 				}
 			}
-			if (ID == CALL_MENU_NETRANK){
+			if (ID == 16){
 				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_LEFT)){
 					this.winFocus_[0] -= 5;
 					if (this.winFocus_[0] <= 0){
@@ -353,16 +353,16 @@ public partial class EventWindow{
 					mySystem.ui.CanvasEx.ShowDialog(string.Empty, system.KairoText.LT("全ての外出先が解放されました"));
 				}
 			}
-			if (ID == TYPE_DEBUG_HUMAN_ANIME){
+			if (ID == 26){
 				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
-					if (main.AppData.debugFlag[TYPE_DEBUG_HUMAN_ANIME] == 0){
-						main.AppData.debugFlag[TYPE_DEBUG_HUMAN_ANIME] = 1;
+					if (main.AppData.debugFlag[26] == 0){
+						main.AppData.debugFlag[26] = 1;
 					}else{
-						main.AppData.debugFlag[TYPE_DEBUG_HUMAN_ANIME] = 0;
+						main.AppData.debugFlag[26] = 0;
 					}
 				}
 			}
-			if (ID == TYPE_BIG_EVENT){
+			if (ID == 27){
 				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					for (int i=0; i<ap_.player.openPlan_.Length; i++){
 						ap_.player.openPlan_[i] = 0;
@@ -370,23 +370,23 @@ public partial class EventWindow{
 					mySystem.ui.CanvasEx.ShowDialog(string.Empty, system.KairoText.LT("全てのプランが解放されました"));
 				}
 			}
-			if (ID == TYPE_DETAILS){
+			if (ID == 28){
 				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					ap_.subEvent.InsertElementAt(CreateEventWindow(-1, 0, system.KairoText.LT("やったー"), "\n", 0, -1), 0);
 				}
 			}
-			if (ID == TYPE_TITLE){
+			if (ID == 29){
 				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					ap_.subEvent.InsertElementAt(CreateEventWindow(-1, 1, system.KairoText.LT("かなしい"), "\n", 2, -1), 0);
 				}
 			}
-			if (ID == TYPE_PLAN){
+			if (ID == 30){
 				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					ap_.subEvent.InsertElementAt(CreateEventWindow(-1, 3, system.KairoText.LT("とてもうれしい"), "\n", 4,
 						this.ap_.trophyList_[main.AppData.Random(24)].imgID_), 0);
 				}
 			}
-			if (ID == TYPE_GO_OUT_HOME){
+			if (ID == 31){
 				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					for (int i=0; i<this.ap_.player.problemList.Length; i++){
 						this.ap_.player.problemList[i][0]++;
@@ -394,7 +394,7 @@ public partial class EventWindow{
 					mySystem.ui.CanvasEx.ShowDialog(string.Empty, system.KairoText.LT("全ての課題が解放されました"));
 				}
 			}
-			if (ID == TYPE_GROW_ASSI){
+			if (ID == 32){
 				winFocus_[5] = this.FocusPro(winFocus_[5], 6, 1);
 				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					for (int i=0; i<ap_.publishData_[ap_.player.myRoad_].Length; i++){
@@ -403,7 +403,7 @@ public partial class EventWindow{
 					mySystem.ui.CanvasEx.ShowDialog(string.Empty, system.KairoText.LT("全社の親密度が<0>になりました", this.winFocus_[5]));
 				}
 			}
-			if (ID == TYPE_USE_ITEM){
+			if (ID == 33){
 				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					for (int i=0; i<ap_.player.openAssi_.Length; i++){
 						ap_.player.openAssi_[i] = 0;
@@ -411,39 +411,39 @@ public partial class EventWindow{
 					mySystem.ui.CanvasEx.ShowDialog(string.Empty, system.KairoText.LT("全てのアシスタントが解放されました"));
 				}
 			}
-			if (ID == TYPE_PARAM_UP){
+			if (ID == 34){
 				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					ap_.systemSettingInfo_[23] = 0;
 					mySystem.ui.CanvasEx.ShowDialog(string.Empty, system.KairoText.LT("高速化が解放されました"));
 				}
 			}
-			if (ID == TYPE_FAN_LIST){
+			if (ID == 35){
 				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
-					if (main.AppData.debugFlag[TYPE_FAN_LIST] == 0){
-						main.AppData.debugFlag[TYPE_FAN_LIST] = 1;
+					if (main.AppData.debugFlag[35] == 0){
+						main.AppData.debugFlag[35] = 1;
 					}else{
-						main.AppData.debugFlag[TYPE_FAN_LIST] = 0;
+						main.AppData.debugFlag[35] = 0;
 					}
 				}
 			}
-			if (ID == TYPE_TROPHY){
+			if (ID == 36){
 				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_LEFT)){
-					if (main.AppData.debugFlag[TYPE_TROPHY] > 0){
-						main.AppData.debugFlag[TYPE_TROPHY] = main.AppData.debugFlag[TYPE_TROPHY] - 1;
+					if (main.AppData.debugFlag[36] > 0){
+						main.AppData.debugFlag[36] = main.AppData.debugFlag[36] - 1;
 					}
 				}
 				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_RIGHT)){
-					if (main.AppData.debugFlag[TYPE_TROPHY] < 2){
-						main.AppData.debugFlag[TYPE_TROPHY] = main.AppData.debugFlag[TYPE_TROPHY] + 1;
+					if (main.AppData.debugFlag[36] < 2){
+						main.AppData.debugFlag[36] = main.AppData.debugFlag[36] + 1;
 					}
 				}
 				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
-					bool isGoldTrophy = main.AppData.debugFlag[TYPE_TROPHY]==1 ? true : false;
-					bool isJinGoldTrophy = main.AppData.debugFlag[TYPE_TROPHY]==2 ? true : false;
+					bool isGoldTrophy = main.AppData.debugFlag[36]==1 ? true : false;
+					bool isJinGoldTrophy = main.AppData.debugFlag[36]==2 ? true : false;
 					ap_.subEvent.InsertElementAt(CreateWinning(-1, isGoldTrophy, null, ap_.publishData_[ap_.player.myRoad_][0], isJinGoldTrophy), 0);
 				}
 			}
-			if (ID == TYPE_REQUEST){
+			if (ID == 37){
 				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					ap_.player.stateList[11] = (this.ap_.player.stateList[11] + 1) % main.AppData.roomSet.Length;
 					form.GameScene gs = (form.GameScene)mySystem.ui.CanvasEx.GetExeProcess(gc_);
@@ -456,32 +456,32 @@ public partial class EventWindow{
 					mySystem.ui.CanvasEx.ShowDialog(string.Empty, system.KairoText.LT("<0>部屋目に引越しました", ap_.player.stateList[11]));
 				}
 			}
-			if (ID == TYPE_DEAD_LINE){
+			if (ID == 38){
 				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					int[] tmp_totalParam = ap_.player.GetTotalParam();
 					ap_.player.physicalPoint_ = tmp_totalParam[0] * 10;
 					mySystem.ui.CanvasEx.ShowDialog(string.Empty, system.KairoText.LT("体力が回復しました"));
 				}
 			}
-			if (ID == TYPE_READ_ONE_RESULT){
+			if (ID == 39){
 				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
-					if (main.AppData.debugFlag[TYPE_READ_ONE_RESULT] == 0){
-						main.AppData.debugFlag[TYPE_READ_ONE_RESULT] = 1;
+					if (main.AppData.debugFlag[39] == 0){
+						main.AppData.debugFlag[39] = 1;
 					}else{
-						main.AppData.debugFlag[TYPE_READ_ONE_RESULT] = 0;
+						main.AppData.debugFlag[39] = 0;
 					}
 				}
 			}
-			if (ID == TYPE_MOVE){
+			if (ID == 40){
 				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
-					if (main.AppData.debugFlag[TYPE_MOVE] == 0){
-						main.AppData.debugFlag[TYPE_MOVE] = 1;
+					if (main.AppData.debugFlag[40] == 0){
+						main.AppData.debugFlag[40] = 1;
 					}else{
-						main.AppData.debugFlag[TYPE_MOVE] = 0;
+						main.AppData.debugFlag[40] = 0;
 					}
 				}
 			}
-			if (ID == TYPE_NEXT_SERIAL){
+			if (ID == 41){
 				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_LEFT)){
 					ap_.player.playerFan_++;
 					if (9999 < ap_.player.playerFan_){
@@ -495,7 +495,7 @@ public partial class EventWindow{
 					}
 				}
 			}
-			if (ID == TYPE_SELIAL_BALLOON){
+			if (ID == 42){
 				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					// ファン層
 					for (int i=0; i<ap_.publishData_[ap_.player.myRoad_].Length; i++){
@@ -507,7 +507,7 @@ public partial class EventWindow{
 					mySystem.ui.CanvasEx.ShowDialog(string.Empty, system.KairoText.LT("ファン層が最大になりました"));
 				}
 			}
-			if (ID == TYPE_SALE_COMIC){
+			if (ID == 43){
 				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					for (int i=0; i<ap_.assiData_.Length; i++){
 						script.AssistantData asu = ap_.assiData_[i];
@@ -518,7 +518,7 @@ public partial class EventWindow{
 					mySystem.ui.CanvasEx.ShowDialog(string.Empty, system.KairoText.LT("アシの能力が最大になりました"));
 				}
 			}
-			if (ID == TYPE_EXE_PLAN){
+			if (ID == 44){
 				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					for (int i=0; i<ap_.objData_[2].Length; i++){
 						script.ObjectData objd = ap_.objData_[2][i];
@@ -532,13 +532,13 @@ public partial class EventWindow{
 					mySystem.ui.CanvasEx.ShowDialog(string.Empty, system.KairoText.LT("機材の能力が最大になりました"));
 				}
 			}
-			if (ID == TYPE_NEW_FIND){
+			if (ID == 45){
 				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
-					main.AppData.debugFlag[TYPE_NEW_FIND] = 0;
+					main.AppData.debugFlag[45] = 0;
 					mySystem.ui.CanvasEx.ShowDialog(string.Empty, system.KairoText.LT("9時になるとエンディングを迎えます"));
 				}
 			}
-			if (ID == TYPE_SERIAL_EVENT){
+			if (ID == 46){
 				winFocus_[6] = this.FocusPro(winFocus_[6], ap_.player.comicSetting_.Length, 1);
 				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					string name = ap_.comSetting_[ap_.player.myRoad_].settingName[winFocus_[6]];
@@ -551,7 +551,7 @@ public partial class EventWindow{
 					}
 				}
 			}
-			if (ID == TYPE_FIND_ASSI){
+			if (ID == 47){
 				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_LEFT)){
 					this.winFocus_[7] = this.winFocus_[7] > 0 ? this.winFocus_[7]-1 : winFocus_[7];
 				}
@@ -621,7 +621,7 @@ public partial class EventWindow{
 					ap_.subEvent.InsertElementAt(CreateTalkWindow(-1, headID, bodyID, name, tad.talkList, famN), 0);
 				}
 			}
-			if (ID == TYPE_WINNING){
+			if (ID == 48){
 				string famN = java.lang.JString.New(ap_.player.GetFullName() + "\t" + ap_.player.GetFamilyName(true) + "\tｻﾝﾌﾟﾙ本\tｻﾝﾌﾟﾙ会社\t");
 				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_LEFT)){
 					this.winFocus_[8] = this.winFocus_[8] > 0 ? this.winFocus_[8]-1 : winFocus_[8];
@@ -633,7 +633,7 @@ public partial class EventWindow{
 					ap_.subEvent.InsertElementAt(CreateNewsWindow(-1, ap_.newsAttribute_[this.winFocus_[8]], ap_.newsHeadLine_[this.winFocus_[8]], ap_.newsTxt_[this.winFocus_[8]], famN), 0);
 				}
 			}
-			if (ID == TYPE_RANKING){
+			if (ID == 49){
 				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_LEFT)){
 					this.winFocus_[9] = this.winFocus_[9] > 0 ? this.winFocus_[9]-1 : winFocus_[9];
 				}
@@ -686,7 +686,7 @@ public partial class EventWindow{
 					}
 				}
 			}
-			if (ID == TYPE_GET_STATE){
+			if (ID == 50){
 				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_LEFT)){
 					this.winFocus_[10] = this.winFocus_[10] > 0 ? this.winFocus_[10]-1 : winFocus_[10];
 				}
@@ -697,12 +697,12 @@ public partial class EventWindow{
 					ap_.subEvent.InsertElementAt(CreateDebugGoOutHome(-1, this.winFocus_[10]), 0);
 				}
 			}
-			if (ID == TYPE_GET_EXP){
+			if (ID == 51){
 				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_LEFT)){
 					this.winFocus_[11] = this.winFocus_[11] > 25 ? this.winFocus_[11]-1 : 25;
 				}
 				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_RIGHT)){
-					this.winFocus_[11] = this.winFocus_[11] < TYPE_FANLETTER_EVENT ? this.winFocus_[11]+1 : TYPE_FANLETTER_EVENT;
+					this.winFocus_[11] = this.winFocus_[11] < 56 ? this.winFocus_[11]+1 : 56;
 				}
 				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					Comic setC = new Comic();
@@ -714,7 +714,7 @@ public partial class EventWindow{
 					ap_.subEvent.InsertElementAt(CreateKnowEvent(-1, setC), 0);
 				}
 			}
-			if (ID == TYPE_KNOW_EVENT){
+			if (ID == 52){
 				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_LEFT)){
 					this.winFocus_[12] = this.winFocus_[12] > 0 ? this.winFocus_[12]-1 : winFocus_[12];
 				}
@@ -725,7 +725,7 @@ public partial class EventWindow{
 					this.winFocus_[12] = this.winFocus_[12] < objects.ObjectBase.balloonList.Length ? (this.winFocus_[12]+1) % objects.ObjectBase.balloonList.Length : winFocus_[12];
 				}
 			}
-			if (ID == TYPE_PLAY_POINT){
+			if (ID == 53){
 				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_LEFT)){
 					this.winFocus_[13] = this.winFocus_[13] > 100 ? this.winFocus_[13]-1 : winFocus_[13];
 				}
@@ -737,7 +737,7 @@ public partial class EventWindow{
 				
 				}
 			}
-			if (ID == TYPE_COMIC_PARAM_INFO){
+			if (ID == 54){
 				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_LEFT)){
 					this.winFocus_[14] = this.winFocus_[14] > 0 ? this.winFocus_[14]-1 : 0;
 				}
@@ -751,34 +751,34 @@ public partial class EventWindow{
 					ap_.subEvent.InsertElementAt(CreateEventWindow(-1, this.winFocus_[14], famName, ap_.publishData_[0][0]), 0);
 				}
 			}
-			if (ID == TYPE_FIND_COMPANY){
+			if (ID == 55){
 				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_LEFT)){
-					this.winFocus_[CALL_MENU_PRIZE] = this.winFocus_[CALL_MENU_PRIZE] > 0 ? this.winFocus_[CALL_MENU_PRIZE]-1 : 0;
+					this.winFocus_[15] = this.winFocus_[15] > 0 ? this.winFocus_[15]-1 : 0;
 				}
 				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_RIGHT)){
-					this.winFocus_[CALL_MENU_PRIZE] = this.winFocus_[CALL_MENU_PRIZE] < ap_.dialogType_.Length-1 ? this.winFocus_[CALL_MENU_PRIZE]+1 : ap_.dialogType_.Length-1;
+					this.winFocus_[15] = this.winFocus_[15] < ap_.dialogType_.Length-1 ? this.winFocus_[15]+1 : ap_.dialogType_.Length-1;
 				}
 				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					string famName = java.lang.JString.New(ap_.player.GetFullName() + "\t" + ap_.player.GetFamilyName(true) + "\tｻﾝﾌﾟﾙ本\tｻﾝﾌﾟﾙ会社\t");
 					int kind = -1;
-					if (ap_.dialogType_[this.winFocus_[CALL_MENU_PRIZE]] == 0){
+					if (ap_.dialogType_[this.winFocus_[15]] == 0){
 						kind = 0;
 					}
-					if (ap_.dialogType_[this.winFocus_[CALL_MENU_PRIZE]] == 1){
+					if (ap_.dialogType_[this.winFocus_[15]] == 1){
 						kind = 1;
 					}
-					if (ap_.dialogType_[this.winFocus_[CALL_MENU_PRIZE]] == 2){
+					if (ap_.dialogType_[this.winFocus_[15]] == 2){
 						kind = 2;
 					}
-					ap_.subEvent.InsertElementAt(CreateDialogWindow(-1, ap_.dialogStr_[this.winFocus_[CALL_MENU_PRIZE]], famName, kind, 0, this.winFocus_[CALL_MENU_PRIZE]), 0);
+					ap_.subEvent.InsertElementAt(CreateDialogWindow(-1, ap_.dialogStr_[this.winFocus_[15]], famName, kind, 0, this.winFocus_[15]), 0);
 				}
 			}
-			if (ID == TYPE_FANLETTER_EVENT){
+			if (ID == 56){
 				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_LEFT)){
-					this.winFocus_[CALL_MENU_NETRANK] = this.winFocus_[CALL_MENU_NETRANK] > 0 ? this.winFocus_[CALL_MENU_NETRANK]-1 : 0;
+					this.winFocus_[16] = this.winFocus_[16] > 0 ? this.winFocus_[16]-1 : 0;
 				}
 				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_RIGHT)){
-					this.winFocus_[CALL_MENU_NETRANK] = this.winFocus_[CALL_MENU_NETRANK] < ap_.seEvent_.Length-1 ? this.winFocus_[CALL_MENU_NETRANK]+1 : ap_.seEvent_.Length-1;
+					this.winFocus_[16] = this.winFocus_[16] < ap_.seEvent_.Length-1 ? this.winFocus_[16]+1 : ap_.seEvent_.Length-1;
 				}
 				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					script.Publisher setPu = ap_.publishData_[ap_.player.myRoad_][0];
@@ -787,7 +787,7 @@ public partial class EventWindow{
 					if (setCom == null || setPu == null){
 						mySystem.ui.CanvasEx.ShowDialog(string.Empty, system.KairoText.LT("1コミック以上作成してから実行してください"));
 					}else{
-						script.SerialEvent serv = ap_.seEvent_[this.winFocus_[CALL_MENU_NETRANK]];
+						script.SerialEvent serv = ap_.seEvent_[this.winFocus_[16]];
 						if (serv.exeRatio_[0] == 0){
 							ap_.subEvent.InsertElementAt(CreateSerialEvent(-1, serv, setCom, setPu), 0);
 						}else if (serv.exeRatio_[0] == 1){

@@ -17,7 +17,7 @@ namespace resource {
 
                 int[] param = ap_.player.GetTotalParam();
                 // お金
-                main.AppData.DrawNumImage(g, ap_.commonImg.GetImg(1), "" + ap_.player.stateList[2], (menuBgPosX + TYPE_SELIAL_BALLOON) - 6, menuBgPosY + 5, 1, GROW_UP_COUNT_MAX, 8, 12, 0, 4);
+                main.AppData.DrawNumImage(g, ap_.commonImg.GetImg(1), "" + ap_.player.stateList[2], (menuBgPosX + 42) - 6, menuBgPosY + 5, 1, 80, 8, 12, 0, 4);
 
                 int rankingPointListNum = 0;
                 for (int s = 0; s < ap_.rankData_.Length; s++) {
@@ -26,21 +26,21 @@ namespace resource {
                     }
                 }
                 // 順位
-                main.AppData.DrawNumImage(g, ap_.commonImg.GetImg(1), "" + ap_.rankData_[rankingPointListNum].rank_, (menuBgPosX + GROW_UP_COUNT_MAX) - 6, menuBgPosY + 24, 1, GROW_UP_COUNT_MAX, 8, 12, 0, 4);
+                main.AppData.DrawNumImage(g, ap_.commonImg.GetImg(1), "" + ap_.rankData_[rankingPointListNum].rank_, (menuBgPosX + 80) - 6, menuBgPosY + 24, 1, 80, 8, 12, 0, 4);
                 //請求保留数
-                main.AppData.DrawNumImage(g, ap_.commonImg.GetImg(1), "" + ap_.player.stateList[13], menuBgPosX + (GROW_UP_COUNT_MAX - 6), (menuBgPosY + TYPE_WINNING), 1, 137, 7, 9, 0, 4);
+                main.AppData.DrawNumImage(g, ap_.commonImg.GetImg(1), "" + ap_.player.stateList[13], menuBgPosX + (80 - 6), (menuBgPosY + 48), 1, 137, 7, 9, 0, 4);
                 // レベル
                 for (int k = 1; k < param.Length; k++) {
-                    main.AppData.DrawNumImage(g, ap_.commonImg.GetImg(1), "" + param[k], (menuBgPosX + (GROW_UP_COUNT_MAX - 6)), (menuBgPosY + TYPE_GENERAL_REPORT) + ((k - 1) * 13), 1, 137, 7, 9, 0, 4);
+                    main.AppData.DrawNumImage(g, ap_.commonImg.GetImg(1), "" + param[k], (menuBgPosX + (80 - 6)), (menuBgPosY + 64) + ((k - 1) * 13), 1, 137, 7, 9, 0, 4);
                 }
-                mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(TYPE_GET_STATE), 0, 24 - originalYPos);
+                mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(50), 0, 24 - originalYPos);
 
                 int surfaceH = surface.GameView.GetInstance().GetGameHeight();
 
                 int startX = 0;
                 int startY = 0;
-                int itemW = GROW_UP_COUNT_MAX;
-                int itemH = TYPE_MOVE;
+                int itemW = 80;
+                int itemH = 40;
                 startY = (24 + (surfaceH - 24 - (menuMainList.Length * itemH))/2);
                 mySystem.ui.GraphicsEx.SetOffsetPos(0, 0);
                 // メインメニュー
@@ -99,9 +99,9 @@ namespace resource {
                     main.AppData.DrawWindow(g, 1, "", w, h, 1, null, true, false);
                     g.SetColor(mySystem.ui.GraphicsEx.DEFAULT_COLOR_BLACK);
                     if (bririlin.unity.util.Language.English()) {
-                        DrawTextLayout(g, CALL_MENU_NETRANK, 24);
+                        DrawTextLayout(g, 16, 24);
                     } else {
-                        if(talkStr_[winFocus_[0]].DrawString(g,20,TYPE_PARAM_UP,1) && ((blinkCount_.BlinkCount()))) {
+                        if(talkStr_[winFocus_[0]].DrawString(g,20,34,1) && ((blinkCount_.BlinkCount()))) {
                             mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(1), 205, 81, 86, 21, 7, 5);
                         }
                     }
@@ -109,10 +109,10 @@ namespace resource {
                         g.SetColor(mySystem.ui.GraphicsEx.DEFAULT_COLOR_BLACK);
                         mySystem.ui.GraphicsEx.DrawAnchorString(g,talkCharName_, -4, h - 22, w, 0, mySystem.ui.GraphicsEx.ANCHOR_WIDTH_CENTER);
                     }
-                    mySystem.ui.GraphicsEx.SetClipEx(g, 184, 96, CALL_MENU_NETRANK, 21);
+                    mySystem.ui.GraphicsEx.SetClipEx(g, 184, 96, 16, 21);
                     int diffY = 0;
                     if((talkHeadID_==talkBodyID_)){
-                        if(talkHeadID_==TYPE_REQUEST || talkHeadID_==TYPE_DEAD_LINE || talkHeadID_==TYPE_READ_ONE_RESULT){
+                        if(talkHeadID_==37 || talkHeadID_==38 || talkHeadID_==39){
                             diffY = -15;
                         }
                     }
@@ -122,7 +122,7 @@ namespace resource {
                             objects.Human.DrawHuman(g, 2, headRotation, talkHeadID_, talkBodyID_, 178, 111 + diffY);
                         }
                     } else {
-                        mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(TYPE_TITLE), 182, 96, 0, 0, CALL_MENU_PRIZE, 21);
+                        mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(29), 182, 96, 0, 0, 15, 21);
                     }
                     mySystem.ui.GraphicsEx.ClearClipEx(g);
                     AddTouchList(2,0,0,0,0,0,null);
@@ -152,7 +152,7 @@ namespace resource {
                         int offsetY = mySystem.ui.GraphicsEx.GetOffSetPosY();
                         if(eventType == 3){
                             for (int s = 0; s < surface.GameView.GetInstance().GetWidth(); s++) {
-                                mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(120), s * TYPE_MOVE - offsetX, -originalYPos - offsetY);
+                                mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(120), s * 40 - offsetX, -originalYPos - offsetY);
                             }
                             mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(121), -offsetX, 10 - offsetY);
                         }
@@ -160,29 +160,29 @@ namespace resource {
                             main.AppData.DrawBox(g, 8, 24, 218, 180);
                             mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(117), 8,24);
                             g.SetColor(121,151,183);
-                            mySystem.ui.GraphicsEx.DrawRectEx(g, TYPE_BIG_EVENT, TYPE_TITLE, 180, GROW_UP_COUNT_MAX);
-                            mySystem.ui.GraphicsEx.SetClipEx(g, TYPE_DETAILS, TYPE_PLAN, 179, 79);
-                            mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(CALL_MENU_NETRANK), TYPE_DETAILS, TYPE_PLAN, 0,0, 120,GROW_UP_COUNT_MAX);
-                            mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(CALL_MENU_NETRANK), 148, TYPE_PLAN, 0,0, 120,GROW_UP_COUNT_MAX);
+                            mySystem.ui.GraphicsEx.DrawRectEx(g, 27, 29, 180, 80);
+                            mySystem.ui.GraphicsEx.SetClipEx(g, 28, 30, 179, 79);
+                            mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(16), 28, 30, 0,0, 120,80);
+                            mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(16), 148, 30, 0,0, 120,80);
                             mySystem.ui.GraphicsEx.ClearClipEx(g);
                         }
                         if(eventType == 4){
-                            main.AppData.DrawBox(g, 8, TYPE_BIG_EVENT, 218, 178);
-                            mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(139), 23, TYPE_GROW_ASSI);
+                            main.AppData.DrawBox(g, 8, 27, 218, 178);
+                            mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(139), 23, 32);
                         }
                         if(eventType == 6){
-                            main.AppData.DrawBox(g, 8, TYPE_BIG_EVENT, 218, 168);
+                            main.AppData.DrawBox(g, 8, 27, 218, 168);
                         }
                         if(eventType == 5){
-                            main.AppData.DrawBox(g, 8, TYPE_BIG_EVENT, 218, 178);
-                            mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(139), 23, TYPE_GROW_ASSI);
+                            main.AppData.DrawBox(g, 8, 27, 218, 178);
+                            mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(139), 23, 32);
                         }
                         if(eventType == 6){
-                            mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(TYPE_TROPHY), TYPE_DETAILS, TYPE_TROPHY);
+                            mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(36), 28, 36);
                             g.SetColor(mySystem.ui.GraphicsEx.DEFAULT_COLOR_BLACK);
                         }
                         if(eventType == 2){
-                            mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(CALL_MENU_PRIZE), TYPE_NEW_FIND, TYPE_TROPHY);
+                            mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(15), 45, 36);
                             g.SetColor(mySystem.ui.GraphicsEx.DEFAULT_COLOR_BLACK);
                             mySystem.ui.GraphicsEx.DrawAnchorString(g, system.KairoText.LT("<0>万円", mySystem.ui.CanvasEx.CommaSeparate(eventPayPrice_)), 178, 71, 4);
                         }
@@ -196,12 +196,12 @@ namespace resource {
                                 int cnd = ((trpyPass % 2) == 0 ? 1 : 0);
                                 trpyPass = testSt - cnd;
                             }
-                            mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(126), 117,89, TYPE_PLAN*trpyPass, 0,TYPE_PLAN,TYPE_MOVE);
+                            mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(126), 117,89, 30*trpyPass, 0,30,40);
                             if(eventTitleID_ != -1){
                                 bririlin.unity.ui.Image img = ap_.trophyImg_.GetImg(eventTitleID_);
                                 int[] diffPX = {0,-2,-3,-3};
                                 int[] diffPY = {0,-4,-5,-4};
-                                g.DrawScaledImage(ap_.trophyImg_.GetImg(eventTitleID_), 117 + diffPX[trpyPass] + 10 - (img.GetWidth() / 2)/2, 89 + diffPY[trpyPass] + TYPE_REQUEST - (img.GetHeight() / 2),img.GetWidth() / 2,img.GetHeight() / 2,0,0,img.GetWidth(),img.GetHeight());
+                                g.DrawScaledImage(ap_.trophyImg_.GetImg(eventTitleID_), 117 + diffPX[trpyPass] + 10 - (img.GetWidth() / 2)/2, 89 + diffPY[trpyPass] + 37 - (img.GetHeight() / 2),img.GetWidth() / 2,img.GetHeight() / 2,0,0,img.GetWidth(),img.GetHeight());
                             }
                             mySystem.ui.GraphicsEx.SetClipEx(g,0,10 - offsetY,240, 139);
                             if(obj_list != null){
@@ -217,13 +217,13 @@ namespace resource {
                                 }
                             }
                             mySystem.ui.GraphicsEx.ClearClipEx(g);
-                            if(passCount > TYPE_PLAN){
-                                mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(122),102, TYPE_GENERAL_REPORT);
+                            if(passCount > 30){
+                                mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(122),102, 64);
                             }
                         }
                         if(eventType == 4){
-                            mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(14), 93, TYPE_DEAD_LINE, 162, 114, TYPE_COMIC_PARAM_INFO, 14);
-                            mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(14), 111, TYPE_PLAY_POINT, 146, 114, CALL_MENU_PRIZE, 14);
+                            mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(14), 93, 38, 162, 114, 54, 14);
+                            mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(14), 111, 53, 146, 114, 15, 14);
                             objects.Human.DrawHuman(g, 2, ap_.player.headID_, ap_.player.bodyID_, 104, 81);
                         }
                         if(eventType == 5){
@@ -231,7 +231,7 @@ namespace resource {
                             mySystem.lib.graphics.MySprite drawInfo = null;
                             if (eventLvUpObjDefType_ == 2) {
                                 drawInfo = objects.RoomObject.itemDrawInfo[ap_.objData_[eventLvUpObjDefType_][eventLvUpObjType_].imgID_][1];
-                                int[] anchor = mySystem.ui.GraphicsEx.GetAnchorPos(drawInfo.w, drawInfo.h, 0 , TYPE_RANKING, w, 81, 2);
+                                int[] anchor = mySystem.ui.GraphicsEx.GetAnchorPos(drawInfo.w, drawInfo.h, 0 , 49, w, 81, 2);
                                 mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.objImg.GetImg(drawInfo.imageID), anchor[0], anchor[1],drawInfo.u, drawInfo.v, drawInfo.w, drawInfo.h);
                             }
                             else if(eventLvUpObjDefType_ == 4){
@@ -245,14 +245,14 @@ namespace resource {
                             }
                         }
                         int clipH = eventAnimCount_.GetPassCount()*2;
-                        if(TYPE_GENERAL_REPORT < clipH){
-                            clipH = TYPE_GENERAL_REPORT;
+                        if(64 < clipH){
+                            clipH = 64;
                             if(blinkCount_.BlinkCount()){
-                                mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(1), 196, DISP_PAGE_ARRORW_SPACE, 86, 21, 7, 5);
+                                mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(1), 196, 186, 86, 21, 7, 5);
                                 if(eventType == 5)
                                 {
-                                    int[] pos = mySystem.ui.GraphicsEx.GetAnchorPos(TYPE_COMIC_PARAM_INFO,0, 0, TYPE_WINNING, w, 0, mySystem.ui.GraphicsEx.ANCHOR_WIDTH_CENTER);
-                                    mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(14),pos[0],pos[1],162,156,TYPE_COMIC_PARAM_INFO,13);
+                                    int[] pos = mySystem.ui.GraphicsEx.GetAnchorPos(54,0, 0, 48, w, 0, mySystem.ui.GraphicsEx.ANCHOR_WIDTH_CENTER);
+                                    mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(14),pos[0],pos[1],162,156,54,13);
                                 }
                             }
                         }
@@ -264,29 +264,29 @@ namespace resource {
                             mySystem.ui.GraphicsEx.DrawAnchorString(g, system.KairoText.LT("レベルがあがりました"), w / 2, 187, 2);
                         } else if(eventType == 2) {
                             for (int s = 0; s < eventText_.Length; s++) {
-                                mySystem.ui.GraphicsEx.DrawAnchorString(g, eventText_[s], 0, 102 + (s*CALL_MENU_PRIZE) + g.GetFont(null).GetHeight() - (6*(eventText_.Length - 1)) - 4 + 20 + 8 - 4, w, TYPE_PROBLEM_TRANS, 2);
+                                mySystem.ui.GraphicsEx.DrawAnchorString(g, eventText_[s], 0, 102 + (s*15) + g.GetFont(null).GetHeight() - (6*(eventText_.Length - 1)) - 4 + 20 + 8 - 4, w, 68, 2);
                             }
                         }else if (eventType == 3) {
                             mySystem.ui.GraphicsEx.ClearClipEx(g);
-                            mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(124), TYPE_AUTO_DENIAL, 120);
+                            mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(124), 60, 120);
                             g.SetColor(mySystem.ui.GraphicsEx.DEFAULT_COLOR_BLACK);
                             if (bririlin.unity.util.Language.English()) {
                                 mySystem.ui.GraphicsEx.DrawAnchorString(g, system.KairoText.LT("<0> <1>さん", ap_.player.name_ + "\t" + ap_.player.familyName_), 120, 134, 2);
                             } else {
                                 mySystem.ui.GraphicsEx.DrawAnchorString(g, system.KairoText.LT("<0> <1>さん", ap_.player.familyName_ + "\t" + ap_.player.name_), 120, 134, 2);
                             }
-                            mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(123), TYPE_FAN_LIST, 151);
+                            mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(123), 35, 151);
                             g.SetColor(mySystem.ui.GraphicsEx.DEFAULT_COLOR_WHITE);
-                            mySystem.ui.GraphicsEx.SetClipEx(g, TYPE_DEAD_LINE, 141, 164, clipH);
+                            mySystem.ui.GraphicsEx.SetClipEx(g, 38, 141, 164, clipH);
                             mySystem.ui.GraphicsEx.SetFontSize(g, mySystem.ui.GraphicsEx.DEFUALT_FONT_SIZE - 1);
                             for (int s = 0; s < eventText_.Length; s++) {
-                                mySystem.ui.GraphicsEx.DrawAnchorString(g, eventText_[s], TYPE_FAN_LIST, 171 + (s * CALL_MENU_NETRANK), 170, 0, mySystem.ui.GraphicsEx.ANCHOR_WIDTH_CENTER);
+                                mySystem.ui.GraphicsEx.DrawAnchorString(g, eventText_[s], 35, 171 + (s * 16), 170, 0, mySystem.ui.GraphicsEx.ANCHOR_WIDTH_CENTER);
                             }
                             mySystem.ui.GraphicsEx.SetFontSize(g, mySystem.ui.GraphicsEx.DEFUALT_FONT_SIZE);
                         } else if(eventType != 4){
                             g.SetColor(mySystem.ui.GraphicsEx.DEFAULT_COLOR_BLACK);
                             for (int s = 0; s < eventText_.Length; s++) {
-                                mySystem.ui.GraphicsEx.DrawAnchorString(g, eventText_[s], 0, 146 + (s*CALL_MENU_NETRANK), w, 0, mySystem.ui.GraphicsEx.ANCHOR_WIDTH_CENTER);
+                                mySystem.ui.GraphicsEx.DrawAnchorString(g, eventText_[s], 0, 146 + (s*16), w, 0, mySystem.ui.GraphicsEx.ANCHOR_WIDTH_CENTER);
                             }
                         } else if(eventType == 4){
                             g.SetColor(mySystem.ui.GraphicsEx.DEFAULT_COLOR_BLACK);
@@ -316,32 +316,32 @@ namespace resource {
                         
                         mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(117), 8,24);
                         if(eventType == 0){
-                            mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(4), TYPE_BIG_EVENT, TYPE_TITLE);
+                            mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(4), 27, 29);
                             atsu = 3;
                         }
                         if(eventType == 1){
-                            mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(6), TYPE_BIG_EVENT, TYPE_TITLE);
+                            mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(6), 27, 29);
                             atsu = 5;
                         }
                         int[] oldOffset = mySystem.ui.GraphicsEx.GetOffSetPos();
                         mySystem.ui.GraphicsEx.SetOffsetPos(0,0);
                         
-                        int flatPY = TYPE_FANLETTER_EVENT;
+                        int flatPY = 56;
                         int[][][] rainDrop = new int[][][] {
                             new int[][] {
-                                new int[] {0, 0, TYPE_SALE_COMIC, TYPE_NEXT_SERIAL}
-                                ,new int[] {TYPE_SALE_COMIC, 0, TYPE_SELIAL_BALLOON, TYPE_NEXT_SERIAL}
-                                ,new int[] {85, 0, TYPE_SALE_COMIC, TYPE_NEXT_SERIAL}
+                                new int[] {0, 0, 43, 41}
+                                ,new int[] {43, 0, 42, 41}
+                                ,new int[] {85, 0, 43, 41}
                             }
                             ,new int[][] {
-                                new int[] {0, 0, 23, TYPE_REQUEST}
-                                ,new int[] {23, 0, 23, TYPE_REQUEST}
-                                ,new int[] {TYPE_SERIAL_EVENT, 0, 22, TYPE_REQUEST}
+                                new int[] {0, 0, 23, 37}
+                                ,new int[] {23, 0, 23, 37}
+                                ,new int[] {46, 0, 22, 37}
                             }
                         };
                         int patH = 0;
                         int patW = 0;
-                        int wiH = TYPE_SERIAL_EVENT;
+                        int wiH = 46;
                         int[] patH2 = null;
                         if(eventType == 0){
                             patH2 = new int[]{10,9,8,7,6,5,4,3,2,1,0,0,0,0,0,0,1,2,3,4,4,3,2,1,0};
@@ -354,7 +354,7 @@ namespace resource {
                             patH = -21 + 9;
                             patW = -7 + 4;
                         }
-                        mySystem.ui.GraphicsEx.SetClipEx(g, TYPE_PLAN, TYPE_MOVE, 180, TYPE_FIRST_STAGE_THEME);
+                        mySystem.ui.GraphicsEx.SetClipEx(g, 30, 40, 180, 63);
                         for (int s = 0; s < rainDrop[eventType].Length; s++) {
                             int setPY = patH2[0];
                             int count = eventAnimCount_.GetPassCount()/2 - 2 * s;
@@ -366,21 +366,21 @@ namespace resource {
                                     setPY = patH2[patH2.Length - 1];
                                 }
                             }
-                            mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(atsu), 120 + (patH - wiH) + (s*wiH), flatPY+CALL_MENU_PRIZE+setPY+patW, rainDrop[eventType][s]);
+                            mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(atsu), 120 + (patH - wiH) + (s*wiH), flatPY+15+setPY+patW, rainDrop[eventType][s]);
                         }
                         mySystem.ui.GraphicsEx.ClearClipEx(g);
                         int clipH = eventAnimCount_.GetPassCount()*2;
-                        if(TYPE_COMIC_PARAM_INFO < clipH){
-                            clipH = TYPE_COMIC_PARAM_INFO;
+                        if(54 < clipH){
+                            clipH = 54;
                             if(blinkCount_.BlinkCount()){
                                 
                                 mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(1), 206,203, 86, 21, 7, 5);
                             }
                         }
-                        mySystem.ui.GraphicsEx.SetClipEx(g, CALL_MENU_NETRANK, 145, 208, clipH);
+                        mySystem.ui.GraphicsEx.SetClipEx(g, 16, 145, 208, clipH);
                         g.SetColor(mySystem.ui.GraphicsEx.DEFAULT_COLOR_BLACK);
                         for (int s = 0; s < eventText_.Length; s++) {
-                            mySystem.ui.GraphicsEx.DrawAnchorString(g, eventText_[s], 0, 161 + (s*CALL_MENU_NETRANK), 240, 0, mySystem.ui.GraphicsEx.ANCHOR_WIDTH_CENTER);
+                            mySystem.ui.GraphicsEx.DrawAnchorString(g, eventText_[s], 0, 161 + (s*16), 240, 0, mySystem.ui.GraphicsEx.ANCHOR_WIDTH_CENTER);
                         }
                         mySystem.ui.GraphicsEx.ClearClipEx(g);
                     }
@@ -396,11 +396,11 @@ namespace resource {
                     bririlin.unity.ui.Image imgCocks = null;
                     if(newsAttribute_ == 0){
                         t = system.KairoText.LT("新聞");
-                        imgCocks = ap_.commonImg.GetImg(TYPE_GO_OUT_HOME);
+                        imgCocks = ap_.commonImg.GetImg(31);
                     }
                     if(newsAttribute_ == 1){
                         t = system.KairoText.LT("ファンレター");
-                        imgCocks = ap_.commonImg.GetImg(TYPE_PARAM_UP);
+                        imgCocks = ap_.commonImg.GetImg(34);
                     }
                     if (bririlin.unity.util.Language.English()) {
                         if(1 < textLays_.Length) {
@@ -420,21 +420,21 @@ namespace resource {
                     }
                     if(Moved){
                         main.AppData.DrawMoveArrow(g, 1, 2, 20, 5, DISP_PAGE_ARRORW_SPACE);
-                        AddTouchListEx(1, 0, 0, 120, TYPE_GENERAL_REPORT, 65552, bririlin.unity.surface.TouchOption.Create(4).Margin(0, 0, CALL_MENU_PRIZE, 0));
-                        AddTouchListEx(1, 120, 0, 120, TYPE_GENERAL_REPORT, 65554, bririlin.unity.surface.TouchOption.Create(4).Margin(0, 0, CALL_MENU_PRIZE, 0));
+                        AddTouchListEx(1, 0, 0, 120, 64, 65552, bririlin.unity.surface.TouchOption.Create(4).Margin(0, 0, 15, 0));
+                        AddTouchListEx(1, 120, 0, 120, 64, 65554, bririlin.unity.surface.TouchOption.Create(4).Margin(0, 0, 15, 0));
                     }
-                    mySystem.ui.GraphicsEx.DrawImageEx(g, imgCocks, TYPE_CHANGE_RHYTHM, TYPE_BIG_EVENT);
+                    mySystem.ui.GraphicsEx.DrawImageEx(g, imgCocks, 57, 27);
                     if(newsAttribute_ == 0){
                         g.SetColor(246,185,181);
-                        mySystem.ui.GraphicsEx.DrawLineEx(g,TYPE_CHANGE_RHYTHM,TYPE_WINNING,180,TYPE_WINNING);
+                        mySystem.ui.GraphicsEx.DrawLineEx(g,57,48,180,48);
                     }
-                    main.AppData.DrawBox(g, 8, TYPE_KNOW_EVENT, 218, 152);
+                    main.AppData.DrawBox(g, 8, 52, 218, 152);
                     g.SetColor(mySystem.ui.GraphicsEx.DEFAULT_COLOR_BLACK);
                     if (bririlin.unity.util.Language.English()) {
                         if (textLays_.Length > winFocus_[0])
                         {
                             
-                            textLays_[winFocus_[0]].Draw(g,13 + mySystem.ui.GraphicsEx.GetOffSetPosX(),TYPE_FANLETTER_EVENT + mySystem.ui.GraphicsEx.GetOffSetPosY());
+                            textLays_[winFocus_[0]].Draw(g,13 + mySystem.ui.GraphicsEx.GetOffSetPosX(),56 + mySystem.ui.GraphicsEx.GetOffSetPosY());
                         }
                     } else {
                         for (int s = 0; s < newsText_[winFocus_[0]].Length; s++) {
@@ -472,8 +472,8 @@ namespace resource {
                     int h = 155;
                     main.AppData.DrawWindow(g, 0, system.KairoText.LT("情報"), w, h, 0, null, true, false);
                     g.SetColor(mySystem.ui.GraphicsEx.DEFAULT_COLOR_BLACK);
-                    mySystem.ui.GraphicsEx.DrawStringEx(g, system.KairoText.LT("名前"), 100, TYPE_FIND_COMPANY, 1);
-                    mySystem.ui.GraphicsEx.DrawStringEx(g, assiState_.name_, 100, TYPE_KNOW_EVENT_DEBUG, 1);          
+                    mySystem.ui.GraphicsEx.DrawStringEx(g, system.KairoText.LT("名前"), 100, 55, 1);
+                    mySystem.ui.GraphicsEx.DrawStringEx(g, assiState_.name_, 100, 70, 1);          
                 }
             }
             // デバッグ

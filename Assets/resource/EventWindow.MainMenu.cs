@@ -10,32 +10,32 @@ namespace resource {
 			if (T_Menu.Length == 6) {
 				T_MenuType9 = 1;
 			}
-			int[][] T_WidthSelect = new int[][]{new int[2], new int[]{TYPE_DEAD_LINE, 0}, new int[]{19, 0}, new int[]{76, 0}, new int[]{95, 0}};
-			int[][] T_WidthSelectPalette = new int[][]{new int[2], new int[]{TYPE_DEAD_LINE, 0}, new int[]{19, 0}, new int[]{TYPE_CHANGE_RHYTHM, 0}, new int[]{76, 0}, new int[]{95, 0}};
-			int moveY = TYPE_MOVE;
+			int[][] T_WidthSelect = new int[][]{new int[2], new int[]{38, 0}, new int[]{19, 0}, new int[]{76, 0}, new int[]{95, 0}};
+			int[][] T_WidthSelectPalette = new int[][]{new int[2], new int[]{38, 0}, new int[]{19, 0}, new int[]{57, 0}, new int[]{76, 0}, new int[]{95, 0}};
+			int moveY = 40;
 			int plusY = 11;
 			ty += plusY;
 			for (int i = 0; i < T_Menu.Length; i++) {
-				mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(2), tx, ty + i * moveY - plusY, 24, 20, GROW_UP_COUNT_MAX * openTime / 3, 20 * openTime / 3);
+				mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(2), tx, ty + i * moveY - plusY, 24, 20, 80 * openTime / 3, 20 * openTime / 3);
 				if (T_MenuType9 == 1) {
-					mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(18), tx + 1, ty + 2 + i * moveY, T_WidthSelectPalette[i][0], 0, 19, CALL_MENU_NETRANK);
+					mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(18), tx + 1, ty + 2 + i * moveY, T_WidthSelectPalette[i][0], 0, 19, 16);
 				}
 				else {
-					mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(18), tx + 1, ty + 2 + i * moveY, T_WidthSelect[i][0], T_WidthSelect[i][1], 19, CALL_MENU_NETRANK);
+					mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(18), tx + 1, ty + 2 + i * moveY, T_WidthSelect[i][0], T_WidthSelect[i][1], 19, 16);
 				}
 				AddTouchListEx(3, tx + 3, ty + 2 + i * moveY - plusY, 80, moveY, 917504 | i, bririlin.unity.surface.TouchOption.Create().Margin(0, 0, 0, 0));
 			}
-			mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(2), tx, ty + curPos * moveY - plusY, 24, 0, GROW_UP_COUNT_MAX, 20);
+			mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(2), tx, ty + curPos * moveY - plusY, 24, 0, 80, 20);
 			if (T_MenuType9 == 1) {
-				mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(18), tx + 1, ty + 2 + curPos * moveY, T_WidthSelectPalette[curPos][0], 0, 19, CALL_MENU_NETRANK);
+				mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(18), tx + 1, ty + 2 + curPos * moveY, T_WidthSelectPalette[curPos][0], 0, 19, 16);
 			}
 			else {
-				mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(18), tx + 1, ty + 2 + curPos * moveY, T_WidthSelect[curPos][0], T_WidthSelect[curPos][1], 19, CALL_MENU_NETRANK);
+				mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(18), tx + 1, ty + 2 + curPos * moveY, T_WidthSelect[curPos][0], T_WidthSelect[curPos][1], 19, 16);
 			}
 			g.SetColor(mySystem.ui.GraphicsEx.DEFAULT_COLOR_BLACK);
 			int plusX = bririlin.unity.util.Language.English() ? -4 : 0;
 			for (int i = 0; i < T_Menu.Length; i++) {
-				mySystem.ui.GraphicsEx.DrawAnchorString(g, T_Menu[i], tx + 23 + plusX, ty + CALL_MENU_PRIZE + i * moveY, TYPE_KNOW_EVENT, 0, mySystem.ui.GraphicsEx.ANCHOR_WIDTH_CENTER);
+				mySystem.ui.GraphicsEx.DrawAnchorString(g, T_Menu[i], tx + 23 + plusX, ty + 15 + i * moveY, 52, 0, mySystem.ui.GraphicsEx.ANCHOR_WIDTH_CENTER);
 			}
 			bool drawAlt = false;
 			for (int i = 0; i < ap_.goOutData_.Length; i++) {
@@ -44,7 +44,7 @@ namespace resource {
 				}
 			}
 			if (drawAlt) {
-				g.DrawImage(ap_.commonImg.GetImg(TYPE_MOVE), tx, ty + 1 * moveY);
+				g.DrawImage(ap_.commonImg.GetImg(40), tx, ty + 1 * moveY);
 			}
 			drawAlt = false;
 			for (int i = 0; i < this.problemList_.Length; i++) {
@@ -56,12 +56,12 @@ namespace resource {
 				}
 			}
 			if (drawAlt) {
-				g.DrawImage(ap_.commonImg.GetImg(TYPE_MOVE), tx, ty + 2 * moveY);
+				g.DrawImage(ap_.commonImg.GetImg(40), tx, ty + 2 * moveY);
 			}
 			if (nowFocus) {
 				KeyAnimeT_++;
 				KeyAnimeT_ %= 100000;
-				mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(1), tx + 1 + TYPE_MOVE + KeyAnimeT_ / 6 % 2 + 13 + CALL_MENU_PRIZE, ty + 7 + moveY * curPos, TYPE_GET_EXP, 21, CALL_MENU_NETRANK, 10);
+				mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(1), tx + 1 + 40 + KeyAnimeT_ / 6 % 2 + 13 + 15, ty + 7 + moveY * curPos, 51, 21, 16, 10);
 			}
 		}
 
@@ -72,16 +72,16 @@ namespace resource {
 			if (3 < openTime) {
 				openTime = 3;
 			}
-			int moveY = TYPE_MOVE;
+			int moveY = 40;
 			int plusY = 11;
 			for (int i = 0; i < T_Menu.Length; i++) {
-				mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(2), tx, ty + i * moveY - plusY, 24, TYPE_AUTO_DENIAL, GROW_UP_COUNT_MAX * openTime / 3, 20 * openTime / 3);
-				AddTouchListEx(3, tx, ty + i * moveY - plusY, GROW_UP_COUNT_MAX, moveY, 196608 | i, null);
+				mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(2), tx, ty + i * moveY - plusY, 24, 60, 80 * openTime / 3, 20 * openTime / 3);
+				AddTouchListEx(3, tx, ty + i * moveY - plusY, 80, moveY, 196608 | i, null);
 			}
-			mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(2), tx, ty + curPos * moveY - plusY, 24, TYPE_MOVE, GROW_UP_COUNT_MAX, 20);
+			mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(2), tx, ty + curPos * moveY - plusY, 24, 40, 80, 20);
 			g.SetColor(mySystem.ui.GraphicsEx.DEFAULT_COLOR_BLACK);
 			for (int i = 0; i < T_Menu.Length; i++) {
-				mySystem.ui.GraphicsEx.DrawAnchorString(g, T_Menu[i], tx, ty + CALL_MENU_PRIZE + i * moveY, 75, 0, mySystem.ui.GraphicsEx.ANCHOR_WIDTH_CENTER);
+				mySystem.ui.GraphicsEx.DrawAnchorString(g, T_Menu[i], tx, ty + 15 + i * moveY, 75, 0, mySystem.ui.GraphicsEx.ANCHOR_WIDTH_CENTER);
 			}
 			int[][] T_exeMenuData1 = (int[][])this.menuExeList.ElementAt(menuMainFocus_);
 			if (T_exeMenuData1[0][0] == 21) {
@@ -96,35 +96,35 @@ namespace resource {
 				}
 				for (int i = 0; i < alt.Length; i++) {
 					if (alt[i]) {
-						g.DrawImage(ap_.commonImg.GetImg(TYPE_MOVE), tx, ty + i * moveY);
+						g.DrawImage(ap_.commonImg.GetImg(40), tx, ty + i * moveY);
 					}
 				}
 			}
-			mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(1), 6 + tx - TYPE_KNOW_EVENT + 120 + KeyAnimeT_ / 6 % 2 - 5 - 2 - 2, ty + 20 - 19 + curPos * moveY + 4, TYPE_GET_EXP, 21, CALL_MENU_NETRANK, 10);
+			mySystem.ui.GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(1), 6 + tx - 52 + 120 + KeyAnimeT_ / 6 % 2 - 5 - 2 - 2, ty + 20 - 19 + curPos * moveY + 4, 51, 21, 16, 10);
 		}
 
 		public static EventWindow GetMenuWindow(int type)
 		{
 			EventWindow eventWindow = null;
 			if (type == 22) {
-				if (main.AppData.GetInstance().CheckExeEvent(TYPE_GROW_ASSI)) {
-					main.AppData.GetInstance().ExeFixedEvent(TYPE_GROW_ASSI);
+				if (main.AppData.GetInstance().CheckExeEvent(32)) {
+					main.AppData.GetInstance().ExeFixedEvent(32);
 				}
 				eventWindow = EventWindow.CreateProblemWindow(-1, 0);
 			}
 			if (type == 23) {
-				if (main.AppData.GetInstance().CheckExeEvent(TYPE_GO_OUT_HOME)) {
-					main.AppData.GetInstance().ExeFixedEvent(TYPE_GO_OUT_HOME);
+				if (main.AppData.GetInstance().CheckExeEvent(31)) {
+					main.AppData.GetInstance().ExeFixedEvent(31);
 				}
 				eventWindow = EventWindow.CreateProblemWindow(-1, 1);
 			}
 			if (type == 0) {
 				if (main.AppData.GetInstance().player.actionState[1] == 1 && main.AppData.GetInstance().player.createType_ != 2 && main.AppData.GetInstance().player.createType_ != 3) {
-					if (main.AppData.GetInstance().CheckExeEvent(TYPE_TITLE)) {
-						main.AppData.GetInstance().ExeFixedEvent(TYPE_TITLE);
+					if (main.AppData.GetInstance().CheckExeEvent(29)) {
+						main.AppData.GetInstance().ExeFixedEvent(29);
 					}
-					if (main.AppData.GetInstance().player.stateList[8] <= 0 && main.AppData.GetInstance().CheckExeEvent(TYPE_COMIC_PARAM_INFO)) {
-						main.AppData.GetInstance().ExeFixedEvent(TYPE_COMIC_PARAM_INFO);
+					if (main.AppData.GetInstance().player.stateList[8] <= 0 && main.AppData.GetInstance().CheckExeEvent(54)) {
+						main.AppData.GetInstance().ExeFixedEvent(54);
 					}
 					eventWindow = EventWindow.CreateCreateStart(-1, null, -1);
 				}

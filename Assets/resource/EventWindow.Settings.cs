@@ -109,8 +109,8 @@ namespace resource
 						} else if (i == 24) {
 							GraphicsEx.DrawStringEx(g, KairoText.LT("←全て<0>→", winFocus_[4]), 160, 20 + cnt * 15);
 							//アニメ更新
-						} else if (i == TYPE_DEBUG_HUMAN_ANIME) {
-							if (AppData.debugFlag[TYPE_DEBUG_HUMAN_ANIME] == 0) {
+						} else if (i == 26) {
+							if (AppData.debugFlag[26] == 0) {
 								//○表示
 								GraphicsEx.DrawStringEx(g, KairoText.LT("○"), 200, 20 + cnt * 15);
 							} else {
@@ -118,54 +118,54 @@ namespace resource
 								GraphicsEx.DrawStringEx(g, KairoText.LT("×"), 200, 20 + cnt * 15);
 							}
 							//成長期待度
-						} else if (i == TYPE_GROW_ASSI) {
+						} else if (i == 32) {
 							GraphicsEx.DrawStringEx(g, KairoText.LT("←全て<0>→", winFocus_[5]), 160, 20 + cnt * 15);
-						} else if (i == TYPE_FAN_LIST) {
+						} else if (i == 35) {
 							//ファンレターイベント全開放
-							if (AppData.debugFlag[TYPE_FAN_LIST] == 1) {
+							if (AppData.debugFlag[35] == 1) {
 								GraphicsEx.DrawStringEx(g, KairoText.LT("○"), 200, 20 + cnt * 15);
 							} else {
 								GraphicsEx.DrawStringEx(g, KairoText.LT("×"), 200, 20 + cnt * 15);
 							}
-						} else if (i == TYPE_TROPHY) {
-							if (AppData.debugFlag[TYPE_TROPHY] == 1) {
+						} else if (i == 36) {
+							if (AppData.debugFlag[36] == 1) {
 								GraphicsEx.DrawStringEx(g, KairoText.LT("←受賞→"), 165, 20 + cnt * 15);
-							} else if (AppData.debugFlag[TYPE_TROPHY] == 0) {
+							} else if (AppData.debugFlag[36] == 0) {
 								GraphicsEx.DrawStringEx(g, KairoText.LT("←落選→"), 165, 20 + cnt * 15);
-							} else if (AppData.debugFlag[TYPE_TROPHY] == 2) {
+							} else if (AppData.debugFlag[36] == 2) {
 								GraphicsEx.DrawStringEx(g, KairoText.LT("←候補者閲覧→"), 165, 20 + cnt * 15);
 							}
-						} else if (i == TYPE_READ_ONE_RESULT) {
-							if (AppData.debugFlag[TYPE_READ_ONE_RESULT] == 0) {
+						} else if (i == 39) {
+							if (AppData.debugFlag[39] == 0) {
 								GraphicsEx.DrawStringEx(g, KairoText.LT("○"), 200, 20 + cnt * 15);
 							} else {
 								GraphicsEx.DrawStringEx(g, KairoText.LT("×"), 200, 20 + cnt * 15);
 							}
-						} else if (i == TYPE_MOVE) {
-							if (AppData.debugFlag[TYPE_MOVE] == 0) {
+						} else if (i == 40) {
+							if (AppData.debugFlag[40] == 0) {
 								GraphicsEx.DrawStringEx(g, KairoText.LT("○"), 200, 20 + cnt * 15);
 							} else {
 								GraphicsEx.DrawStringEx(g, KairoText.LT("×"), 200, 20 + cnt * 15);
 							}
-						} else if (i == TYPE_NEXT_SERIAL) {
+						} else if (i == 41) {
 							GraphicsEx.DrawAnchorString(g, CanvasEx.CommaSeparate(ap_.player.playerFan_), 212, 20 + cnt * 15, DisplayAnchorPos.RIGHT_SIDE);
 							//敏腕アシ敏腕探知度変更
-						} else if (i == TYPE_SERIAL_EVENT) {
+						} else if (i == 46) {
 							GraphicsEx.DrawStringEx(g, KairoText.LT("←<0>→", winFocus_[6]), 160, 20 + cnt * 15);
 							//敏腕アシ会話切替
-						} else if (i == TYPE_FIND_ASSI) {
+						} else if (i == 47) {
 							GraphicsEx.DrawStringEx(g, KairoText.LT("←会話<0>番→", winFocus_[7]), 160, 20 + cnt * 15);
 							//ニュース切替
-						} else if (i == TYPE_WINNING) {
+						} else if (i == 48) {
 							GraphicsEx.DrawStringEx(g, KairoText.LT("←ニュース<0>番→", winFocus_[8]), 160, 20 + cnt * 15);
 							//ファンレター切替
-						} else if (i == TYPE_RANKING) {
+						} else if (i == 49) {
 							GraphicsEx.DrawStringEx(g, KairoText.LT("←ﾌｧﾝﾚﾀｰ<0>番→", winFocus_[9]), 160, 20 + cnt * 15);
-						} else if (i == TYPE_GET_STATE) {
+						} else if (i == 50) {
 							GraphicsEx.DrawStringEx(g, "← <" + KairoText.LT(ap_.goOutData_[winFocus_[10]].name_) + ">→", 160, 20 + cnt * 15);
-						} else if (i == TYPE_GET_EXP) {
+						} else if (i == 51) {
 							GraphicsEx.DrawStringEx(g, "← <" + KairoText.LT(ap_.knowEffect_[winFocus_[11]].name_) + ">→", 160, 20 + cnt * 15);
-						} else if (i == TYPE_KNOW_EVENT) {
+						} else if (i == 52) {
 
 							//--------------------------------------------
 							//アンケの獲得経験値を上げる効果写真
@@ -181,7 +181,7 @@ namespace resource
 								GraphicsEx.DrawStringEx(g, KairoText.LT("←<0>番→", winFocus_[12]), 160, 20 + cnt * 15);
 							}
 							//--------------------------------------------
-						} else if (i == TYPE_PLAY_POINT) {
+						} else if (i == 53) {
 							if (winFocus_[13] != -1) {
 								int x = 90;
 								int y = cnt * 15;
@@ -194,16 +194,16 @@ namespace resource
 
 							//--------------------------------------------
 							//評判変動
-						} else if (i == TYPE_COMIC_PARAM_INFO) {
+						} else if (i == 54) {
 							string[] typeTxt = new string[] { "喜び", "悲しみ", "入金", "表彰" };
 							GraphicsEx.DrawStringEx(g, KairoText.LT("← " + typeTxt[ap_.evMessageType_[winFocus_[14]]] + " <0>番→", winFocus_[14]), 160, 20 + cnt * 15);
 							//--------------------------------------------
 							//自社にファンがいる
-						} else if (i == TYPE_FIND_COMPANY) {
+						} else if (i == 55) {
 							GraphicsEx.DrawStringEx(g, KairoText.LT("←  <0>番→", winFocus_[15]), 160, 20 + cnt * 15);
 							//--------------------------------------------
 							//ファンレターイベント
-						} else if (i == TYPE_FANLETTER_EVENT) {
+						} else if (i == 56) {
 							GraphicsEx.DrawStringEx(g, KairoText.LT("←<0>:" + ap_.seEvent_[winFocus_[16]].name_ + "→", winFocus_[16]), 130, 20 + cnt * 15);
 						}
 						GraphicsEx.DrawStringEx(g, debugStr_[i], 20, 20 + cnt * 15);
