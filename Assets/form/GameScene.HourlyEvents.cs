@@ -695,7 +695,7 @@ namespace form
 								judgeType = 0;
 							}
 							int[] judgment = judge.GetPointJudgment(judgeType, judge.ColComicPoint(entry, false), entry);
-							if (AppData.DEBUG_INFO && AppData.GetDebugFlag(PINCH_SACLE_PADDING))
+							if (AppData.DEBUG_INFO && AppData.GetDebugFlag(40))
 							{
 								CanvasEx.ShowDialog(string.Empty, AppData.debugComicStr_);
 								AppData.debugComicStr_ = string.Empty;

@@ -320,7 +320,7 @@ namespace form
 								}
 							}
 						}
-						com.DrawParam( g, jj, sx+98+jj/2*120, msgDownY+PINCH_SACLE_PADDING+18*(jj%2), add );
+						com.DrawParam( g, jj, sx+98+jj/2*120, msgDownY+40+18*(jj%2), add );
 					}
 				}
 				else if(opMode == 2 || opMode == 3){
@@ -347,7 +347,7 @@ namespace form
 							}
 						}
 		
-						com.DrawParam( g, jj, sx+98+jj/2*120, msgDownY+PINCH_SACLE_PADDING+18*(jj%2), add );
+						com.DrawParam( g, jj, sx+98+jj/2*120, msgDownY+40+18*(jj%2), add );
 					}
 				}
 			}

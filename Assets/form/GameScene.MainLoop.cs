@@ -95,7 +95,7 @@ namespace form
 								Comic comic = ap_.GetComic(ap_.player.serialIndex_);
 								if(publisher.addRoomFlag_ == 0) {
 									publisher.addRoomFlag_ = 1;
-									ap_.ExeFixedEvent(ap_.subEvent, TOP_INFOBAR_SIZE + ap_.player.stateList[18], true, string.Empty, comic, publisher);
+									ap_.ExeFixedEvent(ap_.subEvent, 24 + ap_.player.stateList[18], true, string.Empty, comic, publisher);
 								}
 							}
 						}
@@ -183,7 +183,7 @@ namespace form
 									return GetMyNum();
 								}
 								mainErrLine_ = 11;
-								arrowMoveCount2_ = (arrowMoveCount2_ + 1) % PINCH_SACLE_PADDING;
+								arrowMoveCount2_ = (arrowMoveCount2_ + 1) % 40;
 								bool cursorMoved = CursorPro();
 								if(ap_.player.stateList[11] == 0) {
 									cursorMoved = false;

@@ -254,7 +254,7 @@ namespace resource
                     int gain = points + ((points * knowFactor) / 0x2710);
                     gain += 120;
                     int combiType = combi;
-                    gain = (int)(gain * (CanvasEx.GetRand(this.gc_, (7 + combiType) / STATE_READ_ONE_RESULT_OK, (STATE_READ_ONE_RESULT_NG + combiType)) / 10f));
+                    gain = (int)(gain * (CanvasEx.GetRand(this.gc_, (7 + combiType) / 10, (11 + combiType)) / 10f));
                     gains[slot] += gain;
                     if (200 <= this.setting_[SETTING_KNOW])
                     {
@@ -262,7 +262,7 @@ namespace resource
                         gains[slot] += points;
                     }
                     int rangeOffset = 0;
-                    gains[slot] += CanvasEx.GetRand(this.gc_, totalParam * (8 + rangeOffset) / STATE_READ_ONE_RESULT_OK, totalParam * (STATE_SERIAL_NOW + rangeOffset) / STATE_READ_ONE_RESULT_OK);
+                    gains[slot] += CanvasEx.GetRand(this.gc_, totalParam * (8 + rangeOffset) / 10, totalParam * (12 + rangeOffset) / 10);
                 }
                 this.coledRate_ = rate;
                 return gains;
@@ -291,7 +291,7 @@ namespace resource
                     GraphicsEx.DrawImageEx(g, this.ap_.commonImg.GetImg(0xbf), x - 8, y - 6, 0 + (((p / 4) % 2) * 0x10), effect * 18, 0x10, 18);
                 }
             }
-            AppData.DrawNumAnimeImage(g, this.ap_.commonImg.GetImg(1), string.Empty + (this.param_[type] / 100), x, y, 1, 0x36, STATE_READ_ONE_RESULT_OK, STATE_SERIAL_NOW, 0, 2, TJump, p);
+            AppData.DrawNumAnimeImage(g, this.ap_.commonImg.GetImg(1), string.Empty + (this.param_[type] / 100), x, y, 1, 0x36, 10, 12, 0, 2, TJump, p);
         }
 
         public void Save(DataOutputStream var_out)

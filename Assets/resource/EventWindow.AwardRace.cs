@@ -62,9 +62,9 @@ namespace resource
 
             //次の大賞発表.
             g.SetColor(220, 200, 172);
-            GraphicsEx.DrawRectEx(g,35, 24, 220 - 60, CALL_MENU_NETRANK + 4);
+            GraphicsEx.DrawRectEx(g,35, 24, 220 - 60, 16 + 4);
             g.SetColor(255,255,128);
-            GraphicsEx.FillRectEx(g,36, 25, 220 - 61, CALL_MENU_NETRANK + 3);
+            GraphicsEx.FillRectEx(g,36, 25, 220 - 61, 16 + 3);
             g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
             GraphicsEx.DrawStringEx(g, BririlinText.LT("次の大賞発表"), 46, 39, 1);
             GraphicsEx.DrawStringEx(g, BririlinText.LT("",year), 186, 39, 4);
@@ -117,7 +117,7 @@ namespace resource
             //説明文
             for (int i = 0; i < txt.Length; ++i)
             {
-                GraphicsEx.DrawStringEx(g, txt[i], 22, 79 + i * CALL_MENU_NETRANK, 1);
+                GraphicsEx.DrawStringEx(g, txt[i], 22, 79 + i * 16, 1);
             }
 
             int moveH = 0;
@@ -134,7 +134,7 @@ namespace resource
             GraphicsEx.ClearClipEx(g);
 
             GraphicsEx.SetFontSize(g, GraphicsEx.DEFUALT_FONT_SIZE - 1);
-            GraphicsEx.DrawStringBoldEx(g, BririlinText.LT("発表1ヶ月前まで連載する必要があります"), 14, hn - CALL_MENU_NETRANK - 1, GraphicsEx.DEFAULT_COLOR_WHITE, GraphicsEx.DEFAULT_COLOR_BLACK, 1);
+            GraphicsEx.DrawStringBoldEx(g, BririlinText.LT("発表1ヶ月前まで連載する必要があります"), 14, hn - 16 - 1, GraphicsEx.DEFAULT_COLOR_WHITE, GraphicsEx.DEFAULT_COLOR_BLACK, 1);
             GraphicsEx.SetFontSize(g, GraphicsEx.DEFUALT_FONT_SIZE);
 
 
@@ -308,7 +308,7 @@ namespace resource
 			{
 				for (int i = 0; i < text.Length; ++i)
 				{
-					GraphicsEx.DrawAnchorString(g, text[i], x, 136 + EventWindow.CALL_MENU_NETRANK * i, 1);
+					GraphicsEx.DrawAnchorString(g, text[i], x, 136 + 16 * i, 1);
 				}
 				GraphicsEx.DrawStringEx(g, BririlinText.LT("報酬"), x, 168, 1);
 				GraphicsEx.DrawAnchorString(g, BririlinText.LT("<0>万円", CanvasEx.CommaSeparate(pay)), x + 85, 168, 4);

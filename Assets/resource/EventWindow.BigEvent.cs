@@ -282,7 +282,7 @@ namespace resource
                     }
                     else if (bigEventHumans_.Size() <= 0 && CanvasEx.GetKeyD(gc_, Canvas.KEY_ENTER))
                     {
-                        ap_.ExeFixedEvent(ap_.subEvent, TYPE_TROPHY, true, KairoText.TN, winCom_, winPub_);
+                        ap_.ExeFixedEvent(ap_.subEvent, 36, true, KairoText.TN, winCom_, winPub_);
                         return true;
                     }
                     for (int n = bigEventHumans_.Size() - 1; 0 <= n; n--)
@@ -301,7 +301,7 @@ namespace resource
             }
             if (bigEventWindowType_ == 1)
             {
-                long bigSubRate = bigEventMovieSubRate_ / CanvasEx.GetRand(gc_,TYPE_NEW_FIND,TYPE_GET_STATE);
+                long bigSubRate = bigEventMovieSubRate_ / CanvasEx.GetRand(gc_,45,50);
                 bigEventMovieColWait_++;
                 if (0 < bigEventMovieCount_ && bigEventMovieColWait_ % 5 == 0)
                 {
@@ -343,7 +343,7 @@ namespace resource
                 else
                 {
                     bigEventMovieWaitCount_++;
-                    if (GROW_UP_COUNT_MAX < bigEventMovieWaitCount_)
+                    if (80 < bigEventMovieWaitCount_)
                     {
                         for (int n = bigEventHumans_.Size() - 1; 0 <= n; n--)
                         {
@@ -368,11 +368,11 @@ namespace resource
                     {
                         ap_.player.netRank_.movieGuest_ = bigEventMovieHumanNum_;
                         ap_.eventAfterAddMoney_ += 20000;
-                        ap_.ExeFixedEvent( TYPE_AUTO_DENIAL );
+                        ap_.ExeFixedEvent( 60 );
                     }
                     else
                     {
-                        ap_.ExeFixedEvent( TYPE_CONFIDENCE_CHANGE );
+                        ap_.ExeFixedEvent( 61 );
                     }
                     return true;
                 }
@@ -432,7 +432,7 @@ namespace resource
             {
                 int w = ap_.commonImg.GetImg(27).GetWidth();
                 int[] pos = GraphicsEx.GetAnchorPos(w, 0, 0, 0, 240, 0, GraphicsEx.ANCHOR_WIDTH_CENTER);
-                GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(27), pos[0], GROW_UP_COUNT_MAX);
+                GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(27), pos[0], 80);
             }
             ap_.ZSrotListClear();
             if (0 < bigEventHumans_.Size())
@@ -463,7 +463,7 @@ namespace resource
             {
                 int w = ap_.commonImg.GetImg(27).GetWidth();
                 int[] pos = GraphicsEx.GetAnchorPos(w, 0, 0, 0, 240, 0, GraphicsEx.ANCHOR_WIDTH_CENTER);
-                GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(154), pos[0], GROW_UP_COUNT_MAX);
+                GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(154), pos[0], 80);
             }
             if (0 <= winCom_.comicSaleRate_ && 0 < bigEventEndWait_)
             {

@@ -45,17 +45,17 @@ namespace resource
 
         main.AppData.DrawWindow(g, -1, title, x, y, 1, null, true, false);
 
-        main.AppData.DrawBox(g, 8, TYPE_DEBUG_HUMAN_ANIME, 218, 166);
+        main.AppData.DrawBox(g, 8, 26, 218, 166);
 
         //-----------MoveArrow
         if(list)
         {
             main.AppData.DrawMoveArrow(g,1,2,20,3, x - 40);
 
-            AddTouchListEx(1, 0, -15, 120, TYPE_WINNING,
-                0x10010, TouchOption.Create().Margin(0,0,CALL_MENU_PRIZE,0));
-            AddTouchListEx(1, 120, -15, 120, TYPE_WINNING,
-                0x10012, TouchOption.Create().Margin(0,0,CALL_MENU_PRIZE,0));
+            AddTouchListEx(1, 0, -15, 120, 48,
+                0x10010, TouchOption.Create().Margin(0,0,15,0));
+            AddTouchListEx(1, 120, -15, 120, 48,
+                0x10012, TouchOption.Create().Margin(0,0,15,0));
         }
         //-----------MoveArrow
 
@@ -67,20 +67,20 @@ namespace resource
 
         g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
         GraphicsEx.SetFontSize(g, GraphicsEx.DEFUALT_FONT_SIZE - 1);
-        g.DrawString2(name, 120, TYPE_MOVE + GraphicsEx.GetOffSetPosY() + GraphicsEx.GetFontOffset(g), 2);
+        g.DrawString2(name, 120, 40 + GraphicsEx.GetOffSetPosY() + GraphicsEx.GetFontOffset(g), 2);
         GraphicsEx.SetFontSize(g, GraphicsEx.DEFUALT_FONT_SIZE);
 
-        GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(145), CALL_MENU_PRIZE, TYPE_SERIAL_EVENT);
+        GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(145), 15, 46);
 
         //-----------作品名
         g.SetColor(GraphicsEx.DEFAULT_COLOR_WHITE);
 
         GraphicsEx.DrawStringEx(g,
             system.KairoText.LT("作品名"),
-            22, TYPE_RECIEVE_SERIAL, 1);
+            22, 62, 1);
 
         g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
-        GraphicsEx.DrawAnchorString(g, c.name_, TYPE_KNOW_EVENT_DEBUG, TYPE_RECIEVE_SERIAL,
+        GraphicsEx.DrawAnchorString(g, c.name_, 70, 62,
             150, 0, GraphicsEx.ANCHOR_WIDTH_CENTER);
 
 
@@ -104,10 +104,10 @@ namespace resource
 
         //発送完了してるとき以外は発送ボタンを押せるようにする
         if(c.comicState_ != Comic.STATE_FIXED)
-            AddTouchListEx(12, DISP_SCROLL_BAR_X, TYPE_DEBUG_HUMAN_ANIME,
+            AddTouchListEx(12, DISP_SCROLL_BAR_X, 26,
                 3, 167, 0x150000,
                 TouchOption.Create(new int[]{addHeight+1 , 1}, 4)
-                .Margin(20,40,-CALL_MENU_PRIZE,0));
+                .Margin(20,40,-15,0));
 
         g.SetColor(22, 110, 255);
         GraphicsEx.DrawStringEx(g,
@@ -150,7 +150,7 @@ namespace resource
                 GraphicsEx.DrawStringBoldEx(g, system.KairoText.LT("<0><1>話<2>", dispState + "\t" + c.serialNum_ + "\t" + Comic.stateStrList[c.comicState_]), space, 90,
                                             GraphicsEx.DEFAULT_COLOR_WHITE, GraphicsEx.DEFAULT_COLOR_BLACK, 1);
 
-                GraphicsEx.AddOffSet(0, CALL_MENU_NETRANK);
+                GraphicsEx.AddOffSet(0, 16);
 
                 offset_ex = 22;
                 g.SetColor(GraphicsEx.DEFAULT_COLOR_BLUE);
@@ -164,7 +164,7 @@ namespace resource
                 g.SetColor(GraphicsEx.DEFAULT_COLOR_GRAY);
                 GraphicsEx.DrawRectEx(g, 11, 104, 215, 24);
 
-                g.SetColor(Graphics.GetColorOfRGB(DISP_DIALOG_WITDH, 240, 192));
+                g.SetColor(Graphics.GetColorOfRGB(230, 240, 192));
                 GraphicsEx.FillRectEx(g, 12, 105, 214, 23);
 
                 //英語版だと入らないので小さくする
@@ -180,7 +180,7 @@ namespace resource
                 g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
 
                 if(bririlin.unity.util.Language.English())
-                    GraphicsEx.DrawAnchorString(g, system.KairoText.LT("<0>巻", c.comicSaleNum_), TYPE_COMIC_PARAM_INFO, 122, 1);
+                    GraphicsEx.DrawAnchorString(g, system.KairoText.LT("<0>巻", c.comicSaleNum_), 54, 122, 1);
                 else
                     GraphicsEx.DrawAnchorString(g, system.KairoText.LT("<0>巻", c.comicSaleNum_), 94, 122, 4);
 
@@ -190,9 +190,9 @@ namespace resource
                 if(bririlin.unity.util.Language.English())
                     GraphicsEx.SetFontSize(g, GraphicsEx.DEFUALT_FONT_SIZE);
 
-                GraphicsEx.AddOffSet(0, TYPE_GROW_ASSI+offset_ex+2);
+                GraphicsEx.AddOffSet(0, 32+offset_ex+2);
 
-                GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(14), 23, 76, TYPE_AUTO_DENIAL, TYPE_GET_EXP, 178, TYPE_NEXT_SERIAL);
+                GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(14), 23, 76, 60, 51, 178, 41);
 
                 if(1 < c.rankHistory.Size())
                 {
@@ -221,7 +221,7 @@ namespace resource
                                 g.SetColor(255, 240, 135);
                                 GraphicsEx.FillRectEx(g,112 + drawIndex * 4 + 4, 76 + history2[0] * 2, 4, 4);
 
-                                g.SetColor(255, TYPE_NEXT_SERIAL, TYPE_NEXT_SERIAL);
+                                g.SetColor(255, 41, 41);
                                 GraphicsEx.FillRectEx(g, 113 + drawIndex * 4 + 4, 77 + history2[0] * 2, 2, 2);
                             }
                             else
@@ -240,7 +240,7 @@ namespace resource
                     g.SetColor(255, 240, 135);
                     GraphicsEx.FillRectEx(g,116, 76 + history1[0] * 2, 4, 4);
 
-                    g.SetColor(255, TYPE_NEXT_SERIAL, TYPE_NEXT_SERIAL);
+                    g.SetColor(255, 41, 41);
                     GraphicsEx.FillRectEx(g,117, 77 + history1[0] * 2, 2, 2);
                 }
 
@@ -248,11 +248,11 @@ namespace resource
                 if(bririlin.unity.util.Language.English())
                     GraphicsEx.SetFontSize(g, GraphicsEx.DEFUALT_FONT_SIZE - 2);
 
-                g.SetColor(TYPE_NEXT_SERIAL, TYPE_BRINGING, 252);
-                GraphicsEx.DrawStringEx(g, system.KairoText.LT("人気"), TYPE_DETAILS, 95, 1);
-                GraphicsEx.DrawStringEx(g, system.KairoText.LT("(前回　　 )"), TYPE_USE_ITEM, 112, 1);
+                g.SetColor(41, 58, 252);
+                GraphicsEx.DrawStringEx(g, system.KairoText.LT("人気"), 28, 95, 1);
+                GraphicsEx.DrawStringEx(g, system.KairoText.LT("(前回　　 )"), 33, 112, 1);
 
-                g.SetColor(TYPE_READ_ONE_RESULT, 87, 18);
+                g.SetColor(39, 87, 18);
 
                 int l_widht = 0;
                 if(bririlin.unity.util.Language.English())
@@ -261,10 +261,10 @@ namespace resource
                 if(0 < c.rankHistory.Size())
                 {
                     int[] history = (int[])c.rankHistory.LastElement();
-                    GraphicsEx.DrawAnchorString(g, "" + history[0], TYPE_GO_OUT_HOME_DEBUG + l_widht, 95, 4);
+                    GraphicsEx.DrawAnchorString(g, "" + history[0], 69 + l_widht, 95, 4);
                 }
                 else
-                    GraphicsEx.DrawAnchorString(g, "--", TYPE_GO_OUT_HOME_DEBUG + l_widht, 95, 4);
+                    GraphicsEx.DrawAnchorString(g, "--", 69 + l_widht, 95, 4);
 
                 GraphicsEx.DrawStringEx(g, system.KairoText.LT("/20位"), 71 + l_widht, 95, 1);
 
@@ -296,7 +296,7 @@ namespace resource
             }
             else
             {
-                GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(147), CALL_MENU_NETRANK, TYPE_KNOW_EVENT_DEBUG);
+                GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(147), 16, 70);
 
                 script.Publisher  pp = ap_.publishData_[ap_.player.myRoad_][c.publisherIndex_];
 
@@ -311,9 +311,9 @@ namespace resource
                 GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(148), 19, 115);
 
                 g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
-                GraphicsEx.DrawStringEx(g, system.KairoText.LT("総合評価"), TYPE_READ_ONE_RESULT, 130, 1);
-                GraphicsEx.DrawStringEx(g, system.KairoText.LT("画力"), TYPE_PLAY_POINT, 147, 1);
-                GraphicsEx.DrawStringEx(g, system.KairoText.LT("ｽﾄｰﾘｰ"), TYPE_PLAY_POINT, 165, 1);
+                GraphicsEx.DrawStringEx(g, system.KairoText.LT("総合評価"), 39, 130, 1);
+                GraphicsEx.DrawStringEx(g, system.KairoText.LT("画力"), 53, 147, 1);
+                GraphicsEx.DrawStringEx(g, system.KairoText.LT("ｽﾄｰﾘｰ"), 53, 165, 1);
                 GraphicsEx.DrawStringEx(g, system.KairoText.LT("ｷｬﾗｸﾀｰ"), 144, 147, 1);
                 GraphicsEx.DrawStringEx(g, system.KairoText.LT("個性"), 145, 165, 1);
 
@@ -322,14 +322,14 @@ namespace resource
                         new int[] {199,135},new int[] {199,153}
                     };
 
-                int[][] grade_point_imgPos = { new int[2], new int[] { 0, CALL_MENU_PRIZE }, new int[] { 0, TYPE_PLAN }, new int[] { 0, TYPE_NEW_FIND } };
+                int[][] grade_point_imgPos = { new int[2], new int[] { 0, 15 }, new int[] { 0, 30 }, new int[] { 0, 45 } };
 
                 for(int sa = 0; sa < 2 ;sa++)
                 {
                     for(int sb = 0; sb < 2 ;sb++)
                     {
-                        GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(TYPE_READ_ONE_RESULT),
-                                            TYPE_TITLE + sb * 94 + 2, 134 + sa * 18, 0, CALL_MENU_PRIZE * (sa * 2 + sb), CALL_MENU_PRIZE, CALL_MENU_PRIZE);
+                        GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(39),
+                                            29 + sb * 94 + 2, 134 + sa * 18, 0, 15 * (sa * 2 + sb), 15, 15);
                     }
                 }
 
@@ -339,13 +339,13 @@ namespace resource
                     {
                         GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(23),
                                              grade_point_draw[i][0] + 1, grade_point_draw[i][1] - 1 + 1,
-                                             0, TYPE_DETAILS, 14, 14);
+                                             0, 28, 14, 14);
                      }
                     else
                     {
                         GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(23),
                                              grade_point_draw[i][0] + 1, grade_point_draw[i][1] - 1 + 1,
-                                             (c.gradePoint_[i] + 1) * 14, TYPE_DETAILS, 14, 14);
+                                             (c.gradePoint_[i] + 1) * 14, 28, 14, 14);
                     }
                 }
 
@@ -482,9 +482,9 @@ namespace resource
             };
 
             GraphicsEx.DrawShadowString(g, system.KairoText.LT("", sum), ap_debugX, ap_debugY);
-            GraphicsEx.DrawShadowString(g, system.KairoText.LT("採点重視=<0>",policy_desc[ap_.publishData_[ap_.player.myRoad_][c.publisherIndex_].policy_] ), ap_debugX, ap_debugY + CALL_MENU_NETRANK);
-            GraphicsEx.DrawShadowString(g, system.KairoText.LT("採点会社=<0>", ap_.publishData_[ap_.player.myRoad_][c.publisherIndex_].name), ap_debugX, ap_debugY + CALL_MENU_NETRANK * 2);
-            GraphicsEx.DrawShadowString(g, system.KairoText.LT("合格基準点=<0>", ap_.publishData_[ap_.player.myRoad_][c.publisherIndex_].passingDefPoint_), ap_debugX, ap_debugY + CALL_MENU_NETRANK * 3);
+            GraphicsEx.DrawShadowString(g, system.KairoText.LT("採点重視=<0>",policy_desc[ap_.publishData_[ap_.player.myRoad_][c.publisherIndex_].policy_] ), ap_debugX, ap_debugY + 16);
+            GraphicsEx.DrawShadowString(g, system.KairoText.LT("採点会社=<0>", ap_.publishData_[ap_.player.myRoad_][c.publisherIndex_].name), ap_debugX, ap_debugY + 16 * 2);
+            GraphicsEx.DrawShadowString(g, system.KairoText.LT("合格基準点=<0>", ap_.publishData_[ap_.player.myRoad_][c.publisherIndex_].passingDefPoint_), ap_debugX, ap_debugY + 16 * 3);
 
             //文字列を分割して表示する
             string[] debugList = bririlin.unity.util.StringUtil.Split(main.AppData.debugComicStr_, "\n");
@@ -516,13 +516,13 @@ namespace resource
             e.newGameFamilyName_ = JString.New(e.ap_.player.familyName_);  //NEW GAME用
             e.newGameName_ = JString.New(e.ap_.player.name_);      //NEW GAME用
             e.newGameGender_ = e.ap_.player.gender_;      //NEW GAME用
-            e.newGameBirthMonth_ = e.ap_.player.stateList[CALL_MENU_NETRANK];      //NEW GAME用
+            e.newGameBirthMonth_ = e.ap_.player.stateList[16];      //NEW GAME用
             e.newGameBirthDay_ = e.ap_.player.stateList[17];      //NEW GAME用
 
             e.winExeNum_ = 1;
         }
 
-        e.titlereReSize_ = new Vector2D(TYPE_WINNING / 6, TYPE_WINNING / 6);
+        e.titlereReSize_ = new Vector2D(48 / 6, 48 / 6);
 
         return e;
     }

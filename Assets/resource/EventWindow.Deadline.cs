@@ -241,23 +241,23 @@ public partial class EventWindow {
 			}
 			for (int i = 0; i < op.Length; i++) {
 				int flag = i == winFocus_[0] ? 0 : 1;
-				GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(129), CALL_MENU_PRIZE
-						+ TYPE_GO_OUT_HOME_DEBUG * i, TYPE_TITLE,
-						TYPE_GENERAL_REPORT * flag, 0, TYPE_GENERAL_REPORT,
-						TYPE_GENERAL_REPORT);
-				GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(130), CALL_MENU_PRIZE
-						+ TYPE_GO_OUT_HOME_DEBUG * i + 14, TYPE_FAN_LIST, 0
-						+ TYPE_GROW_ASSI * i, 0, TYPE_GROW_ASSI, TYPE_GROW_ASSI);
+				GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(129), 15
+						+ 69 * i, 29,
+						64 * flag, 0, 64,
+						64);
+				GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(130), 15
+						+ 69 * i + 14, 35, 0
+						+ 32 * i, 0, 32, 32);
 				g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
-				GraphicsEx.DrawAnchorString(g, op[i], CALL_MENU_PRIZE
-						+ TYPE_GO_OUT_HOME_DEBUG * i, 87, TYPE_GENERAL_REPORT, 0,
+				GraphicsEx.DrawAnchorString(g, op[i], 15
+						+ 69 * i, 87, 64, 0,
 						GraphicsEx.ANCHOR_WIDTH_CENTER);
 				AddTouchListEx(
 						10,
-						CALL_MENU_PRIZE + TYPE_GO_OUT_HOME_DEBUG * i,
-						TYPE_TITLE,
-						TYPE_GENERAL_REPORT,
-						TYPE_GENERAL_REPORT,
+						15 + 69 * i,
+						29,
+						64,
+						64,
 						196608 | i,
 						TouchOption.Create().Margin(0, 0, 0, 0));
 			}
@@ -267,7 +267,7 @@ public partial class EventWindow {
 			// ストック原稿数
 			g.SetColor(22, 110, 255);
 			GraphicsEx.DrawStringEx(g, system.KairoText.LT("ｽﾄｯｸ原稿数"),
-					TYPE_AUTO_DENIAL, 116, 1);
+					60, 116, 1);
 			int stockNum = 0;
 			for (int i = 0; i < ap_.comicList_.Size(); i++) {
 				Comic com = (Comic) ap_.comicList_.ElementAt(i);
@@ -291,17 +291,17 @@ public partial class EventWindow {
 			}
 			AppData.DrawWindow(g, -1, header, w, h, 1, null, true, false);
 			// 原稿詳細
-			AppData.DrawBox(g, 8, TYPE_DEBUG_HUMAN_ANIME, 218, 158);
+			AppData.DrawBox(g, 8, 26, 218, 158);
 			// ページ移動
 			if (pageFlag) {
 				AppData.DrawMoveArrow(g, 1, 2, 20, 5, DISP_PAGE_ARRORW_SPACE);
 
-				AddTouchListEx(1, 0, 0, 120, TYPE_WINNING,
+				AddTouchListEx(1, 0, 0, 120, 48,
 						65552, TouchOption.Create(4)
-								.Margin(0, 0, CALL_MENU_PRIZE, 0));
-				AddTouchListEx(1, 120, 0, 120, TYPE_WINNING,
+								.Margin(0, 0, 15, 0));
+				AddTouchListEx(1, 120, 0, 120, 48,
 						65554, TouchOption.Create(4)
-								.Margin(0, 0, CALL_MENU_PRIZE, 0));
+								.Margin(0, 0, 15, 0));
 			}
 			Comic com = (Comic) deadLineStock_.ElementAt(winFocus_[1]);
 			string str = system.KairoText.LT("<co=3d64c8><0></co> × <co=3d64c8><1></co>  × <co=3d64c8><2></co>",
@@ -311,16 +311,16 @@ public partial class EventWindow {
 			// マンガイメージ
 			g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
 			GraphicsEx.SetFontSize(g, GraphicsEx.DEFUALT_FONT_SIZE - 1);
-			g.DrawString2(str, 120, TYPE_MOVE
+			g.DrawString2(str, 120, 40
 					+ GraphicsEx.GetOffSetPosY() + GraphicsEx.GetFontOffset(g), 2);
 			GraphicsEx.SetFontSize(g, GraphicsEx.DEFUALT_FONT_SIZE);
-			GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(145), CALL_MENU_PRIZE,
-					TYPE_SERIAL_EVENT);
+			GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(145), 15,
+					46);
 			g.SetColor(GraphicsEx.DEFAULT_COLOR_WHITE);
-			GraphicsEx.DrawStringEx(g, system.KairoText.LT("作品名"), 22, TYPE_RECIEVE_SERIAL,
+			GraphicsEx.DrawStringEx(g, system.KairoText.LT("作品名"), 22, 62,
 					1);
 			g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
-			GraphicsEx.DrawAnchorString(g, com.name_, 20, TYPE_RECIEVE_SERIAL, w, 0,
+			GraphicsEx.DrawAnchorString(g, com.name_, 20, 62, w, 0,
 					GraphicsEx.ANCHOR_WIDTH_CENTER);
 			DrawComicState(g, com, 1, w, h, false);
 		}
@@ -435,7 +435,7 @@ public partial class EventWindow {
 					system.KairoText.LT("実力はあると思うので次の機会に期待してます。"),
 					system.KairoText.LT("ボツですので・・・原稿料はありません。\nそれでは失礼します。"), };
 		}
-		if (AppData.DEBUG_INFO && AppData.GetDebugFlag(TYPE_MOVE)) {
+		if (AppData.DEBUG_INFO && AppData.GetDebugFlag(40)) {
 			CanvasEx.ShowDialog(string.Empty, AppData.debugComicStr_);
 			AppData.debugComicStr_ = string.Empty;
 		}
@@ -554,8 +554,8 @@ public partial class EventWindow {
 						+= readOneResultExp_;
 				int cb = resultPub_.confidence_;
 				resultPub_.confidence_++;
-				if (ap_.CheckExeEvent(TYPE_EXE_PLAN)) {
-					ap_.ExeFixedEvent(TYPE_EXE_PLAN);
+				if (ap_.CheckExeEvent(44)) {
+					ap_.ExeFixedEvent(44);
 				}
 				AppData.GetInstance().subEvent.InsertElementAt(
 						CreateEvaluation(-1, winCom_, resultPub_, point[0]), 0);
@@ -698,8 +698,8 @@ public partial class EventWindow {
 		if (winExeNum_ == 3) {
 			if (dialog_.Process()) {
 				// 連続移動完了のイベントチェック
-				if (ap_.CheckExeEvent(TYPE_GENERAL_REPORT)) {
-					ap_.ExeFixedEvent(TYPE_GENERAL_REPORT);
+				if (ap_.CheckExeEvent(64)) {
+					ap_.ExeFixedEvent(64);
 				}
 				dialog_ = null;
 				return true;

@@ -114,13 +114,13 @@ namespace resource
 					GraphicsEx.FillRectEx(g,0,0,surface.GameView.GetInstance().GetGameWidth()+1,surface.GameView.GetInstance().GetGameHeight()+1);
 					GraphicsEx.DrawImageEx(g,ap_.commonImg.GetImg(152),0,0);
 					g.SetOrigin(ox,oy);
-					GraphicsEx.DrawImageEx(g,ap_.commonImg.GetImg(14),111,122,130,114,CALL_MENU_PRIZE,17);
+					GraphicsEx.DrawImageEx(g,ap_.commonImg.GetImg(14),111,122,130,114,15,17);
 					g.SetColor(218,218,218);
 					GraphicsEx.DrawStringEx(g,KairoText.LT("プラン実行中"),120,117,2);
-					int[] anchorPos = GraphicsEx.GetAnchorPos(TYPE_SERIAL_EVENT,0,0,144,240,0,GraphicsEx.ANCHOR_WIDTH_CENTER);
-					GraphicsEx.DrawImageEx(g,ap_.commonImg.GetImg(2),anchorPos[0],anchorPos[1],106,17,TYPE_SERIAL_EVENT,7);
+					int[] anchorPos = GraphicsEx.GetAnchorPos(46,0,0,144,240,0,GraphicsEx.ANCHOR_WIDTH_CENTER);
+					GraphicsEx.DrawImageEx(g,ap_.commonImg.GetImg(2),anchorPos[0],anchorPos[1],106,17,46,7);
 					int timeHourBar = exePlanNowMinute_ * 100 / exePlanAllMinute_;
-					timeHourBar = timeHourBar * TYPE_SELIAL_BALLOON / 100;
+					timeHourBar = timeHourBar * 42 / 100;
 					if(timeHourBar <= 0)
 					{
 						timeHourBar = 0;
@@ -140,18 +140,18 @@ namespace resource
 				int h = DISP_DIALOG_HEIGHT;
 				AppData.DrawWindow(g, 0, KairoText.LT("プラン発動"), w, h, 1, null, true, true);
 				
-				GraphicsEx.DrawImageEx(g,ap_.getFloorSetImg().GetImg(5),TYPE_DEBUG_HUMAN_ANIME,TYPE_MOVE,0,0,18,TYPE_USE_ITEM);
-				Human.DrawHuman(g, 8, 0, ap_.player.headID_, ap_.player.bodyID_, 6, TYPE_COMIC_PARAM_INFO);
-				GraphicsEx.DrawImageEx(g,ap_.getFloorSetImg().GetImg(13),21,TYPE_GET_STATE,1,7,TYPE_GET_EXP,TYPE_DEAD_LINE);
+				GraphicsEx.DrawImageEx(g,ap_.getFloorSetImg().GetImg(5),26,40,0,0,18,33);
+				Human.DrawHuman(g, 8, 0, ap_.player.headID_, ap_.player.bodyID_, 6, 54);
+				GraphicsEx.DrawImageEx(g,ap_.getFloorSetImg().GetImg(13),21,50,1,7,51,38);
 				
 				g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
 				if(Language.English())
 				{
-					textLays_[exePlanTalkFocus_].Draw(g, GROW_UP_COUNT_MAX+GraphicsEx.getDrawOffsetPosX(), TYPE_GROW_ASSI+GraphicsEx.getDrawOffsetPosY());
+					textLays_[exePlanTalkFocus_].Draw(g, 80+GraphicsEx.getDrawOffsetPosX(), 32+GraphicsEx.getDrawOffsetPosY());
 					DrawWindowBottom(g, w, h-14, KairoText.LT("了解"),(exePlanTalkFocus_ == textLays_.Length-1) && textLays_[exePlanTalkFocus_].IsEnd(),-1,-1,-1);
 				}else
 				{
-					exePlanWord_[exePlanTalkFocus_].DrawString(g, GROW_UP_COUNT_MAX, TYPE_FANLETTER_EVENT, 1);
+					exePlanWord_[exePlanTalkFocus_].DrawString(g, 80, 56, 1);
 					DrawWindowBottom(g, w, h-14, KairoText.LT("了解"),(exePlanTalkFocus_ == exePlanWord_.Length-1) && exePlanWord_[exePlanTalkFocus_].state_==1,-1,-1,-1);
 				}
 
@@ -373,7 +373,7 @@ namespace resource
 						exePlanWord_ = new MyString[exePlanStr_.Length];
 						for(int i=0;i<exePlanWord_.Length;i++)
 						{
-							exePlanWord_[i] = new MyString(CanvasEx.ToStrCustomArray(CanvasEx.Split(exePlanStr_[i], "\n", false, false), 4, 12), CALL_MENU_NETRANK, 4, 0);
+							exePlanWord_[i] = new MyString(CanvasEx.ToStrCustomArray(CanvasEx.Split(exePlanStr_[i], "\n", false, false), 4, 12), 16, 4, 0);
 						}
 						
 						int layoutCount = 0;
@@ -398,7 +398,7 @@ namespace resource
 								textLays_[layoutIndex].SetSpeed(2000);
 								textLays_[layoutIndex].SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
 								textLays_[layoutIndex].SetLineSpace(6);
-								textLays_[layoutIndex].SetAnchor(TYPE_USE_ITEM);
+								textLays_[layoutIndex].SetAnchor(33);
 								textLays_[layoutIndex].SetText(sStr);
 								layoutIndex++;
 							}
@@ -592,7 +592,7 @@ namespace resource
 			
 			blinkCount_.BlinkCount();
 			
-			GraphicsEx.SetClipEx(g,TYPE_SALE_COMIC,TYPE_TITLE,152,newFindAnimCount_);
+			GraphicsEx.SetClipEx(g,43,29,152,newFindAnimCount_);
 			int drawNum = 0;
 			int[] beforePos = GraphicsEx.GetOffSetPos();
 			for(int i=0;i<4;i++)
@@ -633,7 +633,7 @@ namespace resource
 						GraphicsEx.AddOffSet(0,dropH);
 					}
 					
-					g.SetColor(TYPE_DEBUG_HUMAN_ANIME,121,DISP_WINDOW_WITDH);
+					g.SetColor(26,121,236);
 					
 					string moji = string.Empty;
 					if(tmp[0] == 3)
@@ -651,13 +651,13 @@ namespace resource
 					}
 					
 					
-					GraphicsEx.DrawStringEx(g,KairoText.LT("「",moji),TYPE_RANKING,TYPE_USE_ITEM+drawNum*CALL_MENU_NETRANK,1);
+					GraphicsEx.DrawStringEx(g,KairoText.LT("「",moji),49,33+drawNum*16,1);
 					int wids = g.GetFont(null).StringWidth(KairoText.LT("「",moji));
 					g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
-					GraphicsEx.DrawStringEx(g,str,TYPE_RANKING+wids+5,TYPE_USE_ITEM+drawNum*CALL_MENU_NETRANK,1);
+					GraphicsEx.DrawStringEx(g,str,49+wids+5,33+drawNum*16,1);
 					int wids2 = g.GetFont(null).StringWidth(str);
-					g.SetColor(TYPE_DEBUG_HUMAN_ANIME,121,DISP_WINDOW_WITDH);
-					GraphicsEx.DrawStringEx(g,KairoText.LT("」"), TYPE_RANKING+wids+wids2+10, TYPE_USE_ITEM+drawNum*CALL_MENU_NETRANK,1);
+					g.SetColor(26,121,236);
+					GraphicsEx.DrawStringEx(g,KairoText.LT("」"), 49+wids+wids2+10, 33+drawNum*16,1);
 					
 					drawNum++;
 					
@@ -666,15 +666,15 @@ namespace resource
 				}
 			}
 			g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
-			GraphicsEx.DrawStringEx(g,KairoText.LT("を新しく発見しました"),TYPE_FIND_COMPANY,110,1);
+			GraphicsEx.DrawStringEx(g,KairoText.LT("を新しく発見しました"),55,110,1);
 			if(blinkCount_.GetFlag())
 			{
-				GraphicsEx.DrawImageEx(g,ap_.commonImg.GetImg(1),DISP_PAGE_ARRORW_SPACE,109,86,21,7,5);
+				GraphicsEx.DrawImageEx(g,ap_.commonImg.GetImg(1),186,109,86,21,7,5);
 			}
 						
 			GraphicsEx.ClearClipEx(g);
 			
-			GraphicsEx.SetClipEx(g, 12, 86, TYPE_DEBUG_HUMAN_ANIME, TYPE_TITLE);
+			GraphicsEx.SetClipEx(g, 12, 86, 26, 29);
 			Human.DrawHuman(g, 0, ap_.player.headID_, ap_.player.bodyID_, 12, 104);
 			GraphicsEx.ClearClipEx(g);
 			if(blinkCount_.GetFlag())

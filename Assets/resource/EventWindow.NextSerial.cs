@@ -62,7 +62,7 @@ public partial class EventWindow
 			}
 			Log.Info("\n");
 		}
-		if(AppData.DEBUG_INFO && AppData.GetDebugFlag(TYPE_MOVE)){
+		if(AppData.DEBUG_INFO && AppData.GetDebugFlag(40)){
 			CanvasEx.ShowDialog(string.Empty,AppData.debugComicStr_);
 			AppData.debugComicStr_ = string.Empty;
 		}
@@ -334,13 +334,13 @@ public partial class EventWindow
 					}
 					ap_.player.createType_ = 2;
 					if(comic.serialNum_ == publisher.maxSerialNum_-3){
-						ap_.ExeFixedEvent(EventWindow.TYPE_DEAD_LINE);
+						ap_.ExeFixedEvent(38);
 					}
 					int lastRank = ((int[])comic.rankHistory.LastElement())[0];				
 					if(lastRank == 1 && 1 < comic.rankHistory.Size() ){
 						int firstRank = ((int[])comic.rankHistory.FirstElement())[0];
-						if(firstRank != 1 && ap_.CheckExeEvent(EventWindow.TYPE_MOVE)){
-							ap_.ExeFixedEvent(ap_.subEvent,EventWindow.TYPE_MOVE,true,string.Empty,comic,publisher);
+						if(firstRank != 1 && ap_.CheckExeEvent(40)){
+							ap_.ExeFixedEvent(ap_.subEvent,40,true,string.Empty,comic,publisher);
 						}
 					}
 					if(ap_.CheckExeEvent(83)){
@@ -367,12 +367,12 @@ public partial class EventWindow
 						int lastRank = ((int[])comic.rankHistory.LastElement())[0];				
 						if(lastRank == 1 && 1 < comic.rankHistory.Size() ){
 							int firstRank = ((int[])comic.rankHistory.FirstElement())[0];
-							if(firstRank != 1 && ap_.CheckExeEvent(EventWindow.TYPE_MOVE)){
-								ap_.ExeFixedEvent(ap_.subEvent,EventWindow.TYPE_MOVE,true,string.Empty,comic,publisher);
+							if(firstRank != 1 && ap_.CheckExeEvent(40)){
+								ap_.ExeFixedEvent(ap_.subEvent,40,true,string.Empty,comic,publisher);
 							}
 						}
-						if(nextRankDownFlag_ && ap_.CheckExeEvent(EventWindow.TYPE_NEXT_SERIAL)){
-							ap_.ExeFixedEvent(EventWindow.TYPE_NEXT_SERIAL);
+						if(nextRankDownFlag_ && ap_.CheckExeEvent(41)){
+							ap_.ExeFixedEvent(41);
 						}
 						return true;
 					}else{

@@ -182,23 +182,23 @@ namespace resource
                     }
                 }
                 AppData.DrawWindow(g, -1, /*LT*/KairoText.LT("プランの設定"), windowWidth, windowHeight, 1, null, true, false);
-                AppData.DrawBox(g, 8, TYPE_SALE_COMIC, 218, 139);
+                AppData.DrawBox(g, 8, 43, 218, 139);
                 g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
                 int listX = 22;
-                int listY = TYPE_WINNING;
-                int rowHeight = TYPE_DETAILS;
+                int listY = 48;
+                int rowHeight = 28;
                 if (/*English*/Language.English()) {
                     GraphicsEx.SetFontSize(g, GraphicsEx.DEFUALT_FONT_SIZE - 1);
                 }
-                GraphicsEx.DrawStringEx(g, /*LT*/KairoText.LT("プラン名"), listX + TYPE_GET_STATE, TYPE_READ_ONE_RESULT, 1);
-                GraphicsEx.DrawStringEx(g, /*LT*/KairoText.LT("時間"), listX + 134, TYPE_READ_ONE_RESULT, 1);
-                GraphicsEx.DrawStringEx(g, /*LT*/KairoText.LT("ﾚﾍﾞﾙ"), listX + 166, TYPE_READ_ONE_RESULT, 1);
+                GraphicsEx.DrawStringEx(g, /*LT*/KairoText.LT("プラン名"), listX + 50, 39, 1);
+                GraphicsEx.DrawStringEx(g, /*LT*/KairoText.LT("時間"), listX + 134, 39, 1);
+                GraphicsEx.DrawStringEx(g, /*LT*/KairoText.LT("ﾚﾍﾞﾙ"), listX + 166, 39, 1);
                 if (/*English*/Language.English()) {
                     GraphicsEx.SetFontSize(g, GraphicsEx.DEFUALT_FONT_SIZE);
                 }
                 if (this.winFocus_[0] < (this.planSetSize_ - 1)) {
                     if (!fixedPlan) {
-                        AppData.DrawCurSor(g, listX + 1, listY + ((this.winFocus_[0] * rowHeight) + 1), 190, TYPE_DEBUG_HUMAN_ANIME, false, 2);
+                        AppData.DrawCurSor(g, listX + 1, listY + ((this.winFocus_[0] * rowHeight) + 1), 190, 26, false, 2);
                     }
                     else {
                         g.SetColor(100, 228, 164);
@@ -208,48 +208,48 @@ namespace resource
                 int totalTime = 0;
                 int row = 0;
                 while (row < rowCount) {
-                    g.SetColor(164, DISP_SCROLL_BAR_X, 196);
-                    GraphicsEx.DrawRectEx(g, listX, listY + (row * rowHeight), 191, TYPE_BIG_EVENT);
+                    g.SetColor(164, 226, 196);
+                    GraphicsEx.DrawRectEx(g, listX, listY + (row * rowHeight), 191, 27);
                     if (this.planComic_.planHistory_[row] == 0) {
                         g.SetColor(188, 206, 182);
-                        GraphicsEx.FillRectEx(g, listX + 1, listY + ((row * rowHeight) + 1), 190, TYPE_DEBUG_HUMAN_ANIME);
+                        GraphicsEx.FillRectEx(g, listX + 1, listY + ((row * rowHeight) + 1), 190, 26);
                     }
                     if (row >= (this.planSetSize_ - 1)) {
                         g.SetColor(GraphicsEx.DEFAULT_COLOR_GRAY);
-                        GraphicsEx.FillRectEx(g, listX + 1, listY + ((row * rowHeight) + 1), 190, TYPE_DEBUG_HUMAN_ANIME);
+                        GraphicsEx.FillRectEx(g, listX + 1, listY + ((row * rowHeight) + 1), 190, 26);
                     }
                     else {
                         if (this.planComic_.planHistory_[row] != 0) {
                             PlanData rowPlan = this.ap_.planData_[this.planComic_.planHistory_[row]];
                             GraphicsEx.DrawImageEx(g, this.ap_.commonImg.GetImg(14), listX + 6, listY + ((row * rowHeight) + 1), 1, 125 + rowPlan.GetUsePoint()[0] * 25, 24, 24);
-                            AppData.DrawNumImage(g, this.ap_.commonImg.GetImg(1), rowPlan.GetUsePoint()[1] + string.Empty, ((listX + 6) + CALL_MENU_PRIZE) - 2, listY + ((row * rowHeight) + CALL_MENU_NETRANK), 1, 0x89, 7, 9, 0, 2);
+                            AppData.DrawNumImage(g, this.ap_.commonImg.GetImg(1), rowPlan.GetUsePoint()[1] + string.Empty, ((listX + 6) + 15) - 2, listY + ((row * rowHeight) + 16), 1, 0x89, 7, 9, 0, 2);
                             g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
-                            GraphicsEx.DrawStringEx(g, rowPlan.name, listX + TYPE_MOVE, listY + ((row * rowHeight) + 20), 1);
+                            GraphicsEx.DrawStringEx(g, rowPlan.name, listX + 40, listY + ((row * rowHeight) + 20), 1);
                             AppData.DrawNumImage(g, this.ap_.commonImg.GetImg(1), string.Empty + rowPlan.useTime_, (listX + 138) + 10, listY + ((row * rowHeight) + 8), 1, 0x5d, 8, 12, 0, 2);
-                            AppData.DrawNumImage(g, this.ap_.commonImg.GetImg(1), string.Empty + rowPlan.level_, 199, listY + ((row * rowHeight) + 8), 1, TYPE_COMIC_PARAM_INFO, 10, 12, 0, 2);
+                            AppData.DrawNumImage(g, this.ap_.commonImg.GetImg(1), string.Empty + rowPlan.level_, 199, listY + ((row * rowHeight) + 8), 1, 54, 10, 12, 0, 2);
                             totalTime += rowPlan.useTime_;
                         }
                         else {
                             GraphicsEx.DrawImageEx(g, this.ap_.commonImg.GetImg(14), listX + 6, listY + ((row * rowHeight) + 1), 1, 200, 24, 24);
                             g.SetColor(0xfd, 0xfd, 0xfd);
-                            GraphicsEx.DrawStringEx(g, /*LT*/KairoText.LT("設定なし"), listX + TYPE_MOVE, listY + ((row * rowHeight) + 20), 1);
+                            GraphicsEx.DrawStringEx(g, /*LT*/KairoText.LT("設定なし"), listX + 40, listY + ((row * rowHeight) + 20), 1);
                         }
-                        g.SetColor(164, DISP_SCROLL_BAR_X, 196);
-                        GraphicsEx.DrawLineEx(g, listX + DISP_DIALOG_HEIGHT, listY + (row * rowHeight), listX + DISP_DIALOG_HEIGHT, listY + ((row * rowHeight) + TYPE_BIG_EVENT));
-                        GraphicsEx.DrawLineEx(g, listX + 0xa2, listY + (row * rowHeight), listX + 0xa2, listY + ((row * rowHeight) + TYPE_BIG_EVENT));
-                        AddTouchListEx(3, listX, listY + (row * rowHeight), 0xc0, rowHeight, 0x30000 | row, TouchOption.Create(CALL_MENU_NETRANK).Margin(0, 0, 0, 0));
+                        g.SetColor(164, 226, 196);
+                        GraphicsEx.DrawLineEx(g, listX + 132, listY + (row * rowHeight), listX + 132, listY + ((row * rowHeight) + 27));
+                        GraphicsEx.DrawLineEx(g, listX + 0xa2, listY + (row * rowHeight), listX + 0xa2, listY + ((row * rowHeight) + 27));
+                        AddTouchListEx(3, listX, listY + (row * rowHeight), 0xc0, rowHeight, 0x30000 | row, TouchOption.Create(16).Margin(0, 0, 0, 0));
                     }
                     row++;
                 }
                 if (this.winFocus_[0] < (this.planSetSize_ - 1) && !fixedPlan) {
                     AppData.DrawMoveArrow(g, 1, 2, 10, (listY + (this.winFocus_[0] * rowHeight)) + 10, 204);
-                    AddTouchListEx(1, 0, (TYPE_CHANGE_RHYTHM + (this.winFocus_[0] * rowHeight)) - CALL_MENU_NETRANK, TYPE_GROW_ASSI, TYPE_GROW_ASSI, 0x10010, TouchOption.Create(2).Margin(0, 0, 0, 0));
-                    AddTouchListEx(1, 198, (TYPE_CHANGE_RHYTHM + (this.winFocus_[0] * rowHeight)) - CALL_MENU_NETRANK, TYPE_GROW_ASSI, TYPE_GROW_ASSI, 0x10012, TouchOption.Create(2).Margin(0, 0, 0, 0));
+                    AddTouchListEx(1, 0, (57 + (this.winFocus_[0] * rowHeight)) - 16, 32, 32, 0x10010, TouchOption.Create(2).Margin(0, 0, 0, 0));
+                    AddTouchListEx(1, 198, (57 + (this.winFocus_[0] * rowHeight)) - 16, 32, 32, 0x10012, TouchOption.Create(2).Margin(0, 0, 0, 0));
                 }
                 g.SetColor(GraphicsEx.DEFAULT_COLOR_BLUE);
-                GraphicsEx.DrawStringEx(g, /*LT*/KairoText.LT("合計所要時間"), TYPE_FIND_COMPANY, windowHeight - TYPE_SELIAL_BALLOON, 1);
+                GraphicsEx.DrawStringEx(g, /*LT*/KairoText.LT("合計所要時間"), 55, windowHeight - 42, 1);
                 g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
-                GraphicsEx.DrawAnchorString(g, /*LT*/KairoText.LT("", totalTime), 170, windowHeight - TYPE_SELIAL_BALLOON, 4);
+                GraphicsEx.DrawAnchorString(g, /*LT*/KairoText.LT("", totalTime), 170, windowHeight - 42, 4);
                 DrawWindowBottom(g, windowWidth, windowHeight - 14, /*LT*/KairoText.LT("決定"), this.winFocus_[0] == (this.planSetSize_ - 1), 0x30000 | (this.planSetSize_ - 1), -1, -1);
             }
             if (this.winExeNum_ == 1) {
@@ -271,36 +271,36 @@ namespace resource
                     }
                 }
                 AppData.DrawWindow(g, -1, title, windowWidth, windowHeight, 1, null, true, false);
-                AppData.DrawBox(g, 8, TYPE_SALE_COMIC, 218, 140);
-                this.ap_.Draw_MenuList1_20_LIFE(g, TYPE_PARAM_UP, TYPE_FAN_LIST);
-                AppData.DrawNumImage(g, this.ap_.commonImg.GetImg(1), string.Empty + (this.ap_.player.physicalPoint_ / 10), 97, TYPE_DEBUG_HUMAN_ANIME, 1, GROW_UP_COUNT_MAX, 8, 12, 0, 4);
-                this.ap_.Draw_MenuList1_20_KNOW(g, 117, TYPE_FAN_LIST);
-                AppData.DrawNumImage(g, this.ap_.commonImg.GetImg(1), string.Empty + this.ap_.player.stateList[8], 182, TYPE_DEBUG_HUMAN_ANIME, 1, GROW_UP_COUNT_MAX, 8, 12, 0, 4);
+                AppData.DrawBox(g, 8, 43, 218, 140);
+                this.ap_.Draw_MenuList1_20_LIFE(g, 34, 35);
+                AppData.DrawNumImage(g, this.ap_.commonImg.GetImg(1), string.Empty + (this.ap_.player.physicalPoint_ / 10), 97, 26, 1, 80, 8, 12, 0, 4);
+                this.ap_.Draw_MenuList1_20_KNOW(g, 117, 35);
+                AppData.DrawNumImage(g, this.ap_.commonImg.GetImg(1), string.Empty + this.ap_.player.stateList[8], 182, 26, 1, 80, 8, 12, 0, 4);
                 if (this.winFocus_[2] == 0 && !fixedPlan) {
-                    AppData.DrawMoveArrow(g, 1, 2, 18, TYPE_EVALUATION, 196);
-                    AddTouchListEx(1, 0, TYPE_FAN_LIST, TYPE_AUTO_DENIAL, TYPE_WINNING, 0x10010, TouchOption.Create(4).Margin(0, 0, 0, 0));
-                    AddTouchListEx(1, 180, TYPE_FAN_LIST, TYPE_AUTO_DENIAL, TYPE_WINNING, 0x10012, TouchOption.Create(4).Margin(0, 0, 0, 0));
+                    AppData.DrawMoveArrow(g, 1, 2, 18, 59, 196);
+                    AddTouchListEx(1, 0, 35, 60, 48, 0x10010, TouchOption.Create(4).Margin(0, 0, 0, 0));
+                    AddTouchListEx(1, 180, 35, 60, 48, 0x10012, TouchOption.Create(4).Margin(0, 0, 0, 0));
                 }
-                GraphicsEx.DrawImageEx(g, this.ap_.commonImg.GetImg(131), TYPE_DETAILS, TYPE_SERIAL_EVENT, 0, 0, 180, TYPE_MOVE);
+                GraphicsEx.DrawImageEx(g, this.ap_.commonImg.GetImg(131), 28, 46, 0, 0, 180, 40);
                 g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
-                DrawMark(g, TYPE_FIND_ASSI, TYPE_RECIEVE_SERIAL, 0);
-                AppData.DrawNumImage(g, this.ap_.commonImg.GetImg(1), string.Empty + plan.level_, TYPE_PROBLEM_TRANS, TYPE_AUTO_DENIAL, 1, TYPE_COMIC_PARAM_INFO, 10, 12, 0, 1);
+                DrawMark(g, 47, 62, 0);
+                AppData.DrawNumImage(g, this.ap_.commonImg.GetImg(1), string.Empty + plan.level_, 68, 60, 1, 54, 10, 12, 0, 1);
                 GraphicsEx.DrawAnchorString(g, plan.name, 160, 72, 2);
                 g.SetColor(0xe5, 0xe7, 0xe9);
-                GraphicsEx.DrawRectEx(g, TYPE_DEAD_LINE, 86, 157, 25);
+                GraphicsEx.DrawRectEx(g, 38, 86, 157, 25);
                 g.SetColor(0xff, 0xff, 0xff);
-                GraphicsEx.DrawRectEx(g, TYPE_READ_ONE_RESULT, 87, 155, 23);
+                GraphicsEx.DrawRectEx(g, 39, 87, 155, 23);
                 g.SetColor(0xf2, 0xf2, 0xf2);
-                GraphicsEx.FillRectEx(g, TYPE_MOVE, 88, 154, 22);
+                GraphicsEx.FillRectEx(g, 40, 88, 154, 22);
                 g.SetColor(0xe5, 0xe7, 0xe9);
-                GraphicsEx.DrawRectEx(g, TYPE_DEAD_LINE, 111, 157, 25);
+                GraphicsEx.DrawRectEx(g, 38, 111, 157, 25);
                 g.SetColor(0xff, 0xff, 0xff);
-                GraphicsEx.DrawRectEx(g, TYPE_READ_ONE_RESULT, 112, 155, 23);
+                GraphicsEx.DrawRectEx(g, 39, 112, 155, 23);
                 g.SetColor(0xf2, 0xf2, 0xf2);
-                GraphicsEx.FillRectEx(g, TYPE_MOVE, 113, 154, 22);
+                GraphicsEx.FillRectEx(g, 40, 113, 154, 22);
                 if (plan.ID != 0) {
                     g.SetColor(GraphicsEx.DEFAULT_COLOR_BLUE);
-                    GraphicsEx.DrawStringEx(g, /*LT*/KairoText.LT("要"), TYPE_RANKING, 104, 1);
+                    GraphicsEx.DrawStringEx(g, /*LT*/KairoText.LT("要"), 49, 104, 1);
                     g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
                     int timeOffsetX = /*English*/Language.English() ? -10 : 0;
                     GraphicsEx.DrawAnchorString(g, string.Empty + plan.useTime_, 0xa2 + timeOffsetX, 104, 4);
@@ -309,17 +309,17 @@ namespace resource
                     g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
                     if (plan.GetUsePoint()[0] != 0) {
                         g.SetColor(GraphicsEx.DEFAULT_COLOR_BLUE);
-                        GraphicsEx.DrawStringEx(g, /*LT*/KairoText.LT("使用"), TYPE_RANKING, 129, 1);
+                        GraphicsEx.DrawStringEx(g, /*LT*/KairoText.LT("使用"), 49, 129, 1);
                         g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
                         int useOffsetX = /*English*/Language.English() ? -5 : 0;
                         GraphicsEx.DrawStringEx(g, PlanData.useTypeStr[plan.GetUsePoint()[0]], 0x85 + useOffsetX, 129, 1);
-                        AppData.DrawNumImage(g, this.ap_.commonImg.GetImg(1), string.Empty + plan.GetUsePoint()[1], 172, 118, 1, TYPE_COMIC_PARAM_INFO, 10, 12, 0, 2);
+                        AppData.DrawNumImage(g, this.ap_.commonImg.GetImg(1), string.Empty + plan.GetUsePoint()[1], 172, 118, 1, 54, 10, 12, 0, 2);
                     }
                     else {
                         g.SetColor(GraphicsEx.DEFAULT_COLOR_BLUE);
-                        GraphicsEx.DrawStringEx(g, /*LT*/KairoText.LT("費用"), TYPE_RANKING, 129, 1);
+                        GraphicsEx.DrawStringEx(g, /*LT*/KairoText.LT("費用"), 49, 129, 1);
                         g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
-                        GraphicsEx.DrawAnchorString(g, /*LT*/KairoText.LT("<0>万円", CanvasEx.CommaSeparate(plan.GetUsePoint()[1])), DISP_PAGE_ARRORW_SPACE, 129, 4);
+                        GraphicsEx.DrawAnchorString(g, /*LT*/KairoText.LT("<0>万円", CanvasEx.CommaSeparate(plan.GetUsePoint()[1])), 186, 129, 4);
                     }
                     string[] lines = CanvasEx.Split(plan.expTxt_, "\n");
                     int[] textPos = new int[2];
@@ -337,15 +337,15 @@ namespace resource
                     else if (0 < lines.Length) {
                         textPos = GraphicsEx.GetAnchorPos(g.GetFont(null).StringWidth(lines[0]) - g.GetFont(null).StringWidth(/*LT*/KairoText.LT("。")), 0, 0, 0, windowWidth, 0, GraphicsEx.ANCHOR_WIDTH_CENTER);
                     }
-                    GraphicsEx.DrawImageEx(g, this.ap_.commonImg.GetImg(DISP_DIALOG_HEIGHT), 14, 138);
+                    GraphicsEx.DrawImageEx(g, this.ap_.commonImg.GetImg(132), 14, 138);
                     Human human = this.ap_.GetPlayerHuman();
-                    GraphicsEx.SetClipEx(g, DISP_PAGE_ARRORW_SPACE, 157, 21, 24);
+                    GraphicsEx.SetClipEx(g, 186, 157, 21, 24);
                     Human.DrawHuman(g, 2, human.headID_, human.bodyID_, 183, 174);
                     GraphicsEx.ClearClipEx(g);
                     g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
                     int line = 0;
                     while (line < lines.Length) {
-                        GraphicsEx.DrawStringBoldEx(g, lines[line], textPos[0], 156 + (line * CALL_MENU_NETRANK), GraphicsEx.DEFAULT_COLOR_WHITE, GraphicsEx.DEFAULT_COLOR_BLACK, 1);
+                        GraphicsEx.DrawStringBoldEx(g, lines[line], textPos[0], 156 + (line * 16), GraphicsEx.DEFAULT_COLOR_WHITE, GraphicsEx.DEFAULT_COLOR_BLACK, 1);
                         line++;
                     }
                 }

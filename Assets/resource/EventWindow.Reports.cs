@@ -31,7 +31,7 @@ public partial class EventWindow
 		GraphicsEx.SetClipEx(g, 74, 44, 144, exc);
 		g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
 		string str = confidenceChangeType == 1 ? KairoText.LT("関係が深まった!") : KairoText.LT("気まずくなった…");
-		GraphicsEx.DrawAnchorString(g, str, 140, TYPE_CONFIDENCE_CHANGE, 2);
+		GraphicsEx.DrawAnchorString(g, str, 140, 61, 2);
 		g.SetColor(GraphicsEx.DEFAULT_COLOR_BLUE);
 		GraphicsEx.DrawAnchorString(g, KairoText.LT("親密度"), 92, 79, 1);
 		if (winPub_.confidence_ != 0)
@@ -105,12 +105,12 @@ public partial class EventWindow
 		//キャラクタが重なると隠れるので位置を調整
 		if (winPub_.headID_ == winPub_.bodyID_)
 		{
-			if (winPub_.headID_ == TYPE_REQUEST || winPub_.headID_ == TYPE_DEAD_LINE || winPub_.headID_ == TYPE_READ_ONE_RESULT)
+			if (winPub_.headID_ == 37 || winPub_.headID_ == 38 || winPub_.headID_ == 39)
 			{
 				offset = -10;
 			}
 		}
-		Human.DrawHuman(g, 0, winPub_.headID_, winPub_.bodyID_, CALL_MENU_PRIZE, y - 48 + 25 + offset);
+		Human.DrawHuman(g, 0, winPub_.headID_, winPub_.bodyID_, 15, y - 48 + 25 + offset);
 		GraphicsEx.ClearClipEx(g);
 		g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
 		GraphicsEx.DrawAnchorString(g, str2, 38, y - 40 + 11 + 6, 1);
@@ -173,11 +173,11 @@ public partial class EventWindow
 			int py = offsetY + 6 + i / 2 * 29;
 			if (oldSerialParam_ != null)
 			{
-				AppData.DrawNumImage(g, ap_.commonImg.GetImg(1), string.Empty + oldSerialParam_[i] / 100, px, py + 10, 1, TYPE_COMIC_PARAM_INFO, 10, 12, 0, 4);
+				AppData.DrawNumImage(g, ap_.commonImg.GetImg(1), string.Empty + oldSerialParam_[i] / 100, px, py + 10, 1, 54, 10, 12, 0, 4);
 			}
 			else if (winCom_.param_ != null)
 			{
-				AppData.DrawNumImage(g, ap_.commonImg.GetImg(1), string.Empty + winCom_.param_[i] / 100, px, py + 10, 1, TYPE_COMIC_PARAM_INFO, 10, 12, 0, 4);
+				AppData.DrawNumImage(g, ap_.commonImg.GetImg(1), string.Empty + winCom_.param_[i] / 100, px, py + 10, 1, 54, 10, 12, 0, 4);
 			}
 			//ハイスコア
 			if (winCom_.createID_ != 1 && ap_.player.comicMaxParam_[i] < oldSerialParam_[i] && winBlinkCount_.GetFlag())
@@ -204,7 +204,7 @@ public partial class EventWindow
 			mes2 = KairoText.LT("連載お疲れ様でした!!");
 		}
 		g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
-		GraphicsEx.DrawStringEx(g, mes, 22, TYPE_DEAD_LINE, 1);
+		GraphicsEx.DrawStringEx(g, mes, 22, 38, 1);
 		if (mes2.Length > 0)
 		{
 			GraphicsEx.DrawStringEx(g, mes2, 22, 54, 1);
@@ -214,7 +214,7 @@ public partial class EventWindow
 		//キャラクタが重なると隠れるので位置を調整
 		if (winPub_.headID_ == winPub_.bodyID_)
 		{
-			if (winPub_.headID_ == TYPE_REQUEST || winPub_.headID_ == TYPE_DEAD_LINE || winPub_.headID_ == TYPE_READ_ONE_RESULT)
+			if (winPub_.headID_ == 37 || winPub_.headID_ == 38 || winPub_.headID_ == 39)
 			{
 				offset2 = -10;
 			}
@@ -366,7 +366,7 @@ public partial class EventWindow
 		}
 		GraphicsEx.ClearClipEx(g);
 		GraphicsEx.SetClipEx(g, 12, 66, 24, 27);
-		Human.DrawHuman(g, 0, ap_.player.headID_, ap_.player.bodyID_, CALL_MENU_NETRANK, 83);
+		Human.DrawHuman(g, 0, ap_.player.headID_, ap_.player.bodyID_, 16, 83);
 		GraphicsEx.ClearClipEx(g);
 		if (generalReportCount_ > 30)
 		{
@@ -431,7 +431,7 @@ public partial class EventWindow
 		int y = DISP_DIALOG_HEIGHT;
 		AppData.DrawWindow(g, 0, KairoText.LT("発行部数変化"), x, y, 1, null, true, false);
 		GraphicsEx.DrawStringBoldEx(g, winPub_.name, 140, 43, GraphicsEx.DEFAULT_COLOR_WHITE, GraphicsEx.DEFAULT_COLOR_BLACK, 2);
-		GraphicsEx.DrawStringBoldEx(g, winPub_.magazineName, 140, TYPE_EVALUATION, GraphicsEx.DEFAULT_COLOR_WHITE, GraphicsEx.DEFAULT_COLOR_BLACK, 2);
+		GraphicsEx.DrawStringBoldEx(g, winPub_.magazineName, 140, 59, GraphicsEx.DEFAULT_COLOR_WHITE, GraphicsEx.DEFAULT_COLOR_BLACK, 2);
 		//情報表示
 		int exc = confidenceChangeCount_ * 2;
 		if (exc > 50)
@@ -461,13 +461,13 @@ public partial class EventWindow
 		{
 			int offset2 = circulationCount_ - 40;
 			int py = Graph.Easing(100, 79, 10, offset2, 0);
-			GraphicsEx.SetClipEx(g, 60, TYPE_PROBLEM_TRANS, 160, 14);
+			GraphicsEx.SetClipEx(g, 60, 68, 160, 14);
 			g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
 			GraphicsEx.DrawStringEx(g, KairoText.LT("<0>万部", circulationValue_[1]), 140, py, 2);
 			GraphicsEx.ClearClipEx(g);
 		}
-		winPub_.Draw(g, 14, TYPE_DETAILS);
-		if (circulationCount_ < GROW_UP_COUNT_MAX)
+		winPub_.Draw(g, 14, 28);
+		if (circulationCount_ < 80)
 		{
 			for (int i = growUpStar_.Size() - 1; i >= 0; i--)
 			{
@@ -480,7 +480,7 @@ public partial class EventWindow
 			//発行部数の変化等
 			int offset2 = circulationCount_ - 60;
 			int offset3 = Graph.Easing(56, 48, 10, offset2, 100);
-			GraphicsEx.DrawStringBoldEx(g, KairoText.LT("原稿料UP"), TYPE_EXE_PLAN, offset3, GraphicsEx.DEFAULT_COLOR_WHITE, GraphicsEx.DEFAULT_COLOR_BLACK, 2);
+			GraphicsEx.DrawStringBoldEx(g, KairoText.LT("原稿料UP"), 44, offset3, GraphicsEx.DEFAULT_COLOR_WHITE, GraphicsEx.DEFAULT_COLOR_BLACK, 2);
 		}
 		//情報
 		string str2 = KairoText.LT("先生の人気で部数が増えました!");
@@ -490,13 +490,13 @@ public partial class EventWindow
 		//キャラクタが重なると隠れるので位置を調整
 		if (winPub_.headID_ == winPub_.bodyID_)
 		{
-			if (winPub_.headID_ == TYPE_REQUEST || winPub_.headID_ == TYPE_DEAD_LINE || winPub_.headID_ == TYPE_READ_ONE_RESULT)
+			if (winPub_.headID_ == 37 || winPub_.headID_ == 38 || winPub_.headID_ == 39)
 			{
 				offset = -15;
 			}
 		}
 		GraphicsEx.SetClipEx(g, 10, y - 40, 34, 24);
-		Human.DrawHuman(g, 0, winPub_.headID_, winPub_.bodyID_, CALL_MENU_PRIZE, y - 48 + 25 + offset);
+		Human.DrawHuman(g, 0, winPub_.headID_, winPub_.bodyID_, 15, y - 48 + 25 + offset);
 		GraphicsEx.ClearClipEx(g);
 		g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
 		GraphicsEx.DrawAnchorString(g, str2, 38, y - 40 + 11 + 6, 1);

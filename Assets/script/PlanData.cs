@@ -101,12 +101,12 @@ namespace script
 				}
 				ap.player.stateList[ 8 ] -= usePoint[ pLevel ][ 1 ];
 			}else if( usePoint[ pLevel ][ 0 ] == USE_POW ){
-				if( ap.player.physicalPoint_ - usePoint[ pLevel ][ 1 ] * TYPE_GOOD_UP < 20 ){
+				if( ap.player.physicalPoint_ - usePoint[ pLevel ][ 1 ] * 10 < 20 ){
 					ap.popUpMessasge.AddElement( resource.EventWindow.CreatePopUpMessage( -1, ap.player.headID_,
 						   ap.player.bodyID_, system.KairoText.LT( "", name ), 0, 0 ) );
 					return;
 				}
-				ap.player.physicalPoint_ -= usePoint[ pLevel ][ 1 ] * TYPE_GOOD_UP;
+				ap.player.physicalPoint_ -= usePoint[ pLevel ][ 1 ] * 10;
 			}
 			ap.subEvent.AddElement( resource.EventWindow.CreatePopUpMessage( -1, ap.player.headID_,
 						   ap.player.bodyID_, system.KairoText.LT( "", name ), 1, 0 ) );

@@ -884,7 +884,7 @@ namespace surface
 					} // IF
 				} // IF
 				// IF
-				if (c.Check(ID_UNMARKER))
+				if (c.Check(16))
 				{
 					// ASSIGN
 					unmarker = c;
@@ -975,7 +975,7 @@ namespace surface
 					int cv = paint[2];
 					int cw = paint[3];
 					int ch = paint[4];
-					if (paint[3] > KEYID_USER6 && paint[4] > KEYID_USER6)
+					if (paint[3] > 30 && paint[4] > 30)
 					{
 						offsetParam = 2;
 						scaleV0 = 3;
@@ -1417,10 +1417,10 @@ namespace surface
 					// DECL
 					int img = -1;
 					int expWidth = frame == 0 || frame == 3 ?
-							GameView.KEYID_USER6 :
+							30 :
 							40;
 					if (id == ID_ARROWPRESS_L) {
-						expWidth = GameView.KEYID_USER6;
+						expWidth = 30;
 					}
 					else if (id == ID_ARROWPRESS_R) {
 						expWidth = 40;
@@ -1445,8 +1445,8 @@ namespace surface
 					rectH = (int)  size[3];
 					if (id == ID_ARROW || id == ID_ARROWPRESS ||
 							id == ID_ARROWPRESS_L || id == ID_ARROWPRESS_R) {
-						if (expWidth == GameView.KEYID_USER6) {
-							rectX -= GameView.KEYID_USER6;
+						if (expWidth == 30) {
+							rectX -= 30;
 							rectY -= 10;
 							rectW += 40;
 							rectH += 20;
@@ -1529,19 +1529,19 @@ namespace surface
 			if (g != null) {
 				if (id == ID_MINUS) {
 					if (CheckTouch(id, value)) {
-						DrawImage(g, x + w - GameView.ID_VSCROLLBAR3,
+						DrawImage(g, x + w - 15,
 								y + h / 2, TEX_MINUS_L);
 					} else {
-						DrawImage(g, x + w - GameView.ID_VSCROLLBAR3,
+						DrawImage(g, x + w - 15,
 								y + h / 2, TEX_MINUS);
 					}
 				} // IF
 				else if (id == ID_PLUS) {
 					if (CheckTouch(id, value)) {
-						DrawImage(g, x + GameView.ID_VSCROLLBAR3, y + h / 2,
+						DrawImage(g, x + 15, y + h / 2,
 								TEX_PLUS_L);
 					} else {
-						DrawImage(g, x + GameView.ID_VSCROLLBAR3, y + h / 2,
+						DrawImage(g, x + 15, y + h / 2,
 								TEX_PLUS);
 					}
 				} // ELSE-IF
@@ -1549,8 +1549,8 @@ namespace surface
 					// DECL
 					int tOffset = y + (h-4)/2;
 					// CALL
-					g.SetColor(GameView.KEYID_USER6, GameView.KEYID_USER6,
-							GameView.KEYID_USER6);
+					g.SetColor(30, 30,
+							30);
 					// CALL
 					g.FillRect(x + 1, tOffset, w - 2, 4);
 					g.FillRect(x, tOffset + 1, w, 2);
@@ -1558,7 +1558,7 @@ namespace surface
 					int interval = (w - 2) / (opt.dragCell[4] - 1);
 					DrawImage(g, x + Get(value) * interval,
 							tOffset + 2, TEX_TRACK_BAR);
-					x = x + Get(value) * interval - GameView.ID_VSCROLLBAR3;
+					x = x + Get(value) * interval - 15;
 					w = 32;
 				} // ELSE-IF
 				else if (id == ID_VSCROLLBAR || id == ID_VSCROLLBAR2 ||
@@ -1645,7 +1645,7 @@ namespace surface
 								} // ELSE
 							}
 							// ASSIGN
-							x -= GameView.KEYID_USER6;
+							x -= 30;
 							y = -1000;
 							w = 125;
 							h = 2000;
@@ -2309,7 +2309,7 @@ namespace surface
 				}
 				case 1: {
 					// CALL
-					canvas_.KeyClick(GetKey(e.component, VALUE_SELMENU2));
+					canvas_.KeyClick(GetKey(e.component, 1048576));
 					break;
 				}
 			}
@@ -2350,7 +2350,7 @@ namespace surface
 					// IF
 					if (type == 1) {
 						canvas_.KeyClick(GetKey(e.component,
-								VALUE_SELMENU2));
+								1048576));
 					}
 					break;
 				}
@@ -2367,14 +2367,14 @@ namespace surface
 					Set(v, e.component);
 					// IF
 					if (type == 1) {
-						if (c.Check(ID_UNMARKER) &&
+						if (c.Check(16) &&
 								markComponentKey_ != c.GetKey()) {
 							// ASSIGN
 							markComponentKey_ = e.component.GetKey();
 						}
 						else {
 							canvas_.KeyClick(GetKey(e.component,
-									VALUE_SELMENU2));
+									1048576));
 						}
 					}
 					break;
@@ -2457,9 +2457,9 @@ namespace surface
 						Set(v, e.component);
 
 						if (e.component.id == ID_ARROWPRESS_L) {
-							canvas_.KeyDown(GetKey(e.component, VALUE_KEY), true);
+							canvas_.KeyDown(GetKey(e.component, 65536), true);
 						} else if (e.component.id == ID_ARROWPRESS_R) {
-							canvas_.KeyDown(GetKey(e.component, VALUE_SCROLL), true);
+							canvas_.KeyDown(GetKey(e.component, 262144), true);
 						}
 					}
 					break;
@@ -2484,9 +2484,9 @@ namespace surface
 					}
 					else {
 						if (e.component.id == ID_ARROWPRESS_L) {
-							canvas_.KeyUp(GetKey(e.component, VALUE_KEY));
+							canvas_.KeyUp(GetKey(e.component, 65536));
 						} else if (e.component.id == ID_ARROWPRESS_R) {
-							canvas_.KeyUp(GetKey(e.component, VALUE_SCROLL));
+							canvas_.KeyUp(GetKey(e.component, 262144));
 						}
 					}
 					break;
@@ -2549,7 +2549,7 @@ namespace surface
 						// IF
 						if (type == 1) {
 							// CALL
-							canvas_.KeyClick(VALUE_SELMENU2);
+							canvas_.KeyClick(1048576);
 						}
 					} // IF
 					// IF
@@ -2573,7 +2573,7 @@ namespace surface
 					// IF
 					if (type == 1) {
 						canvas_.KeyClick(GetKey(e.component,
-								VALUE_SELMENU2));
+								1048576));
 					}
 					break;
 				}
@@ -2589,14 +2589,14 @@ namespace surface
 					Set(v, e.component);
 					// IF
 					if (type == 1) {
-						if (c.Check(ID_UNMARKER) &&
+						if (c.Check(16) &&
 								markComponentKey_ != c.GetKey()) {
 							// ASSIGN
 							markComponentKey_ = e.component.GetKey();
 						}
 						else {
 							canvas_.KeyClick(GetKey(e.component,
-									VALUE_SELMENU2));
+									1048576));
 						}
 					}
 					break;
@@ -2614,14 +2614,14 @@ namespace surface
 					Set(v, e.component);
 					// IF
 					if (type == 1) {
-						if (c.Check(ID_UNMARKER) &&
+						if (c.Check(16) &&
 								markComponentKey_ != c.GetKey()) {
 							// ASSIGN
 							markComponentKey_ = e.component.GetKey();
 						}
 						else {
 							canvas_.KeyClick(GetKey(e.component,
-									VALUE_SELMENU2));
+									1048576));
 						}
 					}
 					break;
@@ -2892,12 +2892,12 @@ namespace surface
 					
 					g.SetColor(0, 0, 0);
 					g.SetRenderMode(1, 128, 128);
-					g.FillRect(base.GetX() + GameView.ID_VSCROLLBAR3,
+					g.FillRect(base.GetX() + 15,
 							base.GetY(), w + 2, 14);
 					g.SetRenderMode();
 					g.SetColor(255, 255, 255);
 					g.DrawString(str,
-							GetX() + ID_VSCROLLBAR3 + 1, GetY() + 1);
+							GetX() + 15 + 1, GetY() + 1);
 				}
 			}
 		}
@@ -3005,7 +3005,7 @@ namespace surface
 			}
 			
 			// DECL
-			int setOffset = touch ? ID_VSCROLLBAR2 : 7;
+			int setOffset = touch ? 14 : 7;
 			
 			g.DrawImage(img, x+1, barY, setOffset, 0, 7, 5);
 			g.DrawScaledImage(img, x+1, barY+5, 7, barH-10, setOffset, 6, 7, 6);

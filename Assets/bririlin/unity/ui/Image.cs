@@ -640,13 +640,13 @@ namespace bririlin.unity.ui
             int accessOffset = index * OPTSEB_END;
             int[] result = getOptimizeSeb_result;
             if (this.optimizeSeb_[accessOffset] != -1) {
-                result[OPTSEB_U] = (this.optimizeSeb_[accessOffset + OPT_REF] & 0xFF);
-                result[OPTSEB_V] = (this.optimizeSeb_[accessOffset + OPT_X] & 0xFF);
-                result[OPTSEB_W] = (this.optimizeSeb_[accessOffset + OPT_Y] & 0xFF);
-                result[OPTSEB_H] = (this.optimizeSeb_[accessOffset + OPT_SRCX] & 0xFF);
+                result[OPTSEB_U] = (this.optimizeSeb_[accessOffset + 0] & 0xFF);
+                result[OPTSEB_V] = (this.optimizeSeb_[accessOffset + 1] & 0xFF);
+                result[OPTSEB_W] = (this.optimizeSeb_[accessOffset + 2] & 0xFF);
+                result[OPTSEB_H] = (this.optimizeSeb_[accessOffset + 3] & 0xFF);
 
             } else {
-                accessOffset = this.optimizeSeb_[accessOffset + OPT_X] * OPTSEB_END;
+                accessOffset = this.optimizeSeb_[accessOffset + 1] * OPTSEB_END;
                 result[OPTSEB_U] = this.optimizeSebEx_[accessOffset];
                 result[OPTSEB_V] = this.optimizeSebEx_[accessOffset + 1];
                 result[OPTSEB_W] = this.optimizeSebEx_[accessOffset + 2];
@@ -1177,17 +1177,17 @@ namespace bririlin.unity.ui
         public static int[] GetAreaSize(byte[] data)
         {
             int[] result = getAreaSize_result;
-            result[OPT_REF] = result[OPT_X] = 0;
+            result[0] = result[1] = 0;
             string format = GetFileFormat(data);
             if (format == "gif")
             {
-                result[OPT_REF] = (data[6] & 0xff) | ((data[7] & 0xff) << 8);
-                result[OPT_X] = (data[8] & 0xff) | ((data[9] & 0xff) << 8);
+                result[0] = (data[6] & 0xff) | ((data[7] & 0xff) << 8);
+                result[1] = (data[8] & 0xff) | ((data[9] & 0xff) << 8);
             }
             else if (format == "png")
             {
-                result[OPT_REF] = ((data[16] & 0xff) << 24) | ((data[17] & 0xff) << 16) | ((data[18] & 0xff) << 8) | (data[19] & 0xff);
-                result[OPT_X] = ((data[20] & 0xff) << 24) | ((data[21] & 0xff) << 16) | ((data[22] & 0xff) << 8) | (data[23] & 0xff);
+                result[0] = ((data[16] & 0xff) << 24) | ((data[17] & 0xff) << 16) | ((data[18] & 0xff) << 8) | (data[19] & 0xff);
+                result[1] = ((data[20] & 0xff) << 24) | ((data[21] & 0xff) << 16) | ((data[22] & 0xff) << 8) | (data[23] & 0xff);
             }
             else if (format == "jpg")
             {
@@ -1200,8 +1200,8 @@ namespace bririlin.unity.ui
                     section_size = (data[pos] << 8) | data[pos + 1];
                     if (section == 0xFFC0)
                     {
-                        result[OPT_X] = (data[pos + 3] << 8) | data[pos + 4];
-                        result[OPT_REF] = (data[pos + 5] << 8) | data[pos + 6];
+                        result[1] = (data[pos + 3] << 8) | data[pos + 4];
+                        result[0] = (data[pos + 5] << 8) | data[pos + 6];
                         break;
                     }
                     pos += section_size;
