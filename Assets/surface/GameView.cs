@@ -2309,7 +2309,7 @@ namespace surface
 				}
 				case 1: {
 					// CALL
-					canvas_.KeyClick(GetKey(e.component, 1048576));
+					canvas_.KeyClick(GetKey(e.component, Canvas.KEY_ENTER));
 					break;
 				}
 			}
@@ -2350,7 +2350,7 @@ namespace surface
 					// IF
 					if (type == 1) {
 						canvas_.KeyClick(GetKey(e.component,
-								1048576));
+								Canvas.KEY_ENTER));
 					}
 					break;
 				}
@@ -2374,7 +2374,7 @@ namespace surface
 						}
 						else {
 							canvas_.KeyClick(GetKey(e.component,
-									1048576));
+									Canvas.KEY_ENTER));
 						}
 					}
 					break;
@@ -2457,9 +2457,9 @@ namespace surface
 						Set(v, e.component);
 
 						if (e.component.id == ID_ARROWPRESS_L) {
-							canvas_.KeyDown(GetKey(e.component, 65536), true);
+							canvas_.KeyDown(GetKey(e.component, Canvas.KEY_LEFT), true);
 						} else if (e.component.id == ID_ARROWPRESS_R) {
-							canvas_.KeyDown(GetKey(e.component, 262144), true);
+							canvas_.KeyDown(GetKey(e.component, Canvas.KEY_RIGHT), true);
 						}
 					}
 					break;
@@ -2484,9 +2484,9 @@ namespace surface
 					}
 					else {
 						if (e.component.id == ID_ARROWPRESS_L) {
-							canvas_.KeyUp(GetKey(e.component, 65536));
+							canvas_.KeyUp(GetKey(e.component, Canvas.KEY_LEFT));
 						} else if (e.component.id == ID_ARROWPRESS_R) {
-							canvas_.KeyUp(GetKey(e.component, 262144));
+							canvas_.KeyUp(GetKey(e.component, Canvas.KEY_RIGHT));
 						}
 					}
 					break;
@@ -2549,7 +2549,7 @@ namespace surface
 						// IF
 						if (type == 1) {
 							// CALL
-							canvas_.KeyClick(1048576);
+							canvas_.KeyClick(Canvas.KEY_ENTER);
 						}
 					} // IF
 					// IF
@@ -2573,7 +2573,7 @@ namespace surface
 					// IF
 					if (type == 1) {
 						canvas_.KeyClick(GetKey(e.component,
-								1048576));
+								Canvas.KEY_ENTER));
 					}
 					break;
 				}
@@ -2596,7 +2596,7 @@ namespace surface
 						}
 						else {
 							canvas_.KeyClick(GetKey(e.component,
-									1048576));
+									Canvas.KEY_ENTER));
 						}
 					}
 					break;
@@ -2621,7 +2621,7 @@ namespace surface
 						}
 						else {
 							canvas_.KeyClick(GetKey(e.component,
-									1048576));
+									Canvas.KEY_ENTER));
 						}
 					}
 					break;
