@@ -15,9 +15,9 @@ namespace form
 	{
 		private bool ForwardClockProcess(int highSpeed)
 		{
-			int hour = ap_.player.stateList[5];
-			int day = ap_.player.stateList[4];
-			int month = ap_.player.stateList[3];
+			int hour = ap_.player.stateList[Player.STATE_HOUR];
+			int day = ap_.player.stateList[Player.STATE_DATE];
+			int month = ap_.player.stateList[Player.STATE_MONTH];
 			if (ap_.player.GetForwardHour() == 0)
 			{
 				return false;
@@ -26,31 +26,31 @@ namespace form
 			{
 				ap_.ExeFixedEvent(0);
 			}
-			if (hour == 0 && ap_.player.stateList[16] == month && ap_.player.stateList[17] == day)
+			if (hour == 0 && ap_.player.stateList[Player.STATE_BIRTH_MONTH] == month && ap_.player.stateList[Player.STATE_BIRTH_DAY] == day)
 			{
-				ap_.player.stateList[2]++;
+				ap_.player.stateList[Player.STATE_YEAR]++;
 			}
 			bool isBirthday = false;
-			if (ap_.player.stateList[16] == month && ap_.player.stateList[17] == day)
+			if (ap_.player.stateList[Player.STATE_BIRTH_MONTH] == month && ap_.player.stateList[Player.STATE_BIRTH_DAY] == day)
 			{
 				isBirthday = true;
 				if (hour == 8)
 				{
-					ap_.player.stateList[15]++;
-					string value = LT("<0>先生\n<1>歳の誕生日\nおめでとうございます。", ap_.player.GetFamilyName(true) + "\t" + ap_.player.stateList[15]);
+					ap_.player.stateList[Player.STATE_AGE]++;
+					string value = LT("<0>先生\n<1>歳の誕生日\nおめでとうございます。", ap_.player.GetFamilyName(true) + "\t" + ap_.player.stateList[Player.STATE_AGE]);
 					ap_.subEvent.AddElement(EventWindow.CreateEventWindow(-1, 6, value, "\n", -1, -1));
 				}
 			}
-			if (ap_.player.stateList[2] != ap_.player.stateList[15] - 20 + 1)
+			if (ap_.player.stateList[Player.STATE_YEAR] != ap_.player.stateList[Player.STATE_AGE] - 20 + 1)
 			{
-				ap_.player.stateList[2] = ap_.player.stateList[15] - 20 + 1;
+				ap_.player.stateList[Player.STATE_YEAR] = ap_.player.stateList[Player.STATE_AGE] - 20 + 1;
 			}
 			bool forceEnd = false;
 			if (AppData.DEBUG_INFO && AppData.GetDebugFlag(45))
 			{
 				forceEnd = true;
 			}
-			if (ap_.player.stateList[2] == 6 && isBirthday || forceEnd)
+			if (ap_.player.stateList[Player.STATE_YEAR] == 6 && isBirthday || forceEnd)
 			{
 				if (hour == 9 && (ap_.CheckExeEvent(28) || forceEnd) && (ap_.ExeFixedEvent(28) || forceEnd))
 				{
@@ -155,13 +155,13 @@ namespace form
 					});
 					ap_.subEvent.AddElement(EventWindow.CreateNewFind(-1, findList));
 					ap_.player.openTrophy_[trophyId] = 0;
-					ap_.trophyList_[trophyId].getYear_ = ap_.player.stateList[2];
-					ap_.trophyList_[trophyId].getMonth_ = ap_.player.stateList[3];
-					ap_.trophyList_[trophyId].getDate_ = ap_.player.stateList[4];
+					ap_.trophyList_[trophyId].getYear_ = ap_.player.stateList[Player.STATE_YEAR];
+					ap_.trophyList_[trophyId].getMonth_ = ap_.player.stateList[Player.STATE_MONTH];
+					ap_.trophyList_[trophyId].getDate_ = ap_.player.stateList[Player.STATE_DATE];
 					ap_.subEvent.AddElement(EventWindow.CreateTrophy(-1, trophyId));
 				}
 			}
-			if (ap_.player.stateList[4] == 1 && hour == 9)
+			if (ap_.player.stateList[Player.STATE_DATE] == 1 && hour == 9)
 			{
 				ap_.popUpMessasge.AddElement(EventWindow.CreatePopUpMessage(-1, 8, 5, LT("資産ﾗﾝｷﾝｸﾞの更新が\nありました。"), 0, 0));
 				ap_.UpDataRanking();
@@ -177,7 +177,7 @@ namespace form
 						isTopMoney = false;
 					}
 				}
-				if (ap_.player.stateList[2] <= 6)
+				if (ap_.player.stateList[Player.STATE_YEAR] <= 6)
 				{
 					int lowerCount = 0;
 					for (int r = 0; r < ap_.ranking_.Length; r++)
@@ -200,13 +200,13 @@ namespace form
 					});
 					ap_.subEvent.AddElement(EventWindow.CreateNewFind(-1, findList));
 					ap_.player.openTrophy_[trophyId] = 0;
-					ap_.trophyList_[trophyId].getYear_ = ap_.player.stateList[2];
-					ap_.trophyList_[trophyId].getMonth_ = ap_.player.stateList[3];
-					ap_.trophyList_[trophyId].getDate_ = ap_.player.stateList[4];
+					ap_.trophyList_[trophyId].getYear_ = ap_.player.stateList[Player.STATE_YEAR];
+					ap_.trophyList_[trophyId].getMonth_ = ap_.player.stateList[Player.STATE_MONTH];
+					ap_.trophyList_[trophyId].getDate_ = ap_.player.stateList[Player.STATE_DATE];
 					ap_.subEvent.AddElement(EventWindow.CreateTrophy(-1, trophyId));
 				}
 			}
-			if (ap_.player.stateList[4] == 5 && hour == 9)
+			if (ap_.player.stateList[Player.STATE_DATE] == 5 && hour == 9)
 			{
 				if (!firstShopSkip_)
 				{
@@ -466,7 +466,7 @@ namespace form
 						ap_.ExeFixedEvent(ap_.subEvent, 90, true, string.Empty, movieComic, moviePublisher);
 					}
 				}
-				if (ap_.CheckExeEvent(91) && ap_.player.stateList[18] != 0)
+				if (ap_.CheckExeEvent(91) && ap_.player.stateList[Player.STATE_ADD_ROOM_COUNT] != 0)
 				{
 					ap_.ExeFixedEvent(91);
 				}
@@ -593,9 +593,9 @@ namespace form
 								});
 								ap_.subEvent.AddElement(EventWindow.CreateNewFind(-1, trophyFind));
 								ap_.player.openTrophy_[trophyId] = 0;
-								ap_.trophyList_[trophyId].getYear_ = ap_.player.stateList[2];
-								ap_.trophyList_[trophyId].getMonth_ = ap_.player.stateList[3];
-								ap_.trophyList_[trophyId].getDate_ = ap_.player.stateList[4];
+								ap_.trophyList_[trophyId].getYear_ = ap_.player.stateList[Player.STATE_YEAR];
+								ap_.trophyList_[trophyId].getMonth_ = ap_.player.stateList[Player.STATE_MONTH];
+								ap_.trophyList_[trophyId].getDate_ = ap_.player.stateList[Player.STATE_DATE];
 								ap_.subEvent.AddElement(EventWindow.CreateTrophy(-1, trophyId));
 							}
 							int exp = 50 + (ap_.player.comicRank_ - 1) * 100;
@@ -606,10 +606,10 @@ namespace form
 							exp = AppData.ClampMax(exp, 999);
 							ap_.subEvent.AddElement(EventWindow.CreateGeneralReport(-1, 1, new int[]
 							{
-								ap_.player.stateList[19],
+								ap_.player.stateList[Player.STATE_KNOW_MAX],
 								exp
 							}));
-							ap_.player.stateList[19] = exp;
+							ap_.player.stateList[Player.STATE_KNOW_MAX] = exp;
 							return true;
 						}
 					}
@@ -622,7 +622,7 @@ namespace form
 					for (int p = 0; p < ap_.publishData_[ap_.player.myRoad_].Length; p++)
 					{
 						Publisher visitor = ap_.publishData_[ap_.player.myRoad_][p];
-						if (visitor.releaseDate_[0] == ap_.player.stateList[10] && 0 < visitor.confidence_ && visitor.noRequestModeFlag_ == 1)
+						if (visitor.releaseDate_[0] == ap_.player.stateList[Player.STATE_WEEK] && 0 < visitor.confidence_ && visitor.noRequestModeFlag_ == 1)
 						{
 							bool serialLevel = visitor.confidence_ > 3;
 							if (serialLevel && visitor.serialAutoDenial_ == 0)
@@ -751,13 +751,13 @@ namespace form
 										prizeWindow.eventPayPrice_ = judgment[1];
 										ap_.eventAfterAddMoney_ += judgment[1];
 										ap_.subEvent.AddElement(prizeWindow);
-										ap_.player.stateList[13] += awardExp;
+										ap_.player.stateList[Player.STATE_EXP_STOCK] += awardExp;
 										judge.getTrophyFlag_[0] = 0;
 										ap_.player.openTrophy_[judge.ID * 3] = 0;
 										int trophyId = judge.ID * 3;
-										ap_.trophyList_[trophyId].getYear_ = ap_.player.stateList[2];
-										ap_.trophyList_[trophyId].getMonth_ = ap_.player.stateList[3];
-										ap_.trophyList_[trophyId].getDate_ = ap_.player.stateList[4];
+										ap_.trophyList_[trophyId].getYear_ = ap_.player.stateList[Player.STATE_YEAR];
+										ap_.trophyList_[trophyId].getMonth_ = ap_.player.stateList[Player.STATE_MONTH];
+										ap_.trophyList_[trophyId].getDate_ = ap_.player.stateList[Player.STATE_DATE];
 										ap_.trophyList_[trophyId].getCompany_ = judge.ID;
 										ap_.subEvent.AddElement(EventWindow.CreateTrophy(-1, trophyId));
 										Vector findList = new Vector();
@@ -775,7 +775,7 @@ namespace form
 										ap_.eventAfterAddMoney_ += judgment[1];
 										ap_.subEvent.AddElement(prizeWindow);
 										ap_.subEvent.AddElement(EventWindow.CreateGetExp(-1, awardExp, string.Empty));
-										ap_.player.stateList[13] += awardExp;
+										ap_.player.stateList[Player.STATE_EXP_STOCK] += awardExp;
 									}
 									if (award == 2)
 									{
@@ -784,7 +784,7 @@ namespace form
 										ap_.eventAfterAddMoney_ += judgment[1];
 										ap_.subEvent.AddElement(prizeWindow);
 										ap_.subEvent.AddElement(EventWindow.CreateGetExp(-1, awardExp, string.Empty));
-										ap_.player.stateList[13] += awardExp;
+										ap_.player.stateList[Player.STATE_EXP_STOCK] += awardExp;
 									}
 									int knownCount = 0;
 									for (int p = 0; p < ap_.publishData_[ap_.player.myRoad_].Length; p++)
@@ -902,7 +902,7 @@ namespace form
 								if (judge.addExpFirstFlag_ == 1)
 								{
 									judge.addExpFirstFlag_ = 0;
-									ap_.player.stateList[13] += reviewExp;
+									ap_.player.stateList[Player.STATE_EXP_STOCK] += reviewExp;
 									ap_.subEvent.AddElement(EventWindow.CreateGetExp(-1, reviewExp, string.Empty));
 								}
 							}
@@ -930,7 +930,7 @@ namespace form
 			if (hour == 18 && (ap_.player.createType_ == 2 || ap_.player.createType_ == 3))
 			{
 				Publisher serialPublisher = ap_.publishData_[ap_.player.myRoad_][ap_.player.requestIndex_];
-				if (serialPublisher.deadLine_ <= 0 && ap_.player.stateList[8] <= 0)
+				if (serialPublisher.deadLine_ <= 0 && ap_.player.stateList[Player.STATE_KNOW] <= 0)
 				{
 					Vector roomObjects = ap_.GetRoomAllObj();
 					RoomObject cookObject = null;

@@ -34,14 +34,14 @@ namespace form
 				blink.BlinkCount() ){
 				GraphicsEx.DrawImageEx( g, ap_.commonImg.GetImg(113), 145, 26 );
 			}
-			AppData.DrawNumImage(g, ap_.commonImg.GetImg(1), ""+ap_.player.stateList[8], 236, 47, 1, 54, 10, 12, 0, 4);
+			AppData.DrawNumImage(g, ap_.commonImg.GetImg(1), ""+ap_.player.stateList[Player.STATE_KNOW], 236, 47, 1, 54, 10, 12, 0, 4);
 			// 売上ゲージが赤い
-			if( ap_.player.actionState[1] == 1 && ap_.player.stateList[8] < ap_.player.stateList[19]*0.15f &&
+			if( ap_.player.actionState[1] == 1 && ap_.player.stateList[Player.STATE_KNOW] < ap_.player.stateList[Player.STATE_KNOW_MAX]*0.15f &&
 				ap_.subEvent.Size() == 0 &&
 				blink.BlinkCount() ){
 				GraphicsEx.DrawImageEx( g, ap_.commonImg.GetImg(113), 145, 45 );
 			}
-			if ( ap_.player.stateList[19]<=ap_.player.stateList[8]) {
+			if ( ap_.player.stateList[Player.STATE_KNOW_MAX]<=ap_.player.stateList[Player.STATE_KNOW]) {
 				GraphicsEx.DrawImageEx( g, ap_.commonImg.GetImg(174), 203, 45 );
 			}
 			GraphicsEx.DrawImageEx( g, ap_.commonImg.GetImg(2), 23, 7, 186, 179, 8, 9 );
@@ -50,13 +50,13 @@ namespace form
 			if( monthMoveFlag_ ){
 				len = clockMoveCount_.GetPassCount();
 			}
-			int[] pos = AppData.DrawNumAnimeImage(g, ap_.commonImg.GetImg(2), ""+ap_.player.stateList[3], 21, 3, 106, 177, 8, 12, 0, 4, TJump, len);
+			int[] pos = AppData.DrawNumAnimeImage(g, ap_.commonImg.GetImg(2), ""+ap_.player.stateList[Player.STATE_MONTH], 21, 3, 106, 177, 8, 12, 0, 4, TJump, len);
 			// 月
 			len = clockMoveCount_.GetPassCount();
 			if( monthMoveFlag_ ){
 				len = pos[1];
 			}
-			pos = AppData.DrawNumAnimeImage(g, ap_.commonImg.GetImg(2), ""+ap_.player.stateList[4], 46, 8, 106, 177, 8, 12, 0, 4, TJump, len);
+			pos = AppData.DrawNumAnimeImage(g, ap_.commonImg.GetImg(2), ""+ap_.player.stateList[Player.STATE_DATE], 46, 8, 106, 177, 8, 12, 0, 4, TJump, len);
 
 			GraphicsEx.DrawImageEx( g, ap_.commonImg.GetImg(2), 51, 9, 105, 190, 21, 11);
 			int sh = 0;
@@ -64,10 +64,10 @@ namespace form
 			if( 0<=pos[1] && pos[1]<TJump.Length){
 				sh = TJump[pos[1]];
 			}
-			GraphicsEx.DrawImageEx( g, ap_.commonImg.GetImg(59), 54, 9-sh, 0, 12*ap_.player.stateList[10], 16, 12 );
+			GraphicsEx.DrawImageEx( g, ap_.commonImg.GetImg(59), 54, 9-sh, 0, 12*ap_.player.stateList[Player.STATE_WEEK], 16, 12 );
 
 			// 日
-			AppData.DrawNumImage(g, ap_.commonImg.GetImg(2), ""+ap_.player.stateList[5], 102, 8, 131, 203, 8, 9, 2, 4);
+			AppData.DrawNumImage(g, ap_.commonImg.GetImg(2), ""+ap_.player.stateList[Player.STATE_HOUR], 102, 8, 131, 203, 8, 9, 2, 4);
 
 			// 時間(時)
 			int hySrc = 0;
@@ -378,7 +378,7 @@ namespace form
 												new int[]{21, 11, 21, 51},
 												new int[]{25, 11, 21, 51}};
 				// 現在の時刻
-				int current = ap_.player.stateList[5]*Player.TimeHourWidth+ap_.player.stateList[6];
+				int current = ap_.player.stateList[Player.STATE_HOUR]*Player.TimeHourWidth+ap_.player.stateList[Player.STATE_MINUTE];
 				int r=0, g2=0, b=0;
 				// 時間経過の色の配列を時刻で判定
 				for(int j=1; j<colorList.Length; j++){
@@ -427,7 +427,7 @@ namespace form
 			}
 			// 夜は夜景
 			else{
-				int type = ap_.player.stateList[5];
+				int type = ap_.player.stateList[Player.STATE_HOUR];
 				if((0 <= type && type <= 5)||18 <= type){
 					g.SetColor(11, 21, 51);
 				}
@@ -562,25 +562,25 @@ namespace form
 			mapBBox.h += scalePlusH*15/10;
 			mapBBox.y -= scalePlusH;
 			// 椅子無し
-			if( ap_.player.stateList[11] == 0 ){
+			if( ap_.player.stateList[Player.STATE_ROOM_LV] == 0 ){
 				mapBBox.w -= 90;
 				mapBBox.x += 45;
 				mapBBox.h -= PINCH_SACLE_PADDING;
 				mapBBox.y += 20;
 			}
 			// 椅子肘かけ無し
-			if( ap_.player.stateList[11] == 1 ){
+			if( ap_.player.stateList[Player.STATE_ROOM_LV] == 1 ){
 				mapBBox.w -= 55;
 				mapBBox.x += 45;
 				mapBBox.h -= PINCH_SACLE_PADDING;
 				mapBBox.y += 20;
 			}
 			// ベッド
-			if( ap_.player.stateList[11] == 2 ){
+			if( ap_.player.stateList[Player.STATE_ROOM_LV] == 2 ){
 				mapBBox.h -= PINCH_SACLE_PADDING;
 				mapBBox.y += 20;
 				// ベッド大
-				if( 3 <= ap_.player.stateList[18] ){
+				if( 3 <= ap_.player.stateList[Player.STATE_ADD_ROOM_COUNT] ){
 					mapBBox.w += 65;
 				}
 				// ベッド小

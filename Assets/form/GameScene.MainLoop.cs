@@ -89,18 +89,18 @@ namespace form
 							ap_.sndMana_.PlayBgm(2, true);
 						}
 						mainErrLine_ = 5;
-						if(ap_.player.stateList[11] == 2) {
+						if(ap_.player.stateList[Player.STATE_ROOM_LV] == 2) {
 							if(ap_.player.createType_ == 2 || ap_.player.createType_ == 3) {
 								Publisher publisher = ap_.publishData_[ap_.player.myRoad_][ap_.player.requestIndex_];
 								Comic comic = ap_.GetComic(ap_.player.serialIndex_);
 								if(publisher.addRoomFlag_ == 0) {
 									publisher.addRoomFlag_ = 1;
-									ap_.ExeFixedEvent(ap_.subEvent, 24 + ap_.player.stateList[18], true, string.Empty, comic, publisher);
+									ap_.ExeFixedEvent(ap_.subEvent, 24 + ap_.player.stateList[Player.STATE_ADD_ROOM_COUNT], true, string.Empty, comic, publisher);
 								}
 							}
 						}
 						mainErrLine_ = 6;
-						int hour = ap_.player.stateList[5];
+						int hour = ap_.player.stateList[Player.STATE_HOUR];
 						if((0 <= hour && hour <= 5) || 18 <= hour) {
 							int moonDiffUp = 110592 - moonPos_.y;
 							if(java.lang.JMath.Abs(moonDiffUp / 4096) < 1) {
@@ -117,12 +117,12 @@ namespace form
 							}
 						}
 						mainErrLine_ = 7;
-						if(oldDate_ != ap_.player.stateList[4]) {
-							oldDate_ = ap_.player.stateList[4];
+						if(oldDate_ != ap_.player.stateList[Player.STATE_DATE]) {
+							oldDate_ = ap_.player.stateList[Player.STATE_DATE];
 							clockMoveCount_.Reset();
 						}
-						if(oldMonth_ != ap_.player.stateList[3]) {
-							oldMonth_ = ap_.player.stateList[3];
+						if(oldMonth_ != ap_.player.stateList[Player.STATE_MONTH]) {
+							oldMonth_ = ap_.player.stateList[Player.STATE_MONTH];
 							clockMoveCount_.Reset();
 							monthMoveFlag_ = true;
 						}
@@ -185,7 +185,7 @@ namespace form
 								mainErrLine_ = 11;
 								arrowMoveCount2_ = (arrowMoveCount2_ + 1) % 40;
 								bool cursorMoved = CursorPro();
-								if(ap_.player.stateList[11] == 0) {
+								if(ap_.player.stateList[Player.STATE_ROOM_LV] == 0) {
 									cursorMoved = false;
 								}
 								if(cursorMoved) {
@@ -227,7 +227,7 @@ namespace form
 									}
 								}
 								mainErrLine_ = 12;
-								if(ap_.player.stateList[11] != 0 && CanvasEx.GetKeyD(gc_, 1)) {
+								if(ap_.player.stateList[Player.STATE_ROOM_LV] != 0 && CanvasEx.GetKeyD(gc_, 1)) {
 									ap_.cameraMode_ = 1;
 									ap_.curLockHumanIndex_ = (ap_.curLockHumanIndex_ + 1) % ap_.human_.Size();
 									if(ap_.curLockHumanIndex_ < 0) {
@@ -311,7 +311,7 @@ namespace form
 										touchSelectValue_ = -1;
 										return GetMyNum();
 									} else {
-										if(ap_.player.stateList[11] == 0) {
+										if(ap_.player.stateList[Player.STATE_ROOM_LV] == 0) {
 										} else {
 											if(ap_.curLockHumanIndex_ != int.MinValue && ap_.cameraMode_ == 1) {
 												Human human8 = (Human) ap_.human_.ElementAt(ap_.curLockHumanIndex_);
@@ -401,7 +401,7 @@ namespace form
 								mainErrLine_ = 19;
 								mainErrLine_ = 20;
 								if(ap_.player.actionState[1] == 0) {
-									if(ap_.player.stateList[9] == 0 || ap_.player.stateList[9] == 2) {
+									if(ap_.player.stateList[Player.STATE_LIFE_RHYTHM] == 0 || ap_.player.stateList[Player.STATE_LIFE_RHYTHM] == 2) {
 										Human playerHuman2 = ap_.GetPlayerHuman();
 										if(playerHuman2.animState_ == 8 || playerHuman2.animState_ == 9 || playerHuman2.animState_ == 10 || playerHuman2.animState_ == 11) {
 											lifeRhythmCount_++;
@@ -415,7 +415,7 @@ namespace form
 									lifeRhythmCount_ = 0;
 								}
 								mainErrLine_ = 21;
-								if(ap_.player.actionState[1] == 0 && ap_.player.stateList[14] == 0) {
+								if(ap_.player.actionState[1] == 0 && ap_.player.stateList[Player.STATE_ON_PAPER] == 0) {
 									bool hasActiveAssistant = false;
 									int assistantCount = 0;
 									for(int assistantNo = 1; assistantNo < ap_.human_.Size(); assistantNo++) {
@@ -428,7 +428,7 @@ namespace form
 										}
 									}
 									if(!hasActiveAssistant && assistantCount != 0) {
-										ap_.player.stateList[14] = 1;
+										ap_.player.stateList[Player.STATE_ON_PAPER] = 1;
 										if(1 < ap_.human_.Size()) {
 											Human human10 = null;
 											while(human10 == null) {

@@ -347,7 +347,7 @@ namespace form {
 
 								ap_.subEvent.AddElement(ew1);
 
-								ap_.player.stateList[13] += tryToken;
+								ap_.player.stateList[Player.STATE_EXP_STOCK] += tryToken;
 
 								// 新人大賞だと直接トロフィーGET
 								pu.getTrophyFlag_[0] = 0;
@@ -355,11 +355,11 @@ namespace form {
 								int setTrophyIndex = pu.ID*3;
 
 								ap_.trophyList_[setTrophyIndex].getYear_ =
-										ap_.player.stateList[2];
+										ap_.player.stateList[Player.STATE_YEAR];
 								ap_.trophyList_[setTrophyIndex].getMonth_ =
-										ap_.player.stateList[3];
+										ap_.player.stateList[Player.STATE_MONTH];
 								ap_.trophyList_[setTrophyIndex].getDate_ =
-										ap_.player.stateList[4];
+										ap_.player.stateList[Player.STATE_DATE];
 								ap_.trophyList_[setTrophyIndex].getCompany_ =
 										pu.ID;
 
@@ -382,7 +382,7 @@ namespace form {
 
 								ap_.subEvent.AddElement(ew1Kasaku);
 								ap_.subEvent.AddElement(EventWindow.CreateGetExp(-1, tryToken, ""));
-								ap_.player.stateList[13] += tryToken;
+								ap_.player.stateList[Player.STATE_EXP_STOCK] += tryToken;
 							}
 							if(rank == 2) {
 								EventWindow ew1Last;
@@ -397,7 +397,7 @@ namespace form {
 
 								ap_.subEvent.AddElement(ew1Last);
 								ap_.subEvent.AddElement(EventWindow.CreateGetExp(-1, tryToken, ""));
-								ap_.player.stateList[13] += tryToken;
+								ap_.player.stateList[Player.STATE_EXP_STOCK] += tryToken;
 							}
 
 							// 受賞数が 1社受賞だと入賞　2社以上受賞だと佳作イベントを入れる
@@ -517,7 +517,7 @@ namespace form {
 
 						if(pu.addExpFirstFlag_ == 1) {
 							pu.addExpFirstFlag_ = 0;
-							ap_.player.stateList[13] += resultToken;
+							ap_.player.stateList[Player.STATE_EXP_STOCK] += resultToken;
 							ap_.subEvent.AddElement(
 								EventWindow.CreateGetExp(-1, resultToken, ""));
 						}

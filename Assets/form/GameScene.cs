@@ -139,7 +139,7 @@ namespace form
                 ap_.human_ = new Vector();
 
                 //ロードしてきた値
-                int mapIndex = ap_.player.stateList[11];
+                int mapIndex = ap_.player.stateList[resource.Player.STATE_ROOM_LV];
 
                 // 配列の作り直し
                 ap_.room_ = JTool.MakeArray<Room[][]>(AppData.roomSet[mapIndex].Length, AppData.roomSet[mapIndex][0].Length);
@@ -187,8 +187,8 @@ namespace form
                 ap_.UpdataWall();
 
                 //お月さまのお願い
-                oldDate_ = ap_.player.stateList[4];
-                oldMonth_ = ap_.player.stateList[3];
+                oldDate_ = ap_.player.stateList[resource.Player.STATE_DATE];
+                oldMonth_ = ap_.player.stateList[resource.Player.STATE_MONTH];
 
                 #region カスタマイズ反映
                 ap_.player.UpdateEquip();

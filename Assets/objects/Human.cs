@@ -1689,16 +1689,16 @@ namespace objects
 				tmpState = ap_.lifeRyhthm_;
 			}
 			if ( tmpState == 2 || tmpState == 3 ) { 
-				if ( 21 - ap_.player.stateList[5] - 2 < 0 ) { 
+				if ( 21 - ap_.player.stateList[resource.Player.STATE_HOUR] - 2 < 0 ) { 
 					retFlag = false; 
 				}
 			}
 			if ( tmpState == 1 && 
-					24 - ap_.player.stateList[5] - 2 < 0 ) { 
+					24 - ap_.player.stateList[resource.Player.STATE_HOUR] - 2 < 0 ) { 
 				retFlag = false; 
 			}
 			if ( tmpState == 0 ) { 
-				Int32 tmpS = ap_.player.stateList[5]; 
+				Int32 tmpS = ap_.player.stateList[resource.Player.STATE_HOUR]; 
 				if ( 1 <= tmpS && tmpS < 9 ) { 
 					retFlag = false; 
 				}

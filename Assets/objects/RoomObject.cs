@@ -225,7 +225,7 @@ namespace objects {
 			
 			if(defType == 1) {
 				objType_ = 1;/**for bed*/
-				if(ap_.player.stateList[11] > 1) {
+				if(ap_.player.stateList[resource.Player.STATE_ROOM_LV] > 1) {
 					objType_ = 2;
 				}
 			}
@@ -259,7 +259,7 @@ namespace objects {
 				humanPos_.x = pos_.x + humanDef[def][angle].x;
 				humanPos_.y = pos_.y + humanDef[def][angle].y;
                 if(def == 1) {/**bed**/
-                    if(ap_.player.stateList[11] != 2) {
+                    if(ap_.player.stateList[resource.Player.STATE_ROOM_LV] != 2) {
     					humanPos_.x += -19;
     					humanPos_.y += -7;
                     } else {

@@ -162,7 +162,7 @@ namespace resource
 								this.ap_.subEvent.InsertElementAt(CreateDialogWindow(-1, KairoText.LT("お金がたりません"), 0), 0);
 								break;
 							}
-							if (term[i][0] == 2 && (this.ap_.player.stateList[8] - term[i][1]) < 0)
+							if (term[i][0] == 2 && (this.ap_.player.stateList[Player.STATE_KNOW] - term[i][1]) < 0)
 							{
 								this.refreshBackImgFlag_ = true;
 								this.ap_.subEvent.InsertElementAt(CreateDialogWindow(-1, KairoText.LT("知識がたりません"), 0), 0);
@@ -174,7 +174,7 @@ namespace resource
 								this.ap_.subEvent.InsertElementAt(CreateDialogWindow(-1, KairoText.LT("体力がたりません"), 0), 0);
 								break;
 							}
-							if (term[i][0] == 4 && (this.ap_.player.stateList[13] - term[i][1]) < 0)
+							if (term[i][0] == 4 && (this.ap_.player.stateList[Player.STATE_EXP_STOCK] - term[i][1]) < 0)
 							{
 								this.refreshBackImgFlag_ = true;
 								this.ap_.subEvent.InsertElementAt(CreateDialogWindow(-1, KairoText.LT("経験値がたりません"), 0), 0);
@@ -205,7 +205,7 @@ namespace resource
 											}
 											if (term[i][0] == 2)
 											{
-												this.ap_.player.stateList[8] -= term[i][1];
+												this.ap_.player.stateList[Player.STATE_KNOW] -= term[i][1];
 											}
 											if (term[i][0] == 3)
 											{
@@ -213,7 +213,7 @@ namespace resource
 											}
 											if (term[i][0] == 4)
 											{
-												this.ap_.player.stateList[13] -= term[i][1];
+												this.ap_.player.stateList[Player.STATE_EXP_STOCK] -= term[i][1];
 											}
 										}
 										this.ap_.player.problemList[tpd.ID][1]++;
@@ -324,7 +324,7 @@ namespace resource
 								}
 								if (term[i][0] == 2)
 								{
-									this.ap_.player.stateList[8] -= term[i][1];
+									this.ap_.player.stateList[Player.STATE_KNOW] -= term[i][1];
 								}
 								if (term[i][0] == 3)
 								{
@@ -332,7 +332,7 @@ namespace resource
 								}
 								if (term[i][0] == 4)
 								{
-									this.ap_.player.stateList[13] -= term[i][1];
+									this.ap_.player.stateList[Player.STATE_EXP_STOCK] -= term[i][1];
 								}
 							}
 							this.ap_.player.problemList[tpd.ID][1]++;
@@ -420,7 +420,7 @@ namespace resource
 										}
 										if (term[i][0] == 2)
 										{
-											this.ap_.player.stateList[8] -= term[i][1];
+											this.ap_.player.stateList[Player.STATE_KNOW] -= term[i][1];
 										}
 										if (term[i][0] == 3)
 										{
@@ -428,7 +428,7 @@ namespace resource
 										}
 										if (term[i][0] == 4)
 										{
-											this.ap_.player.stateList[13] -= term[i][1];
+											this.ap_.player.stateList[Player.STATE_EXP_STOCK] -= term[i][1];
 										}
 									}
 								}
@@ -465,7 +465,7 @@ namespace resource
 										}
 										if (term[i][0] == 2)
 										{
-											this.ap_.player.stateList[8] -= term[i][1];
+											this.ap_.player.stateList[Player.STATE_KNOW] -= term[i][1];
 										}
 										if (term[i][0] == 3)
 										{
@@ -473,7 +473,7 @@ namespace resource
 										}
 										if (term[i][0] == 4)
 										{
-											this.ap_.player.stateList[13] -= term[i][1];
+											this.ap_.player.stateList[Player.STATE_EXP_STOCK] -= term[i][1];
 										}
 									}
 									if (atFlag)

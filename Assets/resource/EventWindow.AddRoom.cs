@@ -54,7 +54,7 @@ namespace resource
 				}
 				GraphicsEx.DrawImageEx(g, this.ap_.commonImg.GetImg(137), 152, 24);
 				GraphicsEx.DrawImageEx(g, this.ap_.commonImg.GetImg(68), 160, 25, 0, 0, 19, 20);
-				AppData.DrawNumImage(g, this.ap_.commonImg.GetImg(1), string.Empty + this.ap_.player.stateList[13], 218, 29, 1, 80, 8, 12, 0, 4);
+				AppData.DrawNumImage(g, this.ap_.commonImg.GetImg(1), string.Empty + this.ap_.player.stateList[Player.STATE_EXP_STOCK], 218, 29, 1, 80, 8, 12, 0, 4);
 				AppData.DrawMoveArrow(g, 1, 2, 6, 30, 138);
 				AddTouchListEx(1, 10, 16, 72, 32, 65552, TouchOption.Create().Margin(0, 0, 0, 0));
 				AddTouchListEx(1, 82, 16, 72, 32, 65554, TouchOption.Create().Margin(0, 0, 0, 0));
@@ -176,7 +176,7 @@ namespace resource
 								if (termEntry[0] == 2)
 								{
 									int digitV = 80;
-									if (termEntry[1] > this.ap_.player.stateList[8])
+									if (termEntry[1] > this.ap_.player.stateList[Player.STATE_KNOW])
 									{
 										digitV = 67;
 										flag = false;
@@ -186,7 +186,7 @@ namespace resource
 								}
 								if (termEntry[0] == 4)
 								{
-									if (this.ap_.player.stateList[13] < termEntry[1])
+									if (this.ap_.player.stateList[Player.STATE_EXP_STOCK] < termEntry[1])
 									{
 										GraphicsEx.DrawImageEx(g, this.ap_.commonImg.GetImg(68), 150, 64 + visibleRow * 40, 0, 20, 19, 20);
 										GraphicsEx.DrawImageEx(g, this.ap_.commonImg.GetImg(68), 186, 64 + visibleRow * 40, 19, 20, 31, 20);
@@ -417,7 +417,7 @@ namespace resource
 			{
 				eventWindow.addRoomPrice_[k] += defPrice;
 			}
-			for (int l = 0; l < eventWindow.ap_.player.stateList[18]; l++)
+			for (int l = 0; l < eventWindow.ap_.player.stateList[Player.STATE_ADD_ROOM_COUNT]; l++)
 			{
 				for (int m = 0; m < eventWindow.addRoomPrice_.Length; m++)
 				{
@@ -426,7 +426,7 @@ namespace resource
 			}
 			eventWindow.addTmpRoom_ = new Room(eventWindow.addRoomList_[0], 0, 0);
 			eventWindow.addRoomBlackCount_ = 255;
-			if (eventWindow.ap_.player.stateList[18] < 3)
+			if (eventWindow.ap_.player.stateList[Player.STATE_ADD_ROOM_COUNT] < 3)
 			{
 				eventWindow.winExeNum_ = 0;
 			}
@@ -470,7 +470,7 @@ namespace resource
 				{
 					if (0L <= this.ap_.player.haveMoney - this.addRoomPrice_[this.winFocus_[0]])
 					{
-						if (this.ap_.player.stateList[18] == 0 && !this.ap_.firstAddRoomFlag_ && (this.addRoomList_[this.winFocus_[0]] == 7 || this.addRoomList_[this.winFocus_[0]] == 8))
+						if (this.ap_.player.stateList[Player.STATE_ADD_ROOM_COUNT] == 0 && !this.ap_.firstAddRoomFlag_ && (this.addRoomList_[this.winFocus_[0]] == 7 || this.addRoomList_[this.winFocus_[0]] == 8))
 						{
 							this.ap_.firstAddRoomFlag_ = true;
 							string[] message = new string[]
@@ -532,7 +532,7 @@ namespace resource
 				{
 					this.addRoomBlackCount_ = 0;
 					this.winExeNum_ = 4;
-					if (this.ap_.player.stateList[18] < 3)
+					if (this.ap_.player.stateList[Player.STATE_ADD_ROOM_COUNT] < 3)
 					{
 						this.ap_.room_[this.addRoomPos_.y][this.addRoomPos_.x] = new Room(this.addRoomList_[this.winFocus_[0]], this.addRoomPos_.x, this.addRoomPos_.y);
 					}
@@ -542,7 +542,7 @@ namespace resource
 						this.ap_.room_[0][lastX] = new Room(17, lastX, 0);
 						this.ap_.room_[1][lastX] = new Room(17, lastX, 1);
 					}
-					this.ap_.player.stateList[18]++;
+					this.ap_.player.stateList[Player.STATE_ADD_ROOM_COUNT]++;
 					this.ap_.UpdataWall();
 					this.addRoomFlag_ = 0;
 					this.winExeNum_ = 4;

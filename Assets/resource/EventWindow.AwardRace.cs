@@ -30,14 +30,14 @@ namespace resource
             int hn = DISP_DIALOG_HEIGHT;
             AppData.DrawWindow(g, 0, BririlinText.LT("<0> 賞レースの状況", winPub_.name), un, hn, 1, null, true, false);
 
-            int year = ap_.player.stateList[3];
-            int month = ap_.player.stateList[4];
-            int day = ap_.player.stateList[5];
+            int year = ap_.player.stateList[Player.STATE_MONTH];
+            int month = ap_.player.stateList[Player.STATE_DATE];
+            int day = ap_.player.stateList[Player.STATE_HOUR];
             bool nextAn = false;
-            if (ap_.player.stateList[3] % 2 == 1)//奇数なら大賞.
+            if (ap_.player.stateList[Player.STATE_MONTH] % 2 == 1)//奇数なら大賞.
             {
                 //直近の賞発表.
-                year = ap_.player.stateList[3] % 12 + 1;
+                year = ap_.player.stateList[Player.STATE_MONTH] % 12 + 1;
                 if (month > 15 || (month == 15 && day >= 11))//ノミネート発表.
                 {
                     nextAn = true;
@@ -50,7 +50,7 @@ namespace resource
                 //ノミネート発表だった.
                 if (month > 15 || (month == 15 && day >= 11))//大賞発表.
                 {
-                    year = (ap_.player.stateList[3] + 1) % 12 + 1;
+                    year = (ap_.player.stateList[Player.STATE_MONTH] + 1) % 12 + 1;
                 }
                 else
                 {

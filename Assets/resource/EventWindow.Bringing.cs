@@ -69,7 +69,7 @@ namespace resource
         {
             EventWindow rhythm = new EventWindow(TYPE_CHANGE_RHYTHM, after, 1);
 
-            rhythm.changeRhythmOldState_ = rhythm.ap_.player.stateList[9];
+            rhythm.changeRhythmOldState_ = rhythm.ap_.player.stateList[Player.STATE_LIFE_RHYTHM];
 
             return rhythm;
         }
@@ -77,10 +77,10 @@ namespace resource
         private bool ProChangeRhythm()
         {
             winFocus_[0] = FocusPro(winFocus_[0], 2, 0);
-            int beforeState = ap_.player.stateList[9];
+            int beforeState = ap_.player.stateList[Player.STATE_LIFE_RHYTHM];
             if (winFocus_[0] == 0)
             {
-                ap_.player.stateList[9] = FocusPro(ap_.player.stateList[9], 3, 1);//状態変更
+                ap_.player.stateList[Player.STATE_LIFE_RHYTHM] = FocusPro(ap_.player.stateList[Player.STATE_LIFE_RHYTHM], 3, 1);//状態変更
             }
             else
             {
@@ -90,19 +90,19 @@ namespace resource
 
             if (CanvasEx.GetKeyD(gc_, Canvas.KEY_SOFT2))
             {
-                if (ap_.player.stateList[9] == 0 && ap_.CheckExeEvent(34))
+                if (ap_.player.stateList[Player.STATE_LIFE_RHYTHM] == 0 && ap_.CheckExeEvent(34))
                 {
                     ap_.ExeFixedEvent(34);
                 }
-                if (ap_.player.stateList[9] == 1 && ap_.CheckExeEvent(33))
+                if (ap_.player.stateList[Player.STATE_LIFE_RHYTHM] == 1 && ap_.CheckExeEvent(33))
                 {
                     ap_.ExeFixedEvent(33);
                 }
-                if (ap_.player.stateList[9] == 2 && ap_.CheckExeEvent(35))
+                if (ap_.player.stateList[Player.STATE_LIFE_RHYTHM] == 2 && ap_.CheckExeEvent(35))
                 {
                     ap_.ExeFixedEvent(35);
                 }
-                if (changeRhythmOldState_ != ap_.player.stateList[9] && ap_.player.actionState[1] == 0)
+                if (changeRhythmOldState_ != ap_.player.stateList[Player.STATE_LIFE_RHYTHM] && ap_.player.actionState[1] == 0)
                 {
                     Comic comic = null;
                     if (ap_.player.createType_ == 2 || ap_.player.createType_ == 3)
@@ -116,15 +116,15 @@ namespace resource
 
                     string[] str = new string[] { BririlinText.LT("\u904E\u9177"), BririlinText.LT("\u3075\u3064\u3046"), BririlinText.LT("\u3086\u3063\u304F\u308A") };
                     int periodNum = 15;
-                    if (ap_.player.stateList[9] == 0)
+                    if (ap_.player.stateList[Player.STATE_LIFE_RHYTHM] == 0)
                     {
                         periodNum = 19;
                     }
-                    if (ap_.player.stateList[9] == 1)
+                    if (ap_.player.stateList[Player.STATE_LIFE_RHYTHM] == 1)
                     {
                         periodNum = 15;
                     }
-                    if (ap_.player.stateList[9] == 2)
+                    if (ap_.player.stateList[Player.STATE_LIFE_RHYTHM] == 2)
                     {
                         periodNum = 12;
                     }
@@ -148,7 +148,7 @@ namespace resource
                     }
                     else
                     {
-                        text = BririlinText.LT("<0>\uFF98\uFF7D\uFF9E\uFF91\u3067 <1>\u65E5\u304F\u3089\u3044\u3067\n\u7D42\u308F\u308A\u305D\u3046\u3067\u3059\u3002", str[ap_.player.stateList[9]] + "\t" + subDay);
+                        text = BririlinText.LT("<0>\uFF98\uFF7D\uFF9E\uFF91\u3067 <1>\u65E5\u304F\u3089\u3044\u3067\n\u7D42\u308F\u308A\u305D\u3046\u3067\u3059\u3002", str[ap_.player.stateList[Player.STATE_LIFE_RHYTHM]] + "\t" + subDay);
                     }
                     ap_.AddPopup(CreatePopUpMessage(-1, ap_.player.headID_, ap_.player.bodyID_, text, 0, 1));
                 }
@@ -190,7 +190,7 @@ namespace resource
                 if(i == 0)
                 {
 					GraphicsEx.DrawStringEx(g, BririlinText.LT("\u4F5C\u696D\u4E2D"), 34, 41, 1);
-                    GraphicsEx.DrawStringBoldEx(g, period[ap_.player.stateList[9]], 100, 41, GraphicsEx.DEFAULT_COLOR_WHITE, GraphicsEx.DEFAULT_COLOR_BLACK, 1);
+                    GraphicsEx.DrawStringBoldEx(g, period[ap_.player.stateList[Player.STATE_LIFE_RHYTHM]], 100, 41, GraphicsEx.DEFAULT_COLOR_WHITE, GraphicsEx.DEFAULT_COLOR_BLACK, 1);
                 }
                 else if (i == 1)
                 {
@@ -201,7 +201,7 @@ namespace resource
                 for(int j = 0; j < str.Length; j++)
                 {
                     bool focus = false;
-                    if (i == 0 && j == ap_.player.stateList[9])
+                    if (i == 0 && j == ap_.player.stateList[Player.STATE_LIFE_RHYTHM])
                     {
                         focus = true;
                     }

@@ -516,8 +516,8 @@ namespace resource
             e.newGameFamilyName_ = JString.New(e.ap_.player.familyName_);  //NEW GAME用
             e.newGameName_ = JString.New(e.ap_.player.name_);      //NEW GAME用
             e.newGameGender_ = e.ap_.player.gender_;      //NEW GAME用
-            e.newGameBirthMonth_ = e.ap_.player.stateList[16];      //NEW GAME用
-            e.newGameBirthDay_ = e.ap_.player.stateList[17];      //NEW GAME用
+            e.newGameBirthMonth_ = e.ap_.player.stateList[Player.STATE_BIRTH_MONTH];      //NEW GAME用
+            e.newGameBirthDay_ = e.ap_.player.stateList[Player.STATE_BIRTH_DAY];      //NEW GAME用
 
             e.winExeNum_ = 1;
         }

@@ -550,7 +550,7 @@ public partial class EventWindow {
 				}
 				ap_.subEvent.AddElement(CreateGetExp(-1,
 						readOneResultExp_, string.Empty));
-				ap_.player.stateList[13]
+				ap_.player.stateList[Player.STATE_EXP_STOCK]
 						+= readOneResultExp_;
 				int cb = resultPub_.confidence_;
 				resultPub_.confidence_++;
@@ -621,12 +621,12 @@ public partial class EventWindow {
 						floorObj.AddElement(new int[] { obj.objType_ });
 					}
 				}
-				ap_.player.stateList[11] = (ap_.player.stateList[11] + 1)
+				ap_.player.stateList[Player.STATE_ROOM_LV] = (ap_.player.stateList[Player.STATE_ROOM_LV] + 1)
 						% AppData.roomSet.Length;
 				GameScene gScen = (GameScene) CanvasEx
 						.GetExeProcess(gc_);
 				// 部屋情報書き換え
-				gScen.MoveInit(ap_.player.stateList[11]);
+				gScen.MoveInit(ap_.player.stateList[Player.STATE_ROOM_LV]);
 				// 人間初期位置セット
 				for (int i = 0; i < ap_.human_.Size(); i++) {
 					Human hum = (Human) ap_.human_.ElementAt(i);
@@ -653,7 +653,7 @@ public partial class EventWindow {
 						floorIndex++;
 					}
 				}
-				if (ap_.player.stateList[11] == 1) {
+				if (ap_.player.stateList[Player.STATE_ROOM_LV] == 1) {
 					// 無料チケを削除
 					ap_.player.itemList[4][2][1] = 0;
 					ap_.player.itemList[4][2][2]++;
@@ -680,7 +680,7 @@ public partial class EventWindow {
 			if (255 < moveBlackCount_) {
 				moveBlackCount_ = 255;
 				winExeNum_++;
-				int i = ap_.player.stateList[11];
+				int i = ap_.player.stateList[Player.STATE_ROOM_LV];
 				string[] titleStr = { string.Empty,
 						system.KairoText.LT("初めて家具に傷をつけずに引っ越せました。\nホントよかったです。"),
 						system.KairoText.LT("奇跡的に忘れ物せずに引っ越せました。\nホントよかったです。"),

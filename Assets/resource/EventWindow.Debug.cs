@@ -68,23 +68,23 @@ public partial class EventWindow{
 			}
 			if (ID == 4){
 				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_LEFT)){
-					if (ap_.player.stateList[3] > 1){
-						ap_.player.stateList[3]--;
+					if (ap_.player.stateList[Player.STATE_MONTH] > 1){
+						ap_.player.stateList[Player.STATE_MONTH]--;
 					}
 				}else if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_RIGHT)){
-					if (ap_.player.stateList[3] < 12){
-						ap_.player.stateList[3]++;
+					if (ap_.player.stateList[Player.STATE_MONTH] < 12){
+						ap_.player.stateList[Player.STATE_MONTH]++;
 					}
 				}
 			}
 			if (ID == 5){
 				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_LEFT)){
-					if (ap_.player.stateList[4] > 1){
-						ap_.player.stateList[4]--;
+					if (ap_.player.stateList[Player.STATE_DATE] > 1){
+						ap_.player.stateList[Player.STATE_DATE]--;
 					}
 				}else if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_RIGHT)){
-					if (ap_.player.stateList[4] < 30){
-						ap_.player.stateList[4]++;
+					if (ap_.player.stateList[Player.STATE_DATE] < 30){
+						ap_.player.stateList[Player.STATE_DATE]++;
 					}
 				}
 			}
@@ -124,34 +124,34 @@ public partial class EventWindow{
 
 					if (mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, bririlin.unity.ui.Canvas.KEY_ENTER) < 50 ||
 			 			mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, bririlin.unity.ui.Canvas.KEY_LEFT) < 50){
-						ap_.player.stateList[8] += 10;
+						ap_.player.stateList[Player.STATE_KNOW] += 10;
 					}else {
-						ap_.player.stateList[8] += 50;
+						ap_.player.stateList[Player.STATE_KNOW] += 50;
 					}
-					if (999 < ap_.player.stateList[8]){
-						ap_.player.stateList[8] = 999;
+					if (999 < ap_.player.stateList[Player.STATE_KNOW]){
+						ap_.player.stateList[Player.STATE_KNOW] = 999;
 					}
 				}
 				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_RIGHT)){
 					if (mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, bririlin.unity.ui.Canvas.KEY_RIGHT) < 50){
-						ap_.player.stateList[8] -= 10;
+						ap_.player.stateList[Player.STATE_KNOW] -= 10;
 					}else {
-						ap_.player.stateList[8] -= 50;
+						ap_.player.stateList[Player.STATE_KNOW] -= 50;
 					}
-					if (ap_.player.stateList[8] < 0){
-						ap_.player.stateList[8] = 0;
+					if (ap_.player.stateList[Player.STATE_KNOW] < 0){
+						ap_.player.stateList[Player.STATE_KNOW] = 0;
 					}
 				}
 			}
 			if (ID == 10){
 				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
 					if (mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, bririlin.unity.ui.Canvas.KEY_ENTER) < 50){
-						ap_.player.stateList[13] += 10;
+						ap_.player.stateList[Player.STATE_EXP_STOCK] += 10;
 					}else {
-						ap_.player.stateList[13] += 50;
+						ap_.player.stateList[Player.STATE_EXP_STOCK] += 50;
 					}
-					if (999 < ap_.player.stateList[13]){
-						ap_.player.stateList[13] = 999;
+					if (999 < ap_.player.stateList[Player.STATE_EXP_STOCK]){
+						ap_.player.stateList[Player.STATE_EXP_STOCK] = 999;
 					}
 				}
 			}
@@ -161,22 +161,22 @@ public partial class EventWindow{
 
 					if (mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, bririlin.unity.ui.Canvas.KEY_ENTER) < 50 ||
 				 		mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, bririlin.unity.ui.Canvas.KEY_LEFT) < 50){
-						ap_.player.stateList[19]++;
+						ap_.player.stateList[Player.STATE_KNOW_MAX]++;
 					}else {
-						ap_.player.stateList[19] += 5;
+						ap_.player.stateList[Player.STATE_KNOW_MAX] += 5;
 					}
-					if (999 < ap_.player.stateList[19]){
-						ap_.player.stateList[19] = 999;
+					if (999 < ap_.player.stateList[Player.STATE_KNOW_MAX]){
+						ap_.player.stateList[Player.STATE_KNOW_MAX] = 999;
 					}
 				}
 				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_RIGHT)){
 					if (mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, bririlin.unity.ui.Canvas.KEY_RIGHT) < 50){
-						ap_.player.stateList[19]--;
+						ap_.player.stateList[Player.STATE_KNOW_MAX]--;
 					}else {
-						ap_.player.stateList[19] -= 5;
+						ap_.player.stateList[Player.STATE_KNOW_MAX] -= 5;
 					}
-					if (ap_.player.stateList[19] < 1){
-						ap_.player.stateList[19] = 1;
+					if (ap_.player.stateList[Player.STATE_KNOW_MAX] < 1){
+						ap_.player.stateList[Player.STATE_KNOW_MAX] = 1;
 					}
 				}
 			}
@@ -186,22 +186,22 @@ public partial class EventWindow{
 
 					if (mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, bririlin.unity.ui.Canvas.KEY_ENTER) < 50 ||
 				 		mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, bririlin.unity.ui.Canvas.KEY_LEFT) < 50){
-						ap_.player.stateList[20]++;
+						ap_.player.stateList[Player.STATE_USE_KNOW_MAX]++;
 					}else {
-						ap_.player.stateList[20] += 5;
+						ap_.player.stateList[Player.STATE_USE_KNOW_MAX] += 5;
 					}
-					if (999 < ap_.player.stateList[20]){
-						ap_.player.stateList[20] = 999;
+					if (999 < ap_.player.stateList[Player.STATE_USE_KNOW_MAX]){
+						ap_.player.stateList[Player.STATE_USE_KNOW_MAX] = 999;
 					}
 				}
 				if (mySystem.ui.CanvasEx.GetKeyDtoA(gc_, bririlin.unity.ui.Canvas.KEY_RIGHT)){
 					if (mySystem.ui.CanvasEx.GetKeyWaitTime(gc_, bririlin.unity.ui.Canvas.KEY_RIGHT) < 50){
-						ap_.player.stateList[20]--;
+						ap_.player.stateList[Player.STATE_USE_KNOW_MAX]--;
 					}else {
-						ap_.player.stateList[20] -= 5;
+						ap_.player.stateList[Player.STATE_USE_KNOW_MAX] -= 5;
 					}
-					if (ap_.player.stateList[20] < 1){
-						ap_.player.stateList[20] = 1;
+					if (ap_.player.stateList[Player.STATE_USE_KNOW_MAX] < 1){
+						ap_.player.stateList[Player.STATE_USE_KNOW_MAX] = 1;
 					}
 				}
 			}
@@ -445,15 +445,15 @@ public partial class EventWindow{
 			}
 			if (ID == 37){
 				if (mySystem.ui.CanvasEx.GetKeyD(gc_, bririlin.unity.ui.Canvas.KEY_ENTER)){
-					ap_.player.stateList[11] = (this.ap_.player.stateList[11] + 1) % main.AppData.roomSet.Length;
+					ap_.player.stateList[Player.STATE_ROOM_LV] = (this.ap_.player.stateList[Player.STATE_ROOM_LV] + 1) % main.AppData.roomSet.Length;
 					form.GameScene gs = (form.GameScene)mySystem.ui.CanvasEx.GetExeProcess(gc_);
-					gs.MoveInit(ap_.player.stateList[11]);
+					gs.MoveInit(ap_.player.stateList[Player.STATE_ROOM_LV]);
 					for (int i=0; i<ap_.human_.Size(); i++){
 						objects.Human hu = (objects.Human)ap_.human_.ElementAt(i);
 						hu.MoveStateInit();
 						hu.moveWait_ = (i+1)*5;
 					}
-					mySystem.ui.CanvasEx.ShowDialog(string.Empty, system.KairoText.LT("<0>部屋目に引越しました", ap_.player.stateList[11]));
+					mySystem.ui.CanvasEx.ShowDialog(string.Empty, system.KairoText.LT("<0>部屋目に引越しました", ap_.player.stateList[Player.STATE_ROOM_LV]));
 				}
 			}
 			if (ID == 38){

@@ -17,7 +17,7 @@ namespace resource {
 
                 int[] param = ap_.player.GetTotalParam();
                 // お金
-                main.AppData.DrawNumImage(g, ap_.commonImg.GetImg(1), "" + ap_.player.stateList[2], (menuBgPosX + 42) - 6, menuBgPosY + 5, 1, 80, 8, 12, 0, 4);
+                main.AppData.DrawNumImage(g, ap_.commonImg.GetImg(1), "" + ap_.player.stateList[Player.STATE_YEAR], (menuBgPosX + 42) - 6, menuBgPosY + 5, 1, 80, 8, 12, 0, 4);
 
                 int rankingPointListNum = 0;
                 for (int s = 0; s < ap_.rankData_.Length; s++) {
@@ -28,7 +28,7 @@ namespace resource {
                 // 順位
                 main.AppData.DrawNumImage(g, ap_.commonImg.GetImg(1), "" + ap_.rankData_[rankingPointListNum].rank_, (menuBgPosX + 80) - 6, menuBgPosY + 24, 1, 80, 8, 12, 0, 4);
                 //請求保留数
-                main.AppData.DrawNumImage(g, ap_.commonImg.GetImg(1), "" + ap_.player.stateList[13], menuBgPosX + (80 - 6), (menuBgPosY + 48), 1, 137, 7, 9, 0, 4);
+                main.AppData.DrawNumImage(g, ap_.commonImg.GetImg(1), "" + ap_.player.stateList[Player.STATE_EXP_STOCK], menuBgPosX + (80 - 6), (menuBgPosY + 48), 1, 137, 7, 9, 0, 4);
                 // レベル
                 for (int k = 1; k < param.Length; k++) {
                     main.AppData.DrawNumImage(g, ap_.commonImg.GetImg(1), "" + param[k], (menuBgPosX + (80 - 6)), (menuBgPosY + 64) + ((k - 1) * 13), 1, 137, 7, 9, 0, 4);

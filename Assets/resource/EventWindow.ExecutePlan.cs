@@ -181,7 +181,7 @@ namespace resource
 				ret.ap_.plagiarismWait_ = 4;
 			}
 
-			ret.exePlanAllMinute_ =  ret.exePlanTime_ * Player.TimeHourWidth/2 - ret.ap_.player.stateList[6];
+			ret.exePlanAllMinute_ =  ret.exePlanTime_ * Player.TimeHourWidth/2 - ret.ap_.player.stateList[Player.STATE_MINUTE];
 			
 			ret.exePlanNowMinute_ = ret.exePlanAllMinute_;
 			return ret;
@@ -207,7 +207,7 @@ namespace resource
 					
 					if(exePlanBlackCount_ < -150)
 					{
-						exePlanOldMinute_ = ap_.player.stateList[6];
+						exePlanOldMinute_ = ap_.player.stateList[Player.STATE_MINUTE];
 						winExeNum_ = 1;
 					}
 				}

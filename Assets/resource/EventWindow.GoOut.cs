@@ -77,7 +77,7 @@ namespace resource
 
 
 				// 知識が最大の時は問いかけをする
-				bool knowMaxFlag = ap_.player.stateList[8] >= ap_.player.stateList[19];
+				bool knowMaxFlag = ap_.player.stateList[Player.STATE_KNOW] >= ap_.player.stateList[Player.STATE_KNOW_MAX];
 
 
 
@@ -150,7 +150,7 @@ namespace resource
 						}
 
 						// 分を指定する
-						goOutAllMinute_ = endTime * Player.TimeHourWidth + (Player.TimeHourWidth - ap_.player.stateList[6]) + endTime;
+						goOutAllMinute_ = endTime * Player.TimeHourWidth + (Player.TimeHourWidth - ap_.player.stateList[Player.STATE_MINUTE]) + endTime;
 						goOutNowMinute_ = goOutAllMinute_;
 
 						// 外出に入る

@@ -424,7 +424,7 @@ namespace resource
 				case 589824:
 					return ap_.systemSettingInfo_[2];
 				case 1638400:
-					return ap_.player.stateList[9];
+					return ap_.player.stateList[Player.STATE_LIFE_RHYTHM];
 				case 1703936:
 					return ap_.lifeRyhthm_;
 				case 1769472:
@@ -537,7 +537,7 @@ namespace resource
 					}
 					break;
 				case 1638400:
-					ap_.player.stateList[9] = value;
+					ap_.player.stateList[Player.STATE_LIFE_RHYTHM] = value;
 					break;
 				case 1703936:
 					ap_.lifeRyhthm_ = value;

@@ -164,7 +164,7 @@ namespace resource
 				{
 					e.selectCommandList_[i] = selectCommandList[mode][i];
 				}
-				e.winFocus_[0] = e.ap_.player.stateList[9];
+				e.winFocus_[0] = e.ap_.player.stateList[Player.STATE_LIFE_RHYTHM];
 				e.selectCommandPos_ = new Vector2D(h.pos_.x/4096+30,h.pos_.y/4096);
 			}
 			if(mode == 1){
@@ -293,7 +293,7 @@ namespace resource
 					{
 						if(commandHuman_ != null)ap_.subEvent.AddElement(CreateProfileWindow(-1));
 					}
-					int createTypeBefor = ap_.player.stateList[9];
+					int createTypeBefor = ap_.player.stateList[Player.STATE_LIFE_RHYTHM];
 					string cmdStr = "";
 					if(c2 == 0)
 					{//入稿
@@ -301,7 +301,7 @@ namespace resource
 						{
 							ap_.ExeFixedEvent(34);
 						}
-						ap_.player.stateList[9] = 0;
+						ap_.player.stateList[Player.STATE_LIFE_RHYTHM] = 0;
 						cmdStr = selectCommandStrList[0];
 					}
 					if(c2 == 1)
@@ -310,7 +310,7 @@ namespace resource
 						{
 							ap_.ExeFixedEvent(33);
 						}
-						ap_.player.stateList[9] = 1;
+						ap_.player.stateList[Player.STATE_LIFE_RHYTHM] = 1;
 						cmdStr = selectCommandStrList[1];
 					}
 					if(c2 == 2)
@@ -319,15 +319,15 @@ namespace resource
 						{
 							ap_.ExeFixedEvent(35);
 						}
-						ap_.player.stateList[9] = 2;
+						ap_.player.stateList[Player.STATE_LIFE_RHYTHM] = 2;
 						cmdStr = selectCommandStrList[2];
 					}
 
 					if(c2 == 3)
 					{//タグ選択
-						ap_.player.stateList[9] = 3;
+						ap_.player.stateList[Player.STATE_LIFE_RHYTHM] = 3;
 					}
-					if(createTypeBefor != ap_.player.stateList[9])
+					if(createTypeBefor != ap_.player.stateList[Player.STATE_LIFE_RHYTHM])
 					{//作成タイプが変わっていた時だけ
 						if(ap_.player.actionState[1] == 0)//movingflag
 						{
@@ -342,17 +342,17 @@ namespace resource
 							}
 							
 							int createSpeedImp = 15;
-							if(ap_.player.stateList[9] == 0)
+							if(ap_.player.stateList[Player.STATE_LIFE_RHYTHM] == 0)
 							{
 								createSpeedImp = 19;
 								cmdStr = selectCommandStrList[0];
 							}
-							if(ap_.player.stateList[9]== 1)
+							if(ap_.player.stateList[Player.STATE_LIFE_RHYTHM]== 1)
 							{
 								createSpeedImp = 15;
 								cmdStr = selectCommandStrList[1];
 							}
-							if(ap_.player.stateList[9] == 2)
+							if(ap_.player.stateList[Player.STATE_LIFE_RHYTHM] == 2)
 							{
 								createSpeedImp = 12;
 								cmdStr = selectCommandStrList[2];
@@ -426,9 +426,9 @@ namespace resource
 					{//経験値がLVアップペースの + 5
 						script.ObjectData data = AppData.GetInstance().objData_[selectObj_.defType][selectObj_.objType_];
 						int exp = (data.LvUpScr_[data.Lv][0]/4+5);
-						if(exp <= ap_.player.stateList[13])
+						if(exp <= ap_.player.stateList[Player.STATE_EXP_STOCK])
 						{
-							ap_.player.stateList[13] -= exp;
+							ap_.player.stateList[Player.STATE_EXP_STOCK] -= exp;
 							//機材のレベルアップイベント
 							EventWindow lvEvent = CreateEventWindow(-1,5,"","\n",1,-1);
 							lvEvent.eventLvUpObjType_ = selectObj_.objType_;
@@ -533,7 +533,7 @@ namespace resource
 							GraphicsEx.DrawImageEx(g,ap_.commonImg.GetImg(176),px+6,py-48);
 
 							int imgNo = 0;
-							if(exp <= ap_.player.stateList[13])
+							if(exp <= ap_.player.stateList[Player.STATE_EXP_STOCK])
 							{
 								imgNo = 137;
 							}

@@ -123,7 +123,7 @@ namespace resource {
 					if (main.AppData.GetInstance().CheckExeEvent(29)) {
 						main.AppData.GetInstance().ExeFixedEvent(29);
 					}
-					if (main.AppData.GetInstance().player.stateList[8] <= 0 && main.AppData.GetInstance().CheckExeEvent(54)) {
+					if (main.AppData.GetInstance().player.stateList[Player.STATE_KNOW] <= 0 && main.AppData.GetInstance().CheckExeEvent(54)) {
 						main.AppData.GetInstance().ExeFixedEvent(54);
 					}
 					eventWindow = EventWindow.CreateCreateStart(-1, null, -1);

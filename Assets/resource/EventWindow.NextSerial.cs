@@ -534,7 +534,7 @@ public partial class EventWindow
 				,98,height-26+2,1,80,8,12,0,4);
 			ap_.Draw_MenuList1_20_KNOW(g,118,height-26+11);
 			AppData.DrawNumImage(g,ap_.commonImg.GetImg(1)
-				,""+ap_.player.stateList[8]
+				,""+ap_.player.stateList[Player.STATE_KNOW]
 				,183,height-26+2,1,80,8,12,0,4);
 		}
 		if(winExeNum_ == 2 ){						

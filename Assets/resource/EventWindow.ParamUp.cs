@@ -477,7 +477,7 @@ private bool ProFunList()
 				if (0 < expUp)
 				{
 					ap_.subEvent.AddElement(EventWindow.CreateGetExp(-1, expUp, BririlinText.LT("固定ﾌｧﾝ増加により…")));
-					AppData.GetInstance().player.stateList[13] += expUp; // 獲得経験統計
+					AppData.GetInstance().player.stateList[Player.STATE_EXP_STOCK] += expUp; // 獲得経験統計
 				}
 			}
 			

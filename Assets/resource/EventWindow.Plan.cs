@@ -275,7 +275,7 @@ namespace resource
                 this.ap_.Draw_MenuList1_20_LIFE(g, 34, 35);
                 AppData.DrawNumImage(g, this.ap_.commonImg.GetImg(1), string.Empty + (this.ap_.player.physicalPoint_ / 10), 97, 26, 1, 80, 8, 12, 0, 4);
                 this.ap_.Draw_MenuList1_20_KNOW(g, 117, 35);
-                AppData.DrawNumImage(g, this.ap_.commonImg.GetImg(1), string.Empty + this.ap_.player.stateList[8], 182, 26, 1, 80, 8, 12, 0, 4);
+                AppData.DrawNumImage(g, this.ap_.commonImg.GetImg(1), string.Empty + this.ap_.player.stateList[Player.STATE_KNOW], 182, 26, 1, 80, 8, 12, 0, 4);
                 if (this.winFocus_[2] == 0 && !fixedPlan) {
                     AppData.DrawMoveArrow(g, 1, 2, 18, 59, 196);
                     AddTouchListEx(1, 0, 35, 60, 48, 0x10010, TouchOption.Create(4).Margin(0, 0, 0, 0));

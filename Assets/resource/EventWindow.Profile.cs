@@ -52,8 +52,8 @@ namespace resource {
         }
         GraphicsEx.DrawStringEx(g, tmp, 16, 38, 1);
         GraphicsEx.ClearClipEx(g);
-        GraphicsEx.DrawAnchorString(g, KairoText.LT("<0>歳", ap_.player.stateList[15]), 135, 38, 4);
-        GraphicsEx.DrawAnchorString(g, KairoText.LT("<0>月生まれ", ap_.player.stateList[16]), 207, 38, 4);
+        GraphicsEx.DrawAnchorString(g, KairoText.LT("<0>歳", ap_.player.stateList[Player.STATE_AGE]), 135, 38, 4);
+        GraphicsEx.DrawAnchorString(g, KairoText.LT("<0>月生まれ", ap_.player.stateList[Player.STATE_BIRTH_MONTH]), 207, 38, 4);
         g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
         GraphicsEx.DrawStringEx(g, KairoText.LT("最高売上"), 79, 63, 1);
         GraphicsEx.DrawAnchorString(g, KairoText.LT("<0>冊", ap_.player.netRank_.maxSaleNum_), 214, 63, 4);
@@ -67,9 +67,9 @@ namespace resource {
         ap_.Draw_MenuList1_20_KNOW(g, 85, 97);
         g.SetColor(GraphicsEx.DEFAULT_COLOR_BLACK);
         GraphicsEx.DrawStringEx(g, KairoText.LT("最大所持"), 130, 99, 1);
-        GraphicsEx.DrawAnchorString(g, "" + ap_.player.stateList[19], 214, 99, 4);
+        GraphicsEx.DrawAnchorString(g, "" + ap_.player.stateList[Player.STATE_KNOW_MAX], 214, 99, 4);
         GraphicsEx.DrawStringEx(g, KairoText.LT("最大投入"), 130, 115, 1);
-        GraphicsEx.DrawAnchorString(g, "" + ap_.player.stateList[20], 214, 115, 4);
+        GraphicsEx.DrawAnchorString(g, "" + ap_.player.stateList[Player.STATE_USE_KNOW_MAX], 214, 115, 4);
         objects.Human hu = ap_.GetPlayerHuman();
         objects.Human.DrawHuman(g, 0, hu.headID_, hu.bodyID_, 31, 89);
         g.SetColor(Graphics.GetColorOfRGB(59, 112, 112));

@@ -258,7 +258,7 @@ public partial class EventWindow
 			if (CanvasEx.GetKeyD(gc_, Canvas.KEY_ENTER) || CanvasEx.GetKeyD(gc_, Canvas.KEY_SOFT2))
 			{
 				//指示経験値追加
-				AppData.GetInstance().player.stateList[13] += stageThemePoint;
+				AppData.GetInstance().player.stateList[Player.STATE_EXP_STOCK] += stageThemePoint;
 				return true;
 			}
 		}

@@ -310,7 +310,7 @@ namespace resource {
 		#region 作品成長
 		public static EventWindow CreateGrowUpWindow(int after,script.ProblemData pd, int assiIndex,bool superUp) {
 			EventWindow eventWin = new EventWindow(24, after, 0);
-			if (eventWin.ap_.player.stateList[11] < 2) {
+			if (eventWin.ap_.player.stateList[Player.STATE_ROOM_LV] < 2) {
 				eventWin.growUpRoom_ = new objects.Room(19, 0, 0);
 			} else {
 				eventWin.growUpRoom_ = new objects.Room(15, 0, 0);

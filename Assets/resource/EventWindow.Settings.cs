@@ -54,25 +54,25 @@ namespace resource
 							GraphicsEx.DrawStringEx(g, KairoText.LT("←<0>→", prm[winFocus_[1]]), 140, 20 + cnt * 15);
 							//月
 						} else if (i == 4) {
-							GraphicsEx.DrawAnchorString(g, KairoText.LT("<0>月", ap_.player.stateList[3]), 212, 20 + cnt * 15, DisplayAnchorPos.RIGHT_SIDE);
+							GraphicsEx.DrawAnchorString(g, KairoText.LT("<0>月", ap_.player.stateList[Player.STATE_MONTH]), 212, 20 + cnt * 15, DisplayAnchorPos.RIGHT_SIDE);
 							//日
 						} else if (i == 5) {
-							GraphicsEx.DrawAnchorString(g, KairoText.LT("<0>日", ap_.player.stateList[4]), 212, 20 + cnt * 15, DisplayAnchorPos.RIGHT_SIDE);
+							GraphicsEx.DrawAnchorString(g, KairoText.LT("<0>日", ap_.player.stateList[Player.STATE_DATE]), 212, 20 + cnt * 15, DisplayAnchorPos.RIGHT_SIDE);
 							//お金
 						} else if (i == 6) {
 							GraphicsEx.DrawAnchorString(g, KairoText.LT("<0>円", CanvasEx.CommaSeparate(ap_.player.haveMoney)), 212, 20 + cnt * 15, DisplayAnchorPos.RIGHT_SIDE);
 							//ファン数
 						} else if (i == 7) {
-							GraphicsEx.DrawAnchorString(g, CanvasEx.CommaSeparate(ap_.player.stateList[8]) + "pt", 212, 20 + cnt * 15, DisplayAnchorPos.RIGHT_SIDE);
+							GraphicsEx.DrawAnchorString(g, CanvasEx.CommaSeparate(ap_.player.stateList[Player.STATE_KNOW]) + "pt", 212, 20 + cnt * 15, DisplayAnchorPos.RIGHT_SIDE);
 							//総合力
 						} else if (i == 10) {
-							GraphicsEx.DrawAnchorString(g, CanvasEx.CommaSeparate(ap_.player.stateList[13]) + "pt", 212, 20 + cnt * 15, DisplayAnchorPos.RIGHT_SIDE);
+							GraphicsEx.DrawAnchorString(g, CanvasEx.CommaSeparate(ap_.player.stateList[Player.STATE_EXP_STOCK]) + "pt", 212, 20 + cnt * 15, DisplayAnchorPos.RIGHT_SIDE);
 							//バックボーン
 						} else if (i == 8) {
-							GraphicsEx.DrawAnchorString(g, CanvasEx.CommaSeparate(ap_.player.stateList[19]) + "pt", 212, 20 + cnt * 15, DisplayAnchorPos.RIGHT_SIDE);
+							GraphicsEx.DrawAnchorString(g, CanvasEx.CommaSeparate(ap_.player.stateList[Player.STATE_KNOW_MAX]) + "pt", 212, 20 + cnt * 15, DisplayAnchorPos.RIGHT_SIDE);
 							//スキル
 						} else if (i == 9) {
-							GraphicsEx.DrawAnchorString(g, CanvasEx.CommaSeparate(ap_.player.stateList[20]) + "pt", 212, 20 + cnt * 15, DisplayAnchorPos.RIGHT_SIDE);
+							GraphicsEx.DrawAnchorString(g, CanvasEx.CommaSeparate(ap_.player.stateList[Player.STATE_USE_KNOW_MAX]) + "pt", 212, 20 + cnt * 15, DisplayAnchorPos.RIGHT_SIDE);
 							//頭立ち絵ID
 						} else if (i == 11) {
 							GraphicsEx.DrawStringEx(g, KairoText.LT("←<0>→", ap_.player.headID_), 200, 20 + cnt * 15);

@@ -217,13 +217,13 @@ namespace resource
 				//行動力消費
 				GraphicsEx.AddOffSet (0, -16);
 				int useActionNum = 0;
-				int addNum = ap_.player.stateList[8] > ap_.player.stateList[20] ? ap_.player.stateList[20] : ap_.player.stateList[8];
+				int addNum = ap_.player.stateList[Player.STATE_KNOW] > ap_.player.stateList[Player.STATE_USE_KNOW_MAX] ? ap_.player.stateList[Player.STATE_USE_KNOW_MAX] : ap_.player.stateList[Player.STATE_KNOW];
 				if (createMode_ == 2) {//603
 					g.SetColor (255, 123, 53);
 					GraphicsEx.DrawStringEx (g, KairoText.LT ("現在の知識"), 16, 178, 1);
 					main.AppData.DrawNumImage (g, ap_.commonImg.GetImg (1), "" + (createComic.setting_ [3] + addKnowPoint_), 102, 167, 1, 80, 8, 12, 0, 4);
 					useActionNum = addKnowPoint_;
-					addNum = ap_.player.stateList[8] > ap_.player.stateList[20] - createComic.setting_ [3] ? ap_.player.stateList[20] - createComic.setting_ [3] : ap_.player.stateList[8];
+					addNum = ap_.player.stateList[Player.STATE_KNOW] > ap_.player.stateList[Player.STATE_USE_KNOW_MAX] - createComic.setting_ [3] ? ap_.player.stateList[Player.STATE_USE_KNOW_MAX] - createComic.setting_ [3] : ap_.player.stateList[Player.STATE_KNOW];
 				} else {//603
 					g.SetColor (53, 123, 224);
 					GraphicsEx.DrawStringEx (g, KairoText.LT ("使う知識"), 16, 178, 1);
@@ -238,7 +238,7 @@ namespace resource
 				main.AppData.DrawNumImage (g, ap_.commonImg.GetImg (1), "" + useActionNum, 167, 167, 1, 80, 8, 12, 0, 4);
 
 				main.AppData.DrawNumImage (g, ap_.commonImg.GetImg (1), ":" + addNum, 170, 167, 1, 106, 8, 12, 0, 1);
-				if (createComic.setting_ [3] >= ap_.player.stateList[20]) {//604
+				if (createComic.setting_ [3] >= ap_.player.stateList[Player.STATE_USE_KNOW_MAX]) {//604
 					GraphicsEx.DrawImageEx (g, ap_.commonImg.GetImg (187), 140 + 1, 145);
 				}//604
 
@@ -341,7 +341,7 @@ namespace resource
 				}
 
 				//行動力不足
-				if (ap_.player.stateList[8] <= 0) {//604
+				if (ap_.player.stateList[Player.STATE_KNOW] <= 0) {//604
 					DrawWindowBottom (g, DISP_WITDH, BOX_Y-14, KairoText.LT ("知識不足"), winFocus_ [0] == 5, 196613, GraphicsEx.DEFAULT_COLOR_RED, -1);
 				} else {//604
 					DrawWindowBottom (g, DISP_WITDH, BOX_Y - 14, KairoText.LT ("決定"), winFocus_ [0] == 5, 196613, -1, -1);

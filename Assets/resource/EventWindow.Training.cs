@@ -658,18 +658,18 @@ namespace resource
 			{
 				eventWindow.createComic.name_ = KairoText.LT("<0>作品<1>", eventWindow.ap_.player.GetFamilyName(true) + "\t" + (eventWindow.ap_.player.createAllNum_ + 1));
 				eventWindow.createComic.createID_ = eventWindow.ap_.player.createAllNum_ + 1;
-				if (5 <= eventWindow.ap_.player.stateList[8])
+				if (5 <= eventWindow.ap_.player.stateList[Player.STATE_KNOW])
 				{
 					eventWindow.createComic.setting_[3] = 5;
 				}
 				else
 				{
-					eventWindow.createComic.setting_[3] = eventWindow.ap_.player.stateList[8];
+					eventWindow.createComic.setting_[3] = eventWindow.ap_.player.stateList[Player.STATE_KNOW];
 				}
 			}
-			if (eventWindow.createMode_ == 1 && eventWindow.ap_.player.stateList[8] < eventWindow.createComic.setting_[3])
+			if (eventWindow.createMode_ == 1 && eventWindow.ap_.player.stateList[Player.STATE_KNOW] < eventWindow.createComic.setting_[3])
 			{
-				eventWindow.createComic.setting_[3] = eventWindow.ap_.player.stateList[8];
+				eventWindow.createComic.setting_[3] = eventWindow.ap_.player.stateList[Player.STATE_KNOW];
 			}
 			return eventWindow;
 		}

@@ -87,7 +87,7 @@ namespace resource
 			eventWindow.winningList_.AddElement(new object[]
 			{
 				JString.New(eventWindow.ap_.player.GetFullName()),
-				new JInteger(eventWindow.ap_.player.stateList[15])
+				new JInteger(eventWindow.ap_.player.stateList[Player.STATE_AGE])
 			});
 			eventWindow.winBlinkCount_.SetInterval(4);
 			eventWindow.winningStr_ = BririlinText.LT("今回の受賞者は……………");
@@ -137,7 +137,7 @@ namespace resource
 						this.ap_.sndMana_.StopBgm();
 						this.ap_.sndMana_.PlayBgm(3, true);
 					}
-					int awardNumber = (this.ap_.player.stateList[2] - 1) * 12 + this.ap_.player.stateList[3] / 2;
+					int awardNumber = (this.ap_.player.stateList[Player.STATE_YEAR] - 1) * 12 + this.ap_.player.stateList[Player.STATE_MONTH] / 2;
 					string[] message = new string[]
 					{
 						BririlinText.LT("第<0>回<1>大賞\n授賞式が始まりました。", awardNumber + "\t" + this.winPub_.name)

@@ -248,7 +248,7 @@ namespace script
 				}else if(t[0] == TERM_SCR_POW){
 					term = Comp(t[1], t[2], app.player.physicalPoint_/10);
 				}else if(t[0] == TERM_SCR_KNOW){
-					term = Comp(t[1], t[2], app.player.stateList[8]);
+					term = Comp(t[1], t[2], app.player.stateList[Player.STATE_KNOW]);
 				}else if(t[0] == TERM_SCR_EVENT){
 					term = com.serialEventCount_[app.seEvent_[t[1]].ID_] != 0;
 				}else if(t[0] == TERM_SCR_ASSI){
@@ -399,15 +399,15 @@ namespace script
 				}else if(t[0] == TERM_SCR_TIME){
 					int time = 0;
 					if(t[1] == 0){
-						time = app.player.stateList[2];
+						time = app.player.stateList[Player.STATE_YEAR];
 					}else if(t[1] == 1){
-						time = app.player.stateList[3];
+						time = app.player.stateList[Player.STATE_MONTH];
 					}else if(t[1] == 2){
-						time = app.player.stateList[4];
+						time = app.player.stateList[Player.STATE_DATE];
 					}
 					term = Comp(t[2], t[3], time);
 				}else if(t[0] == TERM_SCR_SALE_WEEK){
-					term = app.player.stateList[10] == pub.releaseDate_[0];
+					term = app.player.stateList[Player.STATE_WEEK] == pub.releaseDate_[0];
 				}else if(t[0] == TERM_SCR_SERIAL_COMIC_NUM){
 					int num = 0;
 					for( int i2 = 0; i2 < app.comicList_.Size(); i2++ ){
@@ -420,7 +420,7 @@ namespace script
 
 					term = Comp(t[1], t[2], num);
 				}else if(t[0] == TERM_SCR_ROOM_SIZE){
-					term = Comp(t[1], t[2], app.player.stateList[11]);
+					term = Comp(t[1], t[2], app.player.stateList[Player.STATE_ROOM_LV]);
 				}else if(t[0] == TERM_SCR_HAVE_PROBLEM_NUM){
 					term = Comp(t[2], t[3], app.player.problemList[t[1]][0]);
 				}else if(t[0] == TERM_SCR_EXE_PROBLEM_NUM){
@@ -636,9 +636,9 @@ namespace script
 						newTrophyID = 21 + (t[1] - 3);
 					}
 
-					app.trophyList_[newTrophyID].getYear_    = app.player.stateList[2];
-					app.trophyList_[newTrophyID].getMonth_   = app.player.stateList[3];
-					app.trophyList_[newTrophyID].getDate_    = app.player.stateList[4];
+					app.trophyList_[newTrophyID].getYear_    = app.player.stateList[Player.STATE_YEAR];
+					app.trophyList_[newTrophyID].getMonth_   = app.player.stateList[Player.STATE_MONTH];
+					app.trophyList_[newTrophyID].getDate_    = app.player.stateList[Player.STATE_DATE];
 					app.trophyList_[newTrophyID].getCompany_ = pub.ID;
 
 					app.subEvent.AddElement(EventWindow.CreateTrophy(-1, newTrophyID));
@@ -699,7 +699,7 @@ namespace script
 
 			if(0 < addExp){
 				app.subEvent.AddElement(EventWindow.CreateGetExp(-1, addExp, ""));
-				app.player.stateList[13] += addExp;
+				app.player.stateList[Player.STATE_EXP_STOCK] += addExp;
 			}
 		}
 
