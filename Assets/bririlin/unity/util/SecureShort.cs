@@ -87,13 +87,8 @@ namespace bririlin.unity.util
                     dstArray[i] = new SecureShort();
                 }
             }
-            if (srcArray == dstArray && dstIndex > srcIndex) {
-                for (int i = length - 1; i >= 0; --i) {
-                    dstArray[dstIndex + i].Set(srcArray[srcIndex + i]);
-                }
-                return;
-            }
-            for (int i = 0; i < length; ++i) {
+            for (int k = 0; k < length; ++k) {
+                int i = (srcArray == dstArray && dstIndex > srcIndex) ? length - 1 - k : k;
                 dstArray[dstIndex + i].Set(srcArray[srcIndex + i]);
             }
         }
