@@ -390,7 +390,7 @@ namespace script
 					/* 出版社とランクの条件にあった */
 					for( int j = 0; j < o.judge_.Length -2; j++ ){
 						int[] jg = o.judge_[j];
-						/* 計算による合格基準点 */
+						/* 計算による合格基準点への割り増し */
 						int pass = passingDefPoint_ * jg[0] / 100;
 						/* デバッグ */
 						if( AppData.DEBUG_INFO ){
@@ -398,7 +398,7 @@ namespace script
 							AppData.debugComicStr_ += system.KairoText.LT( "<0>:判定値=<1>\n", j + "\t" + ( passingDefPoint_ + pass ) );
 						}
 						/* 合格点を満たしていたら */
-						if( pass <= point ){
+						if( passingDefPoint_ + pass <= point ){
 							if( j == 0 ){ ret[0] = 4; }
 							if( j == 1 ){ ret[0] = 3; }
 							/* 稿料も計算し、合格した判定の稿料を入れて番号と一緒に出す */
@@ -453,7 +453,7 @@ namespace script
 			for( int i = 0; i < com.gradePoint_.Length; i++ ){
 				for( int j = 0; j < dPoint.judge_.Length; j++ ){
 					int[] jg = dPoint.judge_[j];
-					/* 計算による合格基準点 */
+					/* 計算による合格基準点への割り増し */
 					int pass = passingDefPoint_ * jg[0] / 100;
 					int t = 0;
 					if( i == 0 ){
@@ -462,7 +462,7 @@ namespace script
 						t = comParams[ i - 1 ];
 					}
 					/* 合格点を満たしていたら */
-					if( pass <= t ){
+					if( passingDefPoint_ + pass <= t ){
 						if( j == 0 ){
 							com.gradePoint_[ i ] = 4;
 						}else if( j == 1 ){

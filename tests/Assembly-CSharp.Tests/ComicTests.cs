@@ -143,6 +143,9 @@ public class ComicTests
 		int[] high = pu.GetPointJudgment(0, pu.passingDefPoint_ * 10, com);
 		Assert.Equal(4, high[0]);
 		Assert.True(pass[1] <= high[1]);
+		// 判定値と評価は通過点に割り増しを足した点: 通過点の1.3倍は上の判定(1.5倍)に届かない
+		Assert.Equal(3, pu.GetPointJudgment(0, pu.passingDefPoint_ * 13 / 10, com)[0]);
+		Assert.Equal(3, com.gradePoint_[0]);
 	}
 
 	[Fact]

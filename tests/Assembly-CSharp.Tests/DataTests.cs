@@ -87,7 +87,7 @@ public class DataTests
 		a.Load(adopt[6]);
 		Assert.Equal(1, a.companyID_);
 		Assert.Equal(Adopt.TYPE_APPLY, a.type_);
-		Assert.Equal(new[] { 150, 50 }, a.judge_[0]);
+		Assert.Equal(new[] { 50, 50 }, a.judge_[0]);
 		Assert.Equal(4, a.talkList_.Length);
 
 		FanLetter l = new FanLetter();
