@@ -358,7 +358,7 @@ namespace resource
 									float pareMax = 0;
 									int lv = com.Lv;
 									if (goOutAnimStep_ < 3) {
-										pareMax = com.createNum / (float)(ComicData.LvUpTable [com.Lv]);
+										pareMax = com.Lv < ComicData.LvUpTable.Length ? com.createNum / (float)(ComicData.LvUpTable [com.Lv]) : 1;
 									} else if (goOutAnimStep_ == 3) {
 										// ゲージアニメ中
 										int pass = AppData.Clamp (goOutAnimCount_.GetPassCount (), 0, goOutExePoint_);
@@ -369,9 +369,9 @@ namespace resource
 											lv--;
 										}
 
-										pareMax = createNum / (float)(ComicData.LvUpTable [lv]);
+										pareMax = lv < ComicData.LvUpTable.Length ? createNum / (float)(ComicData.LvUpTable [lv]) : 1;
 
-										if (createNum >= ComicData.LvUpTable [lv]) {
+										if (lv < ComicData.LvUpTable.Length && createNum >= ComicData.LvUpTable [lv]) {
 											lv++;
 										}
 									}

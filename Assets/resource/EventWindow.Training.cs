@@ -413,11 +413,11 @@ namespace resource
 						}
 						GraphicsEx.DrawImageEx(g, ap_.commonImg.GetImg(28), 34, 135, 120, 0, 24, 24);
 						GraphicsEx.DrawStringEx(g, data.name, 62, 151, 1);
-						float rate = data.createNum / (float)ComicData.LvUpTable[data.Lv];
+						float rate = data.Lv < ComicData.LvUpTable.Length ? data.createNum / (float)ComicData.LvUpTable[data.Lv] : 1f;
 						int level = data.Lv;
 						if (winExeNum_ == 9)
 						{
-							rate = data.createNum / (float)ComicData.LvUpTable[data.Lv];
+							rate = data.Lv < ComicData.LvUpTable.Length ? data.createNum / (float)ComicData.LvUpTable[data.Lv] : 1f;
 						}
 						else if (winExeNum_ == 10)
 						{
@@ -427,8 +427,8 @@ namespace resource
 							{
 								level--;
 							}
-							rate = shown / (float)ComicData.LvUpTable[level];
-							if (shown >= ComicData.LvUpTable[level])
+							rate = level < ComicData.LvUpTable.Length ? shown / (float)ComicData.LvUpTable[level] : 1f;
+							if (level < ComicData.LvUpTable.Length && shown >= ComicData.LvUpTable[level])
 							{
 								level++;
 							}

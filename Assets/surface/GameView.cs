@@ -1578,7 +1578,7 @@ namespace surface
 							(opt.flag & 512) != 0);
 
 					// IF
-					if (id == ID_VSCROLLBAR || id == ID_VSCROLLBAR2) {
+					if (id == ID_VSCROLLBAR || id == ID_VSCROLLBAR2 || id == ID_VSCROLLBAR3) {
 					size = DrawVerticalScroll(g, x, y, w, h,
 							Get(value), vmax - 1, vlarge, touched,
 							id == ID_VSCROLLBAR ? 0 : 1);
@@ -2537,7 +2537,7 @@ namespace surface
 		}
 		internal void OnTouchMainMenu(int type, int v, TouchEvent e) {
 			// DECL
-			bririlin.unity.form.FormBase form = null;
+			bririlin.unity.form.FormBase form = formMan_.GetCurrentForm();
 			switch (type) {
 				case 1:
 				case 2: {

@@ -189,6 +189,27 @@ public class AppTests
 		{
 			Canvas.GetInstance().SetSurfaceManager(null);
 			surface.offscreen.Dispose();
+			bririlin.unity.graphics.Offscreen.DisposeAll();	// 捨てたｵﾌｽｸﾘｰﾝは全部を捨てる一覧に残らない
+		}
+	}
+
+	// 一つ読むごとに区切りの時間を使い切っても、一覧の音は一つずつ一度だけ読まれて終わる
+	[Fact]
+	public void ASoundListLoadsEachSoundOnceWhenEveryLoadUsesUpTheTimeSlice()
+	{
+		Engine();
+		int yieldTime = ResourceManager.YieldTime;
+		ResourceManager.YieldTime = 0;
+		try
+		{
+			ResourceManager se = new ResourceManager(null, null, "se.inf", null, null, null, null);
+			Assert.True(Task.Run(() => se.Load(main.AppData.RSFILENAMESS[main.AppData.RS_RESOURCE][main.AppData.RSRES_SOUND], 3)).Wait(10000));
+			Assert.All(mySystem.resource.SoundManager.SE, i => Assert.NotNull(se.sound[i]));
+			Assert.Equal(100, se.GetProgLevel());
+		}
+		finally
+		{
+			ResourceManager.YieldTime = yieldTime;
 		}
 	}
 

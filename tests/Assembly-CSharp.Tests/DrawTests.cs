@@ -112,6 +112,18 @@ public class DrawTests
 			Assert.Equal(Image.Result.Success, images[i].SetImageAtlasId(-1));
 			Assert.All(images[i].GetARGBPixels(0, 0, sizes[i][0], sizes[i][1]), c => Assert.Equal(colors[i], c));
 		}
+
+		// 図集を止めている間は、新しい番号に名前を付けて頼んでも画像はそのまま残る
+		atlases.SetEnable(false);
+		try
+		{
+			atlases.ImageToAtlas(atlases.GetAtlasCount(), 64, images, "hint");
+			Assert.All(images, img => Assert.NotNull(img.GetImage()));
+		}
+		finally
+		{
+			atlases.SetEnable(true);
+		}
 	}
 
 	[Fact]

@@ -29,6 +29,8 @@ public class UtilTests
 		x = 1; y = 1;
 		bririlin.unity.ui.Matrix.Scale(2, 2).PreTranslate(10, 5).MapPoints(ref x, ref y);
 		Assert.Equal(new[] { 22f, 12f }, new[] { x, y });
+		Assert.True(bririlin.unity.ui.Matrix.Scale(2, 2).Equals(bririlin.unity.ui.Matrix.Scale(2, 2)));
+		Assert.False(bririlin.unity.ui.Matrix.Scale(2, 2).Equals(bririlin.unity.ui.Matrix.Scale(2, 3)));
 
 		bririlin.unity.m3d4.util3d.Transform t = new bririlin.unity.m3d4.util3d.Transform();
 		t.Translate(1, 2, 3);

@@ -548,6 +548,7 @@ namespace bririlin.unity.ui
 						return false;
 					}
 				}
+				return true;
 			}
 			return base.Equals (obj);
 		}
