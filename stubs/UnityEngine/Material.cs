@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine.Material): the engine can't run here and there is no renderer; a
-// material keeps the shader and the values set on it.
+// material keeps the shader and the values set on it, and takes any pass it is asked to draw with.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -37,5 +37,7 @@ namespace UnityEngine
 		public void SetTexture(string name, Texture value) { Put(name, value); }
 
 		public void SetBuffer(string name, ComputeBuffer value) { Put(name, value); }
+
+		public bool SetPass(int pass) { return true; }
 	}
 }

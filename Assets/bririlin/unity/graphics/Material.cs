@@ -101,7 +101,7 @@ namespace bririlin.unity.graphics
 			{
 				material_.SetTexture("_MainTex", image_.GetImage());
 			}
-			return true;
+			return material_.SetPass(pass);
 		}
 
 		public void Dispose()
